@@ -1,0 +1,18 @@
+using Veltator.Prisanix.ClientV2.Models.Database;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Veltator.Prisanix.ClientV2.Helpers
+{
+    /// <summary>
+    /// Holds notifications loaded by Init; MarkRead updates one entry.
+    /// </summary>
+    public interface INotificationManager
+    {
+        List<Notification> NotificationList { get; }
+
+        Task Init();
+
+        Task MarkRead(Notification notification);
+    }
+}

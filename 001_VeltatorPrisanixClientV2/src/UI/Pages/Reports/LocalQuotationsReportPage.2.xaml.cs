@@ -1,0 +1,74 @@
+using Veltator.Prisanix.ClientV2.UI.Renderers;
+using Xamarin.Forms;
+
+namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
+{
+    public partial class LocalQuotationsReportPage : ContentPage
+    {
+        private void UpdateSearchDelay()
+        {
+            SearchDelay = _applicationManager.LocalAppSettings.SearchDelay;
+            // Raise the change explicitly so bindings pick up the delay from settings.
+            OnPropertyChanged(nameof(SearchDelay));
+        }
+
+        private void InitializeComponent()
+        {
+            page = this;
+            this.SetBinding(TitleProperty, "Parameter.DisplayName", BindingMode.TwoWay);
+
+            sbSearch = new CustomEntry();
+            sbSearch.SetBinding(Entry.TextProperty, "SearchedText", BindingMode.TwoWay);
+
+            clearSearchButton = new ImageButton();
+
+            var searchLayout = new Grid
+            {
+                ColumnDefinitions =
+                {
+                    new ColumnDefinition { Width = GridLength.Star },
+                    new ColumnDefinition { Width = GridLength.Auto }
+                }
+            };
+            searchLayout.Children.Add(sbSearch, 0, 0);
+            searchLayout.Children.Add(clearSearchButton, 1, 0);
+
+            var printAllButton = new Button();
+            printAllButton.SetBinding(Button.CommandProperty, "PrintAllCommand");
+            printAllButton.SetBinding(IsVisibleProperty, "CanPrintAll", BindingMode.TwoWay);
+
+            var totalItemsLabel = new Label();
+            totalItemsLabel.SetBinding(Label.TextProperty, "TotalItems");
+
+            var busyIndicator = new ActivityIndicator();
+            busyIndicator.SetBinding(ActivityIndicator.IsRunningProperty, "IsBusy", BindingMode.TwoWay);
+
+            var emptyListLabel = new Label();
+            emptyListLabel.SetBinding(Label.TextProperty, "EmptyListMessage", BindingMode.TwoWay);
+
+            var emptyLayout = new StackLayout
+            {
+                Children = { busyIndicator, emptyListLabel }
+            };
+            emptyLayout.SetBinding(IsVisibleProperty, "NoItemsOrLoadingError");
+
+            var itemsView = new CollectionView();
+            itemsView.SetBinding(ItemsView.ItemsSourceProperty, "ReportItems", BindingMode.TwoWay);
+            itemsView.SetBinding(ItemsView.RemainingItemsThresholdProperty, "PageSize");
+            itemsView.SetBinding(ItemsView.RemainingItemsThresholdReachedCommandProperty, "LoadItemsCommand");
+
+            var refreshView = new RefreshView
+            {
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                Content = itemsView
+            };
+            refreshView.SetBinding(IsVisibleProperty, "HasItems");
+            refreshView.SetBinding(RefreshView.IsRefreshingProperty, "IsBusy", BindingMode.TwoWay);
+
+            Content = new StackLayout
+            {
+                Children = { searchLayout, printAllButton, totalItemsLabel, emptyLayout, refreshView }
+            };
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Veltator.Prisanix.ClientV2.UI.Resources
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GenericDefaultsResources : ResourceDictionary
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
+{
+	public enum PosAlignment
+	{
+		Left = 0,
+		Right = 1,
+		Center = 2
+	}
+}

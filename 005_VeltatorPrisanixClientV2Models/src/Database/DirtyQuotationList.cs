@@ -1,0 +1,14 @@
+using SQLite;
+
+namespace Veltator.Prisanix.ClientV2.Models.Database
+{
+    /// <summary>
+    /// ClientID is the key, so each value appears at most once.
+    /// </summary>
+    [Table("DirtyQuotationList")]
+    public class DirtyQuotationList
+    {
+        [PrimaryKey]
+        public string ClientID { get; set; }
+    }
+}
