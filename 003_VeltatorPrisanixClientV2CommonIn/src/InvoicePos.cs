@@ -201,7 +201,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 
             if (Invoice.DiscountAmount > 0)
             {
-                writeLine("POPUST", Invoice.DiscountAmount.ToCurrency(invert: true, euroTransitionPhase: euroTransition, date: Invoice.InsertTime), euroTransitionPhase: euroTransition);
+                writeLine("POPUST", Invoice.DiscountAmount.ToCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
                 writeSeparator();
             }
 
@@ -210,17 +210,17 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                 var dppl = Invoice.Details.Where(x => x.Tax1Type == "PPOM");
                 // Uses the stored TotalAmount of the items, not the undiscounted price times
                 // quantity printed on each row.
-                writeLine("Pos.post.opor.marže ", dppl.Sum(x => x.TotalAmount).ToCurrency(invert: true, euroTransitionPhase: euroTransition, date: Invoice.InsertTime), euroTransitionPhase: euroTransition);
+                writeLine("Pos.post.opor.marže ", dppl.Sum(x => x.TotalAmount).ToCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
             }
 
             if (hasMPOslRab)
             {
                 var dppl = Invoice.Details.Where(x => x.Tax1Type == "OSLPDV");
-                writeLine("Oslobođeno PDV-a ", dppl.Sum(x => x.TotalAmount).ToCurrency(invert: true, euroTransitionPhase: euroTransition, date: Invoice.InsertTime), euroTransitionPhase: euroTransition);
+                writeLine("Oslobođeno PDV-a ", dppl.Sum(x => x.TotalAmount).ToCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
             }
 
             seqDoubleHigh();
-            writeLine("UKUPNO ", Invoice.TotalAmount.ToCurrency(invert: true, euroTransitionPhase: euroTransition, date: Invoice.InsertTime), euroTransitionPhase: euroTransition);
+            writeLine("UKUPNO ", Invoice.TotalAmount.ToCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
             seqDoubleHigh(false);
 
 
@@ -228,7 +228,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             // above.
             if (EuroHelpers.IsEuroTransitionPhase(Invoice.InsertTime))
             {
-                writeLine("", Invoice.TotalAmount.ToSecondaryCurrency(invert: true, euroTransitionPhase: euroTransition, date: Invoice.InsertTime), euroTransitionPhase: euroTransition);
+                writeLine("", Invoice.TotalAmount.ToSecondaryCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
                 writeLine("Fiksni tečaj konverzije:");
                 writeLine($"1 € = {7.53450m:N5} kn");
             }

@@ -4,6 +4,8 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 	{
 		Left = 0,
 		Right = 1,
-		Center = 2
+		Center = 2,
+		LEFT = Left,
+		RIGHT = Right
 	}
 }

@@ -7,6 +7,6 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 	{
 		public string Caption { get; set; }
 		public int Width { get; set; }
-		public Shared.PosAlignment Alignment { get; set; }
+		public PosAlignment Alignment { get; set; }
 	}
 }

@@ -359,7 +359,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			for (int i = 0; i < lineWidth; i++) report.Append("-");
 			report.AppendLine();
 		}
-		protected void seqBold(bool value)
+		protected void seqBold(bool value = true)
 		{
 			report.Append(value ? "{B+}" : "{B-}");
 		}
@@ -371,7 +371,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 		{
 			report.Append("{OD}");
 		}
-		protected void seqDoubleHigh(bool value)
+		protected void seqDoubleHigh(bool value = true)
 		{
 			report.Append(value ? "{D+}" : "{D-}");
 		}

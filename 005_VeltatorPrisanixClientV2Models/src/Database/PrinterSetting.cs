@@ -1,5 +1,4 @@
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.Models.User;
 using SQLite;
 
 namespace Veltator.Prisanix.ClientV2.Models.Database
@@ -24,7 +23,7 @@ namespace Veltator.Prisanix.ClientV2.Models.Database
         public string PartialCut { get; set; } = "27,m";
         public string Drawer { get; set; } = "27,112,0,60,240";
 
-        public PrinterCodePage CodePage { get; set; } = PrinterCodePage.CP_852;
+        public PrinterCodePage CodePage { get; set; } = PrinterCodePage.CP852;
         public bool CompactPrint { get; set; }
         /// <summary>
         /// LineWidth and the margins are nullable. New rows start at 32 and 20, but stored rows may

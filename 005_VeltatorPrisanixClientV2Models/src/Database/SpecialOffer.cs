@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Veltator.Prisanix.ClientV2.Common.Extensions;
 using SQLite;
 
 namespace Veltator.Prisanix.ClientV2.Models.Database

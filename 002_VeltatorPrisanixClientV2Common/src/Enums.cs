@@ -1,0 +1,138 @@
+using System.ComponentModel;
+
+namespace Veltator.Prisanix.ClientV2
+{
+    // Stored as integers in the local database and sent as numbers to the server.
+
+    public enum PaymentMethod
+    {
+        [Description("Gotovina")] Cash = 0,
+        [Description("Kartica")] Card = 1,
+        [Description("Ček")] Check = 2,
+        [Description("Transakcijski račun")] Transaction = 3,
+        [Description("Ostalo")] Other = 4,
+        [Description("Bon")] Voucher = 5,
+        [Description("Predujam")] Advance = 6
+    }
+
+    public enum InvoiceType
+    {
+        Standard = 0,
+        Advance = 1,
+        Proforma = 2
+    }
+
+    public enum PrintFormat
+    {
+        pos = 0,
+        pdf = 1,
+        InvoiceBlank = 2
+    }
+
+    /// <summary>
+    /// The printer's character table, numbered as the code page.
+    /// </summary>
+    public enum PrinterCodePage
+    {
+        CP437 = 437,
+        CP852 = 852
+    }
+
+    public enum PosInvoiceType
+    {
+        Narrow = 0,
+        Columns = 1
+    }
+
+    public enum QrCodeSize
+    {
+        Small = 0,
+        Medium = 1,
+        Large = 2
+    }
+
+    public enum QrCodePrintMethod
+    {
+        [Description("Naredba pisaču")] BytesWithModelSet = 0,
+        [Description("Slika")] Image = 1,
+        [Description("Tekst")] Text = 2
+    }
+
+    public enum PrinterDeviceType
+    {
+        Integrated = 0,
+        BT = 1,
+        USB = 2
+    }
+
+    public enum NotificationType
+    {
+        Information = 1,
+        UrgentNotification = 2
+    }
+
+    public enum DateIntervalSelection
+    {
+        NotSelected = 0,
+        Today = 1,
+        ThisMonth = 2,
+        LastMonth = 3,
+        Other = 4
+    }
+
+    public enum ReportPrintSupport
+    {
+        None = 0
+    }
+
+    public enum QuickMenuAction
+    {
+    }
+
+    public enum CryptoCurrency
+    {
+    }
+
+    /// <summary>
+    /// The same numbers as Api.RegistrationAndSetupDataClientType.
+    /// </summary>
+    public enum ClientType
+    {
+        WindowsSilverlightLegacy = 0,
+        AndroidNativeXamarinLegacy = 1,
+        WindowsXamarinClientV2 = 2,
+        AndroidXamarinLegacy = 3,
+        AndroidXamarinClientV2 = 4
+    }
+
+    public enum ItemType
+    {
+        [Description("Roba")] Goods = 1,
+        [Description("Usluga")] Service = 2,
+        [Description("Složeni artikl")] Composite = 3
+    }
+
+    public enum QuotationFiscalizationTypes
+    {
+        [Description("Ne")] None = 0,
+        [Description("Da")] Fiscalize = 1
+    }
+}
+
+namespace Veltator.Prisanix.ClientV2.Common.Enums
+{
+    /// <summary>
+    /// Which field the item dialog asks for when an item is picked.
+    /// </summary>
+    public enum ItemSelectionMode
+    {
+        All = 0,
+        Price = 1,
+        Quantity = 2
+    }
+
+    public enum ItemSearchTypes
+    {
+        StartsWith = 0
+    }
+}
