@@ -18,8 +18,7 @@ namespace Veltator.Prisanix.ClientV2
         /// </summary>
         public static string ToCurrency(this decimal value, bool withSufix = false, bool withSymbol = false, DateTimeOffset? refDateTime = null)
         {
-            var isEuro = refDateTime.HasValue ? EuroHelpers.IsEuroPhase2(refDateTime.Value) : EuroHelpers.IsEuroPhase2();
-            return format(value, isEuro, withSufix, withSymbol);
+            return format(value, isEuro(refDateTime), withSufix, withSymbol);
         }
 
         /// <summary>
@@ -27,9 +26,14 @@ namespace Veltator.Prisanix.ClientV2
         /// </summary>
         public static string ToSecondaryCurrency(this decimal value, bool withSufix = false, bool withSymbol = false, DateTimeOffset? refDateTime = null)
         {
-            var isEuro = refDateTime.HasValue ? EuroHelpers.IsEuroPhase2(refDateTime.Value) : EuroHelpers.IsEuroPhase2();
-            var converted = isEuro ? value * EuroHelpers.EuroConversionRate : value / EuroHelpers.EuroConversionRate;
-            return format(Math.Round(converted, 2, MidpointRounding.AwayFromZero), !isEuro, withSufix, withSymbol);
+            var euro = isEuro(refDateTime);
+            var converted = euro ? value * EuroHelpers.EuroConversionRate : value / EuroHelpers.EuroConversionRate;
+            return format(Math.Round(converted, 2, MidpointRounding.AwayFromZero), !euro, withSufix, withSymbol);
+        }
+
+        private static bool isEuro(DateTimeOffset? refDateTime)
+        {
+            return refDateTime.HasValue ? EuroHelpers.IsEuroPhase2(refDateTime.Value) : EuroHelpers.IsEuroPhase2();
         }
 
         private static string format(decimal value, bool isEuro, bool withSufix, bool withSymbol)
