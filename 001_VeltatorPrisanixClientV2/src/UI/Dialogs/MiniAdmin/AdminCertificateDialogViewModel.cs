@@ -214,7 +214,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
                 // the original exception is kept as the inner exception.
                 var smex = new SimpleMessageException("Greška prilikom spremanja certifikata. Molimo provjerite vezu na internet i pokušajte ponovo.", ex);
                 await UserDialogsHelper.NetworkExceptionAlert(smex);
-                Logger.LogException(smex);
+                LogHelpers.LogException(smex);
             }
         }
     }

@@ -45,7 +45,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 
 		protected override async Task EditItemInternal(CompanySettingsModel item)
 		{
-			await _dialogCommonService.ShowDialogAsync<AdminCompanySettingsDialog, CompanySettingsModel>(this, item, editMode: true, 450);
+			await _dialogCommonService.ShowDialogAsync<AdminCompanySettingsDialog, CompanySettingsModel>(this, item, cancelable: true, 450);
 			// Reloads after the dialog closes so the edited values are shown.
 			await LoadListData();
 		}
