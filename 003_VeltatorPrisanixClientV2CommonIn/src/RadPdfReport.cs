@@ -53,10 +53,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 		private Table activeTable = null;
 		private TableHeader[] activeTableHeaders = null;
 
-		public RadPdfReport(bool showFiskalnaSignature, PdfMargins margins = null)
+		public RadPdfReport(bool addHeaderFooterMarginSpace, PdfMargins margins = null)
 		{
 			FiskalnaFontsRepository.Init();
-			this.showFiskalnaSignature = showFiskalnaSignature;
+			this.showFiskalnaSignature = addHeaderFooterMarginSpace;
 			this.margins = margins ?? new PdfMargins();
 			// Widens the bottom margin by the footer block height plus 10, so the footer drawn in
 			// GeneratePDF never overlaps content.
@@ -316,7 +316,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			activeTableWidth = 0;
 		}
 
-		protected void DrawText(string text, bool bold = false, double fontSize = DefaultFontSize, HorizontalAlignment align = HorizontalAlignment.Left, bool movePosition = true, double horizontalOffsetMultiplier = 0, bool anchorAtBottom = false, bool keepTogether = false)
+		protected void DrawText(string text, bool bold = false, double fontSize = DefaultFontSize, HorizontalAlignment align = HorizontalAlignment.Left, bool movePosition = true, double horizontalOffsetMultiplier = 0, bool anchorAtBottom = false, bool keepTogether = false, bool alignTop = false)
 		{
 			if (text == null) text = string.Empty;
 			Block block = new Block();
@@ -335,6 +335,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			double availableWidth = ClientWidth;
 			if (horizontalOffsetMultiplier != 0)
 				availableWidth = ClientWidth * (1 - horizontalOffsetMultiplier);
+			// The block puts its line spacing above each line; alignTop takes the first line's
+			// out, so the tops of side-by-side texts of different sizes line up.
+			if (alignTop)
+				AddOffset(-(LineSpacing - 1) * fontSize);
 			DrawElement(block, availableWidth, movePosition, horizontalOffsetMultiplier, anchorAtBottom, keepTogether);
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using Veltator.Prisanix.ClientV2.Common.InvoiceBuilders;
 using Veltator.Prisanix.ClientV2.Models.Database;
@@ -15,33 +14,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             CultureInfo.CurrentCulture = new CultureInfo("hr-HR");
         }
 
-        private static Invoice NewInvoice(DateTimeOffset insertTime, PaymentMethod paymentMethod = PaymentMethod.Card)
-        {
-            var invoice = new Invoice
-            {
-                InvoiceNumberFormated = "15/POS1/1",
-                InsertTime = insertTime,
-                InvoiceType = "Standard",
-                UserCode = "Ana",
-                PaymentMethodID = paymentMethod,
-                CreditCardID = 2,
-                ProtectionCode = "0f1e2d3c4b5a69788796a5b4c3d2e1f0",
-                JIR = "6a1b2c3d-4e5f-4a6b-8c7d-9e0f1a2b3c4d",
-                NetAmount = 20m,
-                TotalAmount = 25m,
-                Details = new List<InvoiceDetail>
-                {
-                    new InvoiceDetail { ItemName = "Espresso", UnitOfMeasureName = "kom", Quantity = 2, Price = 5m, TotalAmount = 10m, Tax1Type = "PDV" },
-                    new InvoiceDetail { ItemName = "Sok od naranče", UnitOfMeasureName = "kom", Quantity = 1.5m, Price = 10m, TotalAmount = 15m, Tax1Type = "PDV" },
-                },
-                TaxDetails = new List<InvoiceTax> { new InvoiceTax { TaxType = "PDV", TaxPercent = 25m, BaseAmount = 20m, TaxAmount = 5m } },
-            };
-            var company = new Company { Name = "Kavana Jadran d.o.o.", OIB = "12345678903", Phone = "01 2345 678", Email = "info@jadran.hr" };
-            var location = new Location { Code = "POS1", InvoiceFooterText1 = "Hvala na posjeti!" };
-            new InvoiceDataLinker(company, null, location, new[] { new CreditCard { ID = 2, Name = "Visa" } }).LinkInvoice(invoice, 42);
-            return invoice;
-        }
-
         private static string Line(string left, string right, int symbols = 0)
         {
             return (left + " ").PadRight(42 - right.Length - 2 * symbols) + right;
@@ -50,7 +22,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void A_receipt_holds_lines_taxes_payment_codes_and_printer_tags()
         {
-            var invoice = NewInvoice(new DateTimeOffset(2024, 3, 5, 10, 15, 0, TimeSpan.FromHours(1)));
+            var invoice = TestInvoices.NewInvoice(new DateTimeOffset(2024, 3, 5, 10, 15, 0, TimeSpan.FromHours(1)));
             var pos = new InvoicePos(invoice, 42, PrinterCodePage.CP852);
 
             var text = pos.Compile();
@@ -76,10 +48,10 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void An_advance_receipt_has_no_fiscal_codes_and_a_late_JIR_is_printed()
         {
-            var invoice = NewInvoice(new DateTimeOffset(2024, 3, 5, 10, 15, 0, TimeSpan.FromHours(1)), PaymentMethod.Advance);
+            var invoice = TestInvoices.NewInvoice(new DateTimeOffset(2024, 3, 5, 10, 15, 0, TimeSpan.FromHours(1)), PaymentMethod.Advance);
             Assert.DoesNotContain("JIR", new InvoicePos(invoice, 42, PrinterCodePage.CP852).Compile());
 
-            invoice = NewInvoice(invoice.InsertTime);
+            invoice = TestInvoices.NewInvoice(invoice.InsertTime);
             invoice.JIR = null;
             var pos = new InvoicePos(invoice, 42, PrinterCodePage.CP852);
             Assert.Contains("JIR: -", pos.Compile());
@@ -95,7 +67,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [InlineData(2024, 2, 1, "25,00 EUR", null)]
         public void The_total_follows_the_euro_transition_phase_of_the_invoice_date(int year, int month, int day, string total, string secondary)
         {
-            var invoice = NewInvoice(new DateTimeOffset(year, month, day, 12, 0, 0, TimeSpan.FromHours(1)));
+            var invoice = TestInvoices.NewInvoice(new DateTimeOffset(year, month, day, 12, 0, 0, TimeSpan.FromHours(1)));
 
             var preview = new InvoicePos(invoice, 42, PrinterCodePage.CP852).GetPrintPreview();
 
@@ -112,7 +84,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void A_columns_receipt_on_a_CP437_printer_gets_currency_symbols_with_room_for_their_wider_print()
         {
-            var invoice = NewInvoice(new DateTimeOffset(2024, 3, 5, 10, 15, 0, TimeSpan.FromHours(1)));
+            var invoice = TestInvoices.NewInvoice(new DateTimeOffset(2024, 3, 5, 10, 15, 0, TimeSpan.FromHours(1)));
             invoice.PosInvoiceType = PosInvoiceType.Columns;
 
             var preview = new InvoicePos(invoice, 42, PrinterCodePage.CP437).GetPrintPreview();
