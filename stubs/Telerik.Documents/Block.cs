@@ -107,8 +107,6 @@ namespace Telerik.Windows.Documents.Fixed.Model.Editing
         public IBlockElement Split()
         {
             var rest = new Block { HorizontalAlignment = HorizontalAlignment, LineSpacing = LineSpacing };
-            rest.TextProperties.Font = TextProperties.Font;
-            rest.TextProperties.FontSize = TextProperties.FontSize;
             rest.inlines.AddRange(inlines.Skip(fitting));
             rest.fitting = rest.inlines.Count;
             inlines.RemoveRange(fitting, inlines.Count - fitting);
