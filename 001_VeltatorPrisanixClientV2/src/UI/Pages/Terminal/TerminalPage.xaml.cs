@@ -18,7 +18,6 @@ using System.Reactive.Disposables;
 using System.Reactive;
 using Veltator.Prisanix.ClientV2.UI.Renderers;
 using Prism.Common;
-using Telerik.Windows.Documents.FormatProviders.Pdf;
 using DryIoc;
 using Prism.Ioc;
 using Acr.UserDialogs;
