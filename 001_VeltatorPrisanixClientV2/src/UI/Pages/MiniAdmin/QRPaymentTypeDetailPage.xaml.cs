@@ -1,3 +1,4 @@
+using Veltator.Prisanix.ClientV2.UI.Renderers;
 using Prism.Mvvm;
 using Telerik.XamarinForms.Common;
 using Telerik.XamarinForms.DataControls;
