@@ -12,7 +12,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Behaviors
     [ContentProperty(nameof(Actions))]
     public class EventHandlerBehavior : Behavior<VisualElement>
     {
-        private VisualElement associatedObject;
         private EventInfo eventInfo;
         private Delegate handler;
 
@@ -23,7 +22,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Behaviors
         protected override void OnAttachedTo(VisualElement bindable)
         {
             base.OnAttachedTo(bindable);
-            associatedObject = bindable;
             bindable.BindingContextChanged += OnBindingContextChanged;
             OnBindingContextChanged(bindable, EventArgs.Empty);
 
@@ -36,14 +34,13 @@ namespace Veltator.Prisanix.ClientV2.UI.Behaviors
         {
             eventInfo.RemoveEventHandler(bindable, handler);
             bindable.BindingContextChanged -= OnBindingContextChanged;
-            associatedObject = null;
             base.OnDetachingFrom(bindable);
         }
 
         private void OnBindingContextChanged(object sender, EventArgs e)
         {
             foreach (var action in Actions)
-                action.BindingContext = associatedObject.BindingContext;
+                action.BindingContext = ((BindableObject)sender).BindingContext;
         }
 
         private void OnEvent(object sender, EventArgs e)
