@@ -103,18 +103,25 @@ namespace DryIoc
 
         /// <summary>
         /// The public constructor with the most parameters whose parameters can all be resolved
-        /// (or have defaults).
+        /// (or have defaults); one that needs no unregistered class built is preferred, so
+        /// NavigationPage() wins over NavigationPage(Page).
         /// </summary>
         private ConstructorInfo FindConstructor(Type type, object[] args)
         {
             return type.GetConstructors()
-                .OrderByDescending(c => c.GetParameters().Length)
+                .OrderBy(c => c.GetParameters().All(p => IsRegistered(p.ParameterType, args) || p.HasDefaultValue) ? 0 : 1)
+                .ThenByDescending(c => c.GetParameters().Length)
                 .FirstOrDefault(c => c.GetParameters().All(p => CanResolve(p.ParameterType, args) || p.HasDefaultValue));
+        }
+
+        private bool IsRegistered(Type type, object[] args)
+        {
+            return args.Any(type.IsInstanceOfType) || _registrations.ContainsKey((type, null));
         }
 
         private bool CanResolve(Type type, object[] args)
         {
-            return args.Any(type.IsInstanceOfType) || _registrations.ContainsKey((type, null)) || IsConstructible(type);
+            return IsRegistered(type, args) || IsConstructible(type);
         }
 
         private bool IsConstructible(Type type)

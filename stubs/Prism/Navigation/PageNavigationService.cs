@@ -29,6 +29,8 @@ namespace Prism.Navigation
         /// </summary>
         public Page Page { get; set; }
 
+        private Page FromPage => Page ?? GetCurrentPage();
+
         internal static INavigationService ForPage(IContainerProvider container, Page page)
         {
             var navigationService = container.Resolve<INavigationService>();
@@ -53,9 +55,9 @@ namespace Prism.Navigation
             return Run(async () =>
             {
                 parameters = parameters ?? new NavigationParameters();
-                var leaving = Page ?? GetCurrentPage();
+                var leaving = GetShownPages(FromPage);
                 var oldMainPage = name.StartsWith("/") ? _applicationProvider.MainPage : null;
-                var parent = oldMainPage == null ? leaving : null;
+                var parent = oldMainPage == null ? FromPage : null;
                 var shown = new List<KeyValuePair<Page, INavigationParameters>>();
                 foreach (var segment in name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
                 {
@@ -69,8 +71,7 @@ namespace Prism.Navigation
                     shown.Add(new KeyValuePair<Page, INavigationParameters>(page, segmentParameters));
                     parent = page;
                 }
-                if (leaving != null)
-                    PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(leaving, p => p.OnNavigatedFrom(parameters));
+                leaving.ForEach(page => PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedFrom(parameters)));
                 if (oldMainPage != null)
                     Destroy(oldMainPage);
                 foreach (var page in shown)
@@ -91,7 +92,7 @@ namespace Prism.Navigation
             return Run(async () =>
             {
                 parameters = parameters ?? new NavigationParameters();
-                var navigationPage = GetNavigationPage(Page ?? GetCurrentPage());
+                var navigationPage = GetNavigationPage(FromPage);
                 Page leaving;
                 if (navigationPage != null && navigationPage.Navigation.NavigationStack.Count > 1)
                     leaving = await navigationPage.PopAsync();
@@ -99,7 +100,7 @@ namespace Prism.Navigation
                     leaving = await _applicationProvider.MainPage.Navigation.PopModalAsync();
                 else
                     throw new InvalidOperationException("There is no page to go back to");
-                PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(leaving, p => p.OnNavigatedFrom(parameters));
+                GetShownPages(leaving).ForEach(page => PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedFrom(parameters)));
                 PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(GetCurrentPage(), p => p.OnNavigatedTo(parameters));
                 Destroy(leaving);
             });
@@ -113,13 +114,12 @@ namespace Prism.Navigation
             return Run(async () =>
             {
                 parameters = parameters ?? new NavigationParameters();
-                var navigationPage = GetNavigationPage(Page ?? GetCurrentPage())
+                var navigationPage = GetNavigationPage(FromPage)
                     ?? throw new InvalidOperationException("The page is not in a navigation page");
                 var popped = navigationPage.Navigation.NavigationStack.Skip(1).Reverse().ToList();
                 await navigationPage.PopToRootAsync();
-                if (popped.Count > 0)
-                    PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(popped[0], p => p.OnNavigatedFrom(parameters));
-                PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(navigationPage.RootPage, p => p.OnNavigatedTo(parameters));
+                GetShownPages(popped.FirstOrDefault()).ForEach(page => PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedFrom(parameters)));
+                GetShownPages(navigationPage.RootPage).ForEach(page => PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedTo(parameters)));
                 popped.ForEach(Destroy);
             });
         }
@@ -186,6 +186,18 @@ namespace Prism.Navigation
                         return page;
                 }
             }
+        }
+
+        /// <summary>
+        /// The page, then the page shown inside it (a navigation page's current page, a flyout's
+        /// detail, a tabbed page's current tab), and so on down.
+        /// </summary>
+        private static List<Page> GetShownPages(Page page)
+        {
+            var pages = new List<Page>();
+            for (; page != null; page = page is NavigationPage navigationPage ? navigationPage.CurrentPage : page is FlyoutPage flyoutPage ? flyoutPage.Detail : (page as TabbedPage)?.CurrentPage)
+                pages.Add(page);
+            return pages;
         }
 
         private static NavigationPage GetNavigationPage(Element element)
