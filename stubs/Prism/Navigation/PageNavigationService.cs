@@ -71,11 +71,11 @@ namespace Prism.Navigation
                     shown.Add(new KeyValuePair<Page, INavigationParameters>(page, segmentParameters));
                     parent = page;
                 }
-                leaving.ForEach(page => PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedFrom(parameters)));
+                OnNavigatedFrom(leaving, parameters);
                 if (oldMainPage != null)
                     Destroy(oldMainPage);
                 foreach (var page in shown)
-                    PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page.Key, p => p.OnNavigatedTo(page.Value));
+                    OnNavigatedTo(new[] { page.Key }, page.Value);
             });
         }
 
@@ -100,8 +100,8 @@ namespace Prism.Navigation
                     leaving = await _applicationProvider.MainPage.Navigation.PopModalAsync();
                 else
                     throw new InvalidOperationException("There is no page to go back to");
-                GetShownPages(leaving).ForEach(page => PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedFrom(parameters)));
-                PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(GetCurrentPage(), p => p.OnNavigatedTo(parameters));
+                OnNavigatedFrom(GetShownPages(leaving), parameters);
+                OnNavigatedTo(new[] { GetCurrentPage() }, parameters);
                 Destroy(leaving);
             });
         }
@@ -118,8 +118,8 @@ namespace Prism.Navigation
                     ?? throw new InvalidOperationException("The page is not in a navigation page");
                 var popped = navigationPage.Navigation.NavigationStack.Skip(1).Reverse().ToList();
                 await navigationPage.PopToRootAsync();
-                GetShownPages(popped.FirstOrDefault()).ForEach(page => PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedFrom(parameters)));
-                GetShownPages(navigationPage.RootPage).ForEach(page => PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedTo(parameters)));
+                OnNavigatedFrom(GetShownPages(popped.FirstOrDefault()), parameters);
+                OnNavigatedTo(GetShownPages(navigationPage.RootPage), parameters);
                 popped.ForEach(Destroy);
             });
         }
@@ -135,6 +135,18 @@ namespace Prism.Navigation
             {
                 return new NavigationResult { Exception = ex };
             }
+        }
+
+        private static void OnNavigatedFrom(IEnumerable<Page> pages, INavigationParameters parameters)
+        {
+            foreach (var page in pages)
+                PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedFrom(parameters));
+        }
+
+        private static void OnNavigatedTo(IEnumerable<Page> pages, INavigationParameters parameters)
+        {
+            foreach (var page in pages)
+                PageUtilities.InvokeViewAndViewModelAction<INavigationAware>(page, p => p.OnNavigatedTo(parameters));
         }
 
         /// <summary>
