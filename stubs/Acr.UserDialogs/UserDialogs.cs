@@ -91,6 +91,10 @@ namespace Acr.UserDialogs
             }
         }
 
+        /// <summary>
+        /// The dialog shows once Show is called, so that the caller's DelayedLoadingDialog can
+        /// hold it back from short operations.
+        /// </summary>
         public IProgressDialog Loading(string title = null)
         {
             return new ProgressDialog(title);
