@@ -217,9 +217,9 @@ namespace Veltator.Prisanix.ClientV2.Api {
         
         System.Threading.Tasks.Task<PrintableInvoiceData> GetInvoicePrintableAsync(long id, int printFormatID, int posLineWidth, int posInvoiceType, System.Threading.CancellationToken cancellationToken);
         
-        System.Threading.Tasks.Task<System.Collections.Generic.ICollection<InvoiceListData>> GetInvoicesAsync(GetInvoicesModel model);
+        System.Threading.Tasks.Task<System.Collections.Generic.ICollection<Veltator.Prisanix.ClientV2.Models.InvoiceListData>> GetInvoicesAsync(GetInvoicesModel model);
         
-        System.Threading.Tasks.Task<System.Collections.Generic.ICollection<InvoiceListData>> GetInvoicesAsync(GetInvoicesModel model, System.Threading.CancellationToken cancellationToken);
+        System.Threading.Tasks.Task<System.Collections.Generic.ICollection<Veltator.Prisanix.ClientV2.Models.InvoiceListData>> GetInvoicesAsync(GetInvoicesModel model, System.Threading.CancellationToken cancellationToken);
         
         System.Threading.Tasks.Task<ServerPagedInvoiceListData> GetInvoicesByPage2Async(GetInvoicesByPageModel model);
         
