@@ -53,5 +53,13 @@ namespace Veltator.Prisanix.ClientV2
         {
             return value.ToString("0.##", HrCulture) + "%";
         }
+
+        /// <summary>
+        /// Halves round away from zero unless told otherwise, as amounts do everywhere here.
+        /// </summary>
+        public static decimal Round(this decimal value, int decimals, MidpointRounding mode = MidpointRounding.AwayFromZero)
+        {
+            return Math.Round(value, decimals, mode);
+        }
     }
 }

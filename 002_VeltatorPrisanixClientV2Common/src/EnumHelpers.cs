@@ -19,7 +19,7 @@ namespace Veltator.Prisanix.ClientV2
 
         public static EnumKeyValue ToEnumKeyValue(this Enum value)
         {
-            return new EnumKeyValue { ID = Convert.ToInt32(value), Description = value.GetDescription() };
+            return new EnumKeyValue { ID = Convert.ToInt32(value), Name = value.ToString(), Description = value.GetDescription() };
         }
 
         public static ReadOnlyCollection<EnumKeyValue> GetReadOnlyCollection<TEnum>() where TEnum : Enum

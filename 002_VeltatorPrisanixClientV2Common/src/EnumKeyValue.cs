@@ -1,11 +1,12 @@
 namespace Veltator.Prisanix.ClientV2
 {
     /// <summary>
-    /// An enum value as a picker item: its number and its description.
+    /// An enum value as a picker item: its number, its name and its description.
     /// </summary>
     public class EnumKeyValue
     {
         public int ID { get; set; }
+        public string Name { get; set; }
         public string Description { get; set; }
 
         public override string ToString()

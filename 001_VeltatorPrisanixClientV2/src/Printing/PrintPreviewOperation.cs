@@ -13,6 +13,10 @@ namespace Veltator.Prisanix.ClientV2.Printing
         Storno = 0b10,
         Share = 0b100,
         InvoiceFromQuotation = 0b1000,
-        Save = 0b10000
+        Save = 0b10000,
+        /// <summary>
+        /// Printing on an A4 printer.
+        /// </summary>
+        PrintA4 = 0b100000
     }
 }

@@ -1,3 +1,4 @@
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.RegistrationAndSetup;
 using Prism.Commands;
 using Prism.Navigation;
@@ -17,9 +18,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
     {
         #region Properties
 
-        private RangeObservableCollection<UserRegistrationData> users = new RangeObservableCollection<UserRegistrationData>();
+        private SmartCollection<UserRegistrationData> users = new SmartCollection<UserRegistrationData>();
 
-        public RangeObservableCollection<UserRegistrationData> Users
+        public SmartCollection<UserRegistrationData> Users
         {
             get => users;
             // This setter raises no change notification, so a bound CollectionView keeps showing
