@@ -117,10 +117,7 @@ namespace Veltator.Prisanix.ClientV2
         [Description("Ne")] None = 0,
         [Description("Da")] Fiscalize = 1
     }
-}
 
-namespace Veltator.Prisanix.ClientV2.Common.Enums
-{
     /// <summary>
     /// Which field the item dialog asks for when an item is picked.
     /// </summary>
@@ -130,7 +127,10 @@ namespace Veltator.Prisanix.ClientV2.Common.Enums
         Price = 1,
         Quantity = 2
     }
+}
 
+namespace Veltator.Prisanix.ClientV2.Common.Enums
+{
     public enum ItemSearchTypes
     {
         StartsWith = 0

@@ -32,7 +32,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal {
 			this.mode = applicationManager.LocalAppSettings.ItemSelectionMode;
 			App.AppContainer.Resolve<Prism.Events.IEventAggregator>().GetEvent<Veltator.Prisanix.ClientV2.Events.PopupDialogOpenedEvent>().Subscribe((System.Action)(async () => {
 				await System.Threading.Tasks.Task.Delay(300);
-				if (this.mode == ItemSelectionMode.Cijena) this.cijena.Focus();
+				if (this.mode == ItemSelectionMode.Price) this.cijena.Focus();
 				else
 					this.kolicina.Focus();
 			}));
