@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Veltator.Prisanix.ClientV2.Api;
-using Veltator.Prisanix.ClientV2.Common.Exceptions;
 using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Log;

@@ -1,5 +1,4 @@
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.Common.Constants;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

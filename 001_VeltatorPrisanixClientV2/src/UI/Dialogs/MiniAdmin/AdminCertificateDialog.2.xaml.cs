@@ -1,6 +1,4 @@
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.Database.Models;
-using Veltator.Prisanix.ClientV2.Models.DataModels;
 using Veltator.Prisanix.ClientV2.UI.Converters;
 using Veltator.Prisanix.ClientV2.UI.Renderers;
 using Prism.Behaviors;

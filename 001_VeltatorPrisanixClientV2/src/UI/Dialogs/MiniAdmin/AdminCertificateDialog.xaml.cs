@@ -1,5 +1,4 @@
 using Veltator.Prisanix.ClientV2.Events;
-using Veltator.Prisanix.ClientV2.UI.ViewModels.Dialogs.MiniAdmin;
 using Prism.Events;
 using Prism.Services.Dialogs;
 using System;

@@ -7,7 +7,6 @@ using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.Database;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
-using Veltator.Prisanix.ClientV2.Helpers.RuntimeValidation;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Prism.Commands;

@@ -1,6 +1,4 @@
-using Veltator.Prisanix.Client.UI.ViewModels;
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.Common.Base;
 using Veltator.Prisanix.ClientV2.Database;
 using Veltator.Prisanix.ClientV2.Models;
 using Prism.Commands;

@@ -1,4 +1,3 @@
-using Prism.Plugin.Popups;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

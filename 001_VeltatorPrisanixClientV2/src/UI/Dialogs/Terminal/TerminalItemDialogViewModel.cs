@@ -1,10 +1,6 @@
 using FluentValidation;
-using Veltator.Prisanix.ClientV2.Animations.DialogAnimations;
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.Managers;
 using Veltator.Prisanix.ClientV2.Pages.Terminal;
-using Veltator.Prisanix.ClientV2.Validators;
-using Prism.AppModel;
 using Prism.Commands;
 using Prism.Navigation;
 using Prism.Services.Dialogs;

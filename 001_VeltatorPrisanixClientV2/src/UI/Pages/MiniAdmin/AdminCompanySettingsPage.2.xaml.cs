@@ -1,10 +1,6 @@
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-    using Veltator.Prisanix.ClientV2.Common.Interfaces;
-    using Veltator.Prisanix.ClientV2.Common.Logger;
     using Veltator.Prisanix.ClientV2.Models;
-    using Veltator.Prisanix.ClientV2.UI.Renderers.Cells;
-    using Veltator.Prisanix.ClientV2.UI.ViewModels.MiniAdmin;
     using Telerik.XamarinForms.DataControls.ListView;
     using Xamarin.CommunityToolkit.Extensions;
     using Xamarin.Forms;

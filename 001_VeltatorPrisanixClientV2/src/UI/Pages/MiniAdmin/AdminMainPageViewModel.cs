@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Prism.Navigation;
 using Prism.Commands;
-using Prism.AppModel;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Database;
 using CloneExtensions;

@@ -11,10 +11,8 @@ using Acr.UserDialogs;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.UI.Extensions;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
-using Veltator.Prisanix.ClientV2.UI.ViewModels;
 using CloneExtensions;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin

@@ -1,12 +1,8 @@
 using DryIoc;
 using Veltator.Prisanix.ClientV2.Common.Enums;
-using Veltator.Prisanix.ClientV2.Common.Models;
-using Veltator.Prisanix.ClientV2.Database.Abstract;
-using Veltator.Prisanix.ClientV2.Database.Entities;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Mapping;
 using Veltator.Prisanix.ClientV2.Models;
-using Veltator.Prisanix.ClientV2.Services;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
 using Prism.Commands;
 using Prism.Common;

@@ -1,8 +1,5 @@
 using Veltator.Prisanix.ClientV2.Common.Enums;
-using Veltator.Prisanix.ClientV2.Common.StorageInfo;
-using Veltator.Prisanix.ClientV2.Database.Services;
 using Veltator.Prisanix.ClientV2.Models;
-using Veltator.Prisanix.ClientV2.Models.Models.Items;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Navigation;
@@ -12,8 +9,6 @@ using Telerik.XamarinForms.DataControls.ListView.Commands;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using AutoMapper;
-using Veltator.Prisanix.ClientV2.Models.Models.Common;
-using Veltator.Prisanix.ClientV2.UI.ViewModels;
 using Acr.UserDialogs;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin

@@ -1,7 +1,5 @@
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.Database.Services;
 using Veltator.Prisanix.ClientV2.Models;
-using Veltator.Prisanix.ClientV2.UI.ViewModels;
 using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

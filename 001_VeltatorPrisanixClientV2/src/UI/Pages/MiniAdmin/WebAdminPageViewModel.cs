@@ -1,5 +1,3 @@
-using Veltator.Prisanix.ClientV2.UI.Pages.Common;
-using Veltator.Prisanix.ClientV2.UI.Pages.Common.ListPage;
 using Prism.Commands;
 using Prism.Common;
 using Prism.Navigation;

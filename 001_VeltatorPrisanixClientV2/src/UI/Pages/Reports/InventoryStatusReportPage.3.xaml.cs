@@ -1,5 +1,4 @@
 using Veltator.Prisanix.ClientV2.Models;
-using Veltator.Prisanix.ClientV2.UI.ViewModels.Reports;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,17 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Veltator.Prisanix.ClientV2.Api;
-using Veltator.Prisanix.ClientV2.Common.Extensions;
-using Veltator.Prisanix.ClientV2.Common.Providers;
-using Veltator.Prisanix.ClientV2.Common.ViewModels;
 using Veltator.Prisanix.ClientV2.Models;
-using Veltator.Prisanix.ClientV2.Plu;
 using Veltator.Prisanix.ClientV2.Printing;
 using Veltator.Prisanix.ClientV2.Reports;
-using Veltator.Prisanix.ClientV2.Services;
-using Veltator.Prisanix.ClientV2.UI.Pages.ItemManagement;
-using Veltator.Prisanix.ClientV2.UI.Popups.Bill;
-using Veltator.Prisanix.ClientV2.UI.Popups.Plu;
 using Prism.Navigation;
 using Xamarin.CommunityToolkit.Extensions;
 

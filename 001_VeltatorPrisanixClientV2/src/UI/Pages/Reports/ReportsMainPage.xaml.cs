@@ -1,7 +1,6 @@
 using DryIoc;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
-using Veltator.Prisanix.ClientV2.UI.Pages.Settings;
 using Prism;
 using Prism.Events;
 using Xamarin.Forms;

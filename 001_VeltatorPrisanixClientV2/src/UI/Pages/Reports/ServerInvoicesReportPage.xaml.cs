@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.Resources.i18n;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

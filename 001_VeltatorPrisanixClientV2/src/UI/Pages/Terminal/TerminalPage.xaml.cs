@@ -1,6 +1,5 @@
 using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.Events;
-using Veltator.Prisanix.ClientV2.Models.AppEntities;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;

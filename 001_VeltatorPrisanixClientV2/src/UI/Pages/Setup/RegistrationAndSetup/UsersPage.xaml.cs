@@ -5,11 +5,9 @@ using Prism.Navigation;
 using Prism.Ioc;
 using Prism.Services;
 using System.Windows.Input;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.ObjectModel;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
 {

@@ -1,9 +1,6 @@
-using Veltator.Prisanix.ClientV2.Converters;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.UI.Pages.Terminal;
-using Veltator.Prisanix.ClientV2.UI.ViewModels.Terminal;
 using Prism.Navigation;
-using Sharpnado.CollectionView.RenderedViews;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

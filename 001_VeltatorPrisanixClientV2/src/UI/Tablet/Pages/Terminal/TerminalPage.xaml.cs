@@ -1,5 +1,4 @@
 using Veltator.Prisanix.ClientV2.Models;
-using Veltator.Prisanix.ClientV2.UI.Pages.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,0 +1,76 @@
+using System;
+using System.Threading.Tasks;
+using CloneExtensions;
+using FluentValidation;
+using Prism.Commands;
+using Prism.Services.Dialogs;
+
+namespace Veltator.Prisanix.ClientV2.UI
+{
+    /// <summary>
+    /// A mini-admin dialog that saves or deletes the item it is opened with. InitialParameter is
+    /// a copy of the item as it was when the dialog opened.
+    /// </summary>
+    public abstract class AdminDialogViewModelBase<TItem, TValidator> : DialogViewModelBase<TItem, TValidator> where TValidator : IValidator, new()
+    {
+        private bool _isEdit;
+        private string _dialogTitle;
+        private DelegateCommand _saveItemCommand;
+        private DelegateCommand _deleteItemCommand;
+
+        public TItem InitialParameter { get; private set; }
+
+        public bool IsEdit
+        {
+            get => _isEdit;
+            set { _isEdit = value; OnPropertyChanged(); }
+        }
+
+        public string DialogTitle
+        {
+            get => _dialogTitle;
+            set { _dialogTitle = value; OnPropertyChanged(); }
+        }
+
+        public DelegateCommand SaveItemCommand => _saveItemCommand ?? (_saveItemCommand = new DelegateCommand(async () => await ExecuteSaveItem(Parameter), () => !SaveItemCommand.IsActive));
+
+        public DelegateCommand DeleteItemCommand => _deleteItemCommand ?? (_deleteItemCommand = new DelegateCommand(async () => await Execute(DeleteItemCommand, () => DeleteItemInternal(Parameter)), () => !DeleteItemCommand.IsActive));
+
+        public override void OnDialogOpened(IDialogParameters parameters)
+        {
+            base.OnDialogOpened(parameters);
+            InitialParameter = Parameter.GetClone();
+        }
+
+        protected Task ExecuteSaveItem(TItem item) => Execute(SaveItemCommand, () => SaveItemInternal(item));
+
+        /// <summary>
+        /// Runs the action once at a time: the command is inactive until it ends.
+        /// </summary>
+        protected async Task Execute(DelegateCommand command, Func<Task> action)
+        {
+            if (command.IsActive)
+                return;
+
+            command.IsActive = true;
+            command.RaiseCanExecuteChanged();
+            try
+            {
+                await action();
+            }
+            finally
+            {
+                command.IsActive = false;
+                command.RaiseCanExecuteChanged();
+            }
+        }
+
+        protected abstract Task SaveItemInternal(TItem item);
+
+        protected virtual Task SaveItemAlternateInternal(TItem item) => Task.CompletedTask;
+
+        protected abstract Task DeleteItemInternal(TItem item);
+
+        protected abstract Task PopulateItem(TItem item);
+    }
+}
