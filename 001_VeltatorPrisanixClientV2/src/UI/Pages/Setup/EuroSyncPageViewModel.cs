@@ -12,8 +12,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup
 {
     public class EuroSyncPageViewModel : ViewModelBase
     {
-        [NotifyPropertyChanged] public bool IsError { get; set; } = false;
-        [NotifyPropertyChanged] public string ErrorMessage { get; set; }
+        private bool _isError;
+        public bool IsError { get => _isError; set { _isError = value; OnPropertyChanged(); } }
+        private string _errorMessage;
+        public string ErrorMessage { get => _errorMessage; set { _errorMessage = value; OnPropertyChanged(); } }
         protected readonly string _loadingMessage = "Sinkronizacija podataka zbog promjene na Euro...";
 
         private readonly ISynchronization _synchronization;

@@ -11,10 +11,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
 {
     public partial class AdminUserPage : ContentPage
     {
-        public AdminUserPage()
-        {
-            InitializeComponent();
-        }
+        private CustomEntry terminalCode;
+        private CustomEntry posPin;
+        private StackLayout stacklayoutHelperText;
 
         private void InitializeComponent()
         {

@@ -8,14 +8,9 @@ using FluentValidation;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
 {
-    public class CertificatePage : ContentPage
+    public partial class CertificatePage : ContentPage
     {
         private Xamarin.Forms.StackLayout stacklayoutHelperText;
-
-        public CertificatePage()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {

@@ -7,13 +7,9 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PdvWarningPage : ContentPage
 	{
-		public PdvWarningPage ()
-		{
-			InitializeComponent ();
-		}
+		private StackLayout stacklayoutHelperText;
 
 		/// <summary>
 		/// Page-level resources win; otherwise falls back to application resources, whose indexer

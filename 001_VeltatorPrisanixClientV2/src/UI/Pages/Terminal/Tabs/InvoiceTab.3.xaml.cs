@@ -5,18 +5,9 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal.Tabs
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class InvoiceTab : TabViewItem
 	{
 		private CollectionView terminalList;
-
-		/// <summary>
-		/// All paths below bind against the BindingContext inherited from the parent page.
-		/// </summary>
-		public InvoiceTab()
-		{
-			BuildLayout();
-		}
 
 		private void BuildLayout()
 		{

@@ -12,11 +12,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal.Tabs
 {
     public partial class InvoiceTab : TabViewItem
     {
-        public InvoiceTab()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one invoice row: a frame with the item details on the left and a 50-wide column
         /// of delete/edit actions on the right. Every binding without a page prefix resolves

@@ -11,7 +11,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal.Tabs
 {
     public partial class ItemsTab : TabViewItem
     {
-        private sealed partial class ki
+        private sealed partial class ItemTemplateLoader
         {
             /// <summary>
             /// Builds one item card. Each card's binding context is a single sale item, while

@@ -9,6 +9,7 @@ using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
+using EventToCommandBehavior = Prism.Behaviors.EventToCommandBehavior;
 
 namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
 {

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TerminalPage : Xamarin.Forms.ContentPage
     {
         /// <summary>

@@ -4,18 +4,11 @@ using Prism.Navigation;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Veltator.Prisanix.ClientV2.Utilities.Util;
 
 namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TerminalPage : ContentPage
     {
-        public TerminalPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateQuickMenuItemTemplate()
         {
             // This factory runs for each cell it builds, so every row gets its own grid, image and

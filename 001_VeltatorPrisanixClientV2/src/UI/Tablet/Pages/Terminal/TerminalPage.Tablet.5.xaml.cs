@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TerminalPage : ContentPage
     {
         private DataTemplate CreateCategoryItemTemplate()
@@ -18,7 +17,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
                 // The setters below name "categoryLabel" through TargetName, which is looked up in
                 // the grid's own name scope; without this scope and registration the style setters
                 // find no target.
-                var nameScope = new NameScope();
+                INameScope nameScope = new NameScope();
                 NameScope.SetNameScope(grid, nameScope);
 
                 var categoryLabel = new Label { StyleId = "categoryLabel" };
