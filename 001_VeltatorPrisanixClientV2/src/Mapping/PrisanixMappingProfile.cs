@@ -22,6 +22,10 @@ namespace Veltator.Prisanix.ClientV2.Mapping
         /// </summary>
         public PrisanixMappingProfile()
         {
+            // AutoMapper 10 tries every Enumerable method, private ones included, as a source
+            // extension method of each type it reads; on .NET 10 the private MaxInteger<T>
+            // (T : IBinaryInteger<T>) then throws ArgumentException. Only public methods are sources.
+            ShouldMapMethod = method => method.IsPublic;
             #region Database Profiles
             // Tags are ignored and set after mapping. IsSentToServer is ignored, so mapping onto
             // an existing record keeps its upload flag.

@@ -1,4 +1,5 @@
 using FluentValidation;
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.RegistrationAndSetup;
 using Veltator.Prisanix.ClientV2.UI.Renderers;
 using Veltator.Prisanix.ClientV2.Validation;

@@ -1,3 +1,4 @@
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.RegistrationAndSetup;
 using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
