@@ -6,6 +6,7 @@ using Prism.Navigation;
 using Prism.Commands;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Database;
+using Veltator.Prisanix.ClientV2.Helpers;
 using CloneExtensions;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

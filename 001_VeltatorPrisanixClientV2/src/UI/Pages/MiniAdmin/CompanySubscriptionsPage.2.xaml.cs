@@ -8,15 +8,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
     public partial class CompanySubscriptionsPage : ContentPage
     {
-        public CompanySubscriptionsPage()
-        {
-            this.InitializeComponent();
-            // The header is built in code rather than XAML because its columns depend on idiom and
-            // platform at runtime.
-            cllView.HeaderTemplate = new DataTemplate(LoadDataTemplate);
-        }
-
-        private object LoadDataTemplate()
+        private object LoadHeaderTemplate()
         {
             // The phone layout has 4 columns: Predračun, Period and Status share the width
             // equally, and the last one is fixed at 100. The wider layout has 9 columns. Each

@@ -11,7 +11,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin {
         /// when hidden, so the column indexes from ColumnFor must stay within the column string
         /// chosen for the current idiom.
         /// </summary>
-        internal object LoadDataTemplate() {
+        internal object LoadItemTemplate() {
             Grid grid = new Grid();
             // The phone layout has four columns (payment, period, status, button), and the wide
             // layout has nine. Column 7 is the star column, which leaves a gap before the button

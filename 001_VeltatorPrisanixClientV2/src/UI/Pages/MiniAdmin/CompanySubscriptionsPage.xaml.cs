@@ -11,6 +11,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CompanySubscriptionsPage : ContentPage
     {
+        private CompanySubscriptionsPage page;
+
         public CompanySubscriptionsPage()
         {
             InitializeComponent();

@@ -7,7 +7,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
     public partial class LocationsPage : ContentPage
     {
-        private sealed partial class rw
+        private sealed partial class ItemTemplateLoader
         {
             /// <summary>
             /// Builds the row cell for one location item. Phones get two columns where the name

@@ -18,6 +18,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InventoryReportPage : ContentPage
     {
+        private InventoryReportPage page;
+
         /// <summary>
         /// Page is built entirely in code; the view model is wired by Prism's locator, so bindings
         /// like ReportItems, IsBusy and PageSize resolve against it.
@@ -180,7 +182,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 IsLoadOnDemandEnabled = true,
                 LoadOnDemandMode = LoadOnDemandMode.Automatic,
-                SelectionMode = SelectionMode.None,
+                SelectionMode = Telerik.XamarinForms.DataControls.ListView.SelectionMode.None,
                 VerticalScrollBarVisibility = ScrollBarVisibility.Always
             };
             Grid.SetRow(reportListView, 0);
@@ -202,10 +204,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
                 BorderWidth = 1
             };
 
-            reportListView.ItemTemplate = new DataTemplate(() =>
-            {
-                return new InventoryReportItemView();
-            });
+            reportListView.ItemTemplate = LoadDataTemplate();
 
             listGrid.Children.Add(reportListView);
             contentGrid.Children.Add(listGrid);

@@ -7,11 +7,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InventoryStatusReportPage : ContentPage
     {
-        public InventoryStatusReportPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateReportHeaderTemplate()
         {
             // The factory runs per instantiation, so each header gets its own grid.

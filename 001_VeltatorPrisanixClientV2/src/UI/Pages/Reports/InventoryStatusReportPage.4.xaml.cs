@@ -7,18 +7,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
     /// </summary>
     public partial class InventoryStatusReportPage : ContentPage
     {
-        #region Constructors
-
-        /// <summary>
-        /// Create new instance of page.
-        /// </summary>
-        public InventoryStatusReportPage() : base()
-        {
-            InitializeComponent();
-        }
-
-        #endregion
-
         #region Templates
 
         /// <summary>

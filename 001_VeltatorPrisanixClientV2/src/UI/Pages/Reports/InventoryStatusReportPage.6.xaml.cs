@@ -12,10 +12,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 {
     public partial class InventoryStatusReportPage
     {
-        public InventoryStatusReportPage()
-        {
-			InitializeComponent();
-        }
     }
 
 	public class InventoryStatusReportPageViewModel : ViewModelReportBase<InventoryStatus>

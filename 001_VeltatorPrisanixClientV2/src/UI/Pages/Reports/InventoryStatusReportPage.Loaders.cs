@@ -1,0 +1,32 @@
+using Xamarin.Forms;
+
+namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
+{
+    // The names that InitializeComponent (.2) uses and no shipped part declares, mapped onto the
+    // template builders of the other parts: the phone header (.3), the wide header (.4) and the
+    // row (.5).
+    public partial class InventoryStatusReportPage
+    {
+        private InventoryStatusReportPage page;
+
+        private object LoadMobileHeaderTemplate()
+        {
+            return CreateReportHeaderTemplate().CreateContent();
+        }
+
+        private object LoadInventoryStatusHeaderTemplate()
+        {
+            return CreateHeaderTemplate().CreateContent();
+        }
+
+        private object LoadItemTemplate()
+        {
+            return new mi { parentValues = new object[] { this } }.LoadDataTemplate();
+        }
+
+        private sealed partial class mi
+        {
+            internal object[] parentValues;
+        }
+    }
+}
