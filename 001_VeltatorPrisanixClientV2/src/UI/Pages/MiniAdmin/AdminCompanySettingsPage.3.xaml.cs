@@ -15,8 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[XamlFilePath("UI\\Pages\\MiniAdmin\\AdminCompanySettingsPage.xaml")]
 	public partial class AdminCompanySettingsPage:ContentPage { }
 
 	public class AdminCompanySettingsPageViewModel:ViewModelAdminBase<CompanySettingsModel>

@@ -10,15 +10,9 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdminUsersPage : ContentPage
     {
         private AdminUsersPage page;
-
-        public AdminUsersPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the whole layout in code; the NotConverter goes in before any lookup so

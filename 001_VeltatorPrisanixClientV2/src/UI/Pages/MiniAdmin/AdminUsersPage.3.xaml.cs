@@ -6,14 +6,6 @@ using Xamarin.Forms.Xaml;
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin {
     public partial class AdminUsersPage : ContentPage
     {
-	void __InitComponentRuntime ()
-	{
-		// The XAML must be loaded first, because the name "page" exists only after loading and
-		// FindByName would return null before it.
-		Xamarin.Forms.Xaml.Extensions.LoadFromXaml (this, typeof (Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPage));
-		page = Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.ContentPage> (this, "page");
-	}
-	
 	/// <summary>
 	/// Returns the value together with a flag that is true only when both the view model and its
 	/// Parameter are non-null. On failure it returns (null, false), so a null DisplayName can be

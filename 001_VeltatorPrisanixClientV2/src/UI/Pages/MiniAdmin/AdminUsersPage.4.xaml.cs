@@ -6,7 +6,6 @@ using Xamarin.CommunityToolkit.Effects;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AdminUsersPage : ContentPage
 	{
         /// <summary>
@@ -14,7 +13,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
         /// name and locations stack in the wide left column, and the edit button sits in the fixed
         /// 40-unit right column.
         /// </summary>
-        private sealed class UserItemTemplate
+        private sealed partial class UserItemTemplate
         {
             internal object LoadDataTemplate()
             {

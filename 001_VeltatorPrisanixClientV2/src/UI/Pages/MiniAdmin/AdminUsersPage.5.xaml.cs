@@ -17,7 +17,6 @@ using CloneExtensions;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdminUsersPage : ContentPage
     {
     }

@@ -11,7 +11,6 @@ using TelerikListView = Telerik.XamarinForms.DataControls.ListView;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CategoryPage : ContentPage
     {
         /// <summary>

@@ -13,14 +13,8 @@ using Acr.UserDialogs;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class CategoryPage : ContentPage
 	{
-		public CategoryPage()
-		{
-			InitializeComponent();
-		}
-
 		private object LoadHeaderTemplate()
 		{
 			bool isPhone = Device.Idiom == TargetIdiom.Phone;

@@ -8,7 +8,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
 	public partial class CategoryPage : ContentPage
 	{
-		private sealed partial class CategoryCellTemplate
+		private sealed partial class ItemTemplateLoader
 		{
 			internal object LoadDataTemplate()
 			{

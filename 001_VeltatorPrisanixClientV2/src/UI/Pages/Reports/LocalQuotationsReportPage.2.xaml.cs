@@ -5,6 +5,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 {
     public partial class LocalQuotationsReportPage : ContentPage
     {
+        private LocalQuotationsReportPage page;
+        private CustomEntry sbSearch;
+        private ImageButton clearSearchButton;
+
         private void UpdateSearchDelay()
         {
             SearchDelay = _applicationManager.LocalAppSettings.SearchDelay;
@@ -56,6 +60,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             itemsView.SetBinding(ItemsView.ItemsSourceProperty, "ReportItems", BindingMode.TwoWay);
             itemsView.SetBinding(ItemsView.RemainingItemsThresholdProperty, "PageSize");
             itemsView.SetBinding(ItemsView.RemainingItemsThresholdReachedCommandProperty, "LoadItemsCommand");
+            itemsView.ItemTemplate = LoadDataTemplate();
 
             var refreshView = new RefreshView
             {

@@ -4,12 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SaleSummaryByItemReportPage : ContentPage {
-		public SaleSummaryByItemReportPage() {
-			InitializeComponent();
-		}
-
 		/// <summary>
 		/// The factory runs once per realized cell, so each row gets its own grid and labels.
 		/// </summary>

@@ -86,5 +86,11 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             CanClearSearch = false;
         }
 
+        void RefreshView_Refreshing(object sender, EventArgs e)
+        {
+            // A pull on the list runs the current search again from the first page.
+            _viewModel.ExecuteSearchInvoices(sbSearch.Text);
+        }
+
     }
 }
