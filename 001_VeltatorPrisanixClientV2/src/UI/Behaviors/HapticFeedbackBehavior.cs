@@ -10,5 +10,15 @@ namespace Veltator.Prisanix.ClientV2.UI.Behaviors
     {
         public static readonly BindableProperty HapticFeedbackOnPressProperty =
             BindableProperty.CreateAttached("HapticFeedbackOnPress", typeof(bool), typeof(HapticFeedbackBehavior), false);
+
+        public static bool GetHapticFeedbackOnPress(BindableObject view)
+        {
+            return (bool)view.GetValue(HapticFeedbackOnPressProperty);
+        }
+
+        public static void SetHapticFeedbackOnPress(BindableObject view, bool value)
+        {
+            view.SetValue(HapticFeedbackOnPressProperty, value);
+        }
     }
 }

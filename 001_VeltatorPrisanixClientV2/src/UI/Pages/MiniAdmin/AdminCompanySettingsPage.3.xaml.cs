@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using FluentValidation;
 using Veltator.Prisanix.ClientV2.Common;
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;

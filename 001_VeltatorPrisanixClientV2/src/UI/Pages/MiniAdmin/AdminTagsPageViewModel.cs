@@ -1,3 +1,4 @@
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Prism.Navigation;

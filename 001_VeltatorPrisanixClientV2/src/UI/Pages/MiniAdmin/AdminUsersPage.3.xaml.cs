@@ -80,16 +80,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin {
 		return default(System.ValueTuple<string, bool>);
 	}
 	
-	static void SetEmptyListMessage (Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPageViewModel xamlItem, string value)
-	{
-		Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPageViewModel context124;
-		if ((xamlItem != null)) {
-			context124 = ((Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPageViewModel)(xamlItem));
-				context124.EmptyListMessage = (string)value;
-				return;
-		}
-	}
-	
 	static object EmptyListMessageChangedSource (Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPageViewModel xamlItem)
 	{
 		return ((object)(xamlItem));
@@ -118,20 +108,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin {
 				return new System.ValueTuple<System.Collections.ObjectModel.ObservableCollection<Veltator.Prisanix.ClientV2.Models.UserWithLocationsModel>, bool>((context124.AdminItems), true);
 		}
 		return default(System.ValueTuple<System.Collections.ObjectModel.ObservableCollection<Veltator.Prisanix.ClientV2.Models.UserWithLocationsModel>, bool>);
-	}
-	
-	/// <summary>
-	/// Replaces the whole collection reference. Changes inside the existing ObservableCollection
-	/// notify on their own and do not pass through here.
-	/// </summary>
-	static void SetAdminItems (Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPageViewModel xamlItem, System.Collections.ObjectModel.ObservableCollection<Veltator.Prisanix.ClientV2.Models.UserWithLocationsModel> value)
-	{
-		Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPageViewModel context124;
-		if ((xamlItem != null)) {
-			context124 = ((Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPageViewModel)(xamlItem));
-				context124.AdminItems = (System.Collections.ObjectModel.ObservableCollection<Veltator.Prisanix.ClientV2.Models.UserWithLocationsModel>)value;
-				return;
-		}
 	}
 	
 	static object AdminItemsChangedSource (Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin.AdminUsersPageViewModel xamlItem)

@@ -13,7 +13,6 @@ using Prism.Commands;
 using Veltator.Prisanix.ClientV2.Printing;
 using Veltator.Prisanix.ClientV2.Reports;
 using Xamarin.Essentials;
-using static Veltator.Prisanix.ClientV2.Common.Constants.BpgConstants;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 {
