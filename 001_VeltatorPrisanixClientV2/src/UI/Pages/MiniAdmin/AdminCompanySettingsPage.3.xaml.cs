@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using FluentValidation;
 using Veltator.Prisanix.ClientV2.Common;
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
@@ -15,8 +16,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[XamlFilePath("UI\\Pages\\MiniAdmin\\AdminCompanySettingsPage.xaml")]
 	public partial class AdminCompanySettingsPage:ContentPage { }
 
 	public class AdminCompanySettingsPageViewModel:ViewModelAdminBase<CompanySettingsModel>
