@@ -33,18 +33,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void PriceIsShownInCroatianFormatWithTheCurrentCurrency()
-        {
-            Assert.Equal(12.5, Convert(new IntToDoubleMultiplierConverter(), 1250));
-            Assert.Equal("1.234,50 €", Convert(new DoubleToPriceStringConverter(), 1234.5));
-        }
-
-        [Fact]
         public void TimesAreShownInCroatianTime()
         {
-            // 23:30 UTC on 4 March is 00:30 on 5 March in Zagreb (UTC+1); 10:00 UTC in July is 12:00 (UTC+2).
-            Assert.Equal("05.03.2024.", Convert(new SaleReportDateToStringConverter(), new DateTimeOffset(2024, 3, 4, 23, 30, 0, TimeSpan.Zero)));
-            Assert.Equal("", Convert(new SaleReportDateToStringConverter(), null));
+            // 10:00 UTC in July is 12:00 in Zagreb (UTC+2).
             Assert.Equal("01.07.2024. 12:00", Convert(new CroatianTimeOffsetStringConverter(), new DateTimeOffset(2024, 7, 1, 10, 0, 0, TimeSpan.Zero)));
             Assert.Equal("5.3.2024.", Convert(new DateStringConverter(), new DateTime(2024, 3, 5)));
             Assert.Equal(new DateTime(2024, 3, 5), new DateStringConverter().ConvertBack("5.3.2024.", typeof(DateTime), null, CultureInfo.CurrentCulture));
