@@ -1,4 +1,5 @@
 using FluentValidation;
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.RegistrationAndSetup;
 using Veltator.Prisanix.ClientV2.UI.Renderers;
 using Veltator.Prisanix.ClientV2.Validation;
@@ -11,10 +12,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
 {
     public partial class AdminUserPage : ContentPage
     {
-        public AdminUserPage()
-        {
-            InitializeComponent();
-        }
+        private CustomEntry terminalCode;
+        private CustomEntry posPin;
+        private StackLayout stacklayoutHelperText;
 
         private void InitializeComponent()
         {

@@ -1,3 +1,4 @@
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.RegistrationAndSetup;
 using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
@@ -8,14 +9,9 @@ using FluentValidation;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
 {
-    public class CertificatePage : ContentPage
+    public partial class CertificatePage : ContentPage
     {
         private Xamarin.Forms.StackLayout stacklayoutHelperText;
-
-        public CertificatePage()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
