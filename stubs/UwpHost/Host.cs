@@ -1,0 +1,226 @@
+// Stand-in for 006's App.OnLaunched and MainPage, the UWP head that starts the Forms application:
+// culture hr-HR, the headless Forms platform, the App with 006's platform initializer and the
+// platform services that 006 can't build here, the 30 s sync timer, the first window size, the
+// restart and the close request. The Driver it returns is the screen and the keyboard.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Acr.UserDialogs;
+using DryIoc;
+using Plugin.FilePicker;
+using Prism;
+using Prism.Events;
+using Prism.Ioc;
+using Veltator.Prisanix.ClientV2;
+using Veltator.Prisanix.ClientV2.Common;
+using Veltator.Prisanix.ClientV2.Events;
+using Veltator.Prisanix.ClientV2.Helpers;
+using Veltator.Prisanix.ClientV2.Printing;
+using Veltator.Prisanix.ClientV2.Sync;
+using Veltator.Prisanix.ClientV2.Uwp.Services;
+using Veltator.Prisanix.ClientV2.UWP;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace UwpHost
+{
+    public static class Host
+    {
+        public const string DataDirVariable = "PRISANIX_DATA_DIR";
+
+        public static readonly Size WindowSize = new Size(1366, 768);
+
+        /// <summary>
+        /// Starts the app on the data folder: the one given, else PRISANIX_DATA_DIR, else a folder
+        /// under the user's local application data. The app finds it in PRISANIX_DATA_DIR.
+        /// </summary>
+        public static Driver Start(string dataDir = null)
+        {
+            dataDir = dataDir ?? Environment.GetEnvironmentVariable(DataDirVariable)
+                ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Veltator.Prisanix.ClientV2");
+            Directory.CreateDirectory(dataDir);
+            Environment.SetEnvironmentVariable(DataDirVariable, dataDir);
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("hr-HR");
+            return new Driver(dataDir);
+        }
+    }
+
+    public sealed partial class Driver
+    {
+        private readonly UiThread _ui = new UiThread();
+        private readonly FormsPlatform _platform;
+        private readonly List<object> _requests = new List<object>();
+        private readonly Timer _syncTimer;
+        private List<Page> _shown = new List<Page>();
+
+        internal Driver(string dataDir)
+        {
+            DataDir = dataDir;
+            _platform = new FormsPlatform(_ui, Host.WindowSize, () => _ui.Post(_ => Exit(), null));
+            _ui.Unhandled += ex => { Errors.Add(ex); Console.Error.WriteLine(ex); };
+            _ui.Emptied += ShowPages;
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, request) => AddRequest(request));
+            MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, request) => AddRequest(request));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, request) => AddRequest(request));
+            CrossFilePicker.PickPath = types => AddRequest(new FileRequest { Types = types }).Result.Task;
+            _ui.Invoke(Launch);
+            _syncTimer = new Timer(_ => _ui.Post(__ => Sync(), null), null, 30000, 30000);
+        }
+
+        public string DataDir { get; }
+
+        public bool Exited { get; private set; }
+
+        /// <summary>
+        /// The exceptions that escaped to the UI thread (UWP's UnhandledException).
+        /// </summary>
+        public List<Exception> Errors { get; } = new List<Exception>();
+
+        public T Resolve<T>()
+        {
+            return App.AppContainer.Resolve<T>();
+        }
+
+        /// <summary>
+        /// Runs the function on the UI thread, for a test that reads or changes the app directly.
+        /// </summary>
+        public T OnUi<T>(Func<T> function)
+        {
+            return _ui.Invoke(function);
+        }
+
+        /// <summary>
+        /// Asks the app to close as the window's close button does (006's App_CloseRequested):
+        /// the app may keep running (HandleApplicationExitAsync answers true) or ask first.
+        /// </summary>
+        public bool Close()
+        {
+            WaitIdle();
+            _ui.Post(async _ =>
+            {
+                if (!await Resolve<IApplicationManager>().HandleApplicationExitAsync())
+                    Exit();
+            }, null);
+            WaitIdle();
+            return Exited;
+        }
+
+        private bool Launch()
+        {
+            var app = new App(new PlatformInitializer());
+            app.SendStart();
+            var events = Resolve<IEventAggregator>();
+            events.GetEvent<AppRestartEvent>().Subscribe(() => _ui.Post(_ => Launch(), null));
+            events.GetEvent<WindowSizeChangedEvent>().Publish(new WindowSize(Host.WindowSize.Width, Host.WindowSize.Height));
+            return true;
+        }
+
+        /// <summary>
+        /// The sync timer's tick (006's TimerSync_Tick); sync arrives with its own issue.
+        /// </summary>
+        private void Sync()
+        {
+            ISynchronization sync;
+            try
+            {
+                sync = Resolve<ISynchronization>();
+            }
+            catch (ContainerException)
+            {
+                return;
+            }
+            if (sync.IsBackgroundSyncAllowed)
+                sync.Sync();
+        }
+
+        private void Exit()
+        {
+            if (Exited)
+                return;
+            Exited = true;
+            _syncTimer.Dispose();
+            _platform.Stop();
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+            _ui.Stop();
+        }
+
+        private T AddRequest<T>(T request)
+        {
+            lock (_requests)
+                _requests.Add(request);
+            return request;
+        }
+
+        /// <summary>
+        /// What the UWP platform does for the pages it shows, each time the UI thread has run out
+        /// of work: every element on them is enabled (so that pending alerts are sent), the pages
+        /// are laid out in the window, and Appearing and Disappearing follow what is shown.
+        /// </summary>
+        private void ShowPages()
+        {
+            var mainPage = Application.Current?.MainPage;
+            if (mainPage == null)
+                return;
+            var roots = new[] { mainPage }.Concat(mainPage.Navigation.ModalStack).ToList();
+            foreach (var root in roots)
+            {
+                Enable(root);
+                if (root.Bounds.Size != Host.WindowSize)
+                    root.Layout(new Rectangle(Point.Zero, Host.WindowSize));
+            }
+            var shown = Shown(roots.Last()).ToList();
+            _shown.Except(shown).Reverse().ToList().ForEach(page => page.SendDisappearing());
+            shown.Except(_shown).ToList().ForEach(page => page.SendAppearing());
+            _shown = shown;
+        }
+
+        private void Enable(Element element)
+        {
+            if (element is VisualElement visual && !visual.IsPlatformEnabled)
+            {
+                visual.IsPlatformEnabled = true;
+                visual.FocusChangeRequested += (s, e) => { SetFocus(e.Focus ? visual : null); e.Result = true; };
+            }
+            foreach (var child in Children(element))
+                Enable(child);
+        }
+
+        /// <summary>
+        /// The page and the pages shown in it; a flyout page shows its flyout beside the detail,
+        /// as on a desktop.
+        /// </summary>
+        private static IEnumerable<Page> Shown(Page page)
+        {
+            var inner = page is NavigationPage navigationPage ? new[] { navigationPage.CurrentPage }
+                : page is FlyoutPage flyoutPage ? new[] { flyoutPage.Flyout, flyoutPage.Detail }
+                : page is TabbedPage tabbedPage ? new[] { tabbedPage.CurrentPage }
+                : new Page[0];
+            return new[] { page }.Concat(inner.Where(p => p != null).SelectMany(Shown));
+        }
+
+        private class PlatformInitializer : IPlatformInitializer
+        {
+            public void RegisterTypes(IContainerRegistry containerRegistry)
+            {
+                new UwpInitializer().RegisterTypes(containerRegistry);
+                containerRegistry.RegisterSingleton<IPrintService, PrintService>();
+                containerRegistry.RegisterSingleton<IVersionService, VersionService>();
+                containerRegistry.RegisterSingleton<IMigrationService, MigrationService>();
+                containerRegistry.RegisterSingleton<IKeyboardHelperService, KeyboardHelperService>();
+                containerRegistry.RegisterSingleton<IToastService, ToastService>();
+                containerRegistry.RegisterSingleton<ISystemService, SystemService>();
+            }
+        }
+
+        private class FileRequest
+        {
+            public string[] Types;
+            public readonly System.Threading.Tasks.TaskCompletionSource<string> Result = new System.Threading.Tasks.TaskCompletionSource<string>();
+        }
+    }
+}
