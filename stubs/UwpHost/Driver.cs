@@ -142,7 +142,7 @@ namespace UwpHost
                         sheet.SetResult(choice ?? throw Keep(request, "Answer one of the choices"));
                         break;
                 }
-            });
+            }, true);
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace UwpHost
         /// </summary>
         public void Pick(string path)
         {
-            Act(() => TakeRequest<FileRequest>(r => r is FileRequest).Result.SetResult(string.IsNullOrEmpty(path) ? null : path));
+            Act(() => TakeRequest<FileRequest>(r => r is FileRequest).Result.SetResult(string.IsNullOrEmpty(path) ? null : path), true);
         }
 
         /// <summary>
@@ -190,9 +190,14 @@ namespace UwpHost
             return Show();
         }
 
-        private void Act(Action action)
+        /// <summary>
+        /// An open alert, prompt or picker holds the screen until it is answered.
+        /// </summary>
+        private void Act(Action action, bool answers = false)
         {
             WaitIdle();
+            if (!answers && _requests.Count > 0)
+                throw new InvalidOperationException("Answer first: " + Describe(_requests[0]));
             _ui.Invoke(() => { action(); return true; });
             WaitIdle();
         }
@@ -258,7 +263,8 @@ namespace UwpHost
 
         private Exception Keep(object request, string message)
         {
-            AddRequest(request);
+            lock (_requests)
+                _requests.Insert(0, request);
             return new InvalidOperationException(message);
         }
 
@@ -431,7 +437,7 @@ namespace UwpHost
                 case InputView input:
                     return $"Editor \"{input.Text}\"{disabled}";
                 case Picker picker:
-                    return $"Picker \"{picker.SelectedItem}\" {{{string.Join("|", picker.Items)}}}{disabled}";
+                    return $"Picker \"{(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "")}\" {{{string.Join("|", picker.Items)}}}{disabled}";
                 case DatePicker datePicker:
                     return $"DatePicker {datePicker.Date:d}{disabled}";
                 case CheckBox checkBox:

@@ -48,7 +48,7 @@ namespace UwpHost
         }
     }
 
-    public sealed partial class Driver
+    public sealed partial class Driver : IDisposable
     {
         private readonly UiThread _ui = new UiThread();
         private readonly FormsPlatform _platform;
@@ -106,6 +106,14 @@ namespace UwpHost
             }, null);
             WaitIdle();
             return Exited;
+        }
+
+        /// <summary>
+        /// Ends the app without asking, as ending its process does.
+        /// </summary>
+        public void Dispose()
+        {
+            Exit();
         }
 
         private bool Launch()
