@@ -319,7 +319,7 @@ namespace UwpHost
                 if (element is Button button)
                     yield return (element, button.Text, button.SendClicked);
                 else if (element is ImageButton imageButton)
-                    yield return (element, null, imageButton.SendClicked);
+                    yield return (element, (imageButton.Source as FileImageSource)?.File, imageButton.SendClicked);
                 else if (element is CheckBox checkBox)
                     yield return (element, null, () => checkBox.SetValueFromRenderer(CheckBox.IsCheckedProperty, !checkBox.IsChecked));
                 else if (element is Switch toggle)
