@@ -47,8 +47,8 @@ namespace UwpHost
         public string Show()
         {
             WaitIdle();
-            if (Exited)
-                return "(closed)";
+            if (Exited || Application.Current?.MainPage == null)
+                return Exited ? "(closed)" : "(no page)";
             return _ui.Invoke(() =>
             {
                 var text = new StringBuilder();
@@ -196,6 +196,8 @@ namespace UwpHost
         private void Act(Action action, bool answers = false)
         {
             WaitIdle();
+            if (Exited)
+                throw new InvalidOperationException("The app is closed");
             if (!answers && _requests.Count > 0)
                 throw new InvalidOperationException("Answer first: " + Describe(_requests[0]));
             _ui.Invoke(() => { action(); return true; });

@@ -14,6 +14,7 @@ namespace UwpHost
         private readonly Thread _thread;
         private int _queued;
         private int _operations;
+        private bool _stopped;
 
         public UiThread()
         {
@@ -99,9 +100,13 @@ namespace UwpHost
             return result.Task.GetAwaiter().GetResult();
         }
 
+        /// <summary>
+        /// The thread ends after the work posted so far; what is posted later (a late timer or
+        /// continuation) is never run.
+        /// </summary>
         public void Stop()
         {
-            _queue.CompleteAdding();
+            Post(_ => _stopped = true, null);
         }
 
         private void Run()
@@ -112,6 +117,8 @@ namespace UwpHost
                 Guard(action);
                 if (Interlocked.Decrement(ref _queued) == 0)
                     Guard(() => Emptied?.Invoke());
+                if (_stopped)
+                    return;
             }
         }
 
