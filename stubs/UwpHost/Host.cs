@@ -127,7 +127,8 @@ namespace UwpHost
         }
 
         /// <summary>
-        /// The sync timer's tick (006's TimerSync_Tick); sync arrives with its own issue.
+        /// The sync timer's tick (006's TimerSync_Tick); nothing runs while no ISynchronization
+        /// is registered.
         /// </summary>
         private void Sync()
         {
