@@ -305,7 +305,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
       }
 
       if (page != null)
-        Log.Warning("Warning", $"An Unknown Page type {page.GetType()} was found walk walking the Navigation Stack. This is not supported by the DialogService");
+        Xamarin.Forms.Internals.Log.Warning("Warning", $"An Unknown Page type {page.GetType()} was found walk walking the Navigation Stack. This is not supported by the DialogService");
 
       return null;
     }

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Dialogs
 {
-	[Xamarin.Forms.Xaml.XamlFilePath("UI\\Dialogs\\MissingRegistrationConfirmationDialog.xaml")]
 	public partial class MissingRegistrationConfirmationDialog : Xamarin.Forms.StackLayout
 	{	
 		public MissingRegistrationConfirmationDialog ()

@@ -11,17 +11,9 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdminCertificateDialog : AbsoluteLayout
     {
-        /// <summary>
-        /// Parameterless constructor; every control is built in code and bound by path, so its view
-        /// model must expose Parameter, ValidationErrors and the bound command names.
-        /// </summary>
-        AdminCertificateDialog()
-		{
-			InitializeComponent();
-		}
+        private CustomEntry cePassword;
 
         /// <summary>
         /// Resource keys must exist in application resources or the cast throws; Android and UWP

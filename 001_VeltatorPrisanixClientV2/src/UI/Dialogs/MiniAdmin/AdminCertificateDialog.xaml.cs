@@ -12,7 +12,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     [XamlFilePath("UI\\Dialogs\\MiniAdmin\\AdminCertificateDialog.xaml")]
-    public partial class AdminCertificateDialog : AbsoluteLayout
+    public partial class AdminCertificateDialog : AbsoluteLayout, IDialogAware
     {
         SubscriptionToken _performFocusToken;
         AdminCertificateDialogViewModel _viewModel;

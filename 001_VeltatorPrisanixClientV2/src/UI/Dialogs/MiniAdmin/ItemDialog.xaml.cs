@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
 {
-    public partial class ItemDialog
+    public partial class ItemDialog : AbsoluteLayout
     {
         /// <summary>
         /// Builds one row per item part: name, quantity, unit, then a fixed 30-unit delete column.

@@ -1,4 +1,3 @@
-using Prism.Services.Dialogs;
 using System.Collections.Generic;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
@@ -6,10 +5,12 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 {
-    public partial class InvoiceOptionsDialog : AbsoluteLayout, IDialogAware
+    public partial class InvoiceOptionsDialog : AbsoluteLayout
     {
         private sealed partial class TagItemTemplate
         {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one row: a borderless RadBorder wrapping a label whose Name text highlights
             /// the current search text.

@@ -77,7 +77,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
                 {
                     ItemSpacing = 0d
                 },
-                ItemTemplate = new DataTemplate(LoadDataTemplate)
+                ItemTemplate = new DataTemplate(LoadNotificationTemplate)
             };
             notifications.SetBinding(ItemsView.ItemsSourceProperty, "ActiveNotifications");
 

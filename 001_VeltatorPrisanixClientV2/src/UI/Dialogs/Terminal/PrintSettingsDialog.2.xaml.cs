@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PrintSettingsDialog : AbsoluteLayout
     {
         /// <summary>

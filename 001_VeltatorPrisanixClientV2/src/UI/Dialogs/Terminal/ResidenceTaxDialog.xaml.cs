@@ -1,16 +1,17 @@
 using System;
 using System.Collections.Generic;
-using Prism.Services.Dialogs;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Input.NumericInput;
 namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 {
-	public partial class ResidenceTaxDialog: AbsoluteLayout, IDialogAware
+	public partial class ResidenceTaxDialog: AbsoluteLayout
 	{
 		private sealed partial class abi: object
 		{
+			internal object[] parentValues;
+
 			internal object LoadDataTemplate()
 			{
 				Grid grid = new Grid();

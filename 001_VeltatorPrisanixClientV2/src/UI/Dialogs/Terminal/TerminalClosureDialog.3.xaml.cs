@@ -7,11 +7,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 {
     public partial class TerminalClosureDialog : AbsoluteLayout
     {
-        public TerminalClosureDialog()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateTaxRowTemplate()
         {
             // The factory runs once for each row the list creates, so each row gets its own labels
