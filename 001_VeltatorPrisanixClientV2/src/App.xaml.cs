@@ -9,6 +9,12 @@ using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Log;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
+using Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin;
+using Veltator.Prisanix.ClientV2.UI.Pages.Reports;
+using Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login;
+using Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup;
 using Veltator.Prisanix.ClientV2.UI.Pages.Setup;
 using Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Setup;
 using Xamarin.Forms;
@@ -17,7 +23,7 @@ namespace Veltator.Prisanix.ClientV2
 {
     /// <summary>
     /// The shared application: registers the services, pages and dialogs, prepares the local
-    /// database and opens the first page. The data folder is PRISANIX_DATA_DIR, or Prisanix under
+    /// database and opens the first page. The data folder is PRISANIX_DATA_DIR, or one under
     /// the user's local application data.
     /// </summary>
     public partial class App : PrismApplication
@@ -31,7 +37,7 @@ namespace Veltator.Prisanix.ClientV2
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             var dataFolder = Environment.GetEnvironmentVariable("PRISANIX_DATA_DIR")
-                ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Prisanix");
+                ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Veltator.Prisanix.ClientV2");
             Directory.CreateDirectory(dataFolder);
             containerRegistry.RegisterInstance<IDatabaseConfig>(new DatabaseConfig
             {
@@ -50,6 +56,28 @@ namespace Veltator.Prisanix.ClientV2
 
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<WelcomeScreenPage, WelcomeScreenPageViewModel>();
+            containerRegistry.RegisterForNavigation<EuroSyncPage>();
+            containerRegistry.RegisterForNavigation<PdvWarningPage>();
+            containerRegistry.RegisterForNavigation<UsersPage>();
+            containerRegistry.RegisterForNavigation<FinalSuccessPage>();
+            containerRegistry.RegisterForNavigation<LocationAndTerminalSelectionPage>();
+            containerRegistry.RegisterForNavigation<AdminMainPage>();
+            containerRegistry.RegisterForNavigation<CompanySubscriptionsPage>();
+            containerRegistry.RegisterForNavigation<LocationsPage>();
+            containerRegistry.RegisterForNavigation<ReportsMainPage>();
+            containerRegistry.RegisterForNavigation<InventoryReportPage>();
+            containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
+            containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
+
+            containerRegistry.RegisterDialog<AlertDialog>(nameof(AlertDialog));
+            containerRegistry.RegisterDialog<MissingRegistrationConfirmationDialog>(nameof(MissingRegistrationConfirmationDialog));
+            containerRegistry.RegisterDialog<AdvancedOptionsDialog>(nameof(AdvancedOptionsDialog));
+            containerRegistry.RegisterDialog<DebugDialog>(nameof(DebugDialog));
+            containerRegistry.RegisterDialog<NumberInputAndroidDialog>(nameof(NumberInputAndroidDialog));
+            containerRegistry.RegisterDialog<PayCekPaymentStatusDialog>(nameof(PayCekPaymentStatusDialog));
+            containerRegistry.RegisterDialog<NotificationListDialog>(nameof(NotificationListDialog));
+            containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
+            containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
         }
 
         protected override async void OnInitialized()
