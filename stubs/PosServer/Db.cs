@@ -71,8 +71,8 @@ namespace PosServer
 
     public class Lookup
     {
-        [PrimaryKey, AutoIncrement] public int RowID { get; set; }
-        public string Kind { get; set; }
+        [PrimaryKey, AutoIncrement, JsonIgnore] public int RowID { get; set; }
+        [JsonIgnore] public string Kind { get; set; }
         public int ID { get; set; }
         public string Name { get; set; }
     }

@@ -5,6 +5,7 @@
 using System;
 using System.IO;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -30,12 +31,15 @@ namespace PosServer
         }
 
         /// <summary>
-        /// The address and the data folder come from appsettings.json, overridden by the
-        /// environment (ASPNETCORE_URLS, PRISANIX_SERVER_DATA_DIR) and the command line.
+        /// The address and the data folder come from appsettings.json (DefaultUrls,
+        /// PRISANIX_SERVER_DATA_DIR), overridden by the environment (ASPNETCORE_URLS,
+        /// PRISANIX_SERVER_DATA_DIR) and the command line (--urls, --PRISANIX_SERVER_DATA_DIR).
         /// </summary>
         public static WebApplication Start(string[] args)
         {
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+            if (builder.Configuration["urls"] == null)
+                builder.WebHost.UseUrls(builder.Configuration["DefaultUrls"]);
             builder.Services.ConfigureHttpJsonOptions(options => options.SerializerOptions.PropertyNamingPolicy = null);
             var dataDir = Path.Combine(builder.Environment.ContentRootPath, builder.Configuration["PRISANIX_SERVER_DATA_DIR"]);
             Directory.CreateDirectory(dataDir);
