@@ -5,6 +5,7 @@ using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
+using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Log;
@@ -51,6 +52,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterSingleton<IApplicationManager, ApplicationManager>();
             containerRegistry.RegisterSingleton<ISettings, Settings>();
             containerRegistry.RegisterSingleton<ILogService, LogService>();
+            containerRegistry.RegisterSingleton<IPosClient, PosClient>();
             containerRegistry.RegisterSingleton<ISpecialOfferManager, SpecialOfferManager>();
             containerRegistry.RegisterSingleton<IDialogService, DialogDrawerService>();
 
