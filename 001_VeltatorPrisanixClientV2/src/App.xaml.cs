@@ -71,6 +71,10 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
             containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
 
+            // Issue 7, login and demo.
+            containerRegistry.RegisterForNavigation<LoginPage>();
+            containerRegistry.RegisterForNavigation<DemoPage>();
+
             containerRegistry.RegisterDialog<AlertDialog>(nameof(AlertDialog));
             containerRegistry.RegisterDialog<MissingRegistrationConfirmationDialog>(nameof(MissingRegistrationConfirmationDialog));
             containerRegistry.RegisterDialog<AdvancedOptionsDialog>(nameof(AdvancedOptionsDialog));

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using UwpHost;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Models.Database;
+using Xunit;
+
+namespace Veltator.Prisanix.ClientV2.Tests
+{
+    /// <summary>
+    /// Jobs 6, 7 and 8 from the Welcome page against the server stand-in: logging in to a company
+    /// the server holds and binding this device to one of its terminals, and a new demo company.
+    /// </summary>
+    public class LoginTests : IDisposable
+    {
+        private readonly string _folder = Directory.CreateTempSubdirectory("prisanix-login").FullName;
+        private readonly WebApplication _server;
+        private readonly PosServer.Db _db;
+
+        public LoginTests()
+        {
+            _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
+            _db = _server.Services.GetRequiredService<PosServer.Db>();
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", null);
+            _server.DisposeAsync().AsTask().Wait();
+            _db.Close();
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void Login_then_the_chosen_terminal_is_bound_to_this_device()
+        {
+            var registered = new PosClient(new AppConfiguration { ApiBaseAddress = _server.Urls.First() }, null).RegistrationAndSetupAsync(new RegistrationAndSetupData
+            {
+                Company = new CompanyRegistrationData { Name = "Tvrtka d.o.o.", OIB = "69696969694", Address = "Vukovarska 5", City = "Split", ZipCode = "21000" },
+                Administrator = new UserRegistrationData { Name = "Ana Anić", Email = "ana@tvrtka.hr", Password = "tajna123", PosPin = "1111" },
+                Location = new LocationRegistrationData { Name = "Dućan", Code = "1", ZipCode = "21000", City = "Split" },
+                Terminal = new TerminalRegistrationData { Name = "Blagajna 1", Code = 1 }
+            }).Result;
+            lock (_db)
+            {
+                var company = _db.Company(registered.CompanyID.Value);
+                company.IsConfirmed = true;
+                _db.Update(company);
+            }
+
+            using var driver = Host.Start(Path.Combine(_folder, "client"));
+            driver.Tap("Prijava");
+            driver.Type("OIB", "69696969694");
+            driver.Type("Korisničko ime", "ana@tvrtka.hr");
+            driver.Type("Lozinka", "kriva");
+            driver.Tap("Prijava");
+            Assert.Contains("Neispravan OIB, korisničko ime ili lozinka.", driver.Show());
+            driver.Answer("U redu");
+
+            driver.Type("Lozinka", "tajna123");
+            driver.Key("Enter");
+            driver.Type("Poslovni prostor", "Dućan");
+            driver.Type("Prisanix", "Blagajna 1");
+            driver.Tap("Nastavi");
+
+            var registration = driver.Resolve<ISettings>().Registration;
+            Assert.Equal(registered.TerminalID, registration.TerminalID);
+            var device = _db.Find<PosServer.Device>(registration.RegistrationKey);
+            Assert.Equal((registration.CompanyID, registration.LocationID, registration.TerminalID, (int)ClientType.WindowsXamarinClientV2), (device.CompanyID, device.LocationID, device.TerminalID, device.ClientType));
+            Assert.Empty(driver.Errors);
+        }
+
+        [Fact]
+        public void Demo_registers_this_device_in_a_new_demo_company()
+        {
+            using var driver = Host.Start(Path.Combine(_folder, "client"));
+            driver.Tap("Demo");
+            driver.Type("Demo poslovni prostor", "Trgovina");
+            driver.Tap("Nastavi");
+
+            var registration = driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<Registration>().Single();
+            var company = _db.Company(registration.CompanyID);
+            Assert.True(company.IsDemo && !company.IsDemoTemplate);
+            Assert.Equal("Trgovina", _db.Find<Location>(registration.LocationID).Name);
+            Assert.NotNull(_db.Find<PosServer.Device>(registration.RegistrationKey));
+            Assert.Empty(driver.Errors);
+        }
+    }
+}
