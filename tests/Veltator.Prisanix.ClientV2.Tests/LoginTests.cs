@@ -55,6 +55,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
 
             using var driver = Host.Start(Path.Combine(_folder, "client"));
             driver.Tap("Prijava");
+            driver.Type("OIB", "69696969695");
+            driver.Tap("Prijava");
+            Assert.Contains("OIB nije valjan!", driver.Show());
             driver.Type("OIB", "69696969694");
             driver.Type("Korisničko ime", "ana@tvrtka.hr");
             driver.Type("Lozinka", "kriva");
