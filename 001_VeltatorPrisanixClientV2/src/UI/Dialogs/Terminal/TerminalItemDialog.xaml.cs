@@ -7,25 +7,9 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal {
-	[XamlFilePath("UI\\Dialogs\\Terminal\\TerminalItemDialog.xaml")]
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TerminalItemDialog : AbsoluteLayout {
 		private ItemSelectionMode mode;
-
-			[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-			private CustomEntry artikl;
-
-			[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-			private CurrencyEntry kolicina;
-
-			[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-			private CurrencyEntry cijena;
-
-			[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-			private CurrencyEntry popustPostotak;
-
-			[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-			private CurrencyEntry popustIznos;
 
 		public TerminalItemDialog(IApplicationManager applicationManager) {
 			InitializeComponent();
