@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using AutoMapper;
 using DryIoc;
 using Prism;
 using Prism.DryIoc;
@@ -9,8 +10,10 @@ using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Log;
+using Veltator.Prisanix.ClientV2.Mapping;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.RegistrationAndSetup;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 using Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin;
 using Veltator.Prisanix.ClientV2.UI.Pages.Reports;
@@ -80,6 +83,16 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<NotificationListDialog>(nameof(NotificationListDialog));
             containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
+
+            // Registration (jobs 4 and 5): the mapper, the notification manager that needs it, the wizard's pages and the user dialog.
+            containerRegistry.RegisterInstance<IMapper>(new MapperConfiguration(c => c.AddProfile<PrisanixMappingProfile>()).CreateMapper());
+            containerRegistry.RegisterSingleton<INotificationManager, NotificationManager>();
+            containerRegistry.RegisterForNavigation<CompanyPage>();
+            containerRegistry.RegisterForNavigation<AdminUserPage>();
+            containerRegistry.RegisterForNavigation<CertificatePage>();
+            containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
+            containerRegistry.RegisterForNavigation<ReferralPage>();
+            containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
         }
 
         protected override async void OnInitialized()
@@ -92,8 +105,12 @@ namespace Veltator.Prisanix.ClientV2
 
             var settings = Container.Resolve<ISettings>();
             await Container.Resolve<ISpecialOfferManager>().Init();
+            await Container.Resolve<INotificationManager>().Init();
 
-            await NavigationService.NavigateAsync(settings.Registration == null ? "/NavigationPage/WelcomeScreenPage" : "/NavigationPage/TerminalPage");
+            var result = await NavigationService.NavigateAsync(settings.Registration == null ? "/NavigationPage/WelcomeScreenPage" : "/NavigationPage/TerminalPage");
+            // The terminal waits in the confirmation dialog while the company is unconfirmed.
+            if (result.Success && settings.Registration?.IsConfirmed == false)
+                Container.Resolve<IDialogService>().ShowDialog(nameof(MissingRegistrationConfirmationDialog), new DialogParameters(), null);
         }
     }
 }

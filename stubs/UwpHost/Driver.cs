@@ -85,15 +85,24 @@ namespace UwpHost
         }
 
         /// <summary>
-        /// Focuses the entry, editor, search bar or picker named (or with that placeholder) and
-        /// sets its text, selected item or date, as typing or picking there does.
+        /// Focuses the entry, editor, search bar or picker named (or with that placeholder, else
+        /// under that label) and sets its text, selected item or date, as typing or picking there
+        /// does.
         /// </summary>
         public void Type(string target, string text)
         {
             Act(() =>
             {
-                var inputs = Elements(Top()).Where(e => e is InputView || e is Picker || e is DatePicker);
-                var (element, _) = Find(target, inputs.Select(e => (e, Placeholder(e), (Action)null)));
+                var inputs = new List<(Element, string, Action)>();
+                string label = null;
+                foreach (var e in Elements(Top()))
+                {
+                    if (e is Label labelElement)
+                        label = labelElement.Text;
+                    else if (e is InputView || e is Picker || e is DatePicker)
+                        inputs.Add((e, Placeholder(e) ?? label, null));
+                }
+                var (element, _) = Find(target, inputs);
                 var input = (VisualElement)element;
                 SetFocus(input);
                 if (input is Picker picker)
@@ -383,10 +392,15 @@ namespace UwpHost
             }
         }
 
+        /// <summary>
+        /// The children on screen: a navigation page shows only its current page.
+        /// </summary>
         private IEnumerable<Element> Children(Element element)
         {
             if (element is ListView || element is ItemsView)
                 return Rows(element).Select(row => row.Item1);
+            if (element is NavigationPage navigationPage)
+                return new[] { navigationPage.CurrentPage }.Where(page => page != null);
             return ((IElementController)element).LogicalChildren;
         }
 

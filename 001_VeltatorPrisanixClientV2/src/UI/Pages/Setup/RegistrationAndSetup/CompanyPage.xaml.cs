@@ -7,6 +7,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
 {
     public partial class CompanyPage : ContentPage
     {
+        public CompanyPage()
+        {
+            InitializeComponent();
+            ApplyBindings();
+        }
+
         private void ApplyBindings()
         {
             // Paths resolve against BindingContext at runtime, so a misspelled path leaves the

@@ -201,7 +201,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
                     return;
                 }
 
-                await _navigationService.NavigateAsync<AdminUserPage, RegistrationAndSetupData>(Parameter);
+                await _navigationService.NavigateAsync<PdvWarningPage, RegistrationAndSetupData>(Parameter);
             }
             catch (Exception ex)
             {

@@ -1,0 +1,30 @@
+using Prism.Commands;
+using Prism.Navigation;
+using Prism.Services.Dialogs;
+using Veltator.Prisanix.ClientV2.UI.Dialogs;
+
+namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
+{
+    /// <summary>
+    /// After a registration: "U redu" waits in the confirmation dialog while the company is not
+    /// confirmed, then goes on to the terminal.
+    /// </summary>
+    public class FinalSuccessPageViewModel : ViewModelBase
+    {
+        private readonly IDialogService _dialogService;
+        private DelegateCommand _navigateNextCommand;
+
+        public DelegateCommand NavigateNextCommand => _navigateNextCommand ?? (_navigateNextCommand = new DelegateCommand(() =>
+        {
+            if (_settings.Registration.IsConfirmed)
+                _navigationService.NavigateAsync("/NavigationPage/TerminalPage");
+            else
+                _dialogService.ShowDialog(nameof(MissingRegistrationConfirmationDialog), new DialogParameters(), result => _navigationService.NavigateAsync("/NavigationPage/TerminalPage"));
+        }));
+
+        public FinalSuccessPageViewModel(INavigationService navigationService, IDialogService dialogService) : base(navigationService)
+        {
+            _dialogService = dialogService;
+        }
+    }
+}
