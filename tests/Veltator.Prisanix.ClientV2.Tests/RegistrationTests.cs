@@ -73,6 +73,22 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void The_company_page_refuses_an_OIB_already_registered_and_tells_when_the_server_does_not_answer()
+        {
+            ServerDb.Insert(new ServerCompany { Name = "Postojeća d.o.o.", OIB = CompanyOib });
+            using var driver = Host.Start(Path.Combine(_folder, "app"));
+
+            EnterCompany(driver, CompanyOib);
+            Assert.Contains("Tvrtka s unesenim OIB-om već je registrirana!", driver.Show());
+            driver.Answer("OK");
+            Assert.Contains("Page CompanyPage", driver.Show());
+
+            _server.StopAsync().Wait();
+            driver.Tap("Dalje");
+            Assert.Contains("Trenutno nije moguće provjeriti OIB tvrtke", driver.Show());
+        }
+
+        [Fact]
         public void A_new_company_registers_from_the_Welcome_page_and_waits_for_its_confirmation()
         {
             var certificate = MakeCertificate("certifikat");
@@ -90,7 +106,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             driver.Tap("Samo jedan korisnik");
             driver.Tap("Dalje");
 
-            File.WriteAllText("/tmp/x/screen.txt", driver.Show());
             // A second user may not take the administrator's PIN.
             driver.Tap("Dodaj korisnika");
             driver.Type("userName", "Ivo Ivić");
@@ -114,7 +129,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
 
             Assert.Contains("Uvjeti korištenja", driver.Show(), StringComparison.OrdinalIgnoreCase);
             driver.Tap("Dalje");
-            Assert.Contains("potrebno je prihvatiti uvjete korištenja", driver.Show());
+            Assert.Contains("potrebno prihvatiti uvjete korištenja", driver.Show());
             driver.Tap("acceptTerms");
             driver.Tap("Dalje");
 
@@ -143,8 +158,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             using (var http = new HttpClient())
                 http.GetStringAsync(Regex.Match(_serverConsole.ToString(), @"http://\S+/confirm/\w+").Value).Wait();
             Thread.Sleep(4000);
-            Assert.DoesNotContain("Prisanix neaktivna", driver.Show());
             Assert.True(driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<Registration>().Single().IsConfirmed);
+            Assert.DoesNotContain("Prisanix neaktivna", driver.Show());
             Assert.Empty(driver.Errors);
         }
     }
