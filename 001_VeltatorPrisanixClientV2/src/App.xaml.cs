@@ -88,7 +88,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
 
-            // Registration (jobs 4 and 5): the mapper, the notification manager that needs it, the wizard's pages and the user dialog.
+            // Registration (jobs 4 and 5): the mapper and the notification manager that needs it,
+            // the registration pages and the user dialog.
             containerRegistry.RegisterInstance<IMapper>(new MapperConfiguration(c => c.AddProfile<PrisanixMappingProfile>()).CreateMapper());
             containerRegistry.RegisterSingleton<INotificationManager, NotificationManager>();
             containerRegistry.RegisterForNavigation<CompanyPage>();
