@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace Veltator.Prisanix.ClientV2
 {
     /// <summary>
-    /// The addresses and support contacts from appsettings.json, which ships beside the
+    /// The addresses and support contacts from clientsettings.json, which ships beside the
     /// application. The environment variable PRISANIX_API_BASE_ADDRESS overrides the server address.
     /// </summary>
     public class AppConfiguration : IAppConfiguration
@@ -18,7 +18,7 @@ namespace Veltator.Prisanix.ClientV2
 
         public static AppConfiguration Load()
         {
-            var configuration = JsonConvert.DeserializeObject<AppConfiguration>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "appsettings.json")));
+            var configuration = JsonConvert.DeserializeObject<AppConfiguration>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "clientsettings.json")));
             configuration.ApiBaseAddress = Environment.GetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS") ?? configuration.ApiBaseAddress;
             return configuration;
         }
