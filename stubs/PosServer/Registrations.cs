@@ -127,7 +127,12 @@ namespace PosServer
             var t = data.Terminal;
             var terminal = db.Add(new Terminal { CompanyID = company.ID, LocationID = location.ID, Name = t.Name, Code = t.Code ?? 1, IsEnabled = true, SupportsOffline = true });
             db.Add(new ServerInvoiceCounter { TerminalID = terminal.ID, CounterYear = DateTime.Now.Year, NextNumber = t.NextInvoiceNumber ?? 1 });
-            var admin = AddUser(db, company, location, data.Administrator with { IsAdmin = true });
+            // With no password chosen in the wizard, the web password is made here and goes out
+            // with the confirmation, which this stand-in writes to its console.
+            var password = string.IsNullOrEmpty(data.Administrator.Password) ? Convert.ToHexString(RandomNumberGenerator.GetBytes(4)).ToLowerInvariant() : data.Administrator.Password;
+            var admin = AddUser(db, company, location, data.Administrator with { IsAdmin = true, Password = password });
+            if (password != data.Administrator.Password)
+                Console.WriteLine("Lozinka za prijavu (" + admin.Username + "): " + password);
             foreach (var user in data.Users ?? new List<NewUser>())
                 AddUser(db, company, location, user);
             if (certificate != null)
