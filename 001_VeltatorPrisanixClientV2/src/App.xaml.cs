@@ -9,6 +9,7 @@ using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Log;
+using Veltator.Prisanix.ClientV2.Sync;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
@@ -55,6 +56,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterSingleton<IPosClient, PosClient>();
             containerRegistry.RegisterSingleton<ISpecialOfferManager, SpecialOfferManager>();
             containerRegistry.RegisterSingleton<IDialogService, DialogDrawerService>();
+            containerRegistry.RegisterSingleton<ISynchronization, Synchronization>();
 
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<WelcomeScreenPage, WelcomeScreenPageViewModel>();
@@ -93,7 +95,8 @@ namespace Veltator.Prisanix.ClientV2
             var settings = Container.Resolve<ISettings>();
             await Container.Resolve<ISpecialOfferManager>().Init();
 
-            await NavigationService.NavigateAsync(settings.Registration == null ? "/NavigationPage/WelcomeScreenPage" : "/NavigationPage/TerminalPage");
+            await NavigationService.NavigateAsync(Container.Resolve<ISynchronization>().ShouldSyncEuro ? "/NavigationPage/EuroSyncPage"
+                : settings.Registration == null ? "/NavigationPage/WelcomeScreenPage" : "/NavigationPage/TerminalPage");
         }
     }
 }

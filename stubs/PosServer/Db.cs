@@ -85,7 +85,7 @@ namespace PosServer
         public string Text { get; set; }
     }
 
-    public class Db : SQLiteConnection
+    public partial class Db : SQLiteConnection
     {
         /// <summary>
         /// The call being handled (calls run one at a time).
@@ -107,6 +107,31 @@ namespace PosServer
             CreateTable<Session>();
             CreateTable<Lookup>();
             CreateTable<Terms>();
+            CreateTable<TableVersion>();
+            CreateTable<CompanySetting>();
+            CreateTable<ItemCategory>();
+            CreateTable<UnitOfMeasure>();
+            CreateTable<ServerItem>();
+            CreateTable<ItemPart>();
+            CreateTable<Tag>();
+            CreateTable<CreditCard>();
+            CreateTable<Customer>();
+            CreateTable<SpecialOffer>();
+            CreateTable<SpecialOfferItems>();
+            CreateTable<SpecialOfferLocations>();
+            CreateTable<SpecialOfferTriggers>();
+            CreateTable<Notification>();
+            CreateTable<ServerQuotationCounter>();
+            CreateTable<Invoice>();
+            CreateTable<InvoiceDetail>();
+            CreateTable<InvoiceTax>();
+            CreateTable<InvoiceTag>();
+            CreateTable<Quotation>();
+            CreateTable<QuotationDetail>();
+            CreateTable<QuotationTax>();
+            CreateTable<ClientLog>();
+            CreateTable<ClientConfiguration>();
+            CreateTable<TerminalClosure>();
             if (Table<Lookup>().Count() == 0)
                 Seed.Fill(this);
         }

@@ -48,6 +48,7 @@ namespace PosServer
             var app = builder.Build();
             var api = new Api(app, db);
             Registrations.Map(api);
+            Sync.Map(api);
             app.Start();
             return app;
         }

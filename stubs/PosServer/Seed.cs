@@ -22,6 +22,8 @@ namespace PosServer
                 db.Insert(new Lookup { Kind = "SubscriptionDuration", ID = months, Name = months + (months == 1 ? " mjesec" : months < 5 ? " mjeseca" : " mjeseci") });
             db.Insert(new Lookup { Kind = "ClientType", ID = 2, Name = "Windows" });
             db.Insert(new Lookup { Kind = "ClientType", ID = 4, Name = "Android" });
+            foreach (var card in new[] { "Visa", "Mastercard", "Maestro", "American Express", "Diners" })
+                db.Add(new CreditCard { Name = card });
             db.Insert(new Terms
             {
                 DocumentDate = new DateTimeOffset(2026, 1, 1, 0, 0, 0, TimeSpan.FromHours(1)),
