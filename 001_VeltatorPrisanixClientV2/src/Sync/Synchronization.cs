@@ -234,8 +234,13 @@ namespace Veltator.Prisanix.ClientV2.Sync
                 _eventAggregator.GetEvent<SyncTableStartedEvent>().Publish(version.TableName);
                 await download(registration);
                 var row = _mapper.Map<TableVersion>(version);
-                row.ID = stored?.ID ?? 0;
-                Connection.InsertOrReplace(row);
+                if (stored == null)
+                    Connection.Insert(row);
+                else
+                {
+                    row.ID = stored.ID;
+                    Connection.Update(row);
+                }
                 _eventAggregator.GetEvent<SyncTableFinishedEvent>().Publish(version.TableName);
             }
             if (!registration.IsInitialSyncComplete)
