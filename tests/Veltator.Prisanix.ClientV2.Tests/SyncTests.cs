@@ -196,5 +196,22 @@ namespace Veltator.Prisanix.ClientV2.Tests
             SpinWait.SpinUntil(() => offers.SpecialOffers.Count == 1, 5000);
             Assert.Equal("Sretni sat", offers.SpecialOffers.Single().Name);
         }
+
+        [Fact]
+        public void After_an_upgrade_that_asks_for_a_resync_the_app_starts_on_the_euro_page_resyncs_everything_and_restarts()
+        {
+            Sync();
+            Local.DeleteAll<Item>();
+            var registration = Local.Table<Registration>().Single();
+            registration.ForceResync = true;
+            Local.Update(registration);
+            _driver.Dispose();
+            _driver = Host.Start(_folder);
+
+            Assert.True(SpinWait.SpinUntil(() => !Local.Table<Registration>().Single().ForceResync, 10000));
+            Assert.Equal(2, Local.Table<Item>().Count());
+            Assert.DoesNotContain("EuroSyncPage", _driver.Show());
+            Assert.Empty(_driver.Errors);
+        }
     }
 }
