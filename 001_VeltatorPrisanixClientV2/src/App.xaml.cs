@@ -95,8 +95,8 @@ namespace Veltator.Prisanix.ClientV2
             var settings = Container.Resolve<ISettings>();
             await Container.Resolve<ISpecialOfferManager>().Init();
 
-            await NavigationService.NavigateAsync(Container.Resolve<ISynchronization>().ShouldSyncEuro ? "/NavigationPage/EuroSyncPage"
-                : settings.Registration == null ? "/NavigationPage/WelcomeScreenPage" : "/NavigationPage/TerminalPage");
+            await NavigationService.NavigateAsync(settings.Registration == null ? "/NavigationPage/WelcomeScreenPage"
+                : Container.Resolve<ISynchronization>().ShouldSyncEuro ? "/NavigationPage/EuroSyncPage" : "/NavigationPage/TerminalPage");
         }
     }
 }
