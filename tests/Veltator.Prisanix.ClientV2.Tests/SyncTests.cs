@@ -13,6 +13,7 @@ using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
+using Veltator.Prisanix.ClientV2.Log;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.Sync;
 using Xunit;
@@ -133,13 +134,14 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void An_invoice_made_offline_is_uploaded_once_and_gets_its_JIR()
+        public void An_invoice_made_offline_is_uploaded_once_and_gets_its_JIR_and_the_client_log_reaches_the_server()
         {
             Sync();
             var clientID = Guid.NewGuid().ToString();
             Local.Insert(new Invoice { ClientID = clientID, CompanyID = _companyID, InvoiceNumber = 7, InvoiceNumberFormated = "7/1/1", InsertTime = DateTimeOffset.Now, IsFiscal = true, TotalAmount = 3m, NetAmount = 2.4m });
             Local.Insert(new InvoiceDetail { ClientInvoiceID = clientID, ItemID = 1, ItemName = "Kava", Quantity = 2, Price = 1.5m, TotalAmount = 3m });
             Local.Insert(new InvoiceTax { ClientInvoiceID = clientID, TaxType = "PDV", TaxPercent = 25, BaseAmount = 2.4m, TaxAmount = 0.6m });
+            _driver.Resolve<ILogService>().LogWarning("Račun izdan bez veze");
 
             Assert.Equal(SyncResult.Success, Sync());
             var local = Local.Table<Invoice>().Single();
@@ -155,6 +157,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 var stored = _db.Table<Invoice>().Single(i => i.ClientID == clientID);
                 Assert.Equal(local.JIR, stored.JIR);
                 Assert.Single(_db.Table<InvoiceDetail>().Where(d => d.InvoiceID == stored.ID).ToList());
+                Assert.Equal(_companyID, _db.Table<ClientLog>().Single(l => l.Message == "Račun izdan bez veze").CompanyID);
             }
         }
 
