@@ -161,8 +161,8 @@ namespace PosServer
                 var subscriptions = db.Table<Subscription>().Where(s => s.CompanyID == c).ToList().OrderBy(s => s.ValidFrom).ToList();
                 return new
                 {
-                    PreviousSubscriptionData = subscriptions.LastOrDefault(s => s.ValidTo < now),
-                    CurrentSubscriptionData = subscriptions.FirstOrDefault(s => s.ValidFrom <= now && s.ValidTo >= now),
+                    PreviousSubscriptionData = subscriptions.LastOrDefault(s => s.ValidTo < now.Date),
+                    CurrentSubscriptionData = subscriptions.FirstOrDefault(s => s.ValidFrom <= now && s.ValidTo >= now.Date),
                     NextSubscriptionData = subscriptions.FirstOrDefault(s => s.ValidFrom > now)
                 };
             });
