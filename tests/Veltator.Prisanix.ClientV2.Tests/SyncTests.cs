@@ -134,13 +134,15 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void An_invoice_made_offline_is_uploaded_once_and_gets_its_JIR_and_the_client_log_reaches_the_server()
+        public void An_invoice_made_offline_is_uploaded_once_and_gets_its_JIR_and_the_quotation_and_client_log_reach_the_server()
         {
             Sync();
             var clientID = Guid.NewGuid().ToString();
             Local.Insert(new Invoice { ClientID = clientID, CompanyID = _companyID, InvoiceNumber = 7, InvoiceNumberFormated = "7/1/1", InsertTime = DateTimeOffset.Now, IsFiscal = true, TotalAmount = 3m, NetAmount = 2.4m });
             Local.Insert(new InvoiceDetail { ClientInvoiceID = clientID, ItemID = 1, ItemName = "Kava", Quantity = 2, Price = 1.5m, TotalAmount = 3m });
             Local.Insert(new InvoiceTax { ClientInvoiceID = clientID, TaxType = "PDV", TaxPercent = 25, BaseAmount = 2.4m, TaxAmount = 0.6m });
+            Local.Insert(new Quotation { ClientID = "Q-" + clientID, CompanyID = _companyID, QuotationNumber = 3, InsertTime = DateTimeOffset.Now, TotalAmount = 3m });
+            Local.Insert(new QuotationDetail { ClientQuotationID = "Q-" + clientID, ItemName = "Kava", Quantity = 2, Price = 1.5m, TotalAmount = 3m });
             _driver.Resolve<ILogService>().LogWarning("Račun izdan bez veze");
 
             Assert.Equal(SyncResult.Success, Sync());
@@ -148,6 +150,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.True(local.IsSentToServer);
             Assert.True(Guid.TryParse(local.JIR, out _));
             Assert.Equal(8, Local.Table<InvoiceCounter>().Single().NextNumber);
+            Assert.True(Local.Table<Quotation>().Single().IsSentToServer);
+            Assert.Equal(4, Local.Table<QuotationCounters>().Single().NextNumber);
 
             _sync.MarkDirty(clientID);
             Assert.Equal(SyncResult.Success, Sync());
