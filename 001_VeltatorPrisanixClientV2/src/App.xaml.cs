@@ -11,6 +11,7 @@ using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Log;
 using Veltator.Prisanix.ClientV2.Mapping;
+using Veltator.Prisanix.ClientV2.Sync;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.RegistrationAndSetup;
@@ -58,6 +59,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterSingleton<IPosClient, PosClient>();
             containerRegistry.RegisterSingleton<ISpecialOfferManager, SpecialOfferManager>();
             containerRegistry.RegisterSingleton<IDialogService, DialogDrawerService>();
+            containerRegistry.RegisterSingleton<ISynchronization, Synchronization>();
 
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<WelcomeScreenPage, WelcomeScreenPageViewModel>();
@@ -112,7 +114,8 @@ namespace Veltator.Prisanix.ClientV2
             await Container.Resolve<ISpecialOfferManager>().Init();
             await Container.Resolve<INotificationManager>().Init();
 
-            var result = await NavigationService.NavigateAsync(settings.Registration == null ? "/NavigationPage/WelcomeScreenPage" : "/NavigationPage/TerminalPage");
+            var result = await NavigationService.NavigateAsync(settings.Registration == null ? "/NavigationPage/WelcomeScreenPage"
+                : Container.Resolve<ISynchronization>().ShouldSyncEuro ? "/NavigationPage/EuroSyncPage" : "/NavigationPage/TerminalPage");
             // The terminal waits in the confirmation dialog while the company is unconfirmed.
             if (result.Success && settings.Registration?.IsConfirmed == false)
                 Container.Resolve<IDialogService>().ShowDialog(nameof(MissingRegistrationConfirmationDialog), new DialogParameters(), null);
