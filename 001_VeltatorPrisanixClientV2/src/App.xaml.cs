@@ -8,10 +8,12 @@ using Prism.Ioc;
 using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Log;
 using Veltator.Prisanix.ClientV2.Mapping;
 using Veltator.Prisanix.ClientV2.Sync;
+using Veltator.Prisanix.ClientV2.Tables;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.RegistrationAndSetup;
@@ -60,6 +62,10 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterSingleton<ISpecialOfferManager, SpecialOfferManager>();
             containerRegistry.RegisterSingleton<IDialogService, DialogDrawerService>();
             containerRegistry.RegisterSingleton<ISynchronization, Synchronization>();
+            containerRegistry.RegisterInstance<IMapper>(new MapperConfiguration(c => c.AddProfile<PrisanixMappingProfile>()).CreateMapper());
+            containerRegistry.RegisterSingleton<INotificationManager, NotificationManager>();
+            containerRegistry.RegisterSingleton<ITableManager, TableManager>();
+            containerRegistry.RegisterSingleton<IEventManager, EventManager>();
 
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<WelcomeScreenPage, WelcomeScreenPageViewModel>();
@@ -75,10 +81,13 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<InventoryReportPage>();
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
             containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
-
-            // Issue 7, login and demo.
             containerRegistry.RegisterForNavigation<LoginPage>();
             containerRegistry.RegisterForNavigation<DemoPage>();
+            containerRegistry.RegisterForNavigation<CompanyPage>();
+            containerRegistry.RegisterForNavigation<AdminUserPage>();
+            containerRegistry.RegisterForNavigation<CertificatePage>();
+            containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
+            containerRegistry.RegisterForNavigation<ReferralPage>();
 
             containerRegistry.RegisterDialog<AlertDialog>(nameof(AlertDialog));
             containerRegistry.RegisterDialog<MissingRegistrationConfirmationDialog>(nameof(MissingRegistrationConfirmationDialog));
@@ -89,16 +98,6 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<NotificationListDialog>(nameof(NotificationListDialog));
             containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
-
-            // Registration (jobs 4 and 5): the mapper and the notification manager that needs it,
-            // the registration pages and the user dialog.
-            containerRegistry.RegisterInstance<IMapper>(new MapperConfiguration(c => c.AddProfile<PrisanixMappingProfile>()).CreateMapper());
-            containerRegistry.RegisterSingleton<INotificationManager, NotificationManager>();
-            containerRegistry.RegisterForNavigation<CompanyPage>();
-            containerRegistry.RegisterForNavigation<AdminUserPage>();
-            containerRegistry.RegisterForNavigation<CertificatePage>();
-            containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
-            containerRegistry.RegisterForNavigation<ReferralPage>();
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
         }
 
@@ -111,6 +110,7 @@ namespace Veltator.Prisanix.ClientV2
                 Container.Resolve<DatabaseHelper>().SetForceResync();
 
             var settings = Container.Resolve<ISettings>();
+            Container.Resolve<IEventManager>().MonitorEvents();
             await Container.Resolve<ISpecialOfferManager>().Init();
             await Container.Resolve<INotificationManager>().Init();
 

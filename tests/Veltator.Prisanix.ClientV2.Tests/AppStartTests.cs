@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UwpHost;
+using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Models.Database;
@@ -41,7 +42,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var config = new DatabaseConfig { AppDataLocation = _folder, DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
             new DatabaseHelper(config).CreateDatabase();
             config.ConnectionWithLock.Insert(new Registration { CompanyID = 1, LocationID = 2, TerminalID = 3, RegistrationKey = "key", IsConfirmed = true });
-            config.ConnectionWithLock.Insert(new User { ID = 10, Name = "Ana", PosPin = "1234", IsActive = true });
+            config.ConnectionWithLock.Insert(new User { ID = 10, Name = "Ana", PosPin = "1234", IsActive = true, IsAdmin = true });
             config.ConnectionWithLock.Insert(new User { ID = 11, Name = "Ivo", PosPin = "5555", IsActive = false });
             config.ConnectionWithLock.Close();
 
@@ -53,8 +54,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal(3, settings.Registration.TerminalID);
             settings.LogOnUser("1234");
             Assert.Equal("Ana", settings.User.Name);
+            // An administrator's id goes with the admin calls to the server.
+            Assert.Equal(10, driver.Resolve<IPosClient>().AdminUserID);
             settings.LogOnUser("0000");
             Assert.Null(settings.User);
+            Assert.Null(driver.Resolve<IPosClient>().AdminUserID);
             settings.LogOnUser("5555");
             Assert.Null(settings.User);
             Assert.Equal(3, changes);

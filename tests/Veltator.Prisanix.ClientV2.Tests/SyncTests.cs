@@ -170,12 +170,15 @@ namespace Veltator.Prisanix.ClientV2.Tests
         {
             var results = new List<SyncResult>();
             _driver.Resolve<IEventAggregator>().GetEvent<SyncEvent>().Subscribe(results.Add);
+            Assert.Equal(SyncResult.Success, Sync());
+            Assert.Equal(NetworkStatus.Online, _driver.Resolve<IApplicationManager>().NetworkStatus);
             await _server.StopAsync();
 
             var error = Assert.Throws<SyncException>(() => Sync());
 
             Assert.Equal(SyncResult.DataOutOdDate, _sync.LastSyncResult);
-            Assert.Equal(new[] { SyncResult.DataOutOdDate }, results);
+            Assert.Equal(new[] { SyncResult.Success, SyncResult.DataOutOdDate }, results);
+            Assert.Equal(NetworkStatus.Offline, _driver.Resolve<IApplicationManager>().NetworkStatus);
             Assert.StartsWith("Poslužitelj nije dostupan", _sync.SyncErrorMessage);
             Assert.Equal(_sync.SyncErrorMessage, error.Message);
             Assert.False(_sync.IsRunning);
