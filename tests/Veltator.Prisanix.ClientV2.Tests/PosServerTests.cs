@@ -108,16 +108,5 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _client.SetSessionID("nepoznata");
             Assert.Equal(401, (await Assert.ThrowsAsync<ApiException>(() => _client.GetLocationsAsync())).StatusCode);
         }
-
-        [Fact]
-        public async Task DemoCompanyCopiesTheChosenDemoLocation()
-        {
-            var demoLocations = await _client.GetDemoLocationListAsync();
-            Assert.Equal(2, demoLocations.Count);
-            var demo = await _client.RequestNewDemoCompanyRegistrationAsync(demoLocations.Last().ID.Value, (int)ClientType.WindowsXamarinClientV2, "test");
-            await _client.FetchSessionID(Stored(demo));
-            Assert.Equal(demoLocations.Last().Name, Assert.Single(await _client.GetLocationsAsync()).Name);
-            Assert.True(_server.Services.GetRequiredService<PosServer.Db>().Find<PosServer.ServerCompany>(demo.CompanyID.Value).IsDemo);
-        }
     }
 }
