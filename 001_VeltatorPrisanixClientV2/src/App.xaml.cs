@@ -12,6 +12,7 @@ using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Log;
 using Veltator.Prisanix.ClientV2.Mapping;
+using Veltator.Prisanix.ClientV2.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.Sync;
 using Veltator.Prisanix.ClientV2.Tables;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
@@ -88,6 +89,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<CertificatePage>();
             containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
             containerRegistry.RegisterForNavigation<ReferralPage>();
+            containerRegistry.RegisterForNavigationOnIdiom<UI.Phone.Pages.Terminal.TerminalPage, TerminalPageViewModel>("TerminalPage",
+                desktopView: typeof(UI.Pages.Terminal.TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
 
             containerRegistry.RegisterDialog<AlertDialog>(nameof(AlertDialog));
             containerRegistry.RegisterDialog<MissingRegistrationConfirmationDialog>(nameof(MissingRegistrationConfirmationDialog));

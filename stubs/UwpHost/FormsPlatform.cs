@@ -29,7 +29,8 @@ namespace UwpHost
             Ticker = new UiTicker(ui);
             Device.PlatformServices = this;
             Device.Info = new ScreenInfo(screen);
-            Device.SetIdiom(TargetIdiom.Desktop);
+            // A UWP device may be a tablet; PRISANIX_IDIOM (Desktop, Tablet or Phone) says which.
+            Device.SetIdiom(Enum.TryParse(Environment.GetEnvironmentVariable(Host.IdiomVariable), true, out TargetIdiom idiom) ? idiom : TargetIdiom.Desktop);
             Xamarin.Forms.Internals.Ticker.SetDefault(Ticker);
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
         }

@@ -31,6 +31,8 @@ namespace UwpHost
     {
         public const string DataDirVariable = "PRISANIX_DATA_DIR";
 
+        public const string IdiomVariable = "PRISANIX_IDIOM";
+
         public static readonly Size WindowSize = new Size(1366, 768);
 
         /// <summary>

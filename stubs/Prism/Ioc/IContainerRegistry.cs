@@ -1,7 +1,9 @@
 // Stand-in for Prism.Core's and Prism.Forms' Prism.Ioc: the container abstractions, their generic
-// helpers, the page and dialog registrations, and the locator of the application's container.
+// helpers, the page registrations (also by idiom) and dialog registrations, and the locator of the
+// application's container.
 using System;
 using Prism.Mvvm;
+using Xamarin.Forms;
 
 namespace Prism.Ioc
 {
@@ -85,6 +87,18 @@ namespace Prism.Ioc
         {
             ViewModelLocator.Register(typeof(TView), typeof(TViewModel));
             return registry.RegisterForNavigation<TView>(name);
+        }
+
+        /// <summary>
+        /// The view for the device's idiom is navigated to by the name (TView's class name by
+        /// default), with the one view model: the desktop or tablet view where one is given,
+        /// else TView.
+        /// </summary>
+        public static IContainerRegistry RegisterForNavigationOnIdiom<TView, TViewModel>(this IContainerRegistry registry, string name = null, Type desktopView = null, Type tabletView = null)
+        {
+            var view = (Device.Idiom == TargetIdiom.Desktop ? desktopView : Device.Idiom == TargetIdiom.Tablet ? tabletView : null) ?? typeof(TView);
+            ViewModelLocator.Register(view, typeof(TViewModel));
+            return registry.Register(typeof(object), view, name ?? typeof(TView).Name);
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ public partial class TerminalPage : ContentPage
     public TerminalPage()
     {
         InitializeComponent();
+        SetListTemplates();
     }
 
     #endregion
