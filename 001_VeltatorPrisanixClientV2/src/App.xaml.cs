@@ -12,6 +12,7 @@ using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Log;
 using Veltator.Prisanix.ClientV2.Mapping;
+using Veltator.Prisanix.ClientV2.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.Sync;
 using Veltator.Prisanix.ClientV2.Tables;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
@@ -23,6 +24,7 @@ using Veltator.Prisanix.ClientV2.UI.Pages.Reports;
 using Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login;
 using Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup;
 using Veltator.Prisanix.ClientV2.UI.Pages.Setup;
+using Veltator.Prisanix.ClientV2.UI.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Setup;
 using Xamarin.Forms;
 
@@ -88,6 +90,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<CertificatePage>();
             containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
             containerRegistry.RegisterForNavigation<ReferralPage>();
+            containerRegistry.RegisterForNavigation<TerminalPage, TerminalPageViewModel>();
 
             containerRegistry.RegisterDialog<AlertDialog>(nameof(AlertDialog));
             containerRegistry.RegisterDialog<MissingRegistrationConfirmationDialog>(nameof(MissingRegistrationConfirmationDialog));
@@ -99,6 +102,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
+            containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
         }
 
         protected override async void OnInitialized()

@@ -85,8 +85,22 @@ namespace Veltator.Prisanix.ClientV2
         None = 0
     }
 
+    /// <summary>
+    /// What an entry of the terminal's side menu opens or does.
+    /// </summary>
     public enum QuickMenuAction
     {
+        Reports,
+        TerminalInfo,
+        TerminalClosure,
+        Tables,
+        ItemMultipleAdd,
+        Notifications,
+        MiniAdmin,
+        Settings,
+        PrintSettings,
+        LogOff,
+        Info
     }
 
     public enum CryptoCurrency

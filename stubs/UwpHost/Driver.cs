@@ -26,10 +26,12 @@ namespace UwpHost
         private VisualElement _focused;
         private bool _ctrl;
         private bool _dialogShown;
+        private bool _popupShown;
 
         /// <summary>
         /// Waits (up to 10 s) until no work is queued on the UI thread, no animation runs and no
-        /// async handler is under way, unless it waits for the user's answer.
+        /// async handler is under way, unless it waits for the user's answer (an alert, a prompt or
+        /// an open dialog).
         /// </summary>
         public void WaitIdle()
         {
@@ -38,7 +40,7 @@ namespace UwpHost
                 Thread.Sleep(10);
         }
 
-        private bool IsIdle => _ui.IsEmpty && !_platform.Ticker.IsRunning && (!_ui.HasOperations || _requests.Count > 0);
+        private bool IsIdle => _ui.IsEmpty && !_platform.Ticker.IsRunning && (!_ui.HasOperations || _requests.Count > 0 || _popupShown);
 
         /// <summary>
         /// The page, its open dialogs and modal pages, the alert, prompt or file picker waiting for
@@ -216,7 +218,8 @@ namespace UwpHost
         /// <summary>
         /// 006's App_KeyDown: Control arms the next key; Ctrl+F1 opens the debug dialog, Ctrl+F2
         /// restarts, Ctrl+F12 shows the advanced options; other keys are published. Enter also
-        /// completes the focused entry, and is kept by a multi-line editor.
+        /// completes the focused entry or searches in the focused search bar, and is kept by a
+        /// multi-line editor.
         /// </summary>
         private async void KeyDown(VirtualKey key)
         {
@@ -249,6 +252,8 @@ namespace UwpHost
                     return;
                 if (key == VirtualKey.Enter && _focused is Entry entry && !entry.IsPassword)
                     entry.SendCompleted();
+                if (key == VirtualKey.Enter && _focused is SearchBar searchBar)
+                    ((ISearchBarController)searchBar).OnSearchButtonPressed();
                 events.GetEvent<WindowsKeyDownEvent>().Publish(key);
             }
         }

@@ -118,10 +118,13 @@ namespace UwpHost
 
         private bool Launch()
         {
+            _popupShown = false;
             var app = new App(new PlatformInitializer());
             app.SendStart();
             var events = Resolve<IEventAggregator>();
             events.GetEvent<AppRestartEvent>().Subscribe(() => _ui.Post(_ => Launch(), null));
+            events.GetEvent<PopupDialogOpenedEvent>().Subscribe(() => _popupShown = true);
+            events.GetEvent<PopupDialogClosingEvent>().Subscribe(() => _popupShown = false);
             events.GetEvent<WindowSizeChangedEvent>().Publish(new WindowSize(Host.WindowSize.Width, Host.WindowSize.Height));
             return true;
         }

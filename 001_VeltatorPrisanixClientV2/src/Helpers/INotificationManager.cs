@@ -11,6 +11,11 @@ namespace Veltator.Prisanix.ClientV2.Helpers
     {
         List<Notification> NotificationList { get; }
 
+        /// <summary>
+        /// The active notifications not yet read, whose count the quick menu's badge shows.
+        /// </summary>
+        SmartCollection<Notification> UnreadNotifications { get; }
+
         Task Init();
 
         Task MarkRead(Notification notification);

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
 {
-    [XamlFilePath("UI\\Pages\\Terminal\\TerminalPage.xaml")]
     public partial class TerminalPage : ContentPage
     {
         /// <summary>

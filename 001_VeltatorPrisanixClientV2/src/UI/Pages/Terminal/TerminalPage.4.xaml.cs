@@ -91,10 +91,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
                 global::Xamarin.Forms.BindingBase __HasChangeConverter_2_BooleanParameter_bindingvalue = new global::Xamarin.Forms.Binding("BindingContext.IsPriceChanged", source: __rootgridTerminalItem);
                 var __HasChangeConverter_2 = new global::Veltator.Prisanix.ClientV2.UI.Converters.HasChangeConverter();
                 __HasChangeConverter_2.SetBinding(global::Veltator.Prisanix.ClientV2.UI.Converters.HasChangeConverter.BooleanParameterProperty, __HasChangeConverter_2_BooleanParameter_bindingvalue);
-                // The format wraps N2 in single quotes, so the number appears with two decimals,
-                // 12.5 showing as "12.50". The value passes through the converter first and is
-                // formatted afterwards.
-                global::Xamarin.Forms.BindingBase __BindingBase_6 = new global::Xamarin.Forms.Binding("Amount", converter: (global::Xamarin.Forms.IValueConverter)__HasChangeConverter_2, stringFormat: "'{N2}'");
+                // The number appears with two decimals, 12.5 showing as "12,50". The value passes
+                // through the converter first and is formatted afterwards.
+                global::Xamarin.Forms.BindingBase __BindingBase_6 = new global::Xamarin.Forms.Binding("Amount", converter: (global::Xamarin.Forms.IValueConverter)__HasChangeConverter_2, stringFormat: "{0:N2}");
                 __Label_2.SetBinding(global::Xamarin.Forms.Label.TextProperty, __BindingBase_6);
                 // Green for discounted amounts, default colour otherwise; the same two-trigger
                 // pattern as the name label.

@@ -3,7 +3,8 @@ using Xamarin.Forms;
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
 {
     /// <summary>
-    /// The fields of the template loaders: the objects above the template, nearest first.
+    /// The fields of the template loaders (the objects above the template, nearest first), and
+    /// the templates they and LoadItemTemplate give the lists of the layout.
     /// </summary>
     public partial class TerminalPage : ContentPage
     {
@@ -15,6 +16,14 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
         private sealed partial class QuickMenuItemTemplate
         {
             internal object[] parentValues;
+        }
+
+        private void setTemplates()
+        {
+            cvItems.ItemTemplate = new DataTemplate(LoadItemTemplate);
+            terminalList.ItemTemplate = new DataTemplate(new fx { parentValues = new object[] { terminalList, this } }.LoadDataTemplate);
+            lvQuickMenu.ItemTemplate = new DataTemplate(new QuickMenuItemTemplate { parentValues = new object[] { lvQuickMenu, this } }.LoadDataTemplate);
+            lvQuickMenuBottom.ItemTemplate = new DataTemplate(new QuickMenuItemTemplate { parentValues = new object[] { lvQuickMenuBottom, this } }.LoadDataTemplate);
         }
     }
 }

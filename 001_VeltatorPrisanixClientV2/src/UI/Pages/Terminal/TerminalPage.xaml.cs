@@ -52,7 +52,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
         bool _breakDelayedSearch = false;
         private bool _breakBarcodeClear = false;
         private string _barcodeBuffer = string.Empty;
-        bool _terminalPageActive => _applicationManager.CurrentPage == "/NavigationPage/TerminalPage";
+        bool _terminalPageActive => _applicationManager.CurrentPage == nameof(TerminalPage);
 
         TimeSpan barcodeClearInterval = TimeSpan.FromSeconds(2);
         bool isAnimating;
@@ -61,6 +61,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
         public TerminalPage()
         {
             InitializeComponent();
+            setTemplates();
             _viewModel = (TerminalPageViewModel)BindingContext;
             _applicationManager = App.AppContainer.Resolve<IApplicationManager>();
             _eventAggregator = App.AppContainer.Resolve<IEventAggregator>();
