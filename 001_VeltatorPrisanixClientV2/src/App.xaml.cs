@@ -24,6 +24,7 @@ using Veltator.Prisanix.ClientV2.UI.Pages.Reports;
 using Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login;
 using Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup;
 using Veltator.Prisanix.ClientV2.UI.Pages.Setup;
+using Veltator.Prisanix.ClientV2.UI.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Setup;
 using Xamarin.Forms;
 
@@ -90,7 +91,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
             containerRegistry.RegisterForNavigation<ReferralPage>();
             containerRegistry.RegisterForNavigationOnIdiom<UI.Phone.Pages.Terminal.TerminalPage, TerminalPageViewModel>("TerminalPage",
-                desktopView: typeof(UI.Pages.Terminal.TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
+                desktopView: typeof(TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
 
             containerRegistry.RegisterDialog<AlertDialog>(nameof(AlertDialog));
             containerRegistry.RegisterDialog<MissingRegistrationConfirmationDialog>(nameof(MissingRegistrationConfirmationDialog));
@@ -102,6 +103,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
+            containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
         }
 
         protected override async void OnInitialized()

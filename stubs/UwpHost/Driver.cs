@@ -26,10 +26,12 @@ namespace UwpHost
         private VisualElement _focused;
         private bool _ctrl;
         private bool _dialogShown;
+        private bool _popupShown;
 
         /// <summary>
         /// Waits (up to 10 s) until no work is queued on the UI thread, no animation runs and no
-        /// async handler is under way, unless it waits for the user's answer.
+        /// async handler is under way, unless it waits for the user's answer (an alert, a prompt or
+        /// an open dialog).
         /// </summary>
         public void WaitIdle()
         {
@@ -38,7 +40,7 @@ namespace UwpHost
                 Thread.Sleep(10);
         }
 
-        private bool IsIdle => _ui.IsEmpty && !_platform.Ticker.IsRunning && (!_ui.HasOperations || _requests.Count > 0);
+        private bool IsIdle => _ui.IsEmpty && !_platform.Ticker.IsRunning && (!_ui.HasOperations || _requests.Count > 0 || _popupShown);
 
         /// <summary>
         /// The page, its open dialogs and modal pages, the alert, prompt or file picker waiting for
@@ -216,7 +218,8 @@ namespace UwpHost
         /// <summary>
         /// 006's App_KeyDown: Control arms the next key; Ctrl+F1 opens the debug dialog, Ctrl+F2
         /// restarts, Ctrl+F12 shows the advanced options; other keys are published. Enter also
-        /// completes the focused entry, and is kept by a multi-line editor.
+        /// completes the focused entry or searches in the focused search bar, and is kept by a
+        /// multi-line editor.
         /// </summary>
         private async void KeyDown(VirtualKey key)
         {
@@ -249,6 +252,8 @@ namespace UwpHost
                     return;
                 if (key == VirtualKey.Enter && _focused is Entry entry && !entry.IsPassword)
                     entry.SendCompleted();
+                if (key == VirtualKey.Enter && _focused is SearchBar searchBar)
+                    ((ISearchBarController)searchBar).OnSearchButtonPressed();
                 events.GetEvent<WindowsKeyDownEvent>().Publish(key);
             }
         }
@@ -352,8 +357,8 @@ namespace UwpHost
 
         /// <summary>
         /// The rows of a list with their tap: a ListView row is tapped (selected, ItemTapped), a
-        /// CollectionView item selected and its view tapped; a RadListView row has only the taps
-        /// of what it holds.
+        /// CollectionView item selected and its view (or the content that fills it) tapped; a
+        /// RadListView row has only the taps of what it holds.
         /// </summary>
         private IEnumerable<(Element, Action)> Rows(Element list)
         {
@@ -368,7 +373,10 @@ namespace UwpHost
                     return ItemViews(selectable).Select(row => ((Element)row.Value, (Action)(() =>
                     {
                         selectable.SelectedItem = row.Key;
-                        row.Value.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(tap => tap.SendTapped(row.Value));
+                        var view = row.Value;
+                        while (!view.GestureRecognizers.Any() && view is ContentView box && box.Content != null)
+                            view = box.Content;
+                        view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(tap => tap.SendTapped(view));
                     })));
                 case ItemsView itemsView:
                     return ItemViews(itemsView).Select(row => ((Element)row.Value, (Action)null));

@@ -1,5 +1,8 @@
 using System;
+using Prism.Events;
+using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Pages.Terminal;
+using Veltator.Prisanix.ClientV2.UI.Pages.Terminal.Tabs;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 
@@ -14,11 +17,13 @@ namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
     {
         private readonly TerminalPageViewModel _viewModel;
 
-        public TerminalPage(IApplicationManager applicationManager)
+        public TerminalPage(IApplicationManager applicationManager, IEventAggregator eventAggregator)
         {
             SearchDelay = applicationManager.LocalAppSettings.SearchDelay;
             InitializeComponent();
             _viewModel = (TerminalPageViewModel)BindingContext;
+            // A category chosen on its tab shows its items.
+            eventAggregator.GetEvent<CategorySelectedEvent>().Subscribe(() => tabViewWithCategories.TabItems[(int)TerminalTab.Items].IsSelected = true);
         }
 
         /// <summary>

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using UwpHost;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Models.Database;
+using Veltator.Prisanix.ClientV2.Sync;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Veltator.Prisanix.ClientV2.Tests
+{
+    /// <summary>
+    /// The terminal's layouts on a tablet and on a phone (PRISANIX_IDIOM): a registered device
+    /// whose company has items on the server.
+    /// </summary>
+    public class TerminalLayoutTests : IDisposable
+    {
+        private readonly string _folder = Directory.CreateTempSubdirectory("prisanix-layout").FullName;
+        private readonly WebApplication _server;
+
+        public TerminalLayoutTests()
+        {
+            _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
+            var db = _server.Services.GetRequiredService<PosServer.Db>();
+            var registered = new PosClient(new AppConfiguration { ApiBaseAddress = _server.Urls.First() }, null).RegistrationAndSetupAsync(new RegistrationAndSetupData
+            {
+                Company = new CompanyRegistrationData { Name = "Tvrtka d.o.o.", OIB = "69696969694", Address = "Vukovarska 5", City = "Split", ZipCode = "21000" },
+                Administrator = new UserRegistrationData { Name = "Ana Anić", Email = "ana@tvrtka.hr", Password = "tajna123", PosPin = "1111" },
+                Location = new LocationRegistrationData { Name = "Caffe", Code = "1", City = "Split", ZipCode = "21000" },
+                Terminal = new TerminalRegistrationData { Name = "Blagajna", Code = 1, NextInvoiceNumber = 1 }
+            }).Result;
+            lock (db)
+            {
+                var company = db.Company(registered.CompanyID.Value);
+                company.IsConfirmed = true;
+                db.Update(company);
+                db.Add(new CompanySetting { CompanyID = company.ID });
+                db.Add(new PosServer.ServerItem { CompanyID = company.ID, Name = "Kava", Code = "1", RetailPrice = 1.5m, TaxGroupID = 1 });
+            }
+            var config = new DatabaseConfig { AppDataLocation = Path.Combine(_folder, "client"), DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
+            Directory.CreateDirectory(config.AppDataLocation);
+            new DatabaseHelper(config).CreateDatabase();
+            config.ConnectionWithLock.Insert(new Registration { CompanyID = registered.CompanyID.Value, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
+            config.ConnectionWithLock.Close();
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(Host.IdiomVariable, null);
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", null);
+            _server.DisposeAsync().AsTask().Wait();
+            Directory.Delete(_folder, true);
+        }
+
+        /// <summary>
+        /// The phone shows the bill on its own tab, the tablet beside the items.
+        /// </summary>
+        [Theory]
+        [InlineData("Tablet", typeof(UI.Tablet.Pages.Terminal.TerminalPage))]
+        [InlineData("Phone", typeof(UI.Phone.Pages.Terminal.TerminalPage))]
+        public void The_terminal_opens_in_the_layout_of_the_idiom_and_a_tapped_item_goes_on_the_bill(string idiom, Type layout)
+        {
+            Environment.SetEnvironmentVariable(Host.IdiomVariable, idiom);
+            using var driver = Host.Start(Path.Combine(_folder, "client"));
+            // The items come with the first sync, as the host's timer starts it.
+            driver.OnUi(() => driver.Resolve<ISynchronization>().Sync()).Wait();
+
+            driver.Tap("Kava");
+            Assert.IsType(layout, driver.OnUi(() => ((NavigationPage)Application.Current.MainPage).CurrentPage));
+            if (idiom == "Phone")
+                driver.Tap("Račun");
+            Assert.Contains("Label \"1,50 €\"", driver.Show());
+            Assert.Empty(driver.Errors);
+        }
+    }
+}
