@@ -64,7 +64,12 @@ namespace Veltator.Prisanix.ClientV2
             eventAggregator.GetEvent<WindowSizeChangedEvent>().Subscribe(size => WindowSize = size);
             eventAggregator.GetEvent<PopupDialogOpenedEvent>().Subscribe(() => IsDialogShown = true);
             eventAggregator.GetEvent<PopupDialogClosingEvent>().Subscribe(() => IsDialogShown = false);
-            Application.Current.PageAppearing += (sender, page) => CurrentPage = page.GetType().Name;
+            // A navigation page appears after the page it shows: the page shown is the current one.
+            Application.Current.PageAppearing += (sender, page) =>
+            {
+                if (!(page is IPageContainer<Page>))
+                    CurrentPage = page.GetType().Name;
+            };
         }
 
         /// <summary>

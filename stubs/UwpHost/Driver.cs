@@ -27,6 +27,7 @@ namespace UwpHost
         private bool _ctrl;
         private bool _dialogShown;
         private bool _popupShown;
+        private int _popupOperations;
 
         /// <summary>
         /// Waits (up to 10 s) until no work is queued on the UI thread, no animation runs and no
@@ -40,7 +41,22 @@ namespace UwpHost
                 Thread.Sleep(10);
         }
 
-        private bool IsIdle => _ui.IsEmpty && !_platform.Ticker.IsRunning && (!_ui.HasOperations || _requests.Count > 0 || _popupShown);
+        private bool IsIdle
+        {
+            get
+            {
+                if (!_ui.IsEmpty || _platform.Ticker.IsRunning)
+                    return false;
+                if (!_ui.HasOperations || _requests.Count > 0)
+                    return true;
+                // The async handlers that wait for the open dialog's result wait for the user;
+                // any that start later do not.
+                if (!_popupShown)
+                    return false;
+                _popupOperations = Math.Min(_popupOperations, _ui.Operations);
+                return _ui.Operations <= _popupOperations;
+            }
+        }
 
         /// <summary>
         /// The page, its open dialogs and modal pages, the alert, prompt or file picker waiting for

@@ -38,6 +38,8 @@ namespace UwpHost
 
         public bool HasOperations => _operations > 0;
 
+        public int Operations => _operations;
+
         public override void Post(SendOrPostCallback d, object state)
         {
             Interlocked.Increment(ref _queued);
