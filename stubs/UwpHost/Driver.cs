@@ -10,11 +10,13 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Acr.UserDialogs;
 using Prism.Events;
 using Prism.Services.Dialogs;
 using Telerik.XamarinForms.DataControls;
 using Veltator.Prisanix.ClientV2.Events;
+using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -103,6 +105,20 @@ namespace UwpHost
         }
 
         /// <summary>
+        /// Presses the element (by x:Name or text, as Tap finds it) long: its touch effect's long
+        /// press command runs.
+        /// </summary>
+        public void Press(string target)
+        {
+            Act(() =>
+            {
+                var pressables = Elements(Top()).Where(e => e.GetValue(TouchEffect.LongPressCommandProperty) is ICommand)
+                    .Select(e => (e, TextOf(e), (Action)(() => ((ICommand)e.GetValue(TouchEffect.LongPressCommandProperty)).Execute(e.GetValue(TouchEffect.LongPressCommandParameterProperty)))));
+                Find(target, pressables).Item2();
+            });
+        }
+
+        /// <summary>
         /// Focuses the entry, editor, search bar or picker named (or with that placeholder, else
         /// under that label) and sets its text, selected item or date, as typing or picking there
         /// does.
@@ -181,8 +197,8 @@ namespace UwpHost
         }
 
         /// <summary>
-        /// One console line: show, tap X, type X text (X in quotes if it has spaces), key K,
-        /// answer A, pick PATH, quit. Answers what the screen shows after it.
+        /// One console line: show, tap X, press X (long), type X text (X in quotes if it has
+        /// spaces), key K, answer A, pick PATH, quit. Answers what the screen shows after it.
         /// </summary>
         public string Run(string line)
         {
@@ -194,6 +210,9 @@ namespace UwpHost
                     break;
                 case "tap":
                     Tap(rest);
+                    break;
+                case "press":
+                    Press(rest);
                     break;
                 case "type":
                     var split = rest.StartsWith("\"") ? rest.IndexOf('"', 1) + 1 : rest.IndexOf(' ');
@@ -212,7 +231,7 @@ namespace UwpHost
                     Close();
                     break;
                 default:
-                    throw new ArgumentException("Commands: show, tap X, type X text, key K, answer A, pick PATH, quit");
+                    throw new ArgumentException("Commands: show, tap X, press X, type X text, key K, answer A, pick PATH, quit");
             }
             return Show();
         }
@@ -356,6 +375,8 @@ namespace UwpHost
                     yield return (element, null, () => checkBox.SetValueFromRenderer(CheckBox.IsCheckedProperty, !checkBox.IsChecked));
                 else if (element is Switch toggle)
                     yield return (element, null, () => toggle.SetValueFromRenderer(Switch.IsToggledProperty, !toggle.IsToggled));
+                else if (element.GetValue(TouchEffect.CommandProperty) is ICommand touch)
+                    yield return (element, TextOf(element), () => touch.Execute(element.GetValue(TouchEffect.CommandParameterProperty)));
                 else if (taps?.Count > 0)
                     yield return (element, TextOf(element), () => taps.ForEach(tap => tap.SendTapped((View)element)));
                 else if (element is Label label && label.FormattedText != null)
