@@ -394,8 +394,7 @@ namespace UwpHost
 
         /// <summary>
         /// The rows of a list with their tap: a ListView row is tapped (selected, ItemTapped), a
-        /// CollectionView item selected and its view (or the content that fills it) tapped; a
-        /// RadListView row has only the taps of what it holds.
+        /// CollectionView item selected; a RadListView row has only the taps of what it holds.
         /// </summary>
         private IEnumerable<(Element, Action)> Rows(Element list)
         {
@@ -407,14 +406,7 @@ namespace UwpHost
                 case RadListView radListView:
                     return ((Layout<View>)radListView.Content).Children.Skip(radListView.HeaderTemplate == null ? 0 : 1).Select(row => ((Element)row, (Action)null));
                 case SelectableItemsView selectable:
-                    return ItemViews(selectable).Select(row => ((Element)row.Value, (Action)(() =>
-                    {
-                        selectable.SelectedItem = row.Key;
-                        var view = row.Value;
-                        while (!view.GestureRecognizers.Any() && view is ContentView box && box.Content != null)
-                            view = box.Content;
-                        view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(tap => tap.SendTapped(view));
-                    })));
+                    return ItemViews(selectable).Select(row => ((Element)row.Value, (Action)(() => selectable.SelectedItem = row.Key)));
                 case ItemsView itemsView:
                     return ItemViews(itemsView).Select(row => ((Element)row.Value, (Action)null));
                 default:

@@ -70,7 +70,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             // The items come with the first sync, as the host's timer starts it.
             driver.OnUi(() => driver.Resolve<ISynchronization>().Sync()).Wait();
 
-            driver.Tap("Kava");
+            driver.Tap("Kava#2");
             Assert.IsType(layout, driver.OnUi(() => ((NavigationPage)Application.Current.MainPage).CurrentPage));
             if (idiom == "Phone")
                 driver.Tap("Račun");
