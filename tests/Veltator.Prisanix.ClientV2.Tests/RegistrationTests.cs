@@ -58,9 +58,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         /// <summary>
-        /// The company page filled in and sent on, the VAT choice confirmed.
+        /// The company page filled in and sent on, the VAT box ticked or left alone.
         /// </summary>
-        private static void EnterCompany(Driver driver, string oib)
+        private static void EnterCompany(Driver driver, string oib, bool taxPayer)
         {
             driver.Tap("Registracija");
             driver.Type("OIB", oib);
@@ -68,7 +68,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             driver.Type("Adresa", "Vukovarska 5");
             driver.Type("Mjesto", "Split");
             driver.Type("Poštanski broj", "21000");
-            driver.Tap("companyIsTaxPayer");
+            if (taxPayer)
+                driver.Tap("companyIsTaxPayer");
             driver.Tap("Dalje");
         }
 
@@ -78,10 +79,15 @@ namespace Veltator.Prisanix.ClientV2.Tests
             ServerDb.Insert(new ServerCompany { Name = "Postojeća d.o.o.", OIB = CompanyOib });
             using var driver = Host.Start(Path.Combine(_folder, "app"));
 
-            EnterCompany(driver, CompanyOib);
+            EnterCompany(driver, CompanyOib, true);
             Assert.Contains("Tvrtka s unesenim OIB-om već je registrirana!", driver.Show());
             driver.Answer("OK");
             Assert.Contains("Page CompanyPage", driver.Show());
+            driver.Type("OIB", "94577403194");
+            driver.Tap("Dalje");
+            Assert.Contains("Odabrali ste da je tvrtka", driver.Show());
+            Assert.DoesNotContain("nije obveznik PDV-a", driver.Show());
+            driver.Tap("Assets/back.png");
 
             _server.StopAsync().Wait();
             driver.Tap("Dalje");
@@ -94,8 +100,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var certificate = MakeCertificate("certifikat");
             using var driver = Host.Start(Path.Combine(_folder, "app"));
 
-            EnterCompany(driver, CompanyOib);
-            Assert.Contains("u sustavu PDV-a", driver.Show());
+            EnterCompany(driver, CompanyOib, false);
+            Assert.Contains("nije obveznik PDV-a", driver.Show());
+            Assert.DoesNotContain("Odabrali ste da je tvrtka", driver.Show());
             driver.Tap("U redu");
 
             driver.Type("Ime i prezime", "Ana Anić");
@@ -140,7 +147,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var db = ServerDb;
             var company = db.Table<ServerCompany>().Single(c => c.OIB == CompanyOib);
             Assert.False(company.IsConfirmed);
-            Assert.True(company.IsTaxPayer);
+            Assert.False(company.IsTaxPayer);
             var location = db.Table<Location>().Single(l => l.CompanyID == company.ID);
             var terminal = db.Table<Terminal>().Single(t => t.CompanyID == company.ID);
             Assert.Equal(new[] { "Ana Anić", "Ivo Ivić" }, db.Table<ServerUser>().Where(u => u.CompanyID == company.ID).OrderBy(u => u.ID).Select(u => u.Name));

@@ -164,7 +164,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
 
 			// Tax payer message
 			var taxPayerLayout = new StackLayout();
-			taxPayerLayout.SetBinding(VisualElement.IsVisibleProperty, "Parameter.Company.IsTaxPayer");
+			taxPayerLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding("Parameter.Company.IsTaxPayer") { TargetNullValue = false });
 			var taxPayerFirstLabel = new Label
 			{
 				FontSize = 24,
