@@ -2,6 +2,7 @@
 // server keeps the same columns, with the columns that only the server holds added, and its
 // sessions, devices, lookups and terms.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Serialization;
 using Microsoft.AspNetCore.Http;
@@ -77,10 +78,15 @@ namespace PosServer
         public string Name { get; set; }
     }
 
+    /// <summary>
+    /// The document's date is kept as text with its offset: sqlite-net keeps a DateTimeOffset as
+    /// UTC ticks, and 1.1.2026 00:00 +01:00 would come back as 31.12.2025 23:00 +00:00.
+    /// </summary>
     public class Terms
     {
         [PrimaryKey, AutoIncrement] public int ID { get; set; }
-        public DateTimeOffset DocumentDate { get; set; }
+        [Ignore] public DateTimeOffset DocumentDate { get => DateTimeOffset.Parse(DocumentDateText, CultureInfo.InvariantCulture); set => DocumentDateText = value.ToString("o"); }
+        public string DocumentDateText { get; set; }
         public string FileName { get; set; }
         public string Text { get; set; }
     }

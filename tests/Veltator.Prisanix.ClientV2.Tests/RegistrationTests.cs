@@ -135,6 +135,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             driver.Tap("Dalje");
 
             Assert.Contains("Uvjeti korištenja", driver.Show(), StringComparison.OrdinalIgnoreCase);
+            Assert.Contains("01.01.2026.", driver.Show());
             driver.Tap("Dalje");
             Assert.Contains("potrebno prihvatiti uvjete korištenja", driver.Show());
             driver.Tap("acceptTerms");
