@@ -226,7 +226,7 @@ namespace PosServer
 
         /// <summary>
         /// A new demo company copied from the demo template: the chosen location with its
-        /// terminals and users.
+        /// terminals, categories and items, the users and the units of measure.
         /// </summary>
         private static object NewDemoCompany(Db db, DemoArgs a)
         {
@@ -237,6 +237,9 @@ namespace PosServer
             var users = db.Table<ServerUser>().Where(u => u.CompanyID == template.ID).ToList();
             var links = db.Table<UsersLocations>().Where(ul => ul.LocationID == location.ID).ToList();
             var terminals = db.Table<Terminal>().Where(t => t.LocationID == location.ID).ToList();
+            var units = db.Table<UnitOfMeasure>().Where(u => u.CompanyID == template.ID).ToList();
+            var categories = db.Table<ItemCategory>().Where(c => c.LocationID == location.ID).ToList();
+            var items = db.Table<ServerItem>().Where(i => i.LocationID == location.ID).ToList();
             template.IsDemoTemplate = false;
             var company = db.Add(template);
             location.CompanyID = company.ID;
@@ -254,6 +257,29 @@ namespace PosServer
                 terminal.CompanyID = company.ID;
                 terminal.LocationID = location.ID;
                 db.Add(terminal);
+            }
+            var unitIDs = new Dictionary<int, int>();
+            foreach (var unit in units)
+            {
+                var templateUnitID = unit.ID;
+                unit.CompanyID = company.ID;
+                unitIDs[templateUnitID] = db.Add(unit).ID;
+            }
+            var categoryIDs = new Dictionary<int, int>();
+            foreach (var category in categories)
+            {
+                var templateCategoryID = category.ID;
+                category.CompanyID = company.ID;
+                category.LocationID = location.ID;
+                categoryIDs[templateCategoryID] = db.Add(category).ID;
+            }
+            foreach (var item in items)
+            {
+                item.CompanyID = company.ID;
+                item.LocationID = location.ID;
+                item.CategoryID = item.CategoryID == null ? null : categoryIDs[item.CategoryID.Value];
+                item.UnitOfMeasureID = unitIDs[item.UnitOfMeasureID];
+                db.Add(item);
             }
             return BindDevice(db, terminals.First(), a.ClientID, a.PlatformInfo);
         }

@@ -1,12 +1,33 @@
 // Stands in for the back-end server's starting data: the Croatian tax groups, the lookups that
-// registration offers, the terms and conditions, and the demo company that demo registrations copy.
+// registration offers, the terms and conditions, and the demo company that demo registrations copy,
+// with the categories and items that each of its locations (a café, a shop) starts with.
 using System;
+using System.Linq;
+using Veltator.Prisanix.ClientV2;
 using Veltator.Prisanix.ClientV2.Models.Database;
 
 namespace PosServer
 {
     public static class Seed
     {
+        /// <summary>
+        /// Each demo location's categories (name, tax group, items: name, price in euro, unit).
+        /// Tax groups: 1 PDV 25 %, 2 PDV 13 %, 3 PDV 5 %, 5 PDV 25 % + PNP 3 %.
+        /// </summary>
+        private static readonly (string, int, (string, decimal, string)[])[] Cafe =
+        {
+            ("Topli napici", 5, new[] { ("Espresso", 1.6m, "kom"), ("Kava s mlijekom", 1.8m, "kom"), ("Cappuccino", 2.2m, "kom"), ("Čaj", 1.8m, "kom") }),
+            ("Sokovi", 5, new[] { ("Cijeđena naranča", 3.5m, "kom"), ("Sok od jabuke 0,2 l", 2.8m, "kom"), ("Mineralna voda 0,25 l", 2.2m, "kom") }),
+            ("Kolači", 2, new[] { ("Kroasan", 1.5m, "kom"), ("Čokoladna torta", 3.5m, "kom") })
+        };
+
+        private static readonly (string, int, (string, decimal, string)[])[] Shop =
+        {
+            ("Kruh i mlijeko", 3, new[] { ("Kruh polubijeli 500 g", 1.5m, "kom"), ("Mlijeko 2,8 % 1 l", 1.29m, "kom") }),
+            ("Voće i povrće", 1, new[] { ("Jabuke", 1.99m, "kg"), ("Krumpir", 1.2m, "kg") }),
+            ("Pića", 1, new[] { ("Mineralna voda 1,5 l", 0.99m, "kom"), ("Vino bijelo, točeno", 3.5m, "l") })
+        };
+
         public static void Fill(Db db)
         {
             var validFrom = new DateTimeOffset(2013, 1, 1, 0, 0, 0, TimeSpan.FromHours(1));
@@ -36,11 +57,19 @@ namespace PosServer
             });
             var demo = db.Add(new ServerCompany { Name = "Demo d.o.o.", OIB = "12345678903", Address = "Ilica 1", ZipCode = "10000", Place = "Zagreb", IsDemo = true, IsDemoTemplate = true, IsConfirmed = true, IsTaxPayer = true });
             var admin = db.Add(new ServerUser { CompanyID = demo.ID, CompanyName = demo.Name, Name = "Demo korisnik", Username = "demo", PosPin = "1234", IsAdmin = true, IsActive = true, IsDefault = true });
-            foreach (var (code, name, type) in new[] { ("1", "Caffe bar", 1), ("2", "Trgovina", 2) })
+            var units = new[] { "kom", "kg", "l" }.ToDictionary(unit => unit, unit => db.Add(new UnitOfMeasure { CompanyID = demo.ID, Name = unit }).ID);
+            foreach (var (code, name, type, catalogue) in new[] { ("1", "Caffe bar", 1, Cafe), ("2", "Trgovina", 2, Shop) })
             {
                 var location = db.Add(new Location { CompanyID = demo.ID, Code = code, Name = name, StreetName = "Ilica", StreetNumber = "1", ZIPCode = "10000", City = "Zagreb", BusinessType = type, IsDefault = code == "1" });
                 db.Add(new Terminal { CompanyID = demo.ID, LocationID = location.ID, Code = 1, Name = "Blagajna 1", IsEnabled = true, SupportsOffline = true });
                 db.Add(new UsersLocations { UserID = admin.ID, LocationID = location.ID, Role = "Admin" });
+                var number = 0;
+                foreach (var (categoryName, taxGroup, items) in catalogue)
+                {
+                    var category = db.Add(new ItemCategory { CompanyID = demo.ID, LocationID = location.ID, Name = categoryName, TaxGroupID = taxGroup });
+                    foreach (var (itemName, price, unit) in items)
+                        db.Add(new ServerItem { CompanyID = demo.ID, LocationID = location.ID, CategoryID = category.ID, Code = (++number).ToString(), Name = itemName, RetailPrice = price, TaxGroupID = taxGroup, UnitOfMeasureID = units[unit], ItemTypeID = (int)ItemType.Goods });
+                }
             }
         }
 

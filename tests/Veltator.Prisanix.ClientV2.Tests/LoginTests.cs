@@ -7,6 +7,7 @@ using UwpHost;
 using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Models.Database;
+using Veltator.Prisanix.ClientV2.Sync;
 using Xunit;
 
 namespace Veltator.Prisanix.ClientV2.Tests
@@ -79,7 +80,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void Demo_registers_this_device_in_a_new_demo_company()
+        public void Demo_registers_this_device_in_a_new_demo_company_whose_first_sync_brings_the_shop_s_items()
         {
             using var driver = Host.Start(Path.Combine(_folder, "client"));
             driver.Tap("Demo");
@@ -91,6 +92,13 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.True(company.IsDemo && !company.IsDemoTemplate);
             Assert.Equal("Trgovina", _db.Find<Location>(registration.LocationID).Name);
             Assert.NotNull(_db.Find<PosServer.Device>(registration.RegistrationKey));
+
+            Assert.Equal(SyncResult.Success, driver.OnUi(() => driver.Resolve<ISynchronization>().Sync()).GetAwaiter().GetResult());
+            var local = driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
+            Assert.Equal(new[] { "Kruh i mlijeko", "Voće i povrće", "Pića" }, local.Table<ItemCategory>().ToList().Select(c => c.Name));
+            Assert.Equal(6, local.Table<Item>().Count());
+            var apples = local.Table<Item>().Single(i => i.Name == "Jabuke");
+            Assert.Equal(("Voće i povrće", "kg", 25m), (local.Find<ItemCategory>(apples.CategoryID).Name, local.Find<UnitOfMeasure>(apples.UnitOfMeasureID).Name, local.Table<Tax>().Single(t => t.TaxGroupID == apples.TaxGroupID).PDVPercent));
             Assert.Empty(driver.Errors);
         }
     }
