@@ -95,6 +95,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<DebugDialog>(nameof(DebugDialog));
             containerRegistry.RegisterDialog<NumberInputAndroidDialog>(nameof(NumberInputAndroidDialog));
             containerRegistry.RegisterDialog<PayCekPaymentStatusDialog>(nameof(PayCekPaymentStatusDialog));
+            containerRegistry.RegisterDialog<InvoiceOptionsDialog>(nameof(InvoiceOptionsDialog));
+            containerRegistry.RegisterDialog<ResidenceTaxDialog>(nameof(ResidenceTaxDialog));
             containerRegistry.RegisterDialog<NotificationListDialog>(nameof(NotificationListDialog));
             containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));

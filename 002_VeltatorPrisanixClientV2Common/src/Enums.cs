@@ -89,8 +89,14 @@ namespace Veltator.Prisanix.ClientV2
     {
     }
 
+    /// <summary>
+    /// How an invoice is paid in crypto: not at all, or through PayCek (the buyer picks the coin
+    /// there).
+    /// </summary>
     public enum CryptoCurrency
     {
+        None = 0,
+        PayCek = 1
     }
 
     /// <summary>

@@ -33,13 +33,17 @@ namespace Veltator.Prisanix.ClientV2.Tests
         private Driver _driver;
         private ISynchronization _sync;
 
-        public async Task InitializeAsync()
+        /// <summary>
+        /// The server stand-in with the company registered and confirmed, and a device in the folder
+        /// whose database holds only its registration; the app is pointed at the server.
+        /// </summary>
+        internal static async Task<(WebApplication Server, Db Db, int CompanyID)> RegisteredDevice(string folder)
         {
-            _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
-            _db = _server.Services.GetRequiredService<Db>();
-            var config = new DatabaseConfig { AppDataLocation = _folder, DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
+            var server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(folder, "server"));
+            var db = server.Services.GetRequiredService<Db>();
+            var config = new DatabaseConfig { AppDataLocation = folder, DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
             new DatabaseHelper(config).CreateDatabase();
-            var client = new PosClient(new AppConfiguration { ApiBaseAddress = _server.Urls.First() }, config);
+            var client = new PosClient(new AppConfiguration { ApiBaseAddress = server.Urls.First() }, config);
             var registered = await client.RegistrationAndSetupAsync(new RegistrationAndSetupData
             {
                 Company = new CompanyRegistrationData { Name = "Tvrtka d.o.o.", OIB = "69696969694", Address = "Vukovarska 5", City = "Split", ZipCode = "21000", IsTaxPayer = true, IsFiscal = true },
@@ -47,14 +51,24 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 Location = new LocationRegistrationData { Name = "Caffe", Code = "1", City = "Split", ZipCode = "21000" },
                 Terminal = new TerminalRegistrationData { Name = "Blagajna", Code = 1, NextInvoiceNumber = 1 }
             });
-            _companyID = registered.CompanyID.Value;
-            config.ConnectionWithLock.Insert(new Registration { CompanyID = _companyID, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
+            var companyID = registered.CompanyID.Value;
+            config.ConnectionWithLock.Insert(new Registration { CompanyID = companyID, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
             config.ConnectionWithLock.Close();
+            lock (db)
+            {
+                var company = db.Company(companyID);
+                company.IsConfirmed = true;
+                db.Update(company);
+            }
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", server.Urls.First());
+            return (server, db, companyID);
+        }
+
+        public async Task InitializeAsync()
+        {
+            (_server, _db, _companyID) = await RegisteredDevice(_folder);
             lock (_db)
             {
-                var company = _db.Company(_companyID);
-                company.IsConfirmed = true;
-                _db.Update(company);
                 _db.Add(new CompanySetting { CompanyID = _companyID });
                 var category = _db.Add(new ItemCategory { CompanyID = _companyID, Name = "Pića", TaxGroupID = 1 });
                 var unit = _db.Add(new UnitOfMeasure { CompanyID = _companyID, Name = "kom" });
@@ -67,7 +81,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 _db.Update(customer);
                 _db.Add(new ServerCertificate { CompanyID = _companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = "key" });
             }
-            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
             _driver = Host.Start(_folder);
             _sync = _driver.Resolve<ISynchronization>();
         }

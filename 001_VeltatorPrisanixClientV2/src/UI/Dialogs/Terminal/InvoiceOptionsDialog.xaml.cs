@@ -7,6 +7,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 {
     public partial class InvoiceOptionsDialog : AbsoluteLayout
     {
+        public InvoiceOptionsDialog()
+        {
+            InitializeComponent();
+            rcbTags.SuggestionItemTemplate = new DataTemplate(new TagItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
+        }
+
         private sealed partial class TagItemTemplate
         {
             internal object[] parentValues;

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using Veltator.Prisanix.ClientV2.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Telerik.XamarinForms.Input;
@@ -8,6 +10,30 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 {
 	public partial class ResidenceTaxDialog: AbsoluteLayout
 	{
+		public ResidenceTaxDialog()
+		{
+			InitializeComponent();
+			var numericInputTemplate = new ControlTemplate(new abi { parentValues = new object[] { this } }.LoadDataTemplate);
+			adultsInput.ControlTemplate = numericInputTemplate;
+			childrenInput.ControlTemplate = numericInputTemplate;
+		}
+
+		/// <summary>
+		/// On UWP the dates are typed, and the view model reads the text back when it applies: a
+		/// valid text is the date at once (the message shows it), any other text no date.
+		/// </summary>
+		private void date_TextChanged(object sender, TextChangedEventArgs e)
+		{
+			var parameter = (BindingContext as ResidenceTaxDialogViewModel)?.Parameter;
+			if (parameter == null)
+				return;
+			DateTime? date = DateTime.TryParseExact(e.NewTextValue, MagicStrings.AllowedDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None, out var typed) ? typed : (DateTime?)null;
+			if (sender == startDate)
+				parameter.StartDate = date;
+			else
+				parameter.EndDate = date;
+		}
+
 		private sealed partial class abi: object
 		{
 			internal object[] parentValues;
