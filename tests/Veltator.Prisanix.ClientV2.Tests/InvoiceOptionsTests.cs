@@ -20,7 +20,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// <summary>
     /// Jobs 19 and 20, the terminal's invoice options and residence tax dialogs, opened as the
     /// terminal opens them on a registered device whose first sync brought a customer, a tag and
-    /// the company settings (buyer data required on R1/R2).
+    /// the company's settings (buyer data required on R1/R2, PayCek on).
     /// </summary>
     public class InvoiceOptionsTests : IAsyncLifetime
     {
@@ -35,6 +35,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
             (_server, _db, companyID) = await SyncTests.RegisteredDevice(_folder);
             lock (_db)
             {
+                var company = _db.Company(companyID);
+                company.IsPayCekEnabled = true;
+                _db.Update(company);
                 _db.Add(new CompanySetting { CompanyID = companyID, RequireR1R2BuyerInfo = true });
                 _db.Add(new Tag { CompanyID = companyID, Name = "Terasa", InsertTime = DateTimeOffset.Now });
                 var customer = _db.Add(new Customer { CompanyID = companyID, Name = "Kupac d.o.o.", OIB = "12345678903", Address = "Riva 2", ZipCode = "21000", City = "Split" });
@@ -104,11 +107,10 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Empty(_driver.Errors);
         }
         [Fact]
-        public void The_buyer_is_picked_from_the_customers_it_suggests_and_the_tag_card_due_date_and_comment_come_back()
+        public void The_buyer_is_picked_from_the_customers_it_suggests_and_the_tag_card_crypto_due_date_and_comment_come_back()
         {
             var dueDate = DateTimeOffsetExtensions.CurrentCroatianTime().Date.AddDays(15);
             var dialog = Open<InvoiceOptionsDialog, InvoiceOptions>(new InvoiceOptions { TotalAmount = 20m, TerminalDocumentAmount = 20m });
-            Assert.DoesNotContain("PayCek", _driver.Show());
             _driver.Type("Naziv kupca", "kup");
             _driver.Tap("Kupac d.o.o.");
             Assert.Contains("Entry \"12345678903\" () [customerOib]", _driver.Show());
@@ -119,6 +121,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("hasPaymentDueDate");
             _driver.Type("paymentDueDate", dueDate.ToString("d.M.yyyy."));
             _driver.Type("comment", "Plaćeno na recepciji");
+            _driver.Tap("cryptoPayment");
             _driver.Key("End");
 
             var options = Result(dialog);
@@ -129,6 +132,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal(dueDate, options.PaymentDueDate);
             Assert.Null(options.DeliveryDate);
             Assert.Equal("Plaćeno na recepciji", options.Comment);
+            Assert.Equal(CryptoCurrency.PayCek, options.CryptoCurrency);
             Assert.Empty(_driver.Errors);
         }
 
@@ -168,7 +172,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("+#2");
             _driver.Type("startDate", arrival.ToString("dd.MM.yyyy."));
             _driver.Type("endDate", arrival.AddDays(3).ToString("d.M.yyyy"));
-            Assert.Contains($"Boravišna pristojba obračunata za 2 odrasle osobe i 1 dijete za 3 dana ({arrival:dd.MM.yyyy.} - {arrival.AddDays(3):dd.MM.yyyy.})", _driver.Show());
+            var screen = _driver.Show();
+            Assert.Contains($"Boravišna pristojba obračunata za 2 odrasle osobe i 1 dijete za 3 dana ({arrival:dd.MM.yyyy.} - {arrival.AddDays(3):dd.MM.yyyy.})", screen);
+            Assert.DoesNotContain("Odaberite datum", screen);
             _driver.Tap("includeMessageInEnglish");
             _driver.Key("Enter");
 

@@ -19,19 +19,21 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 		}
 
 		/// <summary>
-		/// On UWP the dates are typed, and the view model reads the text back when it applies: a
-		/// valid text is the date at once (the message shows it), any other text no date.
+		/// On UWP the dates are typed where other platforms pick them, and the view model reads the
+		/// text back when it applies: a valid text is the date at once (the message and the errors
+		/// follow it), any other text no date.
 		/// </summary>
 		private void date_TextChanged(object sender, TextChangedEventArgs e)
 		{
-			var parameter = (BindingContext as ResidenceTaxDialogViewModel)?.Parameter;
-			if (parameter == null)
+			var viewModel = BindingContext as ResidenceTaxDialogViewModel;
+			if (viewModel?.Parameter == null)
 				return;
 			DateTime? date = DateTime.TryParseExact(e.NewTextValue, MagicStrings.AllowedDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None, out var typed) ? typed : (DateTime?)null;
 			if (sender == startDate)
-				parameter.StartDate = date;
+				viewModel.Parameter.StartDate = date;
 			else
-				parameter.EndDate = date;
+				viewModel.Parameter.EndDate = date;
+			viewModel.DatePickerAcceptCancelCommand.Execute();
 		}
 
 		private sealed partial class abi: object
