@@ -10,11 +10,13 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Acr.UserDialogs;
 using Prism.Events;
 using Prism.Services.Dialogs;
 using Telerik.XamarinForms.DataControls;
 using Veltator.Prisanix.ClientV2.Events;
+using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -26,10 +28,13 @@ namespace UwpHost
         private VisualElement _focused;
         private bool _ctrl;
         private bool _dialogShown;
+        private bool _popupShown;
+        private int _popupOperations;
 
         /// <summary>
         /// Waits (up to 10 s) until no work is queued on the UI thread, no animation runs and no
-        /// async handler is under way, unless it waits for the user's answer.
+        /// async handler is under way, unless it waits for the user's answer (an alert, a prompt or
+        /// an open dialog).
         /// </summary>
         public void WaitIdle()
         {
@@ -38,7 +43,22 @@ namespace UwpHost
                 Thread.Sleep(10);
         }
 
-        private bool IsIdle => _ui.IsEmpty && !_platform.Ticker.IsRunning && (!_ui.HasOperations || _requests.Count > 0);
+        private bool IsIdle
+        {
+            get
+            {
+                if (!_ui.IsEmpty || _platform.Ticker.IsRunning)
+                    return false;
+                if (!_ui.HasOperations || _requests.Count > 0)
+                    return true;
+                // The async handlers that wait for the open dialog's result wait for the user;
+                // any that start later do not.
+                if (!_popupShown)
+                    return false;
+                _popupOperations = Math.Min(_popupOperations, _ui.Operations);
+                return _ui.Operations <= _popupOperations;
+            }
+        }
 
         /// <summary>
         /// The page, its open dialogs and modal pages, the alert, prompt or file picker waiting for
@@ -81,6 +101,20 @@ namespace UwpHost
                 if (_focused != null && element != _focused)
                     SetFocus(null);
                 tap();
+            });
+        }
+
+        /// <summary>
+        /// Presses the element (by x:Name or text, as Tap finds it) long: its touch effect's long
+        /// press command runs.
+        /// </summary>
+        public void Press(string target)
+        {
+            Act(() =>
+            {
+                var pressables = Elements(Top()).Where(e => e.GetValue(TouchEffect.LongPressCommandProperty) is ICommand)
+                    .Select(e => (e, TextOf(e), (Action)(() => ((ICommand)e.GetValue(TouchEffect.LongPressCommandProperty)).Execute(e.GetValue(TouchEffect.LongPressCommandParameterProperty)))));
+                Find(target, pressables).Item2();
             });
         }
 
@@ -163,8 +197,8 @@ namespace UwpHost
         }
 
         /// <summary>
-        /// One console line: show, tap X, type X text (X in quotes if it has spaces), key K,
-        /// answer A, pick PATH, quit. Answers what the screen shows after it.
+        /// One console line: show, tap X, press X (long), type X text (X in quotes if it has
+        /// spaces), key K, answer A, pick PATH, quit. Answers what the screen shows after it.
         /// </summary>
         public string Run(string line)
         {
@@ -176,6 +210,9 @@ namespace UwpHost
                     break;
                 case "tap":
                     Tap(rest);
+                    break;
+                case "press":
+                    Press(rest);
                     break;
                 case "type":
                     var split = rest.StartsWith("\"") ? rest.IndexOf('"', 1) + 1 : rest.IndexOf(' ');
@@ -194,7 +231,7 @@ namespace UwpHost
                     Close();
                     break;
                 default:
-                    throw new ArgumentException("Commands: show, tap X, type X text, key K, answer A, pick PATH, quit");
+                    throw new ArgumentException("Commands: show, tap X, press X, type X text, key K, answer A, pick PATH, quit");
             }
             return Show();
         }
@@ -216,7 +253,8 @@ namespace UwpHost
         /// <summary>
         /// 006's App_KeyDown: Control arms the next key; Ctrl+F1 opens the debug dialog, Ctrl+F2
         /// restarts, Ctrl+F12 shows the advanced options; other keys are published. Enter also
-        /// completes the focused entry, and is kept by a multi-line editor.
+        /// completes the focused entry or searches in the focused search bar, and is kept by a
+        /// multi-line editor.
         /// </summary>
         private async void KeyDown(VirtualKey key)
         {
@@ -249,6 +287,8 @@ namespace UwpHost
                     return;
                 if (key == VirtualKey.Enter && _focused is Entry entry && !entry.IsPassword)
                     entry.SendCompleted();
+                if (key == VirtualKey.Enter && _focused is SearchBar searchBar)
+                    ((ISearchBarController)searchBar).OnSearchButtonPressed();
                 events.GetEvent<WindowsKeyDownEvent>().Publish(key);
             }
         }
@@ -335,6 +375,8 @@ namespace UwpHost
                     yield return (element, null, () => checkBox.SetValueFromRenderer(CheckBox.IsCheckedProperty, !checkBox.IsChecked));
                 else if (element is Switch toggle)
                     yield return (element, null, () => toggle.SetValueFromRenderer(Switch.IsToggledProperty, !toggle.IsToggled));
+                else if (element.GetValue(TouchEffect.CommandProperty) is ICommand touch)
+                    yield return (element, TextOf(element), () => touch.Execute(element.GetValue(TouchEffect.CommandParameterProperty)));
                 else if (taps?.Count > 0)
                     yield return (element, TextOf(element), () => taps.ForEach(tap => tap.SendTapped((View)element)));
                 else if (element is Label label && label.FormattedText != null)

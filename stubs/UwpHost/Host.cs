@@ -31,6 +31,8 @@ namespace UwpHost
     {
         public const string DataDirVariable = "PRISANIX_DATA_DIR";
 
+        public const string IdiomVariable = "PRISANIX_IDIOM";
+
         public static readonly Size WindowSize = new Size(1366, 768);
 
         /// <summary>
@@ -118,10 +120,13 @@ namespace UwpHost
 
         private bool Launch()
         {
+            _popupShown = false;
             var app = new App(new PlatformInitializer());
             app.SendStart();
             var events = Resolve<IEventAggregator>();
             events.GetEvent<AppRestartEvent>().Subscribe(() => _ui.Post(_ => Launch(), null));
+            events.GetEvent<PopupDialogOpenedEvent>().Subscribe(() => { _popupShown = true; _popupOperations = int.MaxValue; });
+            events.GetEvent<PopupDialogClosingEvent>().Subscribe(() => _popupShown = false);
             events.GetEvent<WindowSizeChangedEvent>().Publish(new WindowSize(Host.WindowSize.Width, Host.WindowSize.Height));
             return true;
         }
