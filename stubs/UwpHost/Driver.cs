@@ -30,6 +30,7 @@ namespace UwpHost
         private bool _dialogShown;
         private bool _popupShown;
         private int _popupOperations;
+        private DateTime _popupOperationsSince;
 
         /// <summary>
         /// Waits (up to 10 s) until no work is queued on the UI thread, no animation runs and no
@@ -51,12 +52,13 @@ namespace UwpHost
                     return false;
                 if (!_ui.HasOperations || _requests.Count > 0)
                     return true;
-                // The async handlers that wait for the open dialog's result wait for the user;
-                // any that start later do not.
+                // The async handlers that wait for the open dialog's result wait for the user:
+                // while their number holds for half a second, the dialog waits for an answer.
                 if (!_popupShown)
                     return false;
-                _popupOperations = Math.Min(_popupOperations, _ui.Operations);
-                return _ui.Operations <= _popupOperations;
+                if (_ui.Operations != _popupOperations)
+                    (_popupOperations, _popupOperationsSince) = (_ui.Operations, DateTime.UtcNow);
+                return DateTime.UtcNow - _popupOperationsSince > TimeSpan.FromMilliseconds(500);
             }
         }
 

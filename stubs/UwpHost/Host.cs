@@ -123,7 +123,7 @@ namespace UwpHost
             app.SendStart();
             var events = Resolve<IEventAggregator>();
             events.GetEvent<AppRestartEvent>().Subscribe(() => _ui.Post(_ => Launch(), null));
-            events.GetEvent<PopupDialogOpenedEvent>().Subscribe(() => { _popupShown = true; _popupOperations = int.MaxValue; });
+            events.GetEvent<PopupDialogOpenedEvent>().Subscribe(() => { _popupShown = true; _popupOperations = -1; });
             events.GetEvent<PopupDialogClosingEvent>().Subscribe(() => _popupShown = false);
             events.GetEvent<WindowSizeChangedEvent>().Publish(new WindowSize(Host.WindowSize.Width, Host.WindowSize.Height));
             return true;

@@ -37,25 +37,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
         {
             _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
             _db = _server.Services.GetRequiredService<Db>();
-            var config = new DatabaseConfig { AppDataLocation = _folder, DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
-            new DatabaseHelper(config).CreateDatabase();
-            var client = new PosClient(new AppConfiguration { ApiBaseAddress = _server.Urls.First() }, config);
-            var registered = await client.RegistrationAndSetupAsync(new RegistrationAndSetupData
-            {
-                Company = new CompanyRegistrationData { Name = "Tvrtka d.o.o.", OIB = "69696969694", Address = "Vukovarska 5", City = "Split", ZipCode = "21000", IsTaxPayer = true, IsFiscal = true },
-                Administrator = new UserRegistrationData { Name = "Ana Anić", Email = "ana@tvrtka.hr", Password = "tajna123", PosPin = "1111" },
-                Location = new LocationRegistrationData { Name = "Caffe", Code = "1", City = "Split", ZipCode = "21000" },
-                Terminal = new TerminalRegistrationData { Name = "Blagajna", Code = 1, NextInvoiceNumber = 1 }
-            });
-            _companyID = registered.CompanyID.Value;
-            config.ConnectionWithLock.Insert(new Registration { CompanyID = _companyID, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
-            config.ConnectionWithLock.Close();
+            _companyID = await RegisterDevice(_server, _folder);
             lock (_db)
             {
-                var company = _db.Company(_companyID);
-                company.IsConfirmed = true;
-                _db.Update(company);
-                _db.Add(new CompanySetting { CompanyID = _companyID });
                 var category = _db.Add(new ItemCategory { CompanyID = _companyID, Name = "Pića", TaxGroupID = 1 });
                 var unit = _db.Add(new UnitOfMeasure { CompanyID = _companyID, Name = "kom" });
                 var coffee = _db.Add(new ServerItem { CompanyID = _companyID, Name = "Kava", Code = "1", RetailPrice = 1.5m, CategoryID = category.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID });
@@ -70,6 +54,36 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
             _driver = Host.Start(_folder);
             _sync = _driver.Resolve<ISynchronization>();
+        }
+
+        /// <summary>
+        /// A fiscal company registered on the server (confirmed, with its settings) and the
+        /// device's database in the folder holding only its registration; answers the company's id.
+        /// </summary>
+        internal static async Task<int> RegisterDevice(WebApplication server, string folder)
+        {
+            var config = new DatabaseConfig { AppDataLocation = folder, DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
+            new DatabaseHelper(config).CreateDatabase();
+            var client = new PosClient(new AppConfiguration { ApiBaseAddress = server.Urls.First() }, config);
+            var registered = await client.RegistrationAndSetupAsync(new RegistrationAndSetupData
+            {
+                Company = new CompanyRegistrationData { Name = "Tvrtka d.o.o.", OIB = "69696969694", Address = "Vukovarska 5", City = "Split", ZipCode = "21000", IsTaxPayer = true, IsFiscal = true },
+                Administrator = new UserRegistrationData { Name = "Ana Anić", Email = "ana@tvrtka.hr", Password = "tajna123", PosPin = "1111" },
+                Location = new LocationRegistrationData { Name = "Caffe", Code = "1", City = "Split", ZipCode = "21000" },
+                Terminal = new TerminalRegistrationData { Name = "Blagajna", Code = 1, NextInvoiceNumber = 1 }
+            });
+            var companyID = registered.CompanyID.Value;
+            config.ConnectionWithLock.Insert(new Registration { CompanyID = companyID, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
+            config.ConnectionWithLock.Close();
+            var db = server.Services.GetRequiredService<Db>();
+            lock (db)
+            {
+                var company = db.Company(companyID);
+                company.IsConfirmed = true;
+                db.Update(company);
+                db.Add(new CompanySetting { CompanyID = companyID });
+            }
+            return companyID;
         }
 
         public async Task DisposeAsync()

@@ -474,7 +474,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         {
             if (line == null)
                 return;
-            var input = new NumberInput { Title = "Količina", Subtitle = line.Name, Value = line.Quantity, AllowDecimal = true, MaxDecimalDigits = 3, AllowNegative = true, CancelOnEmpty = true, ClearOnValidationFail = true };
+            var input = new NumberInput { Title = "Količina", Subtitle = line.Name, Value = line.Quantity, AllowDecimal = true, MaxDecimalDigits = 3, AllowNegative = true, ClearOnValidationFail = true };
             input.ValidateInputCommand = _ =>
             {
                 if (IsValidQuantity(input.Value))

@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using PosServer;
+using UwpHost;
+using Veltator.Prisanix.ClientV2.Common;
+using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Models.Database;
+using Veltator.Prisanix.ClientV2.Pages.Terminal;
+using Veltator.Prisanix.ClientV2.Sync;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Veltator.Prisanix.ClientV2.Tests
+{
+    /// <summary>
+    /// Selling on the desktop terminal (jobs 11-18, 27, 57) from the program's start, on a
+    /// registered device (SyncTests.RegisterDevice) whose company's items its first sync brought: Kava (code 1, barcode
+    /// 3850001) and Čaj (code 2) in "Pića", Sendvič (code 10) in "Hrana"; the administrator Ana
+    /// (PIN 1111) is the default user.
+    /// </summary>
+    public class TerminalTests : IAsyncLifetime
+    {
+        private readonly string _folder = Directory.CreateTempSubdirectory("prisanix-terminal").FullName;
+        private WebApplication _server;
+        private Driver _driver;
+
+        public async Task InitializeAsync()
+        {
+            _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
+            var companyID = await SyncTests.RegisterDevice(_server, _folder);
+            var db = _server.Services.GetRequiredService<Db>();
+            lock (db)
+            {
+                var drinks = db.Add(new ItemCategory { CompanyID = companyID, Name = "Pića", TaxGroupID = 1 });
+                var food = db.Add(new ItemCategory { CompanyID = companyID, Name = "Hrana", TaxGroupID = 1 });
+                var unit = db.Add(new UnitOfMeasure { CompanyID = companyID, Name = "kom" });
+                var coffee = db.Add(new ServerItem { CompanyID = companyID, Name = "Kava", Code = "1", Barcode = "3850001", RetailPrice = 1.5m, CategoryID = drinks.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID, ItemTypeID = 1 });
+                db.Add(new ServerItem { CompanyID = companyID, Name = "Čaj", Code = "2", RetailPrice = 1.2m, CategoryID = drinks.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID, ItemTypeID = 1 });
+                db.Add(new ServerItem { CompanyID = companyID, Name = "Sendvič", Code = "10", RetailPrice = 3.5m, CategoryID = food.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID, ItemTypeID = 1 });
+                var offer = db.Add(new SpecialOffer { CompanyID = companyID, Name = "Jutarnja kava", ValidFrom = DateTimeOffset.Now.AddDays(-1), DayOfWeekMask = "1111111", isActive = true });
+                db.Add(new SpecialOfferItems { SpecialOfferID = offer.ID.Value, ItemID = coffee.ID, DiscountPercent = 20 });
+                db.Add(new Notification { ID = 1, Message = "Nova verzija", IsActive = true, CreatedOn = DateTimeOffset.Now });
+            }
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
+            _driver = Host.Start(_folder);
+            Assert.Equal(SyncResult.Success, _driver.OnUi(() => _driver.Resolve<ISynchronization>().Sync()).GetAwaiter().GetResult());
+        }
+
+        public async Task DisposeAsync()
+        {
+            Assert.Empty(_driver.Errors);
+            _driver.Dispose();
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", null);
+            await _server.DisposeAsync();
+        }
+
+        private static TerminalPageViewModel Terminal => (TerminalPageViewModel)((NavigationPage)Application.Current.MainPage).CurrentPage.BindingContext;
+
+        private string Items => _driver.OnUi(() => string.Join(", ", Terminal.Items.Select(x => x.Name)));
+
+        private string Cart => _driver.OnUi(() => string.Join("; ", Terminal.TerminalList.Select(x => $"{x.Name} {x.Quantity:0.###} x {x.Price:0.00} = {x.Amount:0.00}")));
+
+        [Fact]
+        public void Items_are_found_by_name_without_diacritics_and_added_by_Enter_and_tap_and_lines_are_changed_and_deleted()
+        {
+            _driver.Type("sbSearchUWP", "caj");
+            Thread.Sleep(1500);
+            var screen = _driver.Show();
+            Assert.Contains("Čaj | Šifra: 2 | 1,20 €", screen);
+            Assert.DoesNotContain("Sendvič", screen);
+            _driver.Key("Enter");
+            _driver.Type("sbSearchUWP", "");
+            _driver.Tap("Sendvič#2");
+            _driver.Tap("Sendvič#2");
+            Assert.Equal("Čaj 1 x 1,20 = 1,20; Sendvič 2 x 3,50 = 7,00", Cart);
+
+            _driver.Tap("2");
+            _driver.Type("entryCurrency", "0");
+            _driver.Key("Enter");
+            Assert.Contains("Količina ne može biti 0!", _driver.Show());
+            _driver.Type("entryCurrency", "3");
+            _driver.Key("Enter");
+            Assert.Equal("Čaj 1 x 1,20 = 1,20; Sendvič 3 x 3,50 = 10,50", Cart);
+            Assert.Equal(11.70m, _driver.OnUi(() => Terminal.InvoiceAmount));
+
+            _driver.Key("Delete");
+            Assert.Equal("Čaj 1 x 1,20 = 1,20", Cart);
+            _driver.Tap("Obriši sve");
+            _driver.Answer("Da");
+            Assert.Equal("", Cart);
+        }
+
+        [Fact]
+        public void Categories_and_the_sort_buttons_order_the_items_and_the_sort_order_is_kept()
+        {
+            _driver.Tap("Hrana");
+            Assert.Equal("Sendvič", Items);
+            _driver.Tap("Svi artikli");
+            Assert.Equal("Čaj, Kava, Sendvič", Items);
+            _driver.Tap("bntSortNaziv");
+            Assert.Equal("Kava, Čaj, Sendvič", Items);
+            Assert.Contains("btnSortSifra", _driver.Show());
+            Assert.Equal("Code", _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<LocalAppSetting>().First().ItemSortOrder);
+        }
+
+        [Fact]
+        public void When_the_selection_mode_asks_for_the_price_the_item_dialog_adds_the_line_and_marks_what_was_changed()
+        {
+            _driver.OnUi(() => _driver.Resolve<IApplicationManager>().LocalAppSettings.ItemSelectionMode = ItemSelectionMode.Price);
+            _driver.Tap("Čaj#2");
+            Assert.Contains("Dodavanje stavke na račun", _driver.Show());
+            _driver.Type("artikl", "Čaj s limunom");
+            _driver.Type("cijena", "2");
+            _driver.Key("End");
+            Assert.Equal("Čaj s limunom 1 x 2,00 = 2,00", Cart);
+            Assert.Contains("* Čaj s limunom", _driver.Show());
+        }
+
+        [Fact]
+        public void The_side_menu_keeps_its_state_shows_unread_notifications_and_changes_the_cashier_by_PIN()
+        {
+            var screen = _driver.Show();
+            Assert.Contains("Operater: Ana Anić", screen);
+            Assert.Contains("- \"1 | Obavijesti\"", screen);
+            _driver.Tap("hamburger");
+            Assert.True(_driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<LocalAppSetting>().First().IsSideMenuOpen);
+
+            _driver.Tap("Odjava");
+            _driver.Type("entryPassword", "0000");
+            _driver.Key("Enter");
+            Assert.Contains("Pogrešan PIN!", _driver.Show());
+            _driver.Type("entryPassword", "1111");
+            _driver.Key("Enter");
+            Assert.Contains("Operater: Ana Anić", _driver.Show());
+            Assert.Equal("Ana Anić", _driver.Resolve<ISettings>().User.Name);
+        }
+
+        [Fact]
+        public void A_scanned_barcode_and_the_one_exact_barcode_hit_of_a_search_add_the_item()
+        {
+            _driver.OnUi(() => _driver.Resolve<IApplicationManager>().LocalAppSettings.UseBarcode = true);
+            foreach (var digit in "3850001")
+                _driver.Key("Digit" + digit);
+            _driver.Key("Enter");
+            Assert.Equal("Kava 1 x 1,50 = 1,20", Cart);
+
+            _driver.Type("sbSearchUWP", "3850001");
+            _driver.Key("Enter");
+            Assert.Equal("Kava 2 x 1,50 = 2,40", Cart);
+            Assert.Contains("SearchBar \"\"", _driver.Show());
+        }
+
+        [Fact]
+        public void A_special_offer_prices_the_card_and_the_new_line()
+        {
+            Assert.Contains("Kava | Šifra: 1 | 1,20 €", _driver.Show());
+            _driver.Tap("Kava#2");
+            var line = _driver.OnUi(() => Terminal.TerminalList.Single());
+            Assert.True(line.HasSpecialOffer);
+            Assert.Equal((1.5m, 20m, 1.2m), (line.Price, line.DiscountPercent, line.Amount));
+        }
+
+        [Fact]
+        public void Switching_tables_keeps_each_bill()
+        {
+            _driver.OnUi(() => _driver.Resolve<IApplicationManager>().LocalAppSettings.UseTables = true);
+            _driver.Tap("Čaj#2");
+            _driver.Key("Digit1");
+            _driver.Answer("U redu");
+            Assert.Equal("", Cart);
+            _driver.Tap("Sendvič#2");
+            _driver.Key("Digit2");
+            _driver.Answer("U redu");
+
+            _driver.Key("Digit1");
+            Assert.Equal("Čaj 1 x 1,20 = 1,20", Cart);
+            _driver.Tap("Kava#2");
+            _driver.Key("Digit2");
+            Assert.Equal("Sendvič 1 x 3,50 = 3,50", Cart);
+            _driver.Key("Digit1");
+            Assert.Equal("Čaj 1 x 1,20 = 1,20; Kava 1 x 1,50 = 1,20", Cart);
+            Assert.Contains("Stol 1", _driver.Show());
+        }
+    }
+}
