@@ -226,7 +226,7 @@ namespace PosServer
 
         /// <summary>
         /// A new demo company copied from the demo template: the chosen location with its
-        /// terminals and users.
+        /// terminals and users, and the catalogue.
         /// </summary>
         private static object NewDemoCompany(Db db, DemoArgs a)
         {
@@ -237,6 +237,9 @@ namespace PosServer
             var users = db.Table<ServerUser>().Where(u => u.CompanyID == template.ID).ToList();
             var links = db.Table<UsersLocations>().Where(ul => ul.LocationID == location.ID).ToList();
             var terminals = db.Table<Terminal>().Where(t => t.LocationID == location.ID).ToList();
+            var units = db.Table<UnitOfMeasure>().Where(u => u.CompanyID == template.ID).ToList();
+            var categories = db.Table<ItemCategory>().Where(c => c.CompanyID == template.ID).ToList();
+            var items = db.Table<ServerItem>().Where(i => i.CompanyID == template.ID).ToList();
             template.IsDemoTemplate = false;
             var company = db.Add(template);
             location.CompanyID = company.ID;
@@ -254,6 +257,13 @@ namespace PosServer
                 terminal.CompanyID = company.ID;
                 terminal.LocationID = location.ID;
                 db.Add(terminal);
+            }
+            var unitIDs = units.ToDictionary(u => u.ID, u => { u.CompanyID = company.ID; return db.Add(u).ID; });
+            var categoryIDs = categories.ToDictionary(c => c.ID, c => { c.CompanyID = company.ID; return db.Add(c).ID; });
+            foreach (var item in items)
+            {
+                (item.CompanyID, item.UnitOfMeasureID, item.CategoryID) = (company.ID, unitIDs[item.UnitOfMeasureID], item.CategoryID == null ? null : categoryIDs[item.CategoryID.Value]);
+                db.Add(item);
             }
             return BindDevice(db, terminals.First(), a.ClientID, a.PlatformInfo);
         }

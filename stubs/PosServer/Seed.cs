@@ -1,5 +1,6 @@
 // Stands in for the back-end server's starting data: the Croatian tax groups, the lookups that
-// registration offers, the terms and conditions, and the demo company that demo registrations copy.
+// registration offers, the terms and conditions, and the demo company (with its catalogue) that demo
+// registrations copy.
 using System;
 using Veltator.Prisanix.ClientV2.Models.Database;
 
@@ -41,6 +42,13 @@ namespace PosServer
                 var location = db.Add(new Location { CompanyID = demo.ID, Code = code, Name = name, StreetName = "Ilica", StreetNumber = "1", ZIPCode = "10000", City = "Zagreb", BusinessType = type, IsDefault = code == "1" });
                 db.Add(new Terminal { CompanyID = demo.ID, LocationID = location.ID, Code = 1, Name = "Blagajna 1", IsEnabled = true, SupportsOffline = true });
                 db.Add(new UsersLocations { UserID = admin.ID, LocationID = location.ID, Role = "Admin" });
+            }
+            var unit = db.Add(new UnitOfMeasure { CompanyID = demo.ID, Name = "kom" });
+            foreach (var (category, items) in new[] { ("Pića", new[] { ("1", "Kava", 1.5m), ("2", "Čaj", 1.2m) }), ("Hrana", new[] { ("3", "Kroasan", 2m), ("10", "Sendvič", 3.5m) }) })
+            {
+                var categoryID = db.Add(new ItemCategory { CompanyID = demo.ID, Name = category, TaxGroupID = 1 }).ID;
+                foreach (var (code, name, price) in items)
+                    db.Add(new ServerItem { CompanyID = demo.ID, ItemTypeID = 1, Code = code, Barcode = "38500" + code.PadLeft(2, '0'), Name = name, RetailPrice = price, CategoryID = categoryID, TaxGroupID = 1, UnitOfMeasureID = unit.ID });
             }
         }
 

@@ -18,7 +18,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Selling on the desktop terminal (jobs 11-18, 27, 57) from the program's start, on a
+    /// Selling on the desktop terminal (jobs 11-18, 27, 31, 57) from the program's start, on a
     /// registered device (SyncTests.RegisterDevice) whose company's items its first sync brought: Kava (code 1, barcode
     /// 3850001) and Čaj (code 2) in "Pića", Sendvič (code 10) in "Hrana"; the administrator Ana
     /// (PIN 1111) is the default user.
@@ -163,6 +163,23 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var line = _driver.OnUi(() => Terminal.TerminalList.Single());
             Assert.True(line.HasSpecialOffer);
             Assert.Equal((1.5m, 20m, 1.2m), (line.Price, line.DiscountPercent, line.Amount));
+        }
+
+        [Fact]
+        public void A_terminal_that_the_server_disabled_stops_selling_and_says_so()
+        {
+            var db = _server.Services.GetRequiredService<Db>();
+            lock (db)
+            {
+                var terminal = db.Find<Terminal>(_driver.Resolve<ISettings>().Registration.TerminalID);
+                terminal.IsEnabled = false;
+                db.Update(terminal);
+            }
+            _driver.OnUi(() => _driver.Resolve<ISynchronization>().Sync()).GetAwaiter().GetResult();
+
+            Assert.Contains("Blagajna je onemogućena: prodaja nije moguća.", _driver.Show());
+            _driver.Tap("Čaj#2");
+            Assert.Equal("", Cart);
         }
 
         [Fact]

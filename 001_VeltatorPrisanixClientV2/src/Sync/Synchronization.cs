@@ -331,7 +331,7 @@ namespace Veltator.Prisanix.ClientV2.Sync
 
         /// <summary>
         /// The terminal's last saved configuration, on its first sync: the printer settings and
-        /// the terminal's screen settings it holds.
+        /// the terminal's screen settings it holds, which the app then uses.
         /// </summary>
         private async Task ApplyClientConfiguration()
         {
@@ -371,6 +371,8 @@ namespace Veltator.Prisanix.ClientV2.Sync
             local.ShowItemCode = c.ShowItemCode ?? local.ShowItemCode;
             local.SearchDelay = c.SearchDelay ?? local.SearchDelay;
             Connection.Update(local);
+            _applicationManager.LocalAppSettings = local;
+            _eventAggregator.GetEvent<ClientConfigurationChangedEvent>().Publish();
         }
 
         /// <summary>

@@ -47,7 +47,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         private bool _canUseQuotations, _quotationSwitchIsToggled, _isDemo;
         private string _operatorDisplayValue;
         private bool _isNetworkNotConnected, _isPrinterNotAvailable, _isBatteryError, _isTerminalArchived;
-        private bool _isItemMultipleAddMode;
+        private bool _isItemMultipleAddMode, _syncedItems;
+        private int? _loadedLocationID;
         private string _urgentNotificationMessage, _subscriptionExpiryMessage, _serverTimeErrorMessage;
 
         /// <summary>
@@ -299,6 +300,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         /// </summary>
         private async Task LoadItems()
         {
+            _syncedItems = false;
+            _loadedLocationID = _settings.Location?.ID;
             var locationID = _settings.Location?.ID ?? 0;
             var models = await _databaseConfig.AsyncConnection.QueryAsync<ItemModel>("select * from View_Items where LocationID is null or LocationID = ?", locationID);
             AllItems = _specialOfferManager.ApplySpecialOffers(models).Select(model =>
@@ -801,13 +804,14 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
                 RaisePropertyChanged(nameof(IsSortedByName));
                 ExecuteSearchItems(SearchedText);
             });
-            events.GetEvent<SyncTableFinishedEvent>().Subscribe(async table =>
+            events.GetEvent<SyncTableFinishedEvent>().Subscribe(table => _syncedItems |= table == "Items" || table == "ItemCategories");
+            // A sync ends with the settings read again: the first one brings the location.
+            events.GetEvent<SyncEvent>().Subscribe(async _ =>
             {
-                if (table == "Items" || table == "ItemCategories")
-                    await LoadItems();
-                else if (table == "Users")
-                    await LogOn();
                 ApplySettings();
+                if (_syncedItems || _loadedLocationID != _settings.Location?.ID)
+                    await LoadItems();
+                await LogOn();
             });
             events.GetEvent<SpecialOffersEvent>().Subscribe(async () => await LoadItems());
             events.GetEvent<ItemsChangedEvent>().Subscribe(async () => await LoadItems());
