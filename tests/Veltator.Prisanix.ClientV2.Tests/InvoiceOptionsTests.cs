@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using Prism.Services.Dialogs;
 using PosServer;
 using UwpHost;
@@ -31,14 +32,16 @@ namespace Veltator.Prisanix.ClientV2.Tests
 
         public async Task InitializeAsync()
         {
-            int companyID;
-            (_server, _db, companyID) = await SyncTests.RegisteredDevice(_folder);
+            _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
+            _db = _server.Services.GetRequiredService<Db>();
+            var companyID = await SyncTests.RegisterDevice(_server, _folder);
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
             lock (_db)
             {
                 var company = _db.Company(companyID);
                 company.IsPayCekEnabled = true;
                 _db.Update(company);
-                _db.Add(new CompanySetting { CompanyID = companyID, RequireR1R2BuyerInfo = true });
+                _db.Execute("UPDATE CompanySettings SET RequireR1R2BuyerInfo = 1 WHERE CompanyID = ?", companyID);
                 _db.Add(new Tag { CompanyID = companyID, Name = "Terasa", InsertTime = DateTimeOffset.Now });
                 var customer = _db.Add(new Customer { CompanyID = companyID, Name = "Kupac d.o.o.", OIB = "12345678903", Address = "Riva 2", ZipCode = "21000", City = "Split" });
                 customer.ID = customer.LocalID;

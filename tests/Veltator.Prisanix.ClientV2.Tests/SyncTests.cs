@@ -33,14 +33,35 @@ namespace Veltator.Prisanix.ClientV2.Tests
         private Driver _driver;
         private ISynchronization _sync;
 
-        /// <summary>
-        /// The server stand-in with the company registered and confirmed, and a device in the folder
-        /// whose database holds only its registration; the app is pointed at the server.
-        /// </summary>
-        internal static async Task<(WebApplication Server, Db Db, int CompanyID)> RegisteredDevice(string folder)
+        public async Task InitializeAsync()
         {
-            var server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(folder, "server"));
-            var db = server.Services.GetRequiredService<Db>();
+            _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
+            _db = _server.Services.GetRequiredService<Db>();
+            _companyID = await RegisterDevice(_server, _folder);
+            lock (_db)
+            {
+                var category = _db.Add(new ItemCategory { CompanyID = _companyID, Name = "Pića", TaxGroupID = 1 });
+                var unit = _db.Add(new UnitOfMeasure { CompanyID = _companyID, Name = "kom" });
+                var coffee = _db.Add(new ServerItem { CompanyID = _companyID, Name = "Kava", Code = "1", RetailPrice = 1.5m, CategoryID = category.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID });
+                var milk = _db.Add(new ServerItem { CompanyID = _companyID, Name = "Mlijeko", Code = "2", RetailPrice = 0.5m, TaxGroupID = 1, UnitOfMeasureID = unit.ID });
+                _db.Add(new ItemPart { ItemID = coffee.ID, PartID = milk.ID, Quantity = 0.1m });
+                _db.Add(new Tag { CompanyID = _companyID, Name = "Terasa", InsertTime = DateTimeOffset.Now });
+                var customer = _db.Add(new Customer { CompanyID = _companyID, Name = "Kupac d.o.o.", OIB = "12345678903" });
+                customer.ID = customer.LocalID;
+                _db.Update(customer);
+                _db.Add(new ServerCertificate { CompanyID = _companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = "key" });
+            }
+            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
+            _driver = Host.Start(_folder);
+            _sync = _driver.Resolve<ISynchronization>();
+        }
+
+        /// <summary>
+        /// A fiscal company registered on the server (confirmed, with its settings) and the
+        /// device's database in the folder holding only its registration; answers the company's id.
+        /// </summary>
+        internal static async Task<int> RegisterDevice(WebApplication server, string folder)
+        {
             var config = new DatabaseConfig { AppDataLocation = folder, DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
             new DatabaseHelper(config).CreateDatabase();
             var client = new PosClient(new AppConfiguration { ApiBaseAddress = server.Urls.First() }, config);
@@ -54,35 +75,15 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var companyID = registered.CompanyID.Value;
             config.ConnectionWithLock.Insert(new Registration { CompanyID = companyID, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
             config.ConnectionWithLock.Close();
+            var db = server.Services.GetRequiredService<Db>();
             lock (db)
             {
                 var company = db.Company(companyID);
                 company.IsConfirmed = true;
                 db.Update(company);
+                db.Add(new CompanySetting { CompanyID = companyID });
             }
-            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", server.Urls.First());
-            return (server, db, companyID);
-        }
-
-        public async Task InitializeAsync()
-        {
-            (_server, _db, _companyID) = await RegisteredDevice(_folder);
-            lock (_db)
-            {
-                _db.Add(new CompanySetting { CompanyID = _companyID });
-                var category = _db.Add(new ItemCategory { CompanyID = _companyID, Name = "Pića", TaxGroupID = 1 });
-                var unit = _db.Add(new UnitOfMeasure { CompanyID = _companyID, Name = "kom" });
-                var coffee = _db.Add(new ServerItem { CompanyID = _companyID, Name = "Kava", Code = "1", RetailPrice = 1.5m, CategoryID = category.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID });
-                var milk = _db.Add(new ServerItem { CompanyID = _companyID, Name = "Mlijeko", Code = "2", RetailPrice = 0.5m, TaxGroupID = 1, UnitOfMeasureID = unit.ID });
-                _db.Add(new ItemPart { ItemID = coffee.ID, PartID = milk.ID, Quantity = 0.1m });
-                _db.Add(new Tag { CompanyID = _companyID, Name = "Terasa", InsertTime = DateTimeOffset.Now });
-                var customer = _db.Add(new Customer { CompanyID = _companyID, Name = "Kupac d.o.o.", OIB = "12345678903" });
-                customer.ID = customer.LocalID;
-                _db.Update(customer);
-                _db.Add(new ServerCertificate { CompanyID = _companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = "key" });
-            }
-            _driver = Host.Start(_folder);
-            _sync = _driver.Resolve<ISynchronization>();
+            return companyID;
         }
 
         public async Task DisposeAsync()

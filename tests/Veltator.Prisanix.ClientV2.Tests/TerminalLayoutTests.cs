@@ -26,26 +26,10 @@ namespace Veltator.Prisanix.ClientV2.Tests
         {
             _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
             var db = _server.Services.GetRequiredService<PosServer.Db>();
-            var registered = new PosClient(new AppConfiguration { ApiBaseAddress = _server.Urls.First() }, null).RegistrationAndSetupAsync(new RegistrationAndSetupData
-            {
-                Company = new CompanyRegistrationData { Name = "Tvrtka d.o.o.", OIB = "69696969694", Address = "Vukovarska 5", City = "Split", ZipCode = "21000" },
-                Administrator = new UserRegistrationData { Name = "Ana Anić", Email = "ana@tvrtka.hr", Password = "tajna123", PosPin = "1111" },
-                Location = new LocationRegistrationData { Name = "Caffe", Code = "1", City = "Split", ZipCode = "21000" },
-                Terminal = new TerminalRegistrationData { Name = "Blagajna", Code = 1, NextInvoiceNumber = 1 }
-            }).Result;
+            Directory.CreateDirectory(Path.Combine(_folder, "client"));
+            var companyID = SyncTests.RegisterDevice(_server, Path.Combine(_folder, "client")).Result;
             lock (db)
-            {
-                var company = db.Company(registered.CompanyID.Value);
-                company.IsConfirmed = true;
-                db.Update(company);
-                db.Add(new CompanySetting { CompanyID = company.ID });
-                db.Add(new PosServer.ServerItem { CompanyID = company.ID, Name = "Kava", Code = "1", RetailPrice = 1.5m, TaxGroupID = 1 });
-            }
-            var config = new DatabaseConfig { AppDataLocation = Path.Combine(_folder, "client"), DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
-            Directory.CreateDirectory(config.AppDataLocation);
-            new DatabaseHelper(config).CreateDatabase();
-            config.ConnectionWithLock.Insert(new Registration { CompanyID = registered.CompanyID.Value, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
-            config.ConnectionWithLock.Close();
+                db.Add(new PosServer.ServerItem { CompanyID = companyID, Name = "Kava", Code = "1", RetailPrice = 1.5m, TaxGroupID = 1 });
             Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
         }
 
