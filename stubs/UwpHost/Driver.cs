@@ -31,11 +31,13 @@ namespace UwpHost
         private bool _popupShown;
         private int _popupOperations;
         private DateTime _popupOperationsSince;
+        private DateTime? _animatingSince;
+        private int _animationOperations;
 
         /// <summary>
-        /// Waits (up to 10 s) until no work is queued on the UI thread, no animation runs and no
-        /// async handler is under way, unless it waits for the user's answer (an alert, a prompt or
-        /// an open dialog).
+        /// Waits (up to 10 s) until no work is queued on the UI thread, no animation runs (but one
+        /// that runs on for seconds) and no async handler is under way, unless it waits for the
+        /// user's answer (an alert, a prompt or an open dialog).
         /// </summary>
         public void WaitIdle()
         {
@@ -48,9 +50,23 @@ namespace UwpHost
         {
             get
             {
-                if (!_ui.IsEmpty || _platform.Ticker.IsRunning)
+                if (!_ui.IsEmpty)
                     return false;
-                if (!_ui.HasOperations || _requests.Count > 0)
+                var settled = 0;
+                if (_platform.Ticker.IsRunning)
+                {
+                    // An animation that runs on for seconds (the demo label's endless pulse) is the
+                    // page's own: the handlers that were under way all along are its handlers.
+                    if (_animatingSince == null)
+                        (_animatingSince, _animationOperations) = (DateTime.UtcNow, _ui.Operations);
+                    _animationOperations = Math.Min(_animationOperations, _ui.Operations);
+                    if (DateTime.UtcNow - _animatingSince < TimeSpan.FromSeconds(2))
+                        return false;
+                    settled = _animationOperations;
+                }
+                else
+                    _animatingSince = null;
+                if (_ui.Operations <= settled || _requests.Count > 0)
                     return true;
                 // The async handlers that wait for the open dialog's result wait for the user:
                 // while their number holds for half a second, the dialog waits for an answer.
