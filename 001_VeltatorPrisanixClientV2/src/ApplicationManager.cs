@@ -64,11 +64,16 @@ namespace Veltator.Prisanix.ClientV2
             eventAggregator.GetEvent<WindowSizeChangedEvent>().Subscribe(size => WindowSize = size);
             eventAggregator.GetEvent<PopupDialogOpenedEvent>().Subscribe(() => IsDialogShown = true);
             eventAggregator.GetEvent<PopupDialogClosingEvent>().Subscribe(() => IsDialogShown = false);
-            // A navigation page appears after the page it shows: the page shown is the current one.
+            // The navigation path of the page shown ("/NavigationPage/TerminalPage"); a navigation
+            // page appears after the page it shows.
             Application.Current.PageAppearing += (sender, page) =>
             {
-                if (!(page is IPageContainer<Page>))
-                    CurrentPage = page.GetType().Name;
+                if (page is IPageContainer<Page>)
+                    return;
+                var path = "";
+                for (Element element = page; element is Page; element = element.Parent)
+                    path = "/" + element.GetType().Name + path;
+                CurrentPage = path;
             };
         }
 

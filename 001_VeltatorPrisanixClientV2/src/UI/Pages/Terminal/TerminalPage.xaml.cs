@@ -52,7 +52,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
         bool _breakDelayedSearch = false;
         private bool _breakBarcodeClear = false;
         private string _barcodeBuffer = string.Empty;
-        bool _terminalPageActive => _applicationManager.CurrentPage == nameof(TerminalPage);
+        bool _terminalPageActive => _applicationManager.CurrentPage == "/NavigationPage/TerminalPage";
 
         TimeSpan barcodeClearInterval = TimeSpan.FromSeconds(2);
         bool isAnimating;
