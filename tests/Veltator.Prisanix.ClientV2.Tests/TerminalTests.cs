@@ -118,7 +118,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Type("cijena", "2");
             _driver.Key("End");
             Assert.Equal("Čaj s limunom 1 x 2,00 = 2,00", Cart);
-            Assert.Contains("* Čaj s limunom", _driver.Show());
+            Assert.Contains("* Čaj s limunom | * 2,00", _driver.Show());
         }
 
         [Fact]

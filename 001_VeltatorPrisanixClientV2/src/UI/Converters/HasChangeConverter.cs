@@ -6,7 +6,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Converters
 {
     /// <summary>
     /// Marks a value that was changed on the invoice with a leading "* ". Whether it was changed
-    /// comes through the bindable BooleanParameter (for example the row's IsNameChanged).
+    /// comes through the bindable BooleanParameter (for example the row's IsNameChanged); a
+    /// marked amount keeps its two decimals.
     /// </summary>
     public class HasChangeConverter : BindableObject, IValueConverter
     {
@@ -21,7 +22,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return BooleanParameter ? string.Format(culture, "* {0}", value) : value;
+            return BooleanParameter ? string.Format(culture, value is decimal ? "* {0:N2}" : "* {0}", value) : value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
