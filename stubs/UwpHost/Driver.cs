@@ -412,7 +412,8 @@ namespace UwpHost
 
         /// <summary>
         /// The rows of a list with their tap: a ListView row is tapped (selected, ItemTapped), a
-        /// CollectionView item selected; a RadListView row has only the taps of what it holds.
+        /// CollectionView item selected and its view tapped; a RadListView row has only the taps of
+        /// what it holds.
         /// </summary>
         private IEnumerable<(Element, Action)> Rows(Element list)
         {
@@ -424,7 +425,11 @@ namespace UwpHost
                 case RadListView radListView:
                     return ((Layout<View>)radListView.Content).Children.Skip(radListView.HeaderTemplate == null ? 0 : 1).Select(row => ((Element)row, (Action)null));
                 case SelectableItemsView selectable:
-                    return ItemViews(selectable).Select(row => ((Element)row.Value, (Action)(() => selectable.SelectedItem = row.Key)));
+                    return ItemViews(selectable).Select(row => ((Element)row.Value, (Action)(() =>
+                    {
+                        selectable.SelectedItem = row.Key;
+                        row.Value.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(tap => tap.SendTapped(row.Value));
+                    })));
                 case ItemsView itemsView:
                     return ItemViews(itemsView).Select(row => ((Element)row.Value, (Action)null));
                 default:

@@ -96,6 +96,26 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void Items_gathered_in_multiple_add_mode_go_on_the_bill_together_and_a_line_takes_a_discount()
+        {
+            _driver.Tap("Višestruki unos");
+            _driver.Tap("Čaj#2");
+            _driver.Tap("Čaj#2");
+            _driver.Tap("Sendvič#2");
+            Assert.Equal("", Cart);
+            Assert.Contains("Odabrano: 3", _driver.Show());
+            _driver.Tap("Dodaj odabrane");
+            Assert.Equal("Čaj 2 x 1,20 = 2,40; Sendvič 1 x 3,50 = 3,50", Cart);
+            Assert.Contains("Odabrano: 0", _driver.Show());
+
+            _driver.Tap("Sendvič | 3,50");
+            _driver.Type("popustPostotak", "10");
+            _driver.Key("End");
+            Assert.Equal("Čaj 2 x 1,20 = 2,40; Sendvič 1 x 3,50 = 3,15", Cart);
+            Assert.Equal(5.55m, _driver.OnUi(() => Terminal.InvoiceAmount));
+        }
+
+        [Fact]
         public void Categories_and_the_sort_buttons_order_the_items_and_the_sort_order_is_kept()
         {
             _driver.Tap("Hrana");
