@@ -1,90 +1,52 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
-using Prism.Services.Dialogs;
 using PosServer;
-using UwpHost;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
-using Veltator.Prisanix.ClientV2.Sync;
-using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Jobs 19 and 20, the terminal's invoice options and residence tax dialogs, opened as the
-    /// terminal opens them on a registered device whose first sync brought a customer, a tag and
-    /// the company's settings (buyer data required on R1/R2, PayCek on).
+    /// Jobs 19 and 20 from the terminal's buttons "Opcije računa" and "Boravišna pristojba", on
+    /// the terminal of TerminalTestBase whose company also has a customer, a tag, PayCek and the
+    /// settings: buyer data required on R1/R2, the residence-tax module with its items
+    /// "Pristojba odrasli" (1,33) and "Pristojba djeca" (0,67).
     /// </summary>
-    public class InvoiceOptionsTests : IAsyncLifetime
+    public class InvoiceOptionsTests : TerminalTestBase
     {
-        private readonly string _folder = Directory.CreateTempSubdirectory("prisanix-options").FullName;
-        private WebApplication _server;
-        private Db _db;
-        private Driver _driver;
-
-        public async Task InitializeAsync()
+        protected override void Seed(Db db, int companyID, int unitID)
         {
-            _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
-            _db = _server.Services.GetRequiredService<Db>();
-            var companyID = await SyncTests.RegisterDevice(_server, _folder);
-            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
-            lock (_db)
-            {
-                var company = _db.Company(companyID);
-                company.IsPayCekEnabled = true;
-                _db.Update(company);
-                _db.Execute("UPDATE CompanySettings SET RequireR1R2BuyerInfo = 1 WHERE CompanyID = ?", companyID);
-                _db.Add(new Tag { CompanyID = companyID, Name = "Terasa", InsertTime = DateTimeOffset.Now });
-                var customer = _db.Add(new Customer { CompanyID = companyID, Name = "Kupac d.o.o.", OIB = "12345678903", Address = "Riva 2", ZipCode = "21000", City = "Split" });
-                customer.ID = customer.LocalID;
-                _db.Update(customer);
-            }
-            _driver = Host.Start(_folder);
-            Sync();
-            // Until the terminal page is built, the dialogs open over a plain page where it will be.
-            _driver.OnUi(() =>
-            {
-                if ((Application.Current.MainPage as NavigationPage)?.CurrentPage == null)
-                    Application.Current.MainPage = new NavigationPage(new ContentPage { Title = "Blagajna" });
-                return true;
-            });
+            var company = db.Company(companyID);
+            company.IsPayCekEnabled = true;
+            db.Update(company);
+            var adults = db.Add(new ServerItem { CompanyID = companyID, Name = "Pristojba odrasli", Code = "BP1", RetailPrice = 1.33m, TaxGroupID = 1, UnitOfMeasureID = unitID, ItemTypeID = 1 });
+            var children = db.Add(new ServerItem { CompanyID = companyID, Name = "Pristojba djeca", Code = "BP2", RetailPrice = 0.67m, TaxGroupID = 1, UnitOfMeasureID = unitID, ItemTypeID = 1 });
+            db.Execute("UPDATE CompanySettings SET RequireR1R2BuyerInfo = 1, ResidenceTaxModule = 1, ResidenceTaxAdultsID = ?, ResidenceTaxChildrenID = ? WHERE CompanyID = ?", adults.ID, children.ID, companyID);
+            db.Add(new Tag { CompanyID = companyID, Name = "Terasa", InsertTime = DateTimeOffset.Now });
+            var customer = db.Add(new Customer { CompanyID = companyID, Name = "Kupac d.o.o.", OIB = "12345678903", Address = "Riva 2", ZipCode = "21000", City = "Split" });
+            customer.ID = customer.LocalID;
+            db.Update(customer);
         }
 
-        public async Task DisposeAsync()
-        {
-            _driver.Dispose();
-            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", null);
-            await _server.DisposeAsync();
-        }
-
-        private void Sync() => Assert.Equal(SyncResult.Success, _driver.OnUi(() => _driver.Resolve<ISynchronization>().Sync()).GetAwaiter().GetResult());
+        private InvoiceOptions Options => _driver.OnUi(() => Terminal.CurrentInvoiceOptions);
 
         private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
 
-        private Task<T> Open<TDialog, T>(T parameter) => _driver.OnUi(() => _driver.Resolve<IDialogService>().ShowDialogAsync<TDialog, T>(this, parameter, cancelable: true, widthRequest: 500));
-
-        private static T Result<T>(Task<T> dialog)
-        {
-            Assert.True(dialog.Wait(5000));
-            return dialog.Result;
-        }
+        private static DateTime Today => DateTimeOffsetExtensions.CurrentCroatianTime().Date;
 
         [Fact]
-        public void An_R1_invoice_asks_for_the_buyer_data_and_a_new_buyer_is_uploaded_by_the_next_sync()
+        public void An_R1_bill_asks_for_the_buyer_shows_its_type_payment_and_discount_and_the_new_buyer_is_uploaded_by_the_next_sync()
         {
-            var dialog = Open<InvoiceOptionsDialog, InvoiceOptions>(new InvoiceOptions { TotalAmount = 20m, TerminalDocumentAmount = 20m });
+            _driver.Tap("Čaj#2");
+            _driver.Tap("Sendvič#2");
+            _driver.Tap("Opcije računa");
             _driver.Type("invoiceType", "R1");
             _driver.Tap("Prihvati");
             Assert.Contains("Molimo unesite kupca za R1/R2 račun!", _driver.Show());
-
             _driver.Type("Naziv kupca", "Novi kupac d.o.o.");
             _driver.Type("OIB", "12345678902");
             _driver.Tap("Prihvati");
@@ -95,25 +57,34 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Type("Adresa", "Put 3");
             _driver.Type("Poštanski broj", "21450");
             _driver.Type("Mjesto", "Hvar");
-            _driver.Type("paymentMethod", "Transakcijski račun");
+            _driver.Type("paymentMethod", "Kartica");
+            _driver.Type("creditCard", "Visa");
+            _driver.Type("discountPercent", "10");
             _driver.Tap("Prihvati");
 
-            var options = Result(dialog);
-            Assert.Equal(InvoiceType.Proforma, options.InvoiceType);
-            Assert.Equal(PaymentMethod.Transaction, options.PaymentMethod);
-            Assert.Equal("Novi kupac d.o.o.", options.Customer.Name);
+            screen = _driver.Show();
+            Assert.Contains("Label \"R1 račun, Kartica (Visa)\"", screen);
+            Assert.Contains("Label \"4,23 €\"", screen);
+            Assert.Equal((InvoiceType.Proforma, "Novi kupac d.o.o.", 0.47m), (Options.InvoiceType, Options.Customer.Name, Options.DiscountAmount));
             Assert.False(Local.Table<Customer>().Single(c => c.Name == "Novi kupac d.o.o.").IsSentToServer);
             Sync();
             Assert.True(Local.Table<Customer>().Single(c => c.Name == "Novi kupac d.o.o.").IsSentToServer);
-            lock (_db)
-                Assert.Equal("69435151530", _db.Table<Customer>().Single(c => c.Name == "Novi kupac d.o.o.").OIB);
-            Assert.Empty(_driver.Errors);
+            var db = _server.Services.GetRequiredService<Db>();
+            lock (db)
+                Assert.Equal("69435151530", db.Table<Customer>().Single(c => c.Name == "Novi kupac d.o.o.").OIB);
+
+            _driver.Tap("Opcije računa");
+            _driver.Type("invoiceType", "R2");
+            _driver.Key("End");
+            Assert.Contains("Label \"R2 račun, Kartica (Visa)\"", _driver.Show());
         }
+
         [Fact]
-        public void The_buyer_is_picked_from_the_customers_it_suggests_and_the_tag_card_crypto_due_date_and_comment_come_back()
+        public void The_buyer_is_picked_from_the_customers_it_suggests_and_the_tag_card_crypto_due_date_and_comment_stay_with_the_bill()
         {
-            var dueDate = DateTimeOffsetExtensions.CurrentCroatianTime().Date.AddDays(15);
-            var dialog = Open<InvoiceOptionsDialog, InvoiceOptions>(new InvoiceOptions { TotalAmount = 20m, TerminalDocumentAmount = 20m });
+            var dueDate = Today.AddDays(15);
+            _driver.Tap("Čaj#2");
+            _driver.Tap("Opcije računa");
             _driver.Type("Naziv kupca", "kup");
             _driver.Tap("Kupac d.o.o.");
             Assert.Contains("Entry \"12345678903\" () [customerOib]", _driver.Show());
@@ -127,83 +98,107 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("cryptoPayment");
             _driver.Key("End");
 
-            var options = Result(dialog);
+            Assert.Contains("Label \"Račun, Kartica (Maestro)\"", _driver.Show());
+            var options = Options;
             Assert.Equal("12345678903", options.Customer.OIB);
             Assert.Single(Local.Table<Customer>().ToList());
             Assert.Equal("Terasa", options.Tags.Single().Name);
             Assert.Equal((PaymentMethod.Card, "Maestro"), (options.PaymentMethod, options.CreditCardString));
-            Assert.Equal(dueDate, options.PaymentDueDate);
-            Assert.Null(options.DeliveryDate);
-            Assert.Equal("Plaćeno na recepciji", options.Comment);
-            Assert.Equal(CryptoCurrency.PayCek, options.CryptoCurrency);
-            Assert.Empty(_driver.Errors);
+            Assert.Equal((dueDate, (DateTime?)null), (options.PaymentDueDate, options.DeliveryDate));
+            Assert.Equal(("Plaćeno na recepciji", CryptoCurrency.PayCek), (options.Comment, options.CryptoCurrency));
         }
 
         [Fact]
-        public void The_whole_bill_discount_stays_within_the_total_and_is_closed_to_a_bill_whose_lines_have_their_own()
+        public void Residence_tax_adds_its_items_for_the_persons_times_the_nights_and_its_message_becomes_the_comment()
         {
-            var dialog = Open<InvoiceOptionsDialog, InvoiceOptions>(new InvoiceOptions { TotalAmount = 20m, TerminalDocumentAmount = 20m });
-            _driver.Type("discountPercent", "150");
-            var screen = _driver.Show();
-            Assert.Contains("Entry \"100\" () [discountPercent]", screen);
-            Assert.Contains("Entry \"20\" () [discountAmount]", screen);
-            _driver.Type("discountAmount", "5");
-            screen = _driver.Show();
-            Assert.Contains("Entry \"25\" () [discountPercent]", screen);
-            Assert.Contains("Za platiti: 15,00", screen);
-            _driver.Key("End");
-            var options = Result(dialog);
-            Assert.Equal((25m, 5m, 15m), (options.DiscountPercent, options.DiscountAmount, options.AmountWithDiscount));
-            Assert.True(options.DiscountWasIncreasedFromZero);
-
-            dialog = Open<InvoiceOptionsDialog, InvoiceOptions>(new InvoiceOptions { TotalAmount = 20m, TerminalDocumentAmount = 18m, ItemsHaveIndividualDiscounts = true });
-            screen = _driver.Show();
-            Assert.Contains("Stavke računa imaju pojedinačne popuste.", screen);
-            Assert.Contains("Entry \"0\" () (disabled) [discountPercent]", screen);
-            _driver.Key("Escape");
-            Assert.Null(Result(dialog));
-            Assert.Empty(_driver.Errors);
-        }
-
-        [Fact]
-        public void Residence_tax_comes_back_with_the_persons_the_nights_and_its_message()
-        {
-            var arrival = DateTimeOffsetExtensions.CurrentCroatianTime().Date.AddDays(1);
-            var dialog = Open<ResidenceTaxDialog, ResidenceTax>(new ResidenceTax());
+            var arrival = Today.AddDays(1);
+            _driver.Tap("Čaj#2");
+            _driver.Tap("Boravišna pristojba");
             Assert.Contains("Odaberite datum dolaska", _driver.Show());
             _driver.Tap("+");
             _driver.Tap("+#2");
             _driver.Type("startDate", arrival.ToString("dd.MM.yyyy."));
             _driver.Type("endDate", arrival.AddDays(3).ToString("d.M.yyyy"));
+            var message = $"Boravišna pristojba obračunata za 2 odrasle osobe i 1 dijete za 3 dana ({arrival:dd.MM.yyyy.} - {arrival.AddDays(3):dd.MM.yyyy.})";
             var screen = _driver.Show();
-            Assert.Contains($"Boravišna pristojba obračunata za 2 odrasle osobe i 1 dijete za 3 dana ({arrival:dd.MM.yyyy.} - {arrival.AddDays(3):dd.MM.yyyy.})", screen);
+            Assert.Contains(message, screen);
             Assert.DoesNotContain("Odaberite datum", screen);
             _driver.Tap("includeMessageInEnglish");
             _driver.Key("Enter");
 
-            var tax = Result(dialog);
-            Assert.Equal((2, 1, 3), (tax.NumberOfAdults, tax.NumberOfChildren, tax.NumberOfDays));
-            Assert.EndsWith($" / Residence tax calculated for 2 adults and 1 child for 3 days ({arrival:dd.MM.yyyy.} - {arrival.AddDays(3):dd.MM.yyyy.})", tax.Message);
-            Assert.Empty(_driver.Errors);
+            Assert.Equal("Čaj 1 x 1,20 = 1,20; Pristojba odrasli 6 x 1,33 = 7,98; Pristojba djeca 3 x 0,67 = 2,01", Cart);
+            Assert.Equal(new[] { false, true, true }, _driver.OnUi(() => Terminal.TerminalList.Select(x => x.IsResidenceTaxItem).ToArray()));
+            Assert.Contains("Label \"11,19 €\"", _driver.Show());
+            Assert.Equal($"{message} / Residence tax calculated for 2 adults and 1 child for 3 days ({arrival:dd.MM.yyyy.} - {arrival.AddDays(3):dd.MM.yyyy.})", Options.Comment);
         }
 
         [Fact]
+        public void Each_table_keeps_its_bills_options()
+        {
+            _driver.OnUi(() => _driver.Resolve<IApplicationManager>().LocalAppSettings.UseTables = true);
+            _driver.Key("Digit1");
+            _driver.Tap("Čaj#2");
+            _driver.Tap("Opcije računa");
+            _driver.Type("invoiceType", "R2");
+            _driver.Type("Naziv kupca", "kup");
+            _driver.Tap("Kupac d.o.o.");
+            _driver.Key("End");
+            _driver.Key("Digit2");
+            Assert.Contains("Label \"Račun, Gotovina\"", _driver.Show());
+            _driver.Key("Digit1");
+            Assert.Contains("Label \"R2 račun, Gotovina\"", _driver.Show());
+        }
+
+        /// <summary>
+        /// The whole-bill discount: a percent past 100 and an amount past the total are capped,
+        /// an amount gives its percent; the lines' own discounts (the special offer on Kava) close it.
+        /// </summary>
+        [Fact]
+        public void The_whole_bill_discount_stays_within_the_total_and_is_closed_to_a_bill_whose_lines_have_their_own()
+        {
+            _driver.Tap("Sendvič#2");
+            _driver.Tap("Sendvič#2");
+            _driver.Tap("Opcije računa");
+            _driver.Type("discountPercent", "150");
+            var screen = _driver.Show();
+            Assert.Contains("Entry \"100\" () [discountPercent]", screen);
+            Assert.Contains("Za platiti: 0,00", screen);
+            _driver.Type("discountAmount", "2");
+            screen = _driver.Show();
+            Assert.Contains("Entry \"29\" () [discountPercent]", screen);
+            Assert.Contains("Za platiti: 5,00", screen);
+            _driver.Key("End");
+            Assert.Contains("Label \"5,00 €\"", _driver.Show());
+            Assert.Equal((2m, true), (Options.DiscountAmount, Options.DiscountWasIncreasedFromZero));
+
+            _driver.Tap("Kava#2");
+            _driver.Tap("Opcije računa");
+            screen = _driver.Show();
+            Assert.Contains("Stavke računa imaju pojedinačne popuste.", screen);
+            Assert.Contains("(disabled) [discountPercent]", screen);
+            _driver.Key("Escape");
+            Assert.DoesNotContain("InvoiceOptionsDialog", _driver.Show());
+        }
+
+        /// <summary>
+        /// The stay's dates: a departure before the arrival moves the arrival to the day before it
+        /// and the dialog stays open; dates more than a year away are clamped to a year.
+        /// </summary>
+        [Fact]
         public void A_departure_before_the_arrival_moves_the_arrival_before_it_and_dates_past_a_year_are_clamped()
         {
-            var today = DateTimeOffsetExtensions.CurrentCroatianTime().Date;
-            var dialog = Open<ResidenceTaxDialog, ResidenceTax>(new ResidenceTax());
-            _driver.Type("startDate", today.AddDays(5).ToString("dd.MM.yyyy."));
-            _driver.Type("endDate", today.AddDays(2).ToString("dd.MM.yyyy."));
+            _driver.Tap("Boravišna pristojba");
+            _driver.Type("startDate", Today.AddDays(5).ToString("dd.MM.yyyy."));
+            _driver.Type("endDate", Today.AddDays(2).ToString("dd.MM.yyyy."));
             _driver.Key("End");
-            Assert.Contains($"Entry \"{today.AddDays(1):dd.MM.yyyy.}\" (dd.mm.gggg.) [startDate]", _driver.Show());
-            Assert.False(dialog.IsCompleted);
+            Assert.Contains($"Entry \"{Today.AddDays(1):dd.MM.yyyy.}\" (dd.mm.gggg.) [startDate]", _driver.Show());
+            Assert.Equal("", Cart);
 
-            _driver.Type("startDate", today.AddYears(-3).ToString("dd.MM.yyyy."));
-            _driver.Type("endDate", today.AddYears(2).ToString("dd.MM.yyyy."));
+            _driver.Type("startDate", Today.AddYears(-3).ToString("dd.MM.yyyy."));
+            _driver.Type("endDate", Today.AddYears(2).ToString("dd.MM.yyyy."));
             _driver.Tap("Dodaj na račun");
-            var tax = Result(dialog);
-            Assert.Equal((today.AddYears(-1), today.AddYears(1)), (tax.StartDate, tax.EndDate));
-            Assert.Empty(_driver.Errors);
+            Assert.Equal((Today.AddYears(1) - Today.AddYears(-1)).Days, _driver.OnUi(() => Terminal.TerminalList.Single().Quantity));
+            Assert.EndsWith($"({Today.AddYears(-1):dd.MM.yyyy.} - {Today.AddYears(1):dd.MM.yyyy.})", Options.Comment);
         }
     }
 }

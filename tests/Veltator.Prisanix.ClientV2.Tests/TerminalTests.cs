@@ -1,70 +1,22 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using PosServer;
-using UwpHost;
 using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Models.Database;
-using Veltator.Prisanix.ClientV2.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.Sync;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Selling on the desktop terminal (jobs 11-18, 27, 31, 57) from the program's start, on a
-    /// registered device (SyncTests.RegisterDevice) whose company's items its first sync brought: Kava (code 1, barcode
-    /// 3850001) and Čaj (code 2) in "Pića", Sendvič (code 10) in "Hrana"; the administrator Ana
-    /// (PIN 1111) is the default user.
+    /// Selling on the desktop terminal (jobs 11-18, 27, 31, 57) from the program's start, on the
+    /// items and device of TerminalTestBase.
     /// </summary>
-    public class TerminalTests : IAsyncLifetime
+    public class TerminalTests : TerminalTestBase
     {
-        private readonly string _folder = Directory.CreateTempSubdirectory("prisanix-terminal").FullName;
-        private WebApplication _server;
-        private Driver _driver;
-
-        public async Task InitializeAsync()
-        {
-            _server = PosServer.Program.Start("http://127.0.0.1:0", Path.Combine(_folder, "server"));
-            var companyID = await SyncTests.RegisterDevice(_server, _folder);
-            var db = _server.Services.GetRequiredService<Db>();
-            lock (db)
-            {
-                var drinks = db.Add(new ItemCategory { CompanyID = companyID, Name = "Pića", TaxGroupID = 1 });
-                var food = db.Add(new ItemCategory { CompanyID = companyID, Name = "Hrana", TaxGroupID = 1 });
-                var unit = db.Add(new UnitOfMeasure { CompanyID = companyID, Name = "kom" });
-                var coffee = db.Add(new ServerItem { CompanyID = companyID, Name = "Kava", Code = "1", Barcode = "3850001", RetailPrice = 1.5m, CategoryID = drinks.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID, ItemTypeID = 1 });
-                db.Add(new ServerItem { CompanyID = companyID, Name = "Čaj", Code = "2", RetailPrice = 1.2m, CategoryID = drinks.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID, ItemTypeID = 1 });
-                db.Add(new ServerItem { CompanyID = companyID, Name = "Sendvič", Code = "10", RetailPrice = 3.5m, CategoryID = food.ID, TaxGroupID = 1, UnitOfMeasureID = unit.ID, ItemTypeID = 1 });
-                var offer = db.Add(new SpecialOffer { CompanyID = companyID, Name = "Jutarnja kava", ValidFrom = DateTimeOffset.Now.AddDays(-1), DayOfWeekMask = "1111111", isActive = true });
-                db.Add(new SpecialOfferItems { SpecialOfferID = offer.ID.Value, ItemID = coffee.ID, DiscountPercent = 20 });
-                db.Add(new Notification { ID = 1, Message = "Nova verzija", IsActive = true, CreatedOn = DateTimeOffset.Now });
-            }
-            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", _server.Urls.First());
-            _driver = Host.Start(_folder);
-            Assert.Equal(SyncResult.Success, _driver.OnUi(() => _driver.Resolve<ISynchronization>().Sync()).GetAwaiter().GetResult());
-        }
-
-        public async Task DisposeAsync()
-        {
-            Assert.Empty(_driver.Errors);
-            _driver.Dispose();
-            Environment.SetEnvironmentVariable("PRISANIX_API_BASE_ADDRESS", null);
-            await _server.DisposeAsync();
-        }
-
-        private static TerminalPageViewModel Terminal => (TerminalPageViewModel)((NavigationPage)Application.Current.MainPage).CurrentPage.BindingContext;
-
-        private string Items => _driver.OnUi(() => string.Join(", ", Terminal.Items.Select(x => x.Name)));
-
-        private string Cart => _driver.OnUi(() => string.Join("; ", Terminal.TerminalList.Select(x => $"{x.Name} {x.Quantity:0.###} x {x.Price:0.00} = {x.Amount:0.00}")));
-
         [Fact]
         public void Items_are_found_by_name_without_diacritics_and_added_by_Enter_and_tap_and_lines_are_changed_and_deleted()
         {

@@ -162,14 +162,15 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         public bool HasInvoiceFromQuotationWarning => false;
 
         /// <summary>
-        /// "Račun, Gotovina", "R1 račun, Kartica (Visa)": the options of the bill on screen.
+        /// "Račun, Gotovina", "R1 račun, Kartica (Visa)": the options of the bill on screen (the
+        /// dialog's R1 is InvoiceType.Proforma, its R2 Advance, as InvoicePos prints them).
         /// </summary>
         public string InvoiceTypeAndPayment
         {
             get
             {
                 var options = CurrentInvoiceOptions;
-                return $"{(options.Customer == null ? "Račun" : "R1 račun")}, {options.PaymentMethod.GetDescription()}"
+                return $"{(options.InvoiceType == InvoiceType.Proforma ? "R1 račun" : options.InvoiceType == InvoiceType.Advance ? "R2 račun" : "Račun")}, {options.PaymentMethod.GetDescription()}"
                     + (options.PaymentMethod == PaymentMethod.Card && !string.IsNullOrEmpty(options.CreditCardString) ? $" ({options.CreditCardString})" : "");
             }
         }
@@ -614,7 +615,6 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             if (current != 0)
             {
                 _tableManager.SaveTable();
-                MoveInvoiceOptions(0, current);
             }
             if (current == tableNumber)
             {
