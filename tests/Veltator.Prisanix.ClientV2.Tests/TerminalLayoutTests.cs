@@ -47,7 +47,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Theory]
         [InlineData("Tablet", typeof(UI.Tablet.Pages.Terminal.TerminalPage))]
         [InlineData("Phone", typeof(UI.Phone.Pages.Terminal.TerminalPage))]
-        public void The_terminal_opens_in_the_layout_of_the_idiom_and_a_tapped_item_goes_on_the_bill(string idiom, Type layout)
+        public void The_terminal_opens_in_the_layout_of_the_idiom_a_tapped_item_goes_on_the_bill_and_a_long_press_asks_first(string idiom, Type layout)
         {
             Environment.SetEnvironmentVariable(Host.IdiomVariable, idiom);
             using var driver = Host.Start(Path.Combine(_folder, "client"));
@@ -56,6 +56,10 @@ namespace Veltator.Prisanix.ClientV2.Tests
 
             driver.Tap("Kava#2");
             Assert.IsType(layout, driver.OnUi(() => ((NavigationPage)Application.Current.MainPage).CurrentPage));
+            // A long press asks for the line's price and quantity first.
+            driver.Press("Kava");
+            Assert.Contains("Dodavanje stavke na račun", driver.Show());
+            driver.Key("Escape");
             if (idiom == "Phone")
                 driver.Tap("Račun");
             Assert.Contains("Label \"1,50 €\"", driver.Show());

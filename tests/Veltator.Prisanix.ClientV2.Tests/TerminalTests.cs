@@ -2,9 +2,11 @@ using System;
 using System.Linq;
 using System.Threading;
 using Microsoft.Extensions.DependencyInjection;
+using Prism.Events;
 using PosServer;
 using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.Sync;
 using Xunit;
@@ -94,7 +96,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void The_side_menu_keeps_its_state_shows_unread_notifications_and_changes_the_cashier_by_PIN()
+        public void The_side_menu_keeps_its_state_shows_unread_notifications_changes_the_cashier_by_PIN_and_switches_to_quotations()
         {
             var screen = _driver.Show();
             Assert.Contains("Operater: Ana Anić", screen);
@@ -110,6 +112,17 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Key("Enter");
             Assert.Contains("Operater: Ana Anić", _driver.Show());
             Assert.Equal("Ana Anić", _driver.Resolve<ISettings>().User.Name);
+
+            Assert.DoesNotContain("swTerminalMode", _driver.Show());
+            _driver.OnUi(() =>
+            {
+                _driver.Resolve<IApplicationManager>().LocalAppSettings.UseQuotations = true;
+                _driver.Resolve<IEventAggregator>().GetEvent<ClientConfigurationChangedEvent>().Publish();
+                return true;
+            });
+            _driver.Tap("swTerminalMode");
+            Assert.Contains("Label \"PONUDA\"", _driver.Show());
+            Assert.Equal(TerminalModeType.Quote, _driver.Resolve<IApplicationManager>().TerminalMode);
         }
 
         [Fact]
