@@ -15,11 +15,14 @@ namespace Veltator.Prisanix.ClientV2
         [Description("Predujam")] Advance = 6
     }
 
+    /// <summary>
+    /// The receipt prints Proforma as an R1 and Advance as an R2 invoice (InvoicePos).
+    /// </summary>
     public enum InvoiceType
     {
-        Standard = 0,
-        Advance = 1,
-        Proforma = 2
+        [Description("Račun")] Standard = 0,
+        [Description("R2")] Advance = 1,
+        [Description("R1")] Proforma = 2
     }
 
     public enum PrintFormat

@@ -170,7 +170,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             get
             {
                 var options = CurrentInvoiceOptions;
-                return $"{(options.InvoiceType == InvoiceType.Proforma ? "R1 račun" : options.InvoiceType == InvoiceType.Advance ? "R2 račun" : "Račun")}, {options.PaymentMethod.GetDescription()}"
+                return $"{(options.InvoiceType == InvoiceType.Standard ? "Račun" : options.InvoiceType.GetDescription() + " račun")}, {options.PaymentMethod.GetDescription()}"
                     + (options.PaymentMethod == PaymentMethod.Card && !string.IsNullOrEmpty(options.CreditCardString) ? $" ({options.CreditCardString})" : "");
             }
         }
@@ -508,6 +508,14 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         {
             if (!InvoiceHasItems || !await UserDialogs.Instance.ConfirmAsync("Obrisati sve stavke računa?", "Brisanje", "Da", "Ne"))
                 return;
+            ClearBill();
+        }
+
+        /// <summary>
+        /// The bill on screen emptied, with its options.
+        /// </summary>
+        private void ClearBill()
+        {
             TerminalList.Clear();
             _invoiceOptions.Remove(_tableManager.CurrentTableNumber);
             UpdateInvoice();
@@ -672,10 +680,10 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         private async Task ExecuteTables()
         {
             _tableManager.GetTableData();
-            var tables = _tableManager.TableDisplayList;
+            var tables = _tableManager.TableDisplayList.ToDictionary(x => $"{x.TableSelectionName}: {x.Total.ToCurrency()}");
             var choice = await Application.Current.MainPage.DisplayActionSheet(CurrentTable == null ? "Stolovi" : $"Stolovi ({CurrentTable.TerminalDisplayValue})", "Zatvori",
-                CurrentTable == null ? null : "Odustani od promjena", tables.Select(x => $"{x.TableSelectionName}: {x.Total.ToCurrency()}").ToArray());
-            var table = tables.FirstOrDefault(x => choice == $"{x.TableSelectionName}: {x.Total.ToCurrency()}");
+                CurrentTable == null ? null : "Odustani od promjena", tables.Keys.ToArray());
+            tables.TryGetValue(choice ?? "", out var table);
             if (choice == "Odustani od promjena")
                 CancelTable();
             else if (table != null)
@@ -825,12 +833,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
                 _tableManager.GetTableData();
                 UpdateTablesMenu();
             });
-            events.GetEvent<InvoiceResetEvent>().Subscribe(() =>
-            {
-                TerminalList.Clear();
-                _invoiceOptions.Remove(_tableManager.CurrentTableNumber);
-                UpdateInvoice();
-            });
+            events.GetEvent<InvoiceResetEvent>().Subscribe(ClearBill);
             events.GetEvent<UnreadNotificationEvent>().Subscribe(count => QuickMenuList.Where(x => x.Action == QuickMenuAction.Notifications).ToList().ForEach(x => x.NotificationCount = count));
             events.GetEvent<UrgentNotificationEvent>().Subscribe(message => UrgentNotificationMessage = string.IsNullOrEmpty(message) ? null : message);
             events.GetEvent<NetworkConnectivityEvent>().Subscribe(status => IsNetworkNotConnected = status == NetworkStatus.Offline);

@@ -35,12 +35,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         /// <summary>
         /// R1 and R2 are the types that the receipt prints as such (InvoicePos).
         /// </summary>
-        public List<EnumKeyValue> InvoiceTypes { get; } = new List<EnumKeyValue>
-        {
-            new EnumKeyValue { ID = (int)InvoiceType.Standard, Name = nameof(InvoiceType.Standard), Description = "Račun" },
-            new EnumKeyValue { ID = (int)InvoiceType.Proforma, Name = nameof(InvoiceType.Proforma), Description = "R1" },
-            new EnumKeyValue { ID = (int)InvoiceType.Advance, Name = nameof(InvoiceType.Advance), Description = "R2" }
-        };
+        public List<EnumKeyValue> InvoiceTypes { get; } = new[] { InvoiceType.Standard, InvoiceType.Proforma, InvoiceType.Advance }.Select(x => x.ToEnumKeyValue()).ToList();
 
         public ReadOnlyCollection<EnumKeyValue> PaymentMethods { get; } = EnumHelpers.GetReadOnlyCollection<PaymentMethod>();
 
