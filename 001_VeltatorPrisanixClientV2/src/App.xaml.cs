@@ -106,6 +106,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
+            containerRegistry.RegisterDialog<InfoDialog>(nameof(InfoDialog));
         }
 
         protected override async void OnInitialized()

@@ -28,6 +28,7 @@ namespace UwpHost
         private VisualElement _focused;
         private bool _ctrl;
         private bool _dialogShown;
+        private TaskCompletionSource<IDialogResult> _debugDialogClosed;
         private bool _popupShown;
         private int _popupOperations;
         private DateTime _popupOperationsSince;
@@ -216,7 +217,7 @@ namespace UwpHost
 
         /// <summary>
         /// One console line: show, tap X, press X (long), type X text (X in quotes if it has
-        /// spaces), key K, answer A, pick PATH, quit. Answers what the screen shows after it.
+        /// spaces), key K, answer A, pick PATH, quit, suspend, resume. Answers what the screen shows after it.
         /// </summary>
         public string Run(string line)
         {
@@ -248,8 +249,14 @@ namespace UwpHost
                 case "quit":
                     Close();
                     break;
+                case "suspend":
+                    Suspend();
+                    break;
+                case "resume":
+                    Resume();
+                    break;
                 default:
-                    throw new ArgumentException("Commands: show, tap X, press X, type X text, key K, answer A, pick PATH, quit");
+                    throw new ArgumentException("Commands: show, tap X, press X, type X text, key K, answer A, pick PATH, quit, suspend, resume");
             }
             return Show();
         }
@@ -285,9 +292,9 @@ namespace UwpHost
             {
                 _ctrl = false;
                 _dialogShown = true;
-                var closed = new TaskCompletionSource<IDialogResult>();
-                Resolve<IDialogService>().ShowDialog("DebugDialog", new DialogParameters(), closed.SetResult);
-                await closed.Task;
+                _debugDialogClosed = new TaskCompletionSource<IDialogResult>();
+                Resolve<IDialogService>().ShowDialog("DebugDialog", new DialogParameters(), result => _debugDialogClosed.TrySetResult(result));
+                await _debugDialogClosed.Task;
                 _dialogShown = false;
             }
             else if (_ctrl && (key == VirtualKey.F2 || key == VirtualKey.F12))

@@ -1,7 +1,7 @@
 // Stand-in for 006's App.OnLaunched and MainPage, the UWP head that starts the Forms application:
 // culture hr-HR, the headless Forms platform, the App with 006's platform initializer and the
 // platform services that 006 can't build here, the 30 s sync timer, the first window size, the
-// restart and the close request. The Driver it returns is the screen and the keyboard.
+// restart, the close request, suspending and resuming, and an unhandled error. The Driver it returns is the screen and the keyboard.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,6 +18,7 @@ using Veltator.Prisanix.ClientV2;
 using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
+using Veltator.Prisanix.ClientV2.Log;
 using Veltator.Prisanix.ClientV2.Printing;
 using Veltator.Prisanix.ClientV2.Sync;
 using Veltator.Prisanix.ClientV2.Uwp.Services;
@@ -62,7 +63,7 @@ namespace UwpHost
         {
             DataDir = dataDir;
             _platform = new FormsPlatform(_ui, Host.WindowSize, () => _ui.Post(_ => Exit(), null));
-            _ui.Unhandled += ex => { Errors.Add(ex); Console.Error.WriteLine(ex); };
+            _ui.Unhandled += Crash;
             _ui.Emptied += ShowPages;
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, request) => AddRequest(request));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, request) => AddRequest(request));
@@ -111,6 +112,31 @@ namespace UwpHost
         }
 
         /// <summary>
+        /// The app is suspended (006's OnSuspending): the sync timer stops and a running sync is
+        /// asked to stop and waited for until the suspending deadline (5 s).
+        /// </summary>
+        public void Suspend()
+        {
+            _syncTimer.Change(Timeout.Infinite, Timeout.Infinite);
+            var sync = Resolve<ISynchronization>();
+            _ui.Invoke(() => sync.CancelSync = sync.ApplicationSuspending = true);
+            for (var deadline = DateTime.UtcNow.AddSeconds(5); sync.IsRunning && DateTime.UtcNow < deadline;)
+                Thread.Sleep(20);
+        }
+
+        /// <summary>
+        /// The app resumes (006's App_Resuming): the sync may run again, and the timer starts.
+        /// </summary>
+        public void Resume()
+        {
+            var sync = Resolve<ISynchronization>();
+            _ui.Invoke(() => sync.CancelSync = sync.ApplicationSuspending = false);
+            sync.ApplicationResumed = true;
+            _syncTimer.Change(30000, 30000);
+            WaitIdle();
+        }
+
+        /// <summary>
         /// Ends the app without asking, as ending its process does.
         /// </summary>
         public void Dispose()
@@ -120,7 +146,9 @@ namespace UwpHost
 
         private bool Launch()
         {
+            // A restart ends the debug dialog that the key handler waits for.
             _popupShown = false;
+            _debugDialogClosed?.TrySetResult(null);
             var app = new App(new PlatformInitializer());
             app.SendStart();
             var events = Resolve<IEventAggregator>();
@@ -148,6 +176,28 @@ namespace UwpHost
             }
             if (sync.IsBackgroundSyncAllowed)
                 sync.Sync();
+        }
+
+        /// <summary>
+        /// An error escaped to the UI thread (006's App_UnhandledException): the sync is cancelled,
+        /// the error logged and shown, and the app ends once the user has read it.
+        /// </summary>
+        private async void Crash(Exception ex)
+        {
+            Errors.Add(ex);
+            Console.Error.WriteLine(ex);
+            if (Errors.Count > 1)
+                return;
+            try
+            {
+                Resolve<ISynchronization>().CancelSync = true;
+                Resolve<ILogService>().LogException(ex.Message, $"StackTrace: {ex.StackTrace}\n\nToString: {ex}");
+            }
+            catch (ContainerException)
+            {
+            }
+            await UserDialogs.Instance.AlertAsync("Dogodila se neočekivana greška. Aplikacija će se ugasiti.\n\nGreška će biti evidentirana u pos-vendor.example sustavu kako bismo ju mogli pokušati ispraviti.\n\nU slučaju da se ova greška učestalo ponavlja te vam ometa rad ili vas u njemu sprečava, molimo kontaktirajte pos-vendor.example korisničku podršku.", "Neočekivana greška :(");
+            Exit();
         }
 
         private void Exit()

@@ -1,3 +1,4 @@
+using Acr.UserDialogs;
 using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
@@ -68,6 +69,9 @@ namespace Veltator.Prisanix.ClientV2.Events
             _eventAggregator.GetEvent<ItemSortOrderChangeEvent>().Subscribe(OnItemSortOrderChangeEvent);
             _eventAggregator.GetEvent<TerminalEnabledEvent>().Subscribe(OnTerminalEnabledEvent);
             _eventAggregator.GetEvent<TableSettingsChangedEvent>().Subscribe(OnTableSettingsChangedEvent);
+            _eventAggregator.GetEvent<ShowAdvancedOptionsEvent>().Subscribe(OnShowAdvancedOptionsEvent);
+            _eventAggregator.GetEvent<ApplicationUpdateAvailableEvent>().Subscribe(OnApplicationUpdateAvailableEvent);
+            _eventAggregator.GetEvent<ApplicationUpdateCompletedEvent>().Subscribe(OnApplicationUpdateCompletedEvent);
         }
 
         private void OnTableSettingsChangedEvent(int tableNumber)
@@ -77,6 +81,40 @@ namespace Veltator.Prisanix.ClientV2.Events
 
         private void OnApplicationReadyEvent()
         {
+        }
+
+        /// <summary>
+        /// Ctrl+F12 (the platform's key handler): the advanced options dialog.
+        /// </summary>
+        private void OnShowAdvancedOptionsEvent()
+        {
+            _dialogService.ShowDialog("AdvancedOptionsDialog", new DialogParameters(), null);
+        }
+
+        /// <summary>
+        /// The platform found an update in the Store: the user installs it now (the platform
+        /// installs on ApplicationUpdateConfirmedEvent) or later; a mandatory one put off is marked
+        /// delayed.
+        /// </summary>
+        private async void OnApplicationUpdateAvailableEvent()
+        {
+            var mandatory = _applicationManager.ApplicationMandatoryUpdateAvailable;
+            if (await UserDialogs.Instance.ConfirmAsync((mandatory ? "Dostupna je obavezna nadogradnja aplikacije." : "Dostupna je nova verzija aplikacije.") + " Želite li ju sada instalirati?", "Nadogradnja aplikacije", "Da", "Ne"))
+                _eventAggregator.GetEvent<ApplicationUpdateConfirmedEvent>().Publish();
+            else
+                _applicationManager.ApplicationMandatoryUpdateDelayed = mandatory;
+        }
+
+        /// <summary>
+        /// An installed mandatory update needs a restart (ApplicationRestartRequired, set by the
+        /// platform); the user is told first.
+        /// </summary>
+        private async void OnApplicationUpdateCompletedEvent()
+        {
+            if (!_applicationManager.ApplicationRestartRequired)
+                return;
+            await UserDialogs.Instance.AlertAsync("Nadogradnja aplikacije je instalirana. Aplikacija će se ponovno pokrenuti.", "Nadogradnja aplikacije", "U redu");
+            _eventAggregator.GetEvent<AppRestartEvent>().Publish();
         }
 
         /// <summary>

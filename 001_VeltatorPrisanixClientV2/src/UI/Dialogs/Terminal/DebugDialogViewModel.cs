@@ -52,6 +52,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         {
             Messages = new ObservableCollection<string>();
             _synchronization = synchronization;
+            CancelOnEscKey = true;
 
 
             // Each sync event appends a line prefixed with the local time as HH:mm:ss, for example

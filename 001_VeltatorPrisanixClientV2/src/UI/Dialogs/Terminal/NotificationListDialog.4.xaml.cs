@@ -67,6 +67,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 		{
 			_notificationManager = notificationManager;
 			Notifications = new ObservableCollection<Notification>();
+			CancelOnEscKey = true;
 
 			LoadData();
 		}
