@@ -24,7 +24,7 @@ namespace UwpHost
 {
     public sealed partial class Driver
     {
-        private readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> _itemViews = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+        private readonly ConditionalWeakTable<ItemsView, ItemViewList> _itemViews = new ConditionalWeakTable<ItemsView, ItemViewList>();
         private VisualElement _focused;
         private bool _ctrl;
         private bool _dialogShown;
@@ -445,11 +445,17 @@ namespace UwpHost
         }
 
         /// <summary>
-        /// A CollectionView's items get their views here, as its renderer would make them.
+        /// A CollectionView's items get their views here, as its renderer would make them: made
+        /// again when it is given another list.
         /// </summary>
         private IEnumerable<KeyValuePair<object, View>> ItemViews(ItemsView itemsView)
         {
             var views = _itemViews.GetOrCreateValue(itemsView);
+            if (views.Source != itemsView.ItemsSource)
+            {
+                views.Clear();
+                views.Source = itemsView.ItemsSource;
+            }
             foreach (var item in itemsView.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>())
             {
                 if (!views.TryGetValue(item, out var view))
@@ -581,6 +587,11 @@ namespace UwpHost
             var texts = element is Button button ? new[] { button.Text }
                 : ((IElementController)element).LogicalChildren.Where(child => (child as VisualElement)?.IsVisible != false).Select(TextOf);
             return string.Join(" | ", texts.Where(t => !string.IsNullOrEmpty(t)));
+        }
+
+        private class ItemViewList : Dictionary<object, View>
+        {
+            public IEnumerable Source;
         }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using PosServer;
 using Prism.Events;
@@ -41,6 +43,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Label \"OBAVIJESTI\"", _driver.Show());
             _driver.Tap("Označi kao pročitano");
             Assert.Single(Local.Table<Notification>().Where(n => n.IsRead).ToList());
+            Assert.Single(_driver.Show().Split('\n'), line => line.Contains("Button \"Označi kao pročitano\""));
             _driver.Key("Escape");
             Assert.DoesNotContain("OBAVIJESTI", _driver.Show());
             Assert.Contains("- \"1 | Obavijesti\"", _driver.Show());
@@ -88,18 +91,24 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Dispose();
             var host = new ProcessStartInfo("dotnet", $"UwpHost.dll \"{_folder}\"") { RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory };
             using var process = Process.Start(host);
-            var output = process.StandardOutput.ReadToEndAsync();
-            foreach (var line in new[] { "key Ctrl+F12", "tap Brisanje lokalnih podataka", "answer OK", "tap Spremi", "key Ctrl+F1", "tap Start Sync", "key Escape",
-                "key Ctrl+F12", "tap Brisanje lokalnih podataka", "answer OK" })
-                process.StandardInput.WriteLine(line);
-            var exited = process.WaitForExit(60000);
+            var output = new StringBuilder();
+            process.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+            process.BeginOutputReadLine();
+            void Send(params string[] lines) => lines.ToList().ForEach(process.StandardInput.WriteLine);
+            string Screen() { lock (output) return output.ToString(); }
+
+            Send("key Ctrl+F12", "tap Brisanje lokalnih podataka", "answer OK", "tap Spremi", "key Ctrl+F1", "tap Start Sync");
+            // Online once the sync that the debug dialog started has ended.
+            Assert.True(SpinWait.SpinUntil(() => { Send("show"); return process.WaitForExit(200) || Screen().Contains("SYNC: OK"); }, 30000));
+            Send("key Escape", "key Ctrl+F12", "tap Brisanje lokalnih podataka", "answer OK");
+            var exited = process.WaitForExit(30000);
             if (!exited)
                 process.Kill();
-            Assert.True(exited, output.IsCompleted ? output.Result : "");
 
+            Assert.True(exited, Screen());
             Assert.Equal(0, process.ExitCode);
-            Assert.Contains("Lokalne podatke nije moguće obrisati bez aktivne internet veze!", output.Result);
-            Assert.Contains("Lokalni podaci su obrisani! Aplikacija će se ugasiti.", output.Result);
+            Assert.Contains("Lokalne podatke nije moguće obrisati bez aktivne internet veze!", Screen());
+            Assert.Contains("Lokalni podaci su obrisani! Aplikacija će se ugasiti.", Screen());
             using var local = new SQLite.SQLiteConnection(Path.Combine(_folder, "Prisanix.db3"));
             Assert.Empty(local.Table<Registration>().ToList());
         }
@@ -109,7 +118,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
         {
             _driver.Key("Ctrl+F1");
             _driver.Tap("Start Sync");
-            Assert.Contains("SYNC: OK", _driver.Show());
+            // The sync runs on while the dialog shows its log.
+            Assert.True(SpinWait.SpinUntil(() => _driver.Show().Contains("SYNC: OK"), 10000));
             _driver.Tap("Clear data");
             _driver.Answer("OK");
             _driver.Tap("Restart application");
