@@ -106,6 +106,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
+            containerRegistry.RegisterDialog<SettingsDialog>(nameof(SettingsDialog));
+            containerRegistry.RegisterDialog<PrintSettingsDialog>(nameof(PrintSettingsDialog));
         }
 
         protected override async void OnInitialized()

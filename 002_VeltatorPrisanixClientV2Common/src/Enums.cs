@@ -146,9 +146,9 @@ namespace Veltator.Prisanix.ClientV2
     /// </summary>
     public enum ItemSelectionMode
     {
-        All = 0,
-        Price = 1,
-        Quantity = 2
+        [Description("Odmah na račun")] All = 0,
+        [Description("Unos cijene")] Price = 1,
+        [Description("Unos količine")] Quantity = 2
     }
 }
 
@@ -156,6 +156,6 @@ namespace Veltator.Prisanix.ClientV2.Common.Enums
 {
     public enum ItemSearchTypes
     {
-        StartsWith = 0
+        [System.ComponentModel.Description("Početak naziva ili šifre")] StartsWith = 0
     }
 }

@@ -107,7 +107,7 @@ namespace UwpHost
         /// <summary>
         /// Taps the element whose x:Name or text is the target (exactly, else ignoring case, else
         /// containing it); "target#2" takes the second match. Buttons are clicked, tap gestures
-        /// sent, list rows tapped or selected, check boxes and switches toggled.
+        /// sent, list rows tapped or selected, check boxes and switches toggled, radio buttons checked.
         /// </summary>
         public void Tap(string target)
         {
@@ -393,6 +393,8 @@ namespace UwpHost
                     yield return (element, null, () => checkBox.SetValueFromRenderer(CheckBox.IsCheckedProperty, !checkBox.IsChecked));
                 else if (element is Switch toggle)
                     yield return (element, null, () => toggle.SetValueFromRenderer(Switch.IsToggledProperty, !toggle.IsToggled));
+                else if (element is RadioButton radio)
+                    yield return (element, radio.Content?.ToString(), () => radio.SetValueFromRenderer(RadioButton.IsCheckedProperty, true));
                 else if (element.GetValue(TouchEffect.CommandProperty) is ICommand touch)
                     yield return (element, TextOf(element), () => touch.Execute(element.GetValue(TouchEffect.CommandParameterProperty)));
                 else if (taps?.Count > 0)
@@ -525,6 +527,8 @@ namespace UwpHost
                     return $"CheckBox {(checkBox.IsChecked ? "[x]" : "[ ]")}{disabled}";
                 case Switch toggle:
                     return $"Switch {(toggle.IsToggled ? "on" : "off")}{disabled}";
+                case RadioButton radio:
+                    return $"RadioButton {(radio.IsChecked ? "(x)" : "( )")} \"{radio.Content}\"{disabled}";
                 case ActivityIndicator busy when busy.IsRunning && !inputsOnly:
                     return "Busy";
                 default:

@@ -1,6 +1,7 @@
 // Stand-in for 006's Uwp.Services.PrintService (Windows printers, Bluetooth printers and the
-// full-trust print helper): one printer that writes each job to the prints folder under the data
-// folder, POS text as .txt and PDF documents as .pdf.
+// full-trust print helper): a printer for each format (a POS printer and a page printer) that
+// writes each job to the prints folder under the data folder, POS text as .txt and PDF documents
+// as .pdf.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,13 @@ namespace UwpHost
             DeviceType = PrinterDeviceType.Integrated
         };
 
+        public static readonly Printer PageFilePrinter = new Printer
+        {
+            DeviceID = "prints-pdf",
+            DeviceName = "Ispis u PDF u mapu prints",
+            DeviceType = PrinterDeviceType.Integrated
+        };
+
         private readonly IDatabaseConfig _databaseConfig;
         private readonly IEventAggregator _eventAggregator;
 
@@ -40,18 +48,19 @@ namespace UwpHost
         public string NoPrintersReason => throw new NotSupportedException();
 
         /// <summary>
-        /// The file printer with the printer settings saved in the local database.
+        /// The printer and the printer settings saved in the local database (the POS file printer
+        /// until a printer is saved).
         /// </summary>
         public bool GetDefaultPrinterAndSettings(out Printer printer, out PrinterSetting printerSetting)
         {
-            printer = FilePrinter;
+            printer = _databaseConfig.ConnectionWithLock.Table<Printer>().FirstOrDefault() ?? FilePrinter;
             printerSetting = _databaseConfig.ConnectionWithLock.Table<PrinterSetting>().FirstOrDefault();
             return printerSetting != null;
         }
 
         public Task<List<Printer>> GetPrinters(PrintFormat printFormat)
         {
-            return Task.FromResult(new List<Printer> { FilePrinter });
+            return Task.FromResult(new List<Printer> { printFormat == PrintFormat.pos ? FilePrinter : PageFilePrinter });
         }
 
         public Task<bool> Print(IPrintable printable, Printer printer, PrinterSetting printerSetting)

@@ -370,6 +370,8 @@ namespace Veltator.Prisanix.ClientV2.Sync
             local.NumberOfItemColumns = c.NumberOfItemColumns ?? local.NumberOfItemColumns;
             local.ShowItemCode = c.ShowItemCode ?? local.ShowItemCode;
             local.SearchDelay = c.SearchDelay ?? local.SearchDelay;
+            local.ItemSelectionMode = (ItemSelectionMode?)c.ItemSelectionMode ?? local.ItemSelectionMode;
+            local.ItemSearchType = (Common.Enums.ItemSearchTypes?)c.ItemSearchType ?? local.ItemSearchType;
             Connection.Update(local);
             _applicationManager.LocalAppSettings = local;
             _eventAggregator.GetEvent<ClientConfigurationChangedEvent>().Publish();

@@ -44,6 +44,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         private string _searchedText;
         private bool _showItemImages, _showItemCode, _showCategories, _isSideMenuExpanded, _hasItemsDefined, _hasResidenceTaxModule;
         private decimal _invoiceAmount;
+        private int _itemColumns = 3;
         private bool _canUseQuotations, _quotationSwitchIsToggled, _isDemo;
         private string _operatorDisplayValue;
         private bool _isNetworkNotConnected, _isPrinterNotAvailable, _isBatteryError, _isTerminalArchived;
@@ -146,6 +147,10 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
 
         public bool ShowItemImages { get => _showItemImages; set => Set(ref _showItemImages, value); }
         public bool ShowItemCode { get => _showItemCode; set => Set(ref _showItemCode, value); }
+        /// <summary>
+        /// The items' grid columns; a setting of 0 keeps the layout's 3.
+        /// </summary>
+        public int ItemColumns { get => _itemColumns; set => Set(ref _itemColumns, value); }
         public bool ShowCategories { get => _showCategories; set => Set(ref _showCategories, value); }
         public bool IsSideMenuExpanded { get => _isSideMenuExpanded; set => Set(ref _isSideMenuExpanded, value); }
         public bool HasItemsDefined { get => _hasItemsDefined; set => Set(ref _hasItemsDefined, value); }
@@ -784,6 +789,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             var local = _applicationManager.LocalAppSettings;
             ShowItemImages = local.ShowItemImages;
             ShowItemCode = local.ShowItemCode;
+            ItemColumns = local.NumberOfItemColumns > 0 ? local.NumberOfItemColumns : 3;
             ShowCategories = local.ShowCategories;
             IsSideMenuExpanded = local.IsSideMenuOpen;
             CanUseQuotations = local.UseQuotations;

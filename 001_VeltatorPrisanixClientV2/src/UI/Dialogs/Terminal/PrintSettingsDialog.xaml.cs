@@ -38,7 +38,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 			var pageFormat = new RadioButton { GroupName = "PrintFormat" };
 			pageFormat.SetBinding(RadioButton.ContentProperty, "PrintFormats[1]");
 
-			var printerPicker = new Picker();
+			var printerPicker = new Picker { StyleId = "printer", Title = "Printer" };
 			// This behavior is attached before the one below, so the printer-name error is cleared
 			// before SelectedPrinterOrQrCodePrintMethodChangedCommand runs on each selection
 			// change.
@@ -47,16 +47,16 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 			printerPicker.SetBinding(Picker.SelectedItemProperty, "SelectedPrinter", BindingMode.TwoWay);
 			printerPicker.Behaviors.Add(CreateCommandBehavior("SelectedIndexChanged", "SelectedPrinterOrQrCodePrintMethodChangedCommand"));
 
-			var refreshButton = new Button();
+			var refreshButton = new Button { Text = "Osvježi" };
 			refreshButton.SetBinding(Button.CommandProperty, "RefreshPrintersCommand");
 
-			var bluetoothButton = new Button();
+			var bluetoothButton = new Button { Text = "Bluetooth" };
 			bluetoothButton.SetBinding(Button.CommandProperty, "BluetoothSettingsCommand");
 
 			// Shows the entry stored under PrinterNameErrorKey in the ValidationErrors indexer.
 			var printerNameError = CreateErrorLabel($"ValidationErrors[{PrinterNameErrorKey}]");
 
-			var printPreview = new CheckBox();
+			var printPreview = new CheckBox { StyleId = "printPreview" };
 			printPreview.SetBinding(CheckBox.IsCheckedProperty, "Parameter.PrinterSetting.PrintPreview", BindingMode.TwoWay);
 			var printPreviewTap = new TapGestureRecognizer();
 			printPreviewTap.SetBinding(TapGestureRecognizer.CommandProperty, "TogglePrintPreviewCommand");
@@ -96,16 +96,16 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 			};
 			posLayout.SetBinding(IsVisibleProperty, "IsPrintFormatPos");
 
-			var boldOn = new Entry();
+			var boldOn = new Entry { StyleId = "BoldOn", Placeholder = Captions["BoldOn"] };
 			boldOn.SetBinding(Entry.TextProperty, "Parameter.PrinterSetting.BoldOn", BindingMode.TwoWay);
 
-			var boldOff = new Entry();
+			var boldOff = new Entry { StyleId = "BoldOff", Placeholder = Captions["BoldOff"] };
 			boldOff.SetBinding(Entry.TextProperty, "Parameter.PrinterSetting.BoldOff", BindingMode.TwoWay);
 
 			var boldLayout = new StackLayout { Children = { boldOn, boldOff } };
 			boldLayout.SetBinding(IsVisibleProperty, "IsPrintFormatPos");
 
-			return new StackLayout
+			var layout = new StackLayout
 			{
 				Children =
 				{
@@ -119,11 +119,15 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 					boldLayout
 				}
 			};
+			// The other escape codes, the code page and the buttons follow (.2); the header of the
+			// XAML stays above the list.
+			AddPrinterCodeSettings(layout);
+			return new ScrollView { Margin = new Thickness(0, 60, 0, 0), Content = layout };
 		}
 
 		private static Picker CreatePicker(string itemsPath, string selectedPath)
 		{
-			var picker = new Picker();
+			var picker = new Picker { StyleId = selectedPath, Title = Captions[selectedPath] };
 			picker.SetBinding(Picker.ItemsSourceProperty, itemsPath);
 			picker.SetBinding(Picker.SelectedItemProperty, selectedPath, BindingMode.TwoWay);
 			return picker;
@@ -131,7 +135,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 
 		private static Entry CreateNumberEntry(string path)
 		{
-			var entry = new Entry { Keyboard = Keyboard.Numeric };
+			var entry = new Entry { Keyboard = Keyboard.Numeric, StyleId = path.Substring(path.LastIndexOf('.') + 1) };
+			entry.Placeholder = Captions[entry.StyleId];
 			entry.SetBinding(Entry.TextProperty, path, BindingMode.TwoWay);
 			return entry;
 		}

@@ -7,6 +7,13 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 {
     public partial class SettingsDialog : AbsoluteLayout
     {
+        public SettingsDialog()
+        {
+            InitializeComponent();
+            // The search delay is held in milliseconds and shown in seconds by this template.
+            searchDelay.ControlTemplate = new ControlTemplate(CreateNumericInputTemplateContent);
+        }
+
         #region -- Numeric input template --
 
         private Grid CreateNumericInputTemplateContent()
