@@ -43,15 +43,15 @@ namespace Veltator.Prisanix.ClientV2
 
     public enum PosInvoiceType
     {
-        Narrow = 0,
-        Columns = 1
+        [Description("Uski")] Narrow = 0,
+        [Description("U stupcima")] Columns = 1
     }
 
     public enum QrCodeSize
     {
-        Small = 0,
-        Medium = 1,
-        Large = 2
+        [Description("Mali")] Small = 0,
+        [Description("Srednji")] Medium = 1,
+        [Description("Veliki")] Large = 2
     }
 
     public enum QrCodePrintMethod

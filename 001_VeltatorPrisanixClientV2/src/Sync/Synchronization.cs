@@ -357,6 +357,10 @@ namespace Veltator.Prisanix.ClientV2.Sync
             printer.LeftMargin = c.MarginLeft ?? printer.LeftMargin;
             printer.RightMargin = c.MarginRight ?? printer.RightMargin;
             printer.BottomMargin = c.MarginBottom ?? printer.BottomMargin;
+            printer.PosInvoiceType = (PosInvoiceType?)c.PosInvoiceType ?? printer.PosInvoiceType;
+            printer.QrCodeSize = (QrCodeSize?)c.PosQrCodeSize ?? printer.QrCodeSize;
+            printer.QrCodePrintMethod = (QrCodePrintMethod?)c.PosQrCodePrintMethod ?? printer.QrCodePrintMethod;
+            printer.LogoPrint = c.PosLogoPrint ?? printer.LogoPrint;
             Connection.Update(printer);
             var local = Connection.Table<LocalAppSetting>().First();
             local.ShowCategories = c.ShowCategories ?? local.ShowCategories;

@@ -60,7 +60,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 			printPreview.SetBinding(CheckBox.IsCheckedProperty, "Parameter.PrinterSetting.PrintPreview", BindingMode.TwoWay);
 			var printPreviewTap = new TapGestureRecognizer();
 			printPreviewTap.SetBinding(TapGestureRecognizer.CommandProperty, "TogglePrintPreviewCommand");
-			var printPreviewLayout = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { printPreview } };
+			var printPreviewLayout = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { printPreview, new Label { Text = "Pregled prije ispisa" } } };
 			// The tap recognizer covers the whole row, so tapping anywhere in it runs
 			// TogglePrintPreviewCommand.
 			printPreviewLayout.GestureRecognizers.Add(printPreviewTap);
