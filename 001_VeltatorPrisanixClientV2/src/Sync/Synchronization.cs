@@ -357,6 +357,10 @@ namespace Veltator.Prisanix.ClientV2.Sync
             printer.LeftMargin = c.MarginLeft ?? printer.LeftMargin;
             printer.RightMargin = c.MarginRight ?? printer.RightMargin;
             printer.BottomMargin = c.MarginBottom ?? printer.BottomMargin;
+            printer.PosInvoiceType = (PosInvoiceType?)c.PosInvoiceType ?? printer.PosInvoiceType;
+            printer.QrCodeSize = (QrCodeSize?)c.PosQrCodeSize ?? printer.QrCodeSize;
+            printer.QrCodePrintMethod = (QrCodePrintMethod?)c.PosQrCodePrintMethod ?? printer.QrCodePrintMethod;
+            printer.LogoPrint = c.PosLogoPrint ?? printer.LogoPrint;
             Connection.Update(printer);
             var local = Connection.Table<LocalAppSetting>().First();
             local.ShowCategories = c.ShowCategories ?? local.ShowCategories;
@@ -370,6 +374,8 @@ namespace Veltator.Prisanix.ClientV2.Sync
             local.NumberOfItemColumns = c.NumberOfItemColumns ?? local.NumberOfItemColumns;
             local.ShowItemCode = c.ShowItemCode ?? local.ShowItemCode;
             local.SearchDelay = c.SearchDelay ?? local.SearchDelay;
+            local.ItemSelectionMode = (ItemSelectionMode?)c.ItemSelectionMode ?? local.ItemSelectionMode;
+            local.ItemSearchType = (Common.Enums.ItemSearchTypes?)c.ItemSearchType ?? local.ItemSearchType;
             Connection.Update(local);
             _applicationManager.LocalAppSettings = local;
             _eventAggregator.GetEvent<ClientConfigurationChangedEvent>().Publish();
