@@ -108,6 +108,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
             containerRegistry.RegisterDialog<SettingsDialog>(nameof(SettingsDialog));
             containerRegistry.RegisterDialog<PrintSettingsDialog>(nameof(PrintSettingsDialog));
+            containerRegistry.RegisterDialog<InfoDialog>(nameof(InfoDialog));
         }
 
         protected override async void OnInitialized()

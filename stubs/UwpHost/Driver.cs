@@ -24,10 +24,11 @@ namespace UwpHost
 {
     public sealed partial class Driver
     {
-        private readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> _itemViews = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+        private readonly ConditionalWeakTable<ItemsView, ItemViewList> _itemViews = new ConditionalWeakTable<ItemsView, ItemViewList>();
         private VisualElement _focused;
         private bool _ctrl;
         private bool _dialogShown;
+        private TaskCompletionSource<IDialogResult> _debugDialogClosed;
         private bool _popupShown;
         private int _popupOperations;
         private DateTime _popupOperationsSince;
@@ -216,7 +217,7 @@ namespace UwpHost
 
         /// <summary>
         /// One console line: show, tap X, press X (long), type X text (X in quotes if it has
-        /// spaces), key K, answer A, pick PATH, quit. Answers what the screen shows after it.
+        /// spaces), key K, answer A, pick PATH, quit, suspend, resume. Answers what the screen shows after it.
         /// </summary>
         public string Run(string line)
         {
@@ -248,8 +249,14 @@ namespace UwpHost
                 case "quit":
                     Close();
                     break;
+                case "suspend":
+                    Suspend();
+                    break;
+                case "resume":
+                    Resume();
+                    break;
                 default:
-                    throw new ArgumentException("Commands: show, tap X, press X, type X text, key K, answer A, pick PATH, quit");
+                    throw new ArgumentException("Commands: show, tap X, press X, type X text, key K, answer A, pick PATH, quit, suspend, resume");
             }
             return Show();
         }
@@ -285,9 +292,9 @@ namespace UwpHost
             {
                 _ctrl = false;
                 _dialogShown = true;
-                var closed = new TaskCompletionSource<IDialogResult>();
-                Resolve<IDialogService>().ShowDialog("DebugDialog", new DialogParameters(), closed.SetResult);
-                await closed.Task;
+                _debugDialogClosed = new TaskCompletionSource<IDialogResult>();
+                Resolve<IDialogService>().ShowDialog("DebugDialog", new DialogParameters(), result => _debugDialogClosed.TrySetResult(result));
+                await _debugDialogClosed.Task;
                 _dialogShown = false;
             }
             else if (_ctrl && (key == VirtualKey.F2 || key == VirtualKey.F12))
@@ -440,11 +447,17 @@ namespace UwpHost
         }
 
         /// <summary>
-        /// A CollectionView's items get their views here, as its renderer would make them.
+        /// A CollectionView's items get their views here, as its renderer would make them: made
+        /// again when it is given another list.
         /// </summary>
         private IEnumerable<KeyValuePair<object, View>> ItemViews(ItemsView itemsView)
         {
             var views = _itemViews.GetOrCreateValue(itemsView);
+            if (views.Source != itemsView.ItemsSource)
+            {
+                views.Clear();
+                views.Source = itemsView.ItemsSource;
+            }
             foreach (var item in itemsView.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>())
             {
                 if (!views.TryGetValue(item, out var view))
@@ -578,6 +591,11 @@ namespace UwpHost
             var texts = element is Button button ? new[] { button.Text }
                 : ((IElementController)element).LogicalChildren.Where(child => (child as VisualElement)?.IsVisible != false).Select(TextOf);
             return string.Join(" | ", texts.Where(t => !string.IsNullOrEmpty(t)));
+        }
+
+        private class ItemViewList : Dictionary<object, View>
+        {
+            public IEnumerable Source;
         }
     }
 }
