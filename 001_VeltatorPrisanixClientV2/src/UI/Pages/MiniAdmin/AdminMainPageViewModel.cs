@@ -12,6 +12,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
+using Acr.UserDialogs;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
@@ -129,6 +130,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
                 if (_cancelAdminPageSelection)
                 {
                     _cancelAdminPageSelection = false;
+                    return;
+                }
+
+                if (SelectedAdminPage.IsOnlineOnly && _applicationManager.NetworkStatus == NetworkStatus.Offline)
+                {
+                    await UserDialogs.Instance.AlertAsync("Ova stranica dostupna je samo uz vezu na internet.", SelectedAdminPage.DisplayName, "U redu");
                     return;
                 }
 
