@@ -90,6 +90,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<CertificatePage>();
             containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
             containerRegistry.RegisterForNavigation<ReferralPage>();
+            containerRegistry.RegisterForNavigation<AdminTagsPage>();
             containerRegistry.RegisterForNavigationOnIdiom<UI.Phone.Pages.Terminal.TerminalPage, TerminalPageViewModel>("TerminalPage",
                 desktopView: typeof(TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
 
@@ -106,6 +107,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
+            containerRegistry.RegisterDialog<AdminTagDialog>(nameof(AdminTagDialog));
         }
 
         protected override async void OnInitialized()

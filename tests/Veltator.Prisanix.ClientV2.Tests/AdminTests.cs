@@ -1,6 +1,7 @@
 using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
 using PosServer;
+using Veltator.Prisanix.ClientV2.Models.Database;
 using Xunit;
 
 namespace Veltator.Prisanix.ClientV2.Tests
@@ -11,6 +12,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// </summary>
     public class AdminTests : TerminalTestBase
     {
+        private readonly Xunit.Abstractions.ITestOutputHelper _out;
+        public AdminTests(Xunit.Abstractions.ITestOutputHelper o) { _out = o; }
         private Db ServerDb => _server.Services.GetRequiredService<Db>();
 
         private void OpenAdmin(string section)
@@ -43,6 +46,39 @@ namespace Veltator.Prisanix.ClientV2.Tests
             screen = _driver.Show();
             Assert.Contains("- \"Pretplate\"", screen);
             Assert.DoesNotContain("FINA certifikati", screen);
+        }
+    
+        [Fact]
+        public void Invoice_tags_are_added_renamed_and_deleted_on_the_server_and_the_invoice_options_offer_them()
+        {
+            OpenAdmin("Oznake računa");
+            _driver.Tap("Nova oznaka računa");
+            _driver.Key("Enter");
+            Assert.Contains("Obavezan unos naziva oznake!", _driver.Show());
+            _driver.Type("Naziv oznake", "Sajam");
+            _driver.Key("Enter");
+            _driver.Tap("Nova oznaka računa");
+            _driver.Type("Naziv oznake", "Štand");
+            _driver.Tap("[ENTER] Spremi");
+            _driver.Tap("Sajam");
+            _driver.Type("Naziv oznake", "Sajam knjiga");
+            _driver.Tap("[ENTER] Spremi");
+            _driver.Tap("Štand");
+            _driver.Tap("Obriši");
+            _driver.Answer("Da");
+
+            var screen = _driver.Show();
+            Assert.Contains("- \"Sajam knjiga\"", screen);
+            Assert.DoesNotContain("Štand", screen);
+            lock (ServerDb)
+                Assert.Equal("Sajam knjiga, Štand (obrisana)", string.Join(", ", ServerDb.Table<Tag>().ToList().Select(t => t.Name + (t.IsDeleted ? " (obrisana)" : ""))));
+            _driver.Tap("Povratak na blagajnu");
+            _driver.Tap("Čaj#2");
+            _driver.Tap("Opcije računa");
+            _driver.Type("Dodaj oznaku", "sa");
+            _driver.Tap("Sajam knjiga");
+            _driver.Key("End");
+            Assert.Equal("Sajam knjiga", _driver.OnUi(() => Terminal.CurrentInvoiceOptions.Tags.Single().Name));
         }
     }
 }

@@ -1,9 +1,12 @@
 using System;
 using System.Threading.Tasks;
+using Acr.UserDialogs;
 using CloneExtensions;
 using FluentValidation;
 using Prism.Commands;
 using Prism.Services.Dialogs;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.Helpers;
 
 namespace Veltator.Prisanix.ClientV2.UI
 {
@@ -62,6 +65,36 @@ namespace Veltator.Prisanix.ClientV2.UI
             {
                 command.IsActive = false;
                 command.RaiseCanExecuteChanged();
+            }
+        }
+
+        /// <summary>
+        /// Sends the change through the server's Admin_ operation; when the server accepts it,
+        /// writes it locally (given the key the server answered) and closes the dialog with the
+        /// item. A refusal shows the server's message, a failure the connection message, and the
+        /// dialog stays open.
+        /// </summary>
+        protected async Task SendToServer(string failureMessage, Func<Task<ServerResponseData>> send, Func<int, Task> saveLocally)
+        {
+            try
+            {
+                ServerResponseData response;
+                using (UserDialogsHelper.DelayedLoadingDialog("Spremanje...", 500, true))
+                    response = await send();
+
+                if (response.Error == true)
+                {
+                    await UserDialogs.Instance.AlertAsync(response.Message ?? "", "Greška", "U redu");
+                    return;
+                }
+                await saveLocally(response.ID ?? 0);
+                CloseDialog();
+            }
+            catch (Exception exc)
+            {
+                var smex = new SimpleMessageException(failureMessage + " Molimo provjerite vezu na internet i pokušajte ponovo.", exc);
+                await UserDialogsHelper.NetworkExceptionAlert(smex, false);
+                smex.LogException();
             }
         }
 

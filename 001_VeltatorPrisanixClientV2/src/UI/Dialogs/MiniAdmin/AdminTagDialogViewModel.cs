@@ -1,0 +1,74 @@
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using FluentValidation;
+using Prism.Services.Dialogs;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.Models.Database;
+
+namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
+{
+    public class AdminTagDialogViewModelValidator : AbstractValidator<AdminTagDialogViewModel>
+    {
+        public AdminTagDialogViewModelValidator()
+        {
+            RuleFor(x => x.Parameter.Name).NotEmpty().WithMessage("Obavezan unos naziva oznake!").MaximumLength(50).WithMessage("Dozvoljen je unos do 50 znakova!");
+        }
+    }
+
+    /// <summary>
+    /// A new or an existing invoice tag: saved through the server, then in the local Tags, which
+    /// the invoice options offer; a deleted tag is kept locally marked IsDeleted.
+    /// </summary>
+    public class AdminTagDialogViewModel : AdminDialogViewModelBase<Tag, AdminTagDialogViewModelValidator>
+    {
+        public AdminTagDialogViewModel()
+        {
+            SubmitOnEnterKey = true;
+            CancelOnEscKey = true;
+            SubmitDelegateCommand = SaveItemCommand;
+        }
+
+        public override void OnDialogOpened(IDialogParameters parameters)
+        {
+            base.OnDialogOpened(parameters);
+            IsEdit = Parameter.ID > 0;
+            DialogTitle = IsEdit ? "Uređivanje oznake računa" : "Nova oznaka računa";
+        }
+
+        protected override async Task SaveItemInternal(Tag item)
+        {
+            if (!await Validate())
+                return;
+
+            await PopulateItem(item);
+            var data = _mapper.Map<TagEditData>(item);
+            await SendToServer("Greška prilikom spremanja oznake računa.",
+                () => IsEdit ? _posClient.Admin_UpdateTagAsync(data) : _posClient.Admin_InsertTagAsync(data),
+                async id =>
+                {
+                    item.ID = id;
+                    await _databaseConfig.AsyncConnection.InsertOrReplaceAsync(item);
+                });
+        }
+
+        protected override async Task DeleteItemInternal(Tag item)
+        {
+            if (!await UserDialogs.Instance.ConfirmAsync($"Obrisati oznaku \"{InitialParameter.Name}\"?", "", "Da", "Ne"))
+                return;
+
+            await SendToServer("Greška prilikom brisanja oznake računa.", () => _posClient.Admin_DeleteTagAsync(item.ID), async id =>
+            {
+                item.IsDeleted = true;
+                await _databaseConfig.AsyncConnection.UpdateAsync(item);
+            });
+        }
+
+        protected override Task PopulateItem(Tag item)
+        {
+            item.CompanyID = _settings.Company.ID;
+            item.LocationID = _settings.Location.ID;
+            item.TerminalID = _settings.Terminal.ID;
+            return Task.CompletedTask;
+        }
+    }
+}
