@@ -91,6 +91,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
             containerRegistry.RegisterForNavigation<ReferralPage>();
             containerRegistry.RegisterForNavigation<AdminTagsPage>();
+            containerRegistry.RegisterForNavigation<CategoryPage>();
             containerRegistry.RegisterForNavigationOnIdiom<UI.Phone.Pages.Terminal.TerminalPage, TerminalPageViewModel>("TerminalPage",
                 desktopView: typeof(TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
 
@@ -108,6 +109,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
             containerRegistry.RegisterDialog<AdminTagDialog>(nameof(AdminTagDialog));
+            containerRegistry.RegisterDialog<ItemCategoryDialog>(nameof(ItemCategoryDialog));
         }
 
         protected override async void OnInitialized()

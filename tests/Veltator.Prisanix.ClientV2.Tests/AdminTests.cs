@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using Microsoft.Extensions.DependencyInjection;
 using PosServer;
 using Veltator.Prisanix.ClientV2.Models.Database;
@@ -15,6 +16,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
         private readonly Xunit.Abstractions.ITestOutputHelper _out;
         public AdminTests(Xunit.Abstractions.ITestOutputHelper o) { _out = o; }
         private Db ServerDb => _server.Services.GetRequiredService<Db>();
+
+        private int CompanyID => _driver.Resolve<ISettings>().Company.ID;
 
         private void OpenAdmin(string section)
         {
@@ -71,7 +74,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("- \"Sajam knjiga\"", screen);
             Assert.DoesNotContain("Štand", screen);
             lock (ServerDb)
-                Assert.Equal("Sajam knjiga, Štand (obrisana)", string.Join(", ", ServerDb.Table<Tag>().ToList().Select(t => t.Name + (t.IsDeleted ? " (obrisana)" : ""))));
+                Assert.Equal("Sajam knjiga, Štand (obrisana)", string.Join(", ", ServerDb.Table<Tag>().ToList().Where(t => t.CompanyID == CompanyID).Select(t => t.Name + (t.IsDeleted ? " (obrisana)" : ""))));
             _driver.Tap("Povratak na blagajnu");
             _driver.Tap("Čaj#2");
             _driver.Tap("Opcije računa");
@@ -79,6 +82,37 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Sajam knjiga");
             _driver.Key("End");
             Assert.Equal("Sajam knjiga", _driver.OnUi(() => Terminal.CurrentInvoiceOptions.Tags.Single().Name));
+        }
+    
+        [Fact]
+        public void Categories_are_searched_added_changed_and_deleted_on_the_server_and_the_terminal_shows_them()
+        {
+            OpenAdmin("Kategorije");
+            _driver.Tap("Nova kategorija");
+            _driver.Type("Naziv kategorije", "Kolači");
+            _driver.Key("Enter");
+            Assert.Contains("Obavezan odabir porezne grupe!", _driver.Show());
+            _driver.Type("Porezna grupa", "PDV 13 %");
+            _driver.Key("Enter");
+            _driver.Tap("Hrana | PDV 25 %");
+            _driver.Type("Naziv kategorije", "Topla hrana");
+            _driver.Tap("Obriši");
+            _driver.Answer("Da");
+            Assert.Contains("Kategorija sadrži artikle i ne može se obrisati.", _driver.Show());
+            _driver.Answer("U redu");
+            _driver.Key("Enter");
+            _driver.Type("sbSearch", "kol");
+            Thread.Sleep(1500);
+            var screen = _driver.Show();
+            Assert.Contains("- \"Kolači | PDV 13 %\"", screen);
+            Assert.DoesNotContain("Pića", screen);
+            lock (ServerDb)
+                Assert.Equal("Kolači, Pića, Topla hrana", string.Join(", ", ServerDb.Table<ItemCategory>().ToList().Where(c => c.CompanyID == CompanyID).Select(c => c.Name).OrderBy(n => n)));
+
+            _driver.Tap("Povratak na blagajnu");
+            screen = _driver.Show();
+            Assert.Contains("- \"Kolači\"", screen);
+            Assert.Contains("- \"Topla hrana\"", screen);
         }
     }
 }
