@@ -26,15 +26,6 @@ namespace PosServer
         public static Response Fail(string message) => new Response { Error = true, Message = message };
     }
 
-    public record TagArgs(Tag TagEditData);
-    public record TagIDArgs(int TagID);
-    public record UnitArgs(UnitOfMeasure UnitOfMeasureEditData);
-    public record UnitIDArgs(int UnitOfMeasureID);
-    public record CategoryArgs(ItemCategory ItemCategoryEditData);
-    public record CategoryIDArgs(int ItemCategoryID);
-    public record ItemArgs(JsonObject ItemEditData);
-    public record ItemIDArgs(int ItemID);
-
     public static class Admin
     {
         private static readonly JsonSerializerOptions Json = new JsonSerializerOptions(JsonSerializerDefaults.Web);
@@ -56,113 +47,96 @@ namespace PosServer
 
         public static void Map(Api api)
         {
-            api.AdminPost("Admin_InsertTag", (TagArgs a, Db db) =>
-            {
-                var tag = a.TagEditData;
-                tag.CompanyID = db.Session.CompanyID;
-                tag.InsertTime = DateTimeOffset.Now;
-                return Response.Ok(db.Add(tag).ID);
-            });
-            api.AdminPost("Admin_UpdateTag", (TagArgs a, Db db) => Change(db, db.Table<Tag>().Where(x => x.ID == a.TagEditData.ID).FirstOrDefault(), x => x.CompanyID, x => x.Name = a.TagEditData.Name));
-            api.AdminPost("Admin_DeleteTag", (TagIDArgs a, Db db) => Change(db, db.Table<Tag>().Where(x => x.ID == a.TagID).FirstOrDefault(), x => x.CompanyID, x => x.IsDeleted = true));
-
-            api.AdminPost("Admin_InsertUnitOfMeasure", (UnitArgs a, Db db) =>
-            {
-                a.UnitOfMeasureEditData.CompanyID = db.Session.CompanyID;
-                return Response.Ok(db.Add(a.UnitOfMeasureEditData).ID);
-            });
-            api.AdminPost("Admin_UpdateUnitOfMeasure", (UnitArgs a, Db db) => Change(db, db.Table<UnitOfMeasure>().Where(x => x.ID == a.UnitOfMeasureEditData.ID).FirstOrDefault(), x => x.CompanyID, x =>
-            {
-                x.Name = a.UnitOfMeasureEditData.Name;
-                x.Description = a.UnitOfMeasureEditData.Description;
-            }));
-            api.AdminPost("Admin_DeleteUnitOfMeasure", (UnitIDArgs a, Db db) => db.Table<ServerItem>().Where(i => i.UnitOfMeasureID == a.UnitOfMeasureID).Count() > 0
-                ? Response.Fail("Jedinica mjere koristi se na artiklima i ne može se obrisati.")
-                : Delete(db, db.Table<UnitOfMeasure>().Where(x => x.ID == a.UnitOfMeasureID).FirstOrDefault(), x => x.CompanyID));
-
-            api.AdminPost("Admin_InsertItemCategory", (CategoryArgs a, Db db) =>
-            {
-                a.ItemCategoryEditData.CompanyID = db.Session.CompanyID;
-                return Response.Ok(db.Add(a.ItemCategoryEditData).ID);
-            });
-            api.AdminPost("Admin_UpdateItemCategory", (CategoryArgs a, Db db) => Change(db, db.Table<ItemCategory>().Where(x => x.ID == a.ItemCategoryEditData.ID).FirstOrDefault(), x => x.CompanyID, x =>
-            {
-                x.Name = a.ItemCategoryEditData.Name;
-                x.TaxGroupID = a.ItemCategoryEditData.TaxGroupID;
-                x.LocationID = a.ItemCategoryEditData.LocationID;
-            }));
-            api.AdminPost("Admin_DeleteItemCategory", (CategoryIDArgs a, Db db) => db.Table<ServerItem>().Where(i => i.CategoryID == a.ItemCategoryID).Count() > 0
-                ? Response.Fail("Kategorija sadrži artikle i ne može se obrisati.")
-                : Delete(db, db.Table<ItemCategory>().Where(x => x.ID == a.ItemCategoryID).FirstOrDefault(), x => x.CompanyID));
-
-            api.AdminPost("Admin_InsertItem", (ItemArgs a, Db db) =>
-            {
-                var item = a.ItemEditData.Deserialize<ServerItem>(Json);
-                item.CompanyID = db.Session.CompanyID;
-                db.Add(item);
-                SaveParts(db, item.ID, a.ItemEditData);
-                return Response.Ok(item.ID);
-            });
-            api.AdminPost("Admin_UpdateItem", (ItemArgs a, Db db) =>
-            {
-                var item = a.ItemEditData.Deserialize<ServerItem>(Json);
-                var stored = db.Table<ServerItem>().Where(x => x.ID == item.ID).FirstOrDefault();
-                if (stored?.CompanyID != db.Session.CompanyID)
-                    return Response.Fail("Zapis nije pronađen.");
-                item.CompanyID = stored.CompanyID;
-                db.Update(item);
-                SaveParts(db, item.ID, a.ItemEditData);
-                return Response.Ok(item.ID);
-            });
-            api.AdminPost("Admin_DeleteItem", (ItemIDArgs a, Db db) => DeleteItem(db, a.ItemID));
-            api.AdminPost("Admin_DeleteComplexItem", (ItemArgs a, Db db) => DeleteItem(db, a.ItemEditData.Deserialize<ServerItem>(Json).ID));
+            MapTable<Tag>(api, "Tag", (tag, db) => tag.InsertTime = DateTimeOffset.Now, (given, stored) => { stored.Name = given.Name; return stored; },
+                (db, tag) => { tag.IsDeleted = true; db.Update(tag); return null; });
+            MapTable<UnitOfMeasure>(api, "UnitOfMeasure", null, (given, stored) => { stored.Name = given.Name; stored.Description = given.Description; return stored; },
+                (db, unit) => db.Table<ServerItem>().Where(i => i.UnitOfMeasureID == unit.ID).Count() > 0 ? "Jedinica mjere koristi se na artiklima i ne može se obrisati." : Deleted(db, unit));
+            MapTable<ItemCategory>(api, "ItemCategory", null, (given, stored) => { stored.Name = given.Name; stored.TaxGroupID = given.TaxGroupID; stored.LocationID = given.LocationID; return stored; },
+                (db, category) => db.Table<ServerItem>().Where(i => i.CategoryID == category.ID).Count() > 0 ? "Kategorija sadrži artikle i ne može se obrisati." : Deleted(db, category));
+            MapTable<ServerItem>(api, "Item", null, (given, stored) => { given.CompanyID = stored.CompanyID; return given; }, DeleteItem, SaveParts);
+            api.AdminPost("Admin_DeleteComplexItem", (JsonObject a, Db db) => Delete<ServerItem>(db, Argument<ServerItem>(a).ID, DeleteItem));
         }
 
         /// <summary>
-        /// Applies the change to the company's row and saves it; another company's or a missing
-        /// row is refused.
+        /// Admin_Insert{name} adds the row sent to the session's company; Admin_Update{name} saves
+        /// the row that change makes of the one sent and the stored one; Admin_Delete{name}, given
+        /// the key, has delete remove the row or refuse with a message. A row of another company is
+        /// not found.
         /// </summary>
-        private static Response Change<T>(Db db, T row, Func<T, int> companyID, Action<T> change) where T : class
+        private static void MapTable<T>(Api api, string name, Action<T, Db> inserting, Func<T, T, T> change, Func<Db, T, string> delete, Action<Db, T, JsonObject> saved = null) where T : new()
         {
-            if (row == null || companyID(row) != db.Session.CompanyID)
-                return Response.Fail("Zapis nije pronađen.");
-            change(row);
-            db.Update(row);
-            return Response.Ok((int)row.GetType().GetProperty("ID").GetValue(row));
+            api.AdminPost("Admin_Insert" + name, (JsonObject a, Db db) =>
+            {
+                var row = Argument<T>(a);
+                typeof(T).GetProperty("CompanyID").SetValue(row, db.Session.CompanyID);
+                inserting?.Invoke(row, db);
+                db.Add(row);
+                saved?.Invoke(db, row, a);
+                return Response.Ok(Key(row));
+            });
+            api.AdminPost("Admin_Update" + name, (JsonObject a, Db db) =>
+            {
+                var given = Argument<T>(a);
+                var stored = Stored<T>(db, Key(given));
+                if (stored == null)
+                    return NotFound;
+                db.Update(change(given, stored));
+                saved?.Invoke(db, given, a);
+                return Response.Ok(Key(given));
+            });
+            api.AdminPost("Admin_Delete" + name, (JsonObject a, Db db) => Delete(db, a.Single().Value.GetValue<int>(), delete));
         }
 
-        private static Response Delete<T>(Db db, T row, Func<T, int> companyID) where T : class
+        private static Response NotFound => Response.Fail("Zapis nije pronađen.");
+
+        /// <summary>
+        /// The one argument of the call (named after its type on the client).
+        /// </summary>
+        private static T Argument<T>(JsonObject arguments) => arguments.Single().Value.Deserialize<T>(Json);
+
+        private static int Key(object row) => (int)row.GetType().GetProperty("ID").GetValue(row);
+
+        private static T Stored<T>(Db db, int id) where T : new()
         {
-            if (row == null || companyID(row) != db.Session.CompanyID)
-                return Response.Fail("Zapis nije pronađen.");
+            var row = db.Find<T>(id);
+            return row != null && (int)typeof(T).GetProperty("CompanyID").GetValue(row) == db.Session.CompanyID ? row : default;
+        }
+
+        private static Response Delete<T>(Db db, int id, Func<Db, T, string> delete) where T : new()
+        {
+            var row = Stored<T>(db, id);
+            var refusal = row == null ? NotFound.Message : delete(db, row);
+            return refusal == null ? Response.Ok(id) : Response.Fail(refusal);
+        }
+
+        private static string Deleted(Db db, object row)
+        {
             db.Delete(row);
-            return Response.Ok((int)row.GetType().GetProperty("ID").GetValue(row));
+            return null;
         }
 
         /// <summary>
         /// An item that is a part of another item is kept; deleting an item deletes its parts.
         /// </summary>
-        private static Response DeleteItem(Db db, int itemID)
+        private static string DeleteItem(Db db, ServerItem item)
         {
-            if (db.Table<ItemPart>().Where(p => p.PartID == itemID).Count() > 0)
-                return Response.Fail("Artikl je dio složenog artikla i ne može se obrisati.");
-            var response = Delete(db, db.Table<ServerItem>().Where(x => x.ID == itemID).FirstOrDefault(), x => x.CompanyID);
-            if (!response.Error)
-                db.Table<ItemPart>().Where(p => p.ItemID == itemID).ToList().ForEach(p => db.Delete(p));
-            return response;
+            if (db.Table<ItemPart>().Where(p => p.PartID == item.ID).Count() > 0)
+                return "Artikl je dio složenog artikla i ne može se obrisati.";
+            db.Table<ItemPart>().Where(p => p.ItemID == item.ID).ToList().ForEach(p => db.Delete(p));
+            return Deleted(db, item);
         }
 
         /// <summary>
         /// The item's parts become the ones sent that are not marked deleted.
         /// </summary>
-        private static void SaveParts(Db db, int itemID, JsonObject item)
+        private static void SaveParts(Db db, ServerItem item, JsonObject arguments)
         {
-            db.Table<ItemPart>().Where(p => p.ItemID == itemID).ToList().ForEach(p => db.Delete(p));
-            foreach (var part in item["ItemParts"]?.Deserialize<List<ItemPart>>(Json) ?? new List<ItemPart>())
+            db.Table<ItemPart>().Where(p => p.ItemID == item.ID).ToList().ForEach(p => db.Delete(p));
+            foreach (var part in arguments.Single().Value["ItemParts"]?.Deserialize<List<ItemPart>>(Json) ?? new List<ItemPart>())
             {
                 if (part.IsDeleted)
                     continue;
-                part.ItemID = itemID;
+                part.ItemID = item.ID;
                 db.Add(part);
             }
         }

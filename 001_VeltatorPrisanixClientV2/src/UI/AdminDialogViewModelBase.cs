@@ -45,6 +45,18 @@ namespace Veltator.Prisanix.ClientV2.UI
             InitialParameter = Parameter.GetClone();
         }
 
+        /// <summary>
+        /// Enter saves and Esc cancels; IsEdit and the title say whether the item is new.
+        /// </summary>
+        protected void SetUpEdit(bool isEdit, string newTitle, string editTitle)
+        {
+            SubmitOnEnterKey = true;
+            CancelOnEscKey = true;
+            SubmitDelegateCommand = SaveItemCommand;
+            IsEdit = isEdit;
+            DialogTitle = isEdit ? editTitle : newTitle;
+        }
+
         protected Task ExecuteSaveItem(TItem item) => Execute(SaveItemCommand, () => SaveItemInternal(item));
 
         /// <summary>

@@ -21,18 +21,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
     /// </summary>
     public class AdminTagDialogViewModel : AdminDialogViewModelBase<Tag, AdminTagDialogViewModelValidator>
     {
-        public AdminTagDialogViewModel()
-        {
-            SubmitOnEnterKey = true;
-            CancelOnEscKey = true;
-            SubmitDelegateCommand = SaveItemCommand;
-        }
-
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             base.OnDialogOpened(parameters);
-            IsEdit = Parameter.ID > 0;
-            DialogTitle = IsEdit ? "Uređivanje oznake računa" : "Nova oznaka računa";
+            SetUpEdit(Parameter.ID > 0, "Nova oznaka računa", "Uređivanje oznake računa");
         }
 
         protected override async Task SaveItemInternal(Tag item)

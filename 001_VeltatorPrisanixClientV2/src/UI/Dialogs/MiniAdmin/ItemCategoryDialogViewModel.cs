@@ -55,18 +55,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
 
         public DelegateCommand ValidateCommand => _validateCommand ?? (_validateCommand = new DelegateCommand(async () => await Validate()));
 
-        public ItemCategoryDialogViewModel()
-        {
-            SubmitOnEnterKey = true;
-            CancelOnEscKey = true;
-            SubmitDelegateCommand = SaveItemCommand;
-        }
-
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             base.OnDialogOpened(parameters);
-            IsEdit = Parameter.ID > 0;
-            DialogTitle = IsEdit ? "Uređivanje kategorije" : "Nova kategorija";
+            SetUpEdit(Parameter.ID > 0, "Nova kategorija", "Uređivanje kategorije");
             var connection = _databaseConfig.ConnectionWithLock;
             TaxGroups = connection.Table<Tax>().ToList().GroupBy(x => x.TaxGroupID).Select(x => x.First()).ToList();
             Locations = new[] { new Location { ID = 0, Name = "Sve lokacije" } }.Concat(connection.Table<Location>().ToList()).ToList();
