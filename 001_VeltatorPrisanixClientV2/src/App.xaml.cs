@@ -92,6 +92,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<ReferralPage>();
             containerRegistry.RegisterForNavigation<AdminTagsPage>();
             containerRegistry.RegisterForNavigation<CategoryPage>();
+            containerRegistry.RegisterForNavigation<UnitOfMeasurePage>();
             containerRegistry.RegisterForNavigationOnIdiom<UI.Phone.Pages.Terminal.TerminalPage, TerminalPageViewModel>("TerminalPage",
                 desktopView: typeof(TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
 
@@ -110,6 +111,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
             containerRegistry.RegisterDialog<AdminTagDialog>(nameof(AdminTagDialog));
             containerRegistry.RegisterDialog<ItemCategoryDialog>(nameof(ItemCategoryDialog));
+            containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
         }
 
         protected override async void OnInitialized()

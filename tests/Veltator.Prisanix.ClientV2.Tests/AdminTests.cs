@@ -3,6 +3,7 @@ using System.Threading;
 using Microsoft.Extensions.DependencyInjection;
 using PosServer;
 using Veltator.Prisanix.ClientV2.Models.Database;
+using Veltator.Prisanix.ClientV2.DataAccess;
 using Xunit;
 
 namespace Veltator.Prisanix.ClientV2.Tests
@@ -113,6 +114,35 @@ namespace Veltator.Prisanix.ClientV2.Tests
             screen = _driver.Show();
             Assert.Contains("- \"Kolači\"", screen);
             Assert.Contains("- \"Topla hrana\"", screen);
+        }
+    
+        [Fact]
+        public void Units_of_measure_are_added_changed_and_deleted_on_the_server_and_locally_and_one_in_use_is_kept()
+        {
+            OpenAdmin("Jedinice mjere");
+            _driver.Tap("Nova jedinica mjere");
+            _driver.Type("Oznaka", "l");
+            _driver.Type("Opis", "litra");
+            _driver.Key("Enter");
+            _driver.Tap("Nova jedinica mjere");
+            _driver.Type("Oznaka", "kg");
+            _driver.Key("Enter");
+            _driver.Tap("kom");
+            _driver.Type("Opis", "komad");
+            _driver.Tap("Obriši");
+            _driver.Answer("Da");
+            Assert.Contains("Jedinica mjere koristi se na artiklima i ne može se obrisati.", _driver.Show());
+            _driver.Answer("U redu");
+            _driver.Key("Enter");
+            _driver.Tap("kg");
+            _driver.Tap("Obriši");
+            _driver.Answer("Da");
+
+            Assert.Contains("- \"kom | komad\"", _driver.Show());
+            var local = _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
+            Assert.Equal("kom komad, l litra", string.Join(", ", local.Table<UnitOfMeasure>().ToList().Select(u => u.Name + " " + u.Description).OrderBy(n => n)));
+            lock (ServerDb)
+                Assert.Equal("kom komad, l litra", string.Join(", ", ServerDb.Table<UnitOfMeasure>().ToList().Where(u => u.CompanyID == CompanyID).Select(u => u.Name + " " + u.Description).OrderBy(n => n)));
         }
     }
 }
