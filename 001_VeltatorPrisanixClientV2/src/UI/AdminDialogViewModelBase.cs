@@ -110,6 +110,29 @@ namespace Veltator.Prisanix.ClientV2.UI
             }
         }
 
+        /// <summary>
+        /// Validates the dialog, fills the item in, and sends it to the server's insert or update
+        /// (as IsEdit says), then SendToServer goes on.
+        /// </summary>
+        protected async Task SaveThroughServer<TEditData>(TItem item, string failureMessage, Func<TEditData, Task<ServerResponseData>> insert, Func<TEditData, Task<ServerResponseData>> update, Func<int, Task> saveLocally)
+        {
+            if (!await Validate())
+                return;
+
+            await PopulateItem(item);
+            var data = _mapper.Map<TEditData>(item);
+            await SendToServer(failureMessage, () => IsEdit ? update(data) : insert(data), saveLocally);
+        }
+
+        /// <summary>
+        /// Asks first, then deletes through the server and SendToServer goes on.
+        /// </summary>
+        protected async Task DeleteThroughServer(string question, string failureMessage, Func<Task<ServerResponseData>> delete, Func<int, Task> deleteLocally)
+        {
+            if (await UserDialogs.Instance.ConfirmAsync(question, "", "Da", "Ne"))
+                await SendToServer(failureMessage, delete, deleteLocally);
+        }
+
         protected abstract Task SaveItemInternal(TItem item);
 
         protected virtual Task SaveItemAlternateInternal(TItem item) => Task.CompletedTask;

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using FluentValidation;
 using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Api;
@@ -27,33 +26,19 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
             SetUpEdit(Parameter.ID > 0, "Nova oznaka računa", "Uređivanje oznake računa");
         }
 
-        protected override async Task SaveItemInternal(Tag item)
-        {
-            if (!await Validate())
-                return;
+        protected override Task SaveItemInternal(Tag item) =>
+            SaveThroughServer<TagEditData>(item, "Greška prilikom spremanja oznake računa.", _posClient.Admin_InsertTagAsync, _posClient.Admin_UpdateTagAsync, async id =>
+            {
+                item.ID = id;
+                await _databaseConfig.AsyncConnection.InsertOrReplaceAsync(item);
+            });
 
-            await PopulateItem(item);
-            var data = _mapper.Map<TagEditData>(item);
-            await SendToServer("Greška prilikom spremanja oznake računa.",
-                () => IsEdit ? _posClient.Admin_UpdateTagAsync(data) : _posClient.Admin_InsertTagAsync(data),
-                async id =>
-                {
-                    item.ID = id;
-                    await _databaseConfig.AsyncConnection.InsertOrReplaceAsync(item);
-                });
-        }
-
-        protected override async Task DeleteItemInternal(Tag item)
-        {
-            if (!await UserDialogs.Instance.ConfirmAsync($"Obrisati oznaku \"{InitialParameter.Name}\"?", "", "Da", "Ne"))
-                return;
-
-            await SendToServer("Greška prilikom brisanja oznake računa.", () => _posClient.Admin_DeleteTagAsync(item.ID), async id =>
+        protected override Task DeleteItemInternal(Tag item) =>
+            DeleteThroughServer($"Obrisati oznaku \"{InitialParameter.Name}\"?", "Greška prilikom brisanja oznake računa.", () => _posClient.Admin_DeleteTagAsync(item.ID), async id =>
             {
                 item.IsDeleted = true;
                 await _databaseConfig.AsyncConnection.UpdateAsync(item);
             });
-        }
 
         protected override Task PopulateItem(Tag item)
         {

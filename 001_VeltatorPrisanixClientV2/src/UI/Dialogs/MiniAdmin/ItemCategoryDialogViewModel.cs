@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using FluentValidation;
 using Prism.Commands;
 using Prism.Services.Dialogs;
@@ -68,36 +67,20 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
             SelectedLocation = Locations.First(x => x.ID == (Parameter.LocationID ?? 0));
         }
 
-        protected override async Task SaveItemInternal(ItemCategoryInfo item)
-        {
-            if (!await Validate())
-                return;
+        protected override Task SaveItemInternal(ItemCategoryInfo item) =>
+            SaveThroughServer<ItemCategoryEditData>(item, "Greška prilikom spremanja kategorije.", _posClient.Admin_InsertItemCategoryAsync, _posClient.Admin_UpdateItemCategoryAsync, async id =>
+            {
+                item.ID = id;
+                await _databaseConfig.AsyncConnection.InsertOrReplaceAsync(_mapper.Map<ItemCategory>(item));
+                _eventAggregator.GetEvent<ItemCategoriesChangedEvent>().Publish();
+            });
 
-            await PopulateItem(item);
-            var data = _mapper.Map<ItemCategoryEditData>(item);
-            data.IsNew = !IsEdit;
-            await SendToServer("Greška prilikom spremanja kategorije.",
-                () => IsEdit ? _posClient.Admin_UpdateItemCategoryAsync(data) : _posClient.Admin_InsertItemCategoryAsync(data),
-                async id =>
-                {
-                    item.ID = id;
-                    var category = _mapper.Map<ItemCategory>(item);
-                    await _databaseConfig.AsyncConnection.InsertOrReplaceAsync(category);
-                    _eventAggregator.GetEvent<ItemCategoriesChangedEvent>().Publish();
-                });
-        }
-
-        protected override async Task DeleteItemInternal(ItemCategoryInfo item)
-        {
-            if (!await UserDialogs.Instance.ConfirmAsync($"Obrisati kategoriju \"{InitialParameter.Name}\"?", "", "Da", "Ne"))
-                return;
-
-            await SendToServer("Greška prilikom brisanja kategorije.", () => _posClient.Admin_DeleteItemCategoryAsync(item.ID), async id =>
+        protected override Task DeleteItemInternal(ItemCategoryInfo item) =>
+            DeleteThroughServer($"Obrisati kategoriju \"{InitialParameter.Name}\"?", "Greška prilikom brisanja kategorije.", () => _posClient.Admin_DeleteItemCategoryAsync(item.ID), async id =>
             {
                 await _databaseConfig.AsyncConnection.DeleteAsync<ItemCategory>(item.ID);
                 _eventAggregator.GetEvent<ItemCategoriesChangedEvent>().Publish();
             });
-        }
 
         protected override Task PopulateItem(ItemCategoryInfo item)
         {

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using FluentValidation;
 using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Api;
@@ -27,27 +26,15 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
             SetUpEdit(Parameter.ID > 0, "Nova jedinica mjere", "Uređivanje jedinice mjere");
         }
 
-        protected override async Task SaveItemInternal(UnitOfMeasure item)
-        {
-            if (!await Validate())
-                return;
+        protected override Task SaveItemInternal(UnitOfMeasure item) =>
+            SaveThroughServer<UnitOfMeasureEditData>(item, "Greška prilikom spremanja jedinice mjere.", _posClient.Admin_InsertUnitOfMeasureAsync, _posClient.Admin_UpdateUnitOfMeasureAsync, async id =>
+            {
+                item.ID = id;
+                await _databaseConfig.AsyncConnection.InsertOrReplaceAsync(item);
+            });
 
-            await PopulateItem(item);
-            var data = _mapper.Map<UnitOfMeasureEditData>(item);
-            await SendToServer("Greška prilikom spremanja jedinice mjere.",
-                () => IsEdit ? _posClient.Admin_UpdateUnitOfMeasureAsync(data) : _posClient.Admin_InsertUnitOfMeasureAsync(data),
-                async id =>
-                {
-                    item.ID = id;
-                    await _databaseConfig.AsyncConnection.InsertOrReplaceAsync(item);
-                });
-        }
-
-        protected override async Task DeleteItemInternal(UnitOfMeasure item)
-        {
-            if (await UserDialogs.Instance.ConfirmAsync($"Obrisati jedinicu mjere \"{InitialParameter.Name}\"?", "", "Da", "Ne"))
-                await SendToServer("Greška prilikom brisanja jedinice mjere.", () => _posClient.Admin_DeleteUnitOfMeasureAsync(item.ID), id => _databaseConfig.AsyncConnection.DeleteAsync(item));
-        }
+        protected override Task DeleteItemInternal(UnitOfMeasure item) =>
+            DeleteThroughServer($"Obrisati jedinicu mjere \"{InitialParameter.Name}\"?", "Greška prilikom brisanja jedinice mjere.", () => _posClient.Admin_DeleteUnitOfMeasureAsync(item.ID), id => _databaseConfig.AsyncConnection.DeleteAsync(item));
 
         protected override Task PopulateItem(UnitOfMeasure item)
         {
