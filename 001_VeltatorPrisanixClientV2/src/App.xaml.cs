@@ -93,6 +93,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<AdminTagsPage>();
             containerRegistry.RegisterForNavigation<CategoryPage>();
             containerRegistry.RegisterForNavigation<UnitOfMeasurePage>();
+            containerRegistry.RegisterForNavigation<ItemsPage>();
             containerRegistry.RegisterForNavigationOnIdiom<UI.Phone.Pages.Terminal.TerminalPage, TerminalPageViewModel>("TerminalPage",
                 desktopView: typeof(TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
 
@@ -112,6 +113,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<AdminTagDialog>(nameof(AdminTagDialog));
             containerRegistry.RegisterDialog<ItemCategoryDialog>(nameof(ItemCategoryDialog));
             containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
+            containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
         }
 
         protected override async void OnInitialized()

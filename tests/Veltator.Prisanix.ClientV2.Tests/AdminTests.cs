@@ -144,5 +144,54 @@ namespace Veltator.Prisanix.ClientV2.Tests
             lock (ServerDb)
                 Assert.Equal("kom komad, l litra", string.Join(", ", ServerDb.Table<UnitOfMeasure>().ToList().Where(u => u.CompanyID == CompanyID).Select(u => u.Name + " " + u.Description).OrderBy(n => n)));
         }
+    
+        [Fact]
+        public void Items_and_the_parts_of_a_composite_item_are_saved_and_deleted_on_the_server_and_the_terminal_shows_them()
+        {
+            OpenAdmin("Artikli");
+            _driver.Tap("Novi artikl");
+            _driver.Type("Tip artikla", "Složeni artikl");
+            _driver.Type("Naziv artikla", "Doručak");
+            _driver.Type("Cijena", "4,50");
+            _driver.Type("Jedinica mjere", "kom");
+            _driver.Type("Kategorija", "Hrana");
+            _driver.Tap("chkCategoryTaxGroup");
+            _driver.Type("Dio", "Kava");
+            _driver.Tap("Spremi dio");
+            _driver.Type("Dio", "Sendvič");
+            _driver.Type("Količina dijela", "2");
+            _driver.Tap("Spremi dio");
+            _driver.Key("Enter");
+            _driver.Tap("2 | Roba | Čaj | Pića | 1,20 €#2");
+            _driver.Type("Cijena", "1,40");
+            _driver.Key("Enter");
+            _driver.Tap("10 | Roba | Sendvič | Hrana | 3,50 €#2");
+            _driver.Tap("Obriši");
+            _driver.Answer("Da");
+            Assert.Contains("Artikl je dio složenog artikla i ne može se obrisati.", _driver.Show());
+            _driver.Answer("U redu");
+            _driver.Key("Escape");
+
+            ServerItem breakfast;
+            lock (ServerDb)
+            {
+                breakfast = ServerDb.Table<ServerItem>().Single(i => i.Name == "Doručak");
+                Assert.Equal((3, 4.5m, 1), (breakfast.ItemTypeID, breakfast.RetailPrice, breakfast.TaxGroupID));
+                Assert.Equal(new[] { 1m, 2m }, ServerDb.Table<ItemPart>().Where(p => p.ItemID == breakfast.ID).ToList().OrderBy(p => p.Quantity).Select(p => p.Quantity));
+            }
+            _driver.Tap("Povratak na blagajnu");
+            Assert.Equal("Čaj, Doručak, Kava, Sendvič", Items);
+            Assert.Contains("Čaj | Šifra: 2 | 1,40 €", _driver.Show());
+
+            OpenAdmin("Artikli");
+            _driver.Tap("Složeni artikl | Doručak | Hrana | 4,50 €#2");
+            _driver.Tap("Obriši");
+            _driver.Answer("Da");
+            lock (ServerDb)
+                Assert.Empty(ServerDb.Table<ItemPart>().Where(p => p.ItemID == breakfast.ID).ToList());
+            Assert.Equal(0, _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<ItemPart>().Count());
+            _driver.Tap("Povratak na blagajnu");
+            Assert.Equal("Čaj, Kava, Sendvič", Items);
+        }
     }
 }

@@ -4,6 +4,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
 {
     public partial class ItemDialog : AbsoluteLayout
     {
+        public ItemDialog()
+        {
+            InitializeComponent();
+            BindableLayout.SetItemTemplate(itemParts, CreateItemPartTemplate());
+        }
+
         /// <summary>
         /// Builds one row per item part: name, quantity, unit, then a fixed 30-unit delete column.
         /// </summary>
