@@ -1,7 +1,13 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using PosServer;
+using UwpHost;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.Database;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Xunit;
@@ -14,8 +20,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// </summary>
     public class AdminTests : TerminalTestBase
     {
-        private readonly Xunit.Abstractions.ITestOutputHelper _out;
-        public AdminTests(Xunit.Abstractions.ITestOutputHelper o) { _out = o; }
         private Db ServerDb => _server.Services.GetRequiredService<Db>();
 
         private int CompanyID => _driver.Resolve<ISettings>().Company.ID;
@@ -192,6 +196,63 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal(0, _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<ItemPart>().Count());
             _driver.Tap("Povratak na blagajnu");
             Assert.Equal("Čaj, Kava, Sendvič", Items);
+        }
+    
+        [Fact]
+        public void A_price_changed_in_the_mini_admin_reaches_a_second_device_of_the_company_at_its_next_sync()
+        {
+            var first = _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<Registration>().Single();
+            var second = Directory.CreateDirectory(Path.Combine(_folder, "second")).FullName;
+            var config = new DatabaseConfig { AppDataLocation = second, DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
+            new DatabaseHelper(config).CreateDatabase();
+            var key = Guid.NewGuid().ToString("N");
+            lock (ServerDb)
+                ServerDb.Insert(new PosServer.Device { RegistrationKey = key, CompanyID = first.CompanyID, LocationID = first.LocationID, TerminalID = first.TerminalID, Created = DateTimeOffset.Now });
+            config.ConnectionWithLock.Insert(new Registration { CompanyID = first.CompanyID, LocationID = first.LocationID, TerminalID = first.TerminalID, RegistrationKey = key, IsConfirmed = true });
+            config.ConnectionWithLock.Close();
+            Restart(second);
+            Sync();
+            Assert.Contains("Sendvič | Šifra: 10 | 3,50 €", _driver.Show());
+
+            Restart(_folder);
+            Sync();
+            OpenAdmin("Artikli");
+            _driver.Tap("10 | Roba | Sendvič | Hrana | 3,50 €#2");
+            _driver.Type("Cijena", "3,80");
+            _driver.Key("Enter");
+            Restart(second);
+            Sync();
+            Assert.Contains("Sendvič | Šifra: 10 | 3,80 €", _driver.Show());
+        }
+
+        [Fact]
+        public async Task The_server_refuses_an_admin_change_without_the_id_of_an_active_administrator_of_the_company()
+        {
+            _driver.WaitIdle();
+            var client = _driver.Resolve<IPosClient>();
+            var admin = client.AdminUserID;
+            Assert.NotNull(admin);
+            int cashier;
+            lock (ServerDb)
+                cashier = ServerDb.Add(new ServerUser { CompanyID = CompanyID, Name = "Ivo", PosPin = "2222", IsActive = true }).ID;
+            foreach (var user in new int?[] { null, cashier, admin })
+            {
+                client.SetAdminUserID(user);
+                var answer = await client.Admin_InsertTagAsync(new TagEditData { Name = "Sajam" });
+                Assert.Equal(user == admin ? (false, null) : (true, "Za ovu radnju potrebna su administratorska prava."), (answer.Error, answer.Message));
+            }
+            lock (ServerDb)
+                Assert.Single(ServerDb.Table<Tag>().Where(t => t.CompanyID == CompanyID).ToList());
+        }
+
+        /// <summary>
+        /// Closes the program and starts it again on the data folder of a device.
+        /// </summary>
+        private void Restart(string folder)
+        {
+            Assert.Empty(_driver.Errors);
+            _driver.Dispose();
+            _driver = Host.Start(folder);
         }
     }
 }

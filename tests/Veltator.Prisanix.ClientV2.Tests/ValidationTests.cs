@@ -1,3 +1,7 @@
+using System.Linq;
+using Veltator.Prisanix.ClientV2.Models;
+using Veltator.Prisanix.ClientV2.Models.Database;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
 using Veltator.Prisanix.ClientV2.Validation;
 using Xunit;
 
@@ -28,6 +32,20 @@ namespace Veltator.Prisanix.ClientV2.Tests
             // The mini-admin's user check: the length only.
             Assert.True(OibValidator.IsValid("12345678901", false, true, false));
             Assert.False(OibValidator.IsValid("1234567890", false, true, false));
+        }
+    
+        [Fact]
+        public void An_item_needs_a_name_codes_of_at_most_50_a_price_unless_of_type_4_and_a_tax_group_unless_its_category_s()
+        {
+            var dialog = new ItemDialogViewModel { Parameter = new ItemEditModel(), SelectedItemType = new EnumKeyValue { ID = 1 }, SelectedUnitOfMeasure = new UnitOfMeasure { ID = 1 }, SelectedTaxGroup = new Tax { TaxGroupID = -1 } };
+            string Errors() => string.Join(" ", new ItemDialogViewModelValidator().Validate(dialog).Errors.Select(e => e.ErrorMessage));
+            Assert.Equal("Obavezan unos naziva artikla! Obavezan unos cijene artikla! Minimalna dozvoljena cijena je 0,01! Obavezan odabir porezne grupe!", Errors());
+
+            var item = dialog.Parameter.Item;
+            (item.Name, item.Code, item.RetailPrice, item.IsItemCategoryTaxGroup) = ("Kava", new string('1', 51), 0.005m, true);
+            Assert.Equal("Dozvoljen je unos do 50 znakova! Minimalna dozvoljena cijena je 0,01!", Errors());
+            (item.Code, dialog.SelectedItemType) = ("1", new EnumKeyValue { ID = 4 });
+            Assert.Equal("", Errors());
         }
     }
 }
