@@ -4,10 +4,13 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
+using Prism.Events;
 using PosServer;
 using UwpHost;
 using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.Database;
+using Veltator.Prisanix.ClientV2.Events;
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Xunit;
@@ -32,7 +35,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void The_admin_menu_opens_from_the_quick_menu_goes_back_to_the_terminal_and_has_no_certificates_for_a_demo_company()
+        public void The_admin_menu_opens_from_the_quick_menu_and_the_empty_items_tab_goes_back_to_the_terminal_has_no_certificates_for_a_demo_company_and_no_sections_offline()
         {
             _driver.Tap("hamburger");
             _driver.Tap("Administracija");
@@ -54,6 +57,17 @@ namespace Veltator.Prisanix.ClientV2.Tests
             screen = _driver.Show();
             Assert.Contains("- \"Pretplate\"", screen);
             Assert.DoesNotContain("FINA certifikati", screen);
+
+            _driver.Tap("Povratak na blagajnu");
+            lock (ServerDb)
+                ServerDb.Table<ServerItem>().Where(i => i.CompanyID == CompanyID).ToList().ForEach(i => ServerDb.Delete(i));
+            Sync();
+            _driver.Tap("administracijskog sučelja");
+            Assert.Contains("- \"Artikli\"", _driver.Show());
+            _driver.OnUi(() => { _driver.Resolve<IEventAggregator>().GetEvent<NetworkConnectivityEvent>().Publish(NetworkStatus.Offline); return 0; });
+            _driver.Tap("Kategorije");
+            Assert.Contains("Ova stranica dostupna je samo uz vezu na internet.", _driver.Show());
+            _driver.Answer("U redu");
         }
     
         [Fact]
