@@ -90,6 +90,10 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<CertificatePage>();
             containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
             containerRegistry.RegisterForNavigation<ReferralPage>();
+            containerRegistry.RegisterForNavigation<AdminTagsPage>();
+            containerRegistry.RegisterForNavigation<CategoryPage>();
+            containerRegistry.RegisterForNavigation<UnitOfMeasurePage>();
+            containerRegistry.RegisterForNavigation<ItemsPage>();
             containerRegistry.RegisterForNavigationOnIdiom<UI.Phone.Pages.Terminal.TerminalPage, TerminalPageViewModel>("TerminalPage",
                 desktopView: typeof(TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
 
@@ -109,6 +113,10 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<SettingsDialog>(nameof(SettingsDialog));
             containerRegistry.RegisterDialog<PrintSettingsDialog>(nameof(PrintSettingsDialog));
             containerRegistry.RegisterDialog<InfoDialog>(nameof(InfoDialog));
+            containerRegistry.RegisterDialog<AdminTagDialog>(nameof(AdminTagDialog));
+            containerRegistry.RegisterDialog<ItemCategoryDialog>(nameof(ItemCategoryDialog));
+            containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
+            containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
         }
 
         protected override async void OnInitialized()

@@ -1,9 +1,12 @@
 using System;
 using System.Threading.Tasks;
+using Acr.UserDialogs;
 using CloneExtensions;
 using FluentValidation;
 using Prism.Commands;
 using Prism.Services.Dialogs;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.Helpers;
 
 namespace Veltator.Prisanix.ClientV2.UI
 {
@@ -42,6 +45,18 @@ namespace Veltator.Prisanix.ClientV2.UI
             InitialParameter = Parameter.GetClone();
         }
 
+        /// <summary>
+        /// Enter saves and Esc cancels; IsEdit and the title say whether the item is new.
+        /// </summary>
+        protected void SetUpEdit(bool isEdit, string newTitle, string editTitle)
+        {
+            SubmitOnEnterKey = true;
+            CancelOnEscKey = true;
+            SubmitDelegateCommand = SaveItemCommand;
+            IsEdit = isEdit;
+            DialogTitle = isEdit ? editTitle : newTitle;
+        }
+
         protected Task ExecuteSaveItem(TItem item) => Execute(SaveItemCommand, () => SaveItemInternal(item));
 
         /// <summary>
@@ -63,6 +78,59 @@ namespace Veltator.Prisanix.ClientV2.UI
                 command.IsActive = false;
                 command.RaiseCanExecuteChanged();
             }
+        }
+
+        /// <summary>
+        /// Sends the change through the server's Admin_ operation; when the server accepts it,
+        /// writes it locally (given the key the server answered) and closes the dialog with the
+        /// item. A refusal shows the server's message, a failure the connection message, and the
+        /// dialog stays open.
+        /// </summary>
+        protected async Task SendToServer(string failureMessage, Func<Task<ServerResponseData>> send, Func<int, Task> saveLocally)
+        {
+            try
+            {
+                ServerResponseData response;
+                using (UserDialogsHelper.DelayedLoadingDialog("Spremanje...", 500, true))
+                    response = await send();
+
+                if (response.Error == true)
+                {
+                    await UserDialogs.Instance.AlertAsync(response.Message ?? "", "Greška", "U redu");
+                    return;
+                }
+                await saveLocally(response.ID ?? 0);
+                CloseDialog();
+            }
+            catch (Exception exc)
+            {
+                var smex = new SimpleMessageException(failureMessage + " Molimo provjerite vezu na internet i pokušajte ponovo.", exc);
+                await UserDialogsHelper.NetworkExceptionAlert(smex, false);
+                smex.LogException();
+            }
+        }
+
+        /// <summary>
+        /// Validates the dialog, fills the item in, and sends it to the server's insert or update
+        /// (as IsEdit says), then SendToServer goes on.
+        /// </summary>
+        protected async Task SaveThroughServer<TEditData>(TItem item, string failureMessage, Func<TEditData, Task<ServerResponseData>> insert, Func<TEditData, Task<ServerResponseData>> update, Func<int, Task> saveLocally)
+        {
+            if (!await Validate())
+                return;
+
+            await PopulateItem(item);
+            var data = _mapper.Map<TEditData>(item);
+            await SendToServer(failureMessage, () => IsEdit ? update(data) : insert(data), saveLocally);
+        }
+
+        /// <summary>
+        /// Asks first, then deletes through the server and SendToServer goes on.
+        /// </summary>
+        protected async Task DeleteThroughServer(string question, string failureMessage, Func<Task<ServerResponseData>> delete, Func<int, Task> deleteLocally)
+        {
+            if (await UserDialogs.Instance.ConfirmAsync(question, "", "Da", "Ne"))
+                await SendToServer(failureMessage, delete, deleteLocally);
         }
 
         protected abstract Task SaveItemInternal(TItem item);
