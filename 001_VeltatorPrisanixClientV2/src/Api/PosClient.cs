@@ -73,6 +73,8 @@ namespace Veltator.Prisanix.ClientV2.Api
 
         private async Task<T> Post<T>(string operation, object arguments, CancellationToken cancellationToken)
         {
+            if (SessionID == null && operation != "OpenTerminalSession")
+                await FetchSessionID();
             var request = new HttpRequestMessage(HttpMethod.Post, _appConfiguration.ApiBaseAddress.TrimEnd('/') + "/api/" + operation)
             {
                 Content = new StringContent(JsonConvert.SerializeObject(arguments), Encoding.UTF8, "application/json")
