@@ -79,6 +79,10 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<AdminMainPage>();
             containerRegistry.RegisterForNavigation<CompanySubscriptionsPage>();
             containerRegistry.RegisterForNavigation<LocationsPage>();
+            containerRegistry.RegisterForNavigation<AdminUsersPage>();
+            containerRegistry.RegisterForNavigation<AdminCertificatePage>();
+            containerRegistry.RegisterForNavigation<AdminCompanySettingsPage>();
+            containerRegistry.RegisterForNavigation<WebAdminPage>();
             containerRegistry.RegisterForNavigation<ReportsMainPage>();
             containerRegistry.RegisterForNavigation<InventoryReportPage>();
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
@@ -104,6 +108,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<NotificationListDialog>(nameof(NotificationListDialog));
             containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
+            containerRegistry.RegisterDialog<AdminUserDialog>(nameof(AdminUserDialog));
+            containerRegistry.RegisterDialog<LocationsDialog>(nameof(LocationsDialog));
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
         }

@@ -1,6 +1,6 @@
-// Stand-in for Acr.UserDialogs' UserDialogs and IUserDialogs: alerts, confirms and a date prompt
-// asked through Xamarin.Forms' own alert and prompt requests on the top page, so that whatever
-// hosts Xamarin.Forms shows and answers them; toasts and loading dialogs kept for the host to show.
+// Stand-in for Acr.UserDialogs' UserDialogs and IUserDialogs: alerts, confirms, action sheets and a
+// date prompt asked through Xamarin.Forms' own alert and prompt requests on the top page, so that
+// whatever hosts Xamarin.Forms shows and answers them; toasts and loading dialogs kept for the host to show.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,6 +16,7 @@ namespace Acr.UserDialogs
         Task AlertAsync(string message, string title = null, string okText = null);
         Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null);
         Task<DatePromptResult> DatePromptAsync(DatePromptConfig config);
+        Task<string> ActionSheetAsync(string title, string cancel, string destructive, System.Threading.CancellationToken? cancelToken = null, params string[] buttons);
         IProgressDialog Loading(string title = null);
         void ShowLoading(string title = null);
         void HideLoading();
@@ -68,6 +69,11 @@ namespace Acr.UserDialogs
         public Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null)
         {
             return Device.InvokeOnMainThreadAsync(() => TopPage().DisplayAlert(title, message, okText ?? "OK", cancelText ?? "Cancel"));
+        }
+
+        public Task<string> ActionSheetAsync(string title, string cancel, string destructive, System.Threading.CancellationToken? cancelToken = null, params string[] buttons)
+        {
+            return Device.InvokeOnMainThreadAsync(() => TopPage().DisplayActionSheet(title, cancel, destructive, buttons));
         }
 
         /// <summary>

@@ -49,6 +49,7 @@ namespace PosServer
             var api = new Api(app, db);
             Registrations.Map(api);
             Sync.Map(api);
+            AdminCompany.Map(api);
             app.Start();
             return app;
         }

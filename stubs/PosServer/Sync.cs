@@ -170,7 +170,7 @@ namespace PosServer
             {
                 var c = db.Session.CompanyID;
                 return db.Table<Subscription>().Where(s => s.CompanyID == c).ToList()
-                    .Select(s => new { SubscriptionID = s.ID, CompanyID = c, s.SubscriptionStatus, s.ValidFrom, s.ValidTo, InsertTime = s.ValidFrom, s.IncludedTerminals, Tender = s.PaymentNumber }).ToList();
+                    .Select(s => new { SubscriptionID = s.ID, CompanyID = c, s.SubscriptionStatus, s.ValidFrom, s.ValidTo, InsertTime = s.ValidFrom, s.IncludedTerminals, Tender = s.PaymentNumber, SubscriptionTotalPrice = AdminCompany.Price(s.SubscriptionLength, s.IncludedTerminals) }).ToList();
             });
             api.Post("SaveClientConfiguration", (ConfigurationArgs a, Db db) =>
             {

@@ -62,6 +62,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
                     return base.Validate(context);
                 }
 
+                new X509Certificate2(fileArray, pfxPassword);
                 isValidCertificatePassword = true;
                 isValidCertificateFile = true;
             }

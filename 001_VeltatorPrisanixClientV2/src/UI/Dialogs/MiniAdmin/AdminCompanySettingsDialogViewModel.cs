@@ -266,6 +266,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
                         await _databaseConfig.AsyncConnection.InsertAsync(dbCompanySettings);
                     }
                     await _databaseConfig.AsyncConnection.UpdateAsync(company);
+                    _settings.CompanySettings = dbCompanySettings;
+                    _settings.Company = company;
 
                     // Published only after both local writes succeed, so subscribers read the new
                     // values.
