@@ -1,5 +1,6 @@
 // Stand-in for CloneExtensions' CloneFactory.GetClone: a deep copy of the public fields and
-// settable public properties, list items and arrays included, each object copied once.
+// settable public properties, list items and arrays included, each object copied once. As the
+// library builds its copier for T, the copy of a derived object is a T holding T's members.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,17 +12,18 @@ namespace CloneExtensions
     {
         public static T GetClone<T>(this T source)
         {
-            return (T)Clone(source, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
+            var type = typeof(T).IsClass && !typeof(T).IsAbstract && typeof(T) != typeof(object) ? typeof(T) : null;
+            return (T)Clone(source, new Dictionary<object, object>(ReferenceEqualityComparer.Instance), type);
         }
 
-        private static object Clone(object source, Dictionary<object, object> copies)
+        private static object Clone(object source, Dictionary<object, object> copies, Type declared = null)
         {
             if (source == null || source is string || source is Delegate || source.GetType().IsValueType)
                 return source;
             if (copies.TryGetValue(source, out var copy))
                 return copy;
 
-            var type = source.GetType();
+            var type = declared ?? source.GetType();
             if (source is Array array)
             {
                 var arrayCopy = (Array)array.Clone();

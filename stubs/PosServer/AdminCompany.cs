@@ -1,9 +1,9 @@
 // Stands in for the back-end server's mini-admin operations on the company: users and their
 // locations, the receipt texts of each location, the fiscal certificate, the company's additional
-// settings and the renewal of subscriptions. Each Admin_ call is made by the company's logged-on
-// administrator (X-Admin-User-ID); any other caller is refused in ServerResponseData. Each change
-// goes through Db, which bumps its table's version, so the company's other devices get it at their
-// next sync.
+// settings and the renewal of subscriptions, with the reads they call. Each Admin_ call is mapped
+// by AdminPost (Admin.cs), which refuses any caller but an active administrator of the company.
+// Each change goes through Db, which bumps its table's version, so the company's other devices get
+// it at their next sync.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,49 +35,52 @@ namespace PosServer
 
         public static void Map(Api api)
         {
-            api.Post("Admin_InsertUser", (UserEditArgs a, Db db) => Admin(db, admin => SaveUser(db, admin, a.UserEditData, null)));
-            api.Post("Admin_UpdateUser", (UserEditArgs a, Db db) => Admin(db, admin =>
+            api.AdminPost("Admin_InsertUser", (UserEditArgs a, Db db) => SaveUser(db, AdminUser(db), a.UserEditData, null));
+            api.AdminPost("Admin_UpdateUser", (UserEditArgs a, Db db) =>
             {
+                var admin = AdminUser(db);
                 var user = db.Table<ServerUser>().FirstOrDefault(u => u.ID == a.UserEditData.ID && u.CompanyID == admin.CompanyID);
-                return user == null ? Error("Korisnik ne postoji.") : SaveUser(db, admin, a.UserEditData, user);
-            }));
-            api.Post("Admin_DeleteUser", (UserIDArgs a, Db db) => Admin(db, admin =>
+                return user == null ? Response.Fail("Korisnik ne postoji.") : SaveUser(db, admin, a.UserEditData, user);
+            });
+            api.AdminPost("Admin_DeleteUser", (UserIDArgs a, Db db) =>
             {
+                var admin = AdminUser(db);
                 var user = db.Table<ServerUser>().FirstOrDefault(u => u.ID == a.UserID && u.CompanyID == admin.CompanyID);
                 if (user == null || user.ID == admin.ID)
-                    return Error(user == null ? "Korisnik ne postoji." : "Ne možete obrisati sami sebe.");
+                    return Response.Fail(user == null ? "Korisnik ne postoji." : "Ne možete obrisati sami sebe.");
                 foreach (var link in db.Table<UsersLocations>().Where(ul => ul.UserID == user.ID).ToList())
                     db.Delete(link);
                 db.Delete(user);
-                return Done(user.ID);
-            }));
+                return Response.Ok(user.ID);
+            });
             api.Post("GetLocationsByCompanyID", (None a, Db db) => { var c = db.Session.CompanyID; return db.Table<Location>().Where(l => l.CompanyID == c && !l.Archived).ToList(); });
-            api.Post("Admin_UpdateLocationHeaderFooter", (LocationTextsArgs a, Db db) => Admin(db, admin =>
+            api.AdminPost("Admin_UpdateLocationHeaderFooter", (LocationTextsArgs a, Db db) =>
             {
                 var t = a.LocationEditData;
-                var location = db.Table<Location>().FirstOrDefault(l => l.ID == t.ID && l.CompanyID == admin.CompanyID);
+                var c = db.Session.CompanyID;
+                var location = db.Table<Location>().FirstOrDefault(l => l.ID == t.ID && l.CompanyID == c);
                 if (location == null)
-                    return Error("Lokacija ne postoji.");
+                    return Response.Fail("Lokacija ne postoji.");
                 (location.InvoiceHeaderText1, location.InvoiceHeaderText2, location.InvoiceHeaderText3, location.InvoiceHeaderText4, location.InvoiceHeaderText5) = (t.InvoiceHeaderText1, t.InvoiceHeaderText2, t.InvoiceHeaderText3, t.InvoiceHeaderText4, t.InvoiceHeaderText5);
                 (location.InvoiceFooterText1, location.InvoiceFooterText2, location.InvoiceFooterText3, location.InvoiceFooterText4) = (t.InvoiceFooterText1, t.InvoiceFooterText2, t.InvoiceFooterText3, t.InvoiceFooterText4);
                 (location.QuotationHeaderText1, location.QuotationHeaderText2, location.QuotationHeaderText3, location.QuotationHeaderText4, location.QuotationHeaderText5) = (t.QuotationHeaderText1, t.QuotationHeaderText2, t.QuotationHeaderText3, t.QuotationHeaderText4, t.QuotationHeaderText5);
                 (location.QuotationFooterText1, location.QuotationFooterText2, location.QuotationFooterText3, location.QuotationFooterText4) = (t.QuotationFooterText1, t.QuotationFooterText2, t.QuotationFooterText3, t.QuotationFooterText4);
                 location.SameAsInInvoices = t.SameAsInInvoices;
                 db.Update(location);
-                return Done(location.ID);
-            }));
-            api.Post("Admin_InsertCertificate", (CertificateArgs a, Db db) => Admin(db, admin => InsertCertificate(db, db.Company(admin.CompanyID), a.Data)));
+                return Response.Ok(location.ID);
+            });
+            api.AdminPost("Admin_InsertCertificate", (CertificateArgs a, Db db) => InsertCertificate(db, db.Company(db.Session.CompanyID), a.Data));
             api.Post("GetCertificateInfo", (None a, Db db) =>
             {
                 var c = db.Session.CompanyID;
                 var certificate = db.Table<ServerCertificate>().Where(x => x.CompanyID == c).OrderByDescending(x => x.ID).FirstOrDefault();
                 return certificate == null ? null : new { certificate.ValidFrom, certificate.ValidTo, certificate.PrivateKey };
             });
-            api.Post("Admin_InsertCompanySettings", (CompanySettingsArgs a, Db db) => Admin(db, admin => SaveSettings(db, admin, a)));
-            api.Post("Admin_UpdateCompanySettings", (CompanySettingsArgs a, Db db) => Admin(db, admin => SaveSettings(db, admin, a)));
+            api.AdminPost("Admin_InsertCompanySettings", (CompanySettingsArgs a, Db db) => SaveSettings(db, a));
+            api.AdminPost("Admin_UpdateCompanySettings", (CompanySettingsArgs a, Db db) => SaveSettings(db, a));
             api.Post("GetSubscriptionDurationsAndPrices", (TerminalsArgs a, Db db) => db.Table<Lookup>().Where(l => l.Kind == "SubscriptionDuration").ToList()
                 .Select(l => new { l.ID, Name = l.Name + " – " + Price(l.ID, a.NumberOfTerminals).ToString("N2", new System.Globalization.CultureInfo("hr-HR")) + " €" }).ToList());
-            api.Post("Admin_InsertRenewedSubscription", (RenewArgs a, Db db) => Admin(db, admin => Renew(db, admin, a.SubscriptionRenewEditData)));
+            api.AdminPost("Admin_InsertRenewedSubscription", (RenewArgs a, Db db) => Renew(db, a.SubscriptionRenewEditData));
         }
 
         /// <summary>
@@ -86,34 +89,21 @@ namespace PosServer
         public static decimal Price(int? months, int? terminals) => (months ?? 0) * Math.Max(terminals ?? 1, 1) * MonthlyPrice;
 
         /// <summary>
-        /// Runs the change for the active administrator of the session's company named by
-        /// X-Admin-User-ID; any other caller gets an error.
+        /// The administrator making the call (AdminPost has checked X-Admin-User-ID).
         /// </summary>
-        public static object Admin(Db db, Func<ServerUser, object> change)
-        {
-            var session = db.Session;
-            var id = int.TryParse(db.Request.Headers["X-Admin-User-ID"], out var parsed) ? parsed : (int?)null;
-            var admin = id == null ? null : db.Table<ServerUser>().FirstOrDefault(u => u.ID == id && u.CompanyID == session.CompanyID);
-            if (admin == null || !admin.IsAdmin || !admin.IsActive || admin.Archived)
-                return Error("Za izmjene je potrebna prijava administratora tvrtke.");
-            return change(admin);
-        }
-
-        public static object Error(string message) => new { Error = true, Message = message };
-
-        public static object Done(int id) => new { Error = false, ID = id };
+        private static ServerUser AdminUser(Db db) => db.Find<ServerUser>(int.Parse(db.Request.Headers["X-Admin-User-ID"]));
 
         /// <summary>
         /// A new user or the changes of one; "$pos-only$" stands for no web login (username) and
         /// no new password. The user's locations become those ticked, among the company's own.
         /// </summary>
-        private static object SaveUser(Db db, ServerUser admin, UserEdit data, ServerUser user)
+        private static Response SaveUser(Db db, ServerUser admin, UserEdit data, ServerUser user)
         {
             var others = db.Table<ServerUser>().Where(u => u.CompanyID == admin.CompanyID).ToList().Where(u => u.ID != user?.ID).ToList();
             if (others.Any(u => u.PosPin == data.PosPin))
-                return Error("PIN je već zauzet!");
+                return Response.Fail("PIN je već zauzet!");
             if (user?.ID == admin.ID && (data.IsActive != true || data.IsAdmin != true))
-                return Error("Ne možete samome sebi ukloniti status administratora ili onemogućiti rad.");
+                return Response.Fail("Ne možete samome sebi ukloniti status administratora ili onemogućiti rad.");
             var company = db.Company(admin.CompanyID);
             user ??= new ServerUser { CompanyID = company.ID, CompanyName = company.Name, ActivationTime = DateTimeOffset.Now };
             (user.Name, user.OIB, user.Email, user.PosPin, user.TerminalCode) = (data.Name, data.OIB, data.Email, data.PosPin, data.TerminalCode);
@@ -132,17 +122,17 @@ namespace PosServer
                 db.Delete(link);
             foreach (var location in (data.Locations ?? new List<UserLocationEdit>()).Where(l => l.Selected == true && locations.Contains(l.ID ?? 0)))
                 db.Add(new UsersLocations { UserID = user.ID, LocationID = location.ID.Value, Role = user.IsAdmin ? "Admin" : "Blagajnik" });
-            return Done(user.ID);
+            return Response.Ok(user.ID);
         }
 
         /// <summary>
         /// The company's new certificate, opened with its password; a demo company has none. When
         /// asked, fiscalization is turned on for the company.
         /// </summary>
-        private static object InsertCertificate(Db db, ServerCompany company, CertificateData data)
+        private static Response InsertCertificate(Db db, ServerCompany company, CertificateData data)
         {
             if (company.IsDemo)
-                return Error("Certifikat nije moguće učitati u demo tvrtku!");
+                return Response.Fail("Certifikat nije moguće učitati u demo tvrtku!");
             X509Certificate2 x509;
             try
             {
@@ -150,7 +140,7 @@ namespace PosServer
             }
             catch (Exception e) when (e is CryptographicException || e is FormatException)
             {
-                return Error("Certifikat nije moguće otvoriti: neispravna datoteka ili lozinka.");
+                return Response.Fail("Certifikat nije moguće otvoriti: neispravna datoteka ili lozinka.");
             }
             var certificate = db.Add(new ServerCertificate { CompanyID = company.ID, FileName = data.FileName, ValidFrom = x509.NotBefore, ValidTo = x509.NotAfter, PrivateKey = x509.GetRSAPrivateKey().ExportPkcs8PrivateKeyPem() });
             if (data.EnableFiscalization == true && !company.IsFiscal)
@@ -158,53 +148,55 @@ namespace PosServer
                 company.IsFiscal = true;
                 db.Update(company);
             }
-            return Done(certificate.ID);
+            return Response.Ok(certificate.ID);
         }
 
         /// <summary>
         /// The company's one settings row, made or changed, and its quotations' fiscalization;
         /// the two residence-tax items must differ.
         /// </summary>
-        private static object SaveSettings(Db db, ServerUser admin, CompanySettingsArgs a)
+        private static Response SaveSettings(Db db, CompanySettingsArgs a)
         {
             var data = a.CompanySettingEditData;
             if (data.ResidenceTaxAdultsID != null && data.ResidenceTaxAdultsID == data.ResidenceTaxChildrenID)
-                return Error("Odabrani artikli moraju biti različiti!");
-            var stored = db.Table<CompanySetting>().FirstOrDefault(s => s.CompanyID == admin.CompanyID);
-            data.CompanyID = admin.CompanyID;
+                return Response.Fail("Odabrani artikli moraju biti različiti!");
+            var c = db.Session.CompanyID;
+            var stored = db.Table<CompanySetting>().FirstOrDefault(s => s.CompanyID == c);
+            data.CompanyID = c;
             data.ID = stored?.ID ?? 0;
             if (stored == null)
                 db.Add(data);
             else
                 db.Update(data);
-            var company = db.Company(admin.CompanyID);
+            var company = db.Company(c);
             if (a.FiscalizeQuotations != null && company.FiscalizeQuotations != a.FiscalizeQuotations)
             {
                 company.FiscalizeQuotations = a.FiscalizeQuotations.Value;
                 db.Update(company);
             }
-            return Done(data.ID);
+            return Response.Ok(data.ID);
         }
 
         /// <summary>
         /// A renewal follows the renewed subscription (or starts today when that one has ended),
         /// for the chosen months; it is created unpaid, as billing makes every subscription.
         /// </summary>
-        private static object Renew(Db db, ServerUser admin, RenewData data)
+        private static Response Renew(Db db, RenewData data)
         {
-            var renewed = db.Table<Subscription>().FirstOrDefault(s => s.ID == data.SubscriptionID && s.CompanyID == admin.CompanyID);
+            var c = db.Session.CompanyID;
+            var renewed = db.Table<Subscription>().FirstOrDefault(s => s.ID == data.SubscriptionID && s.CompanyID == c);
             if (renewed == null)
-                return Error("Pretplata ne postoji.");
+                return Response.Fail("Pretplata ne postoji.");
             if (data.AreServiceTermsAccepted != true)
-                return Error("Za produljenje pretplate potrebno je prihvatiti uvjete korištenja.");
+                return Response.Fail("Za produljenje pretplate potrebno je prihvatiti uvjete korištenja.");
             var months = data.SelectedSubscriptionLength ?? 12;
             var from = new[] { renewed.ValidTo?.Date.AddDays(1) ?? DateTime.Today, DateTime.Today }.Max();
             var to = from.AddMonths(months).AddDays(-1);
             var terminals = data.NumberOfTerminals ?? renewed.IncludedTerminals ?? 1;
-            var subscription = db.Add(new Subscription { CompanyID = admin.CompanyID, SubscriptionLength = months, ValidFrom = from, ValidTo = to, IncludedTerminals = terminals, UsedTerminalSlots = renewed.UsedTerminalSlots, SubscriptionStatus = "Neplaćeno", ValidFromDateString = from.ToString("dd.MM.yyyy."), ValidToDateString = to.ToString("dd.MM.yyyy.") });
-            subscription.PaymentNumber = admin.CompanyID + "-" + subscription.ID;
+            var subscription = db.Add(new Subscription { CompanyID = c, SubscriptionLength = months, ValidFrom = from, ValidTo = to, IncludedTerminals = terminals, UsedTerminalSlots = renewed.UsedTerminalSlots, SubscriptionStatus = "Neplaćeno", ValidFromDateString = from.ToString("dd.MM.yyyy."), ValidToDateString = to.ToString("dd.MM.yyyy.") });
+            subscription.PaymentNumber = c + "-" + subscription.ID;
             db.Update(subscription);
-            return Done(subscription.ID);
+            return Response.Ok(subscription.ID);
         }
     }
 }

@@ -291,7 +291,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
           mdp.IsPresented = false;
           return GetCurrentPage(mdp.Detail);
         case FlyoutPage fp:
-          fp.IsPresented = false;
+          // A split flyout (the admin menu on UWP) stays shown: it refuses a change of IsPresented.
+          if (((IFlyoutPageController)fp).CanChangeIsPresented)
+            fp.IsPresented = false;
           return GetCurrentPage(fp.Detail);
         case Shell s:
           return GetCurrentPage(((IShellSectionController)s.CurrentItem.CurrentItem).PresentedPage);
