@@ -11,7 +11,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// <summary>
     /// The mini-admin's company sections (jobs 47, 49-53) from the terminal of TerminalTestBase,
     /// whose default user Ana is the company's administrator. The server also holds Marko, a
-    /// cashier of a location that is archived, so that the device doesn't know it.
+    /// cashier of a location that is archived, so that the device doesn't know it; the company is
+    /// not fiscal yet.
     /// </summary>
     public class AdminCompanyTests : TerminalTestBase
     {
@@ -27,16 +28,21 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var archived = db.Add(new Location { CompanyID = companyID, Code = "9", Name = "Stari dućan", Archived = true });
             var marko = db.Add(new ServerUser { CompanyID = companyID, Name = "Marko Marić", OIB = "12345678903", PosPin = "3333", TerminalCode = "MM", IsActive = true });
             db.Add(new UsersLocations { UserID = marko.ID, LocationID = archived.ID, Role = "Blagajnik" });
+            var company = db.Company(companyID);
+            company.IsFiscal = false;
+            db.Update(company);
         }
 
         /// <summary>
-        /// The screen once it shows the text: a save waits a second on the server's answer.
+        /// The screen once the dialog has closed and it shows the text: a save waits a second
+        /// before it asks the server.
         /// </summary>
         private string Until(string text)
         {
-            for (var i = 0; i < 50 && !_driver.Show().Contains(text); i++)
+            var screen = _driver.Show();
+            for (var i = 0; i < 50 && (screen.Contains("\nDialog ") || !screen.Contains(text)); i++, screen = _driver.Show())
                 System.Threading.Thread.Sleep(100);
-            return _driver.Show();
+            return screen;
         }
 
         private void Open(string section)
@@ -97,6 +103,72 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Izmjena korisnika nije moguća.", _driver.Show());
             _driver.Answer("U redu");
             Assert.DoesNotContain("Dialog", _driver.Show());
+        }
+
+        [Fact]
+        public void The_receipt_texts_of_a_location_reach_the_server_and_the_local_location()
+        {
+            Open("Tekst na vrhu/dnu računa");
+            _driver.Tap("(1) Caffe");
+            _driver.Type("ceInvoiceHeaderText1", "Caffe bar Ana");
+            _driver.Type("ceInvoiceFooterText1", "Hvala na posjeti!");
+            _driver.Tap("Spremi");
+            Assert.Contains("Hvala na posjeti!", Until("Hvala na posjeti!"));
+            var id = _driver.Resolve<ISettings>().Location.ID;
+            lock (ServerDb)
+                Assert.Equal("Hvala na posjeti!", ServerDb.Find<Location>(id).InvoiceFooterText1);
+            Assert.Equal("Caffe bar Ana", Local.Find<Location>(id).InvoiceHeaderText1);
+            Assert.Equal("Hvala na posjeti!", _driver.Resolve<ISettings>().Location.InvoiceFooterText1);
+        }
+
+        [Fact]
+        public void A_certificate_is_picked_checked_by_its_password_and_saved_turning_fiscalization_on()
+        {
+            var file = RegistrationTests.MakeCertificate(_folder, "certifikat");
+            Open("FINA certifikati");
+            _driver.Tap("Učitaj certifikat");
+            _driver.Tap("Odaberi certifikat");
+            _driver.Pick(file);
+            _driver.Type("cePassword", "krivo");
+            _driver.Tap("Spremi");
+            Assert.Contains("Neispravna lozinka!", _driver.Show());
+            _driver.Type("cePassword", "certifikat");
+            _driver.Tap("Spremi");
+            Assert.Contains("Želite li uključiti fiskalizaciju?", _driver.Show());
+            _driver.Answer("Da, uključi");
+            Until("Trenutni");
+            int id;
+            lock (ServerDb)
+            {
+                id = ServerDb.Table<ServerCertificate>().Single().ID;
+                Assert.True(ServerDb.Table<ServerCompany>().ToList().Last().IsFiscal);
+            }
+            Assert.NotNull(Local.Find<Certificate>(id).PrivateKey);
+            Sync();
+            Assert.True(Local.Table<Company>().First().IsFiscal);
+        }
+
+        [Fact]
+        public void A_demo_company_cannot_load_a_certificate()
+        {
+            Open("FINA certifikati");
+            lock (ServerDb)
+            {
+                var company = ServerDb.Table<ServerCompany>().ToList().Last();
+                company.IsDemo = true;
+                ServerDb.Update(company);
+            }
+            Sync();
+            _driver.Tap("Učitaj certifikat");
+            _driver.Tap("Odaberi certifikat");
+            _driver.Pick(RegistrationTests.MakeCertificate(_folder, "certifikat"));
+            _driver.Type("cePassword", "certifikat");
+            _driver.Tap("Spremi");
+            Assert.Contains("Certifikat nije moguće učitati u demo tvrtku!", _driver.Show());
+            _driver.Answer("U redu");
+            Assert.Empty(Local.Table<Certificate>().ToList());
+            lock (ServerDb)
+                Assert.Empty(ServerDb.Table<ServerCertificate>().ToList());
         }
     }
 }

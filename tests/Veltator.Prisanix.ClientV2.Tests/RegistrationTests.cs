@@ -46,13 +46,13 @@ namespace Veltator.Prisanix.ClientV2.Tests
         private Db ServerDb => _server.Services.GetRequiredService<Db>();
 
         /// <summary>
-        /// A .p12 holding a new self-signed certificate and its key, under the password.
+        /// A .p12 in the folder holding a new self-signed certificate and its key, under the password.
         /// </summary>
-        private string MakeCertificate(string password)
+        internal static string MakeCertificate(string folder, string password)
         {
             using var key = RSA.Create(2048);
             using var certificate = new CertificateRequest("CN=Tvrtka d.o.o.", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1).CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(2));
-            var path = Path.Combine(_folder, "tvrtka.p12");
+            var path = Path.Combine(folder, "tvrtka.p12");
             File.WriteAllBytes(path, certificate.Export(X509ContentType.Pkcs12, password));
             return path;
         }
@@ -97,7 +97,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void A_new_company_registers_from_the_Welcome_page_and_waits_for_its_confirmation()
         {
-            var certificate = MakeCertificate("certifikat");
+            var certificate = MakeCertificate(_folder, "certifikat");
             using var driver = Host.Start(Path.Combine(_folder, "app"));
 
             EnterCompany(driver, CompanyOib, false);
