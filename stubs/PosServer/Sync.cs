@@ -77,6 +77,15 @@ namespace PosServer
                 return count;
             var companyID = row is Company company ? company.ID : (int?)row.GetType().GetProperty("CompanyID")?.GetValue(row);
             companyID = companyID == 0 ? null : companyID;
+            // The client reads the subscriptions twice: the terminal's summary and the admin's list.
+            if (table == "Subscriptions")
+                Bump("SubscriptionsNew", companyID);
+            Bump(table, companyID);
+            return count;
+        }
+
+        private void Bump(string table, int? companyID)
+        {
             var version = Table<TableVersion>().Where(v => v.TableName == table).ToList().FirstOrDefault(v => v.CompanyID == companyID)
                 ?? new TableVersion { CompanyID = companyID, TableName = table, Version = 0 };
             version.Version++;
@@ -85,7 +94,6 @@ namespace PosServer
                 base.Insert(version);
             else
                 base.Update(version);
-            return count;
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ using PosServer;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Veltator.Prisanix.ClientV2.Tests
 {
@@ -16,9 +15,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// </summary>
     public class AdminCompanyTests : TerminalTestBase
     {
-        private readonly ITestOutputHelper _out;
-        public AdminCompanyTests(ITestOutputHelper o) { _out = o; }
-
         private Db ServerDb => _server.Services.GetRequiredService<Db>();
 
         private SQLite.SQLiteConnection Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
@@ -169,6 +165,88 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Empty(Local.Table<Certificate>().ToList());
             lock (ServerDb)
                 Assert.Empty(ServerDb.Table<ServerCertificate>().ToList());
+        }
+
+        [Fact]
+        public void The_company_settings_are_saved_on_the_server_and_locally_and_the_terminal_offers_the_residence_tax()
+        {
+            Open("Dodatne postavke");
+            _driver.Tap("Uredi");
+            _driver.Tap("chkResidenceTaxModule");
+            _driver.Type("pckResidenceTaxAdults", "Kava");
+            _driver.Type("pckResidenceTaxChildren", "Kava");
+            _driver.Tap("Spremi");
+            Assert.Contains("Odabrani artikli moraju biti različiti!", _driver.Show());
+            _driver.Type("pckResidenceTaxChildren", "Čaj");
+            _driver.Tap("chkRequireR1R2BuyerInfo");
+            _driver.Tap("chkAnchorInvoiceFooterAtBottom");
+            _driver.Type("entUserDefinedBuyersName", "GOST");
+            _driver.Type("pckFiscalizeQuotations", "Da");
+            _driver.Tap("Spremi");
+            Until("GOST");
+            lock (ServerDb)
+            {
+                var settings = ServerDb.Table<CompanySetting>().ToList().Last();
+                Assert.True(settings.ResidenceTaxModule && settings.RequireR1R2BuyerInfo && settings.AnchorInvoiceFooterAtBottom);
+                Assert.Equal("GOST", settings.UserDefinedBuyersName);
+                Assert.Equal(1, ServerDb.Table<ServerCompany>().ToList().Last().FiscalizeQuotations);
+            }
+            var local = Local.Table<CompanySetting>().Single();
+            Assert.NotEqual(local.ResidenceTaxAdultsID, local.ResidenceTaxChildrenID);
+            Assert.Equal(1, Local.Table<Company>().First().FiscalizeQuotations);
+            _driver.Tap("Povratak na blagajnu");
+            Assert.Contains("Boravišna pristojba", _driver.Show());
+        }
+
+        [Fact]
+        public void A_paid_subscription_is_extended_by_an_unpaid_renewal()
+        {
+            lock (ServerDb)
+            {
+                var paid = ServerDb.Table<Subscription>().ToList().Last();
+                paid.SubscriptionStatus = "Aktivno";
+                ServerDb.Update(paid);
+            }
+            Sync();
+            Open("Pretplate");
+            _driver.Tap("Produlji");
+            _driver.Answer("12 mjeseci – 120,00 €");
+            _driver.Answer("Prihvaćam");
+            var screen = Until("Neplaćeno");
+            lock (ServerDb)
+            {
+                var renewal = ServerDb.Table<Subscription>().ToList().Last();
+                Assert.Equal("Neplaćeno", renewal.SubscriptionStatus);
+                Assert.Contains(renewal.PaymentNumber + " | - | 1 | 120,00 € | " + renewal.ValidFrom.Value.ToString("dd.MM.yyyy."), screen);
+            }
+            Assert.Equal(2, Local.Table<CompanySubscription>().Count());
+        }
+
+        [Fact]
+        public void The_web_administration_shows_the_company_address_and_opens_it_in_the_browser()
+        {
+            lock (ServerDb)
+            {
+                var company = ServerDb.Table<ServerCompany>().ToList().Last();
+                company.Permalink = "tvrtka-doo";
+                ServerDb.Update(company);
+            }
+            Sync();
+            Open("Web administracija");
+            Assert.Contains("\"http://127.0.0.1:5080/admin/tvrtka-doo\" [lblAdminUrl]", _driver.Show());
+            var console = System.Console.Out;
+            var written = new System.IO.StringWriter();
+            System.Console.SetOut(written);
+            try
+            {
+                _driver.Tap("Otvori web administraciju");
+                _driver.Show();
+            }
+            finally
+            {
+                System.Console.SetOut(console);
+            }
+            Assert.Contains("Browser: http://127.0.0.1:5080/admin/tvrtka-doo", written.ToString());
         }
     }
 }

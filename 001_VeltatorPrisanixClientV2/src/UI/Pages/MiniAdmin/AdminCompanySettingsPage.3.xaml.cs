@@ -58,8 +58,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 			// record to show and edit; it is added to the list below.
 			var cs = result.FirstOrDefault() ?? new CompanySettingsModel();
 			// Quotation fiscalization is read from the Company table rather than the settings row,
-			// and the stored int is cast to the enum.
-			cs.FiscalizeQuotations = (QuotationFiscalizationTypes) settings.FiscalizeQuotations;
+			// and the stored int (none yet: not fiscalized) is cast to the enum.
+			cs.FiscalizeQuotations = (QuotationFiscalizationTypes) (settings.FiscalizeQuotations ?? 0);
 			
 			// "-" means no item is configured; an ID with no matching item gets the fallback text.
 			if (cs.ResidenceTaxAdultsID == null) cs.ResidenceTaxAdultsText = "-";
