@@ -41,6 +41,20 @@ namespace Veltator.Prisanix.ClientV2.Tests
             return screen;
         }
 
+        /// <summary>
+        /// Changes the company on the server, and the device syncs.
+        /// </summary>
+        private void ChangeCompany(System.Action<ServerCompany> change)
+        {
+            lock (ServerDb)
+            {
+                var company = ServerDb.Table<ServerCompany>().ToList().Last();
+                change(company);
+                ServerDb.Update(company);
+            }
+            Sync();
+        }
+
         private void Open(string section)
         {
             _driver.Tap("hamburger");
@@ -148,13 +162,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         public void A_demo_company_cannot_load_a_certificate()
         {
             Open("FINA certifikati");
-            lock (ServerDb)
-            {
-                var company = ServerDb.Table<ServerCompany>().ToList().Last();
-                company.IsDemo = true;
-                ServerDb.Update(company);
-            }
-            Sync();
+            ChangeCompany(company => company.IsDemo = true);
             _driver.Tap("Učitaj certifikat");
             _driver.Tap("Odaberi certifikat");
             _driver.Pick(RegistrationTests.MakeCertificate(_folder, "certifikat"));
@@ -225,13 +233,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void The_web_administration_shows_the_company_address_and_opens_it_in_the_browser()
         {
-            lock (ServerDb)
-            {
-                var company = ServerDb.Table<ServerCompany>().ToList().Last();
-                company.Permalink = "tvrtka-doo";
-                ServerDb.Update(company);
-            }
-            Sync();
+            ChangeCompany(company => company.Permalink = "tvrtka-doo");
             Open("Web administracija");
             Assert.Contains("\"http://127.0.0.1:5080/admin/tvrtka-doo\" [lblAdminUrl]", _driver.Show());
             var console = System.Console.Out;
