@@ -94,6 +94,10 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<CertificatePage>();
             containerRegistry.RegisterForNavigation<TermsAndConditionsPage>();
             containerRegistry.RegisterForNavigation<ReferralPage>();
+            containerRegistry.RegisterForNavigation<AdminTagsPage>();
+            containerRegistry.RegisterForNavigation<CategoryPage>();
+            containerRegistry.RegisterForNavigation<UnitOfMeasurePage>();
+            containerRegistry.RegisterForNavigation<ItemsPage>();
             containerRegistry.RegisterForNavigationOnIdiom<UI.Phone.Pages.Terminal.TerminalPage, TerminalPageViewModel>("TerminalPage",
                 desktopView: typeof(TerminalPage), tabletView: typeof(UI.Tablet.Pages.Terminal.TerminalPage));
 
@@ -112,6 +116,10 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<LocationsDialog>(nameof(LocationsDialog));
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
+            containerRegistry.RegisterDialog<AdminTagDialog>(nameof(AdminTagDialog));
+            containerRegistry.RegisterDialog<ItemCategoryDialog>(nameof(ItemCategoryDialog));
+            containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
+            containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
         }
 
         protected override async void OnInitialized()
