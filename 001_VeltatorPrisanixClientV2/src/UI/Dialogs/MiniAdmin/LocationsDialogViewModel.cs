@@ -1,10 +1,7 @@
-using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using FluentValidation;
-using Veltator.Prisanix.ClientV2.Api;
-using Veltator.Prisanix.ClientV2.Helpers;
+using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
 
@@ -17,53 +14,22 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
     /// </summary>
     public class LocationsDialogViewModel : AdminDialogViewModelBase<LocationCompanyModel, InlineValidator<LocationsDialogViewModel>>
     {
-        public LocationsDialogViewModel()
-        {
-            SubmitOnEndKey = true;
-            SubmitDelegateCommand = new Prism.Commands.DelegateCommand(async () => await ExecuteSaveItem(Parameter));
-        }
-
-        public override void OnDialogOpened(Prism.Services.Dialogs.IDialogParameters parameters)
+        public override void OnDialogOpened(IDialogParameters parameters)
         {
             base.OnDialogOpened(parameters);
-            DialogTitle = "Tekst na vrhu/dnu računa: " + Parameter.Location.CodePlusName;
-            IsEdit = true;
+            SetUpEdit(true, null, "Tekst na vrhu/dnu računa: " + Parameter.Location.CodePlusName);
         }
 
-        protected override async Task SaveItemInternal(LocationCompanyModel item)
-        {
-            try
+        protected override Task SaveItemInternal(LocationCompanyModel item) => SendToServer("Greška prilikom spremanja teksta računa.",
+            () => _posClient.Admin_UpdateLocationHeaderFooterAsync(_mapper.Map<Api.LocationEditData>(item.Location)),
+            async id =>
             {
-                ServerResponseData serverResponseData;
-                Api.LocationEditData serverLocation = null;
-                using (UserDialogsHelper.DelayedLoadingDialog("Spremanje teksta računa..."))
-                {
-                    serverResponseData = await _posClient.Admin_UpdateLocationHeaderFooterAsync(_mapper.Map<Api.LocationEditData>(item.Location));
-                    if (!serverResponseData.Error.Value)
-                        serverLocation = (await _posClient.GetLocationsByCompanyIDAsync()).First(x => x.ID == item.Location.ID);
-                }
-
-                if (serverResponseData.Error.Value)
-                {
-                    await UserDialogs.Instance.AlertAsync(serverResponseData.Message ?? "", "Greška", "U redu");
-                    return;
-                }
-
-                var location = await _databaseConfig.AsyncConnection.FindAsync<Location>(item.Location.ID);
-                _mapper.Map(serverLocation, location);
+                var location = await _databaseConfig.AsyncConnection.FindAsync<Location>(id);
+                _mapper.Map((await _posClient.GetLocationsByCompanyIDAsync()).First(x => x.ID == id), location);
                 await _databaseConfig.AsyncConnection.UpdateAsync(location);
-                if (_settings.Location?.ID == location.ID)
+                if (_settings.Location?.ID == id)
                     _settings.Location = location;
-
-                CloseDialog();
-            }
-            catch (Exception ex)
-            {
-                var smex = new SimpleMessageException("Greška prilikom spremanja teksta računa. Molimo provjerite vezu na internet i pokušajte ponovo.", ex);
-                await UserDialogsHelper.NetworkExceptionAlert(smex, false);
-                LogHelpers.LogException(smex);
-            }
-        }
+            });
 
         protected override Task DeleteItemInternal(LocationCompanyModel item) => Task.CompletedTask;
 
