@@ -120,6 +120,9 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<ItemCategoryDialog>(nameof(ItemCategoryDialog));
             containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
             containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
+            containerRegistry.RegisterDialog<SettingsDialog>(nameof(SettingsDialog));
+            containerRegistry.RegisterDialog<PrintSettingsDialog>(nameof(PrintSettingsDialog));
+            containerRegistry.RegisterDialog<InfoDialog>(nameof(InfoDialog));
         }
 
         protected override async void OnInitialized()
