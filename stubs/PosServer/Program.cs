@@ -50,6 +50,7 @@ namespace PosServer
             Registrations.Map(api);
             Sync.Map(api);
             Admin.Map(api);
+            AdminCompany.Map(api);
             app.Start();
             return app;
         }
