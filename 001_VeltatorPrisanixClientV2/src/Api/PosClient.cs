@@ -38,9 +38,10 @@ namespace Veltator.Prisanix.ClientV2.Api
         public ClientType ClientType => ClientType.WindowsXamarinClientV2;
 
         /// <summary>
-        /// The device's registration: the one given to FetchSessionID, else the Registrations row.
+        /// The device's registration: the one given to FetchSessionID, else the Registrations row (none
+        /// for a client without a database).
         /// </summary>
-        private Registration Registration => _registration ?? (_registration = _databaseConfig.ConnectionWithLock.Table<Registration>().FirstOrDefault());
+        private Registration Registration => _registration ?? (_registration = _databaseConfig?.ConnectionWithLock.Table<Registration>().FirstOrDefault());
 
         public void SetSessionID(string sessionID)
         {
