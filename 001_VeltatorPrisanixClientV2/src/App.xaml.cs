@@ -10,9 +10,11 @@ using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
+using Veltator.Prisanix.ClientV2.Invoices;
 using Veltator.Prisanix.ClientV2.Log;
 using Veltator.Prisanix.ClientV2.Mapping;
 using Veltator.Prisanix.ClientV2.Pages.Terminal;
+using Veltator.Prisanix.ClientV2.Quotations;
 using Veltator.Prisanix.ClientV2.Sync;
 using Veltator.Prisanix.ClientV2.Tables;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
@@ -68,6 +70,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterSingleton<INotificationManager, NotificationManager>();
             containerRegistry.RegisterSingleton<ITableManager, TableManager>();
             containerRegistry.RegisterSingleton<IEventManager, EventManager>();
+            containerRegistry.RegisterSingleton<IInvoiceService, InvoiceService>();
+            containerRegistry.RegisterSingleton<IQuotationService, QuotationService>();
 
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<WelcomeScreenPage, WelcomeScreenPageViewModel>();

@@ -494,6 +494,10 @@ namespace Veltator.Prisanix.ClientV2.Mapping
                 .ForMember(x => x.ClientQuotationID, option => option.Ignore())
                 .ReverseMap();
 
+            // A quotation's lines and taxes are made as an invoice's (QuotationService).
+            CreateMap<InvoiceDetail, Models.Database.QuotationDetail>().ReverseMap();
+            CreateMap<InvoiceTax, Models.Database.QuotationTax>();
+
             CreateMap<QuotationTaxEditData, Models.Database.QuotationTax>()
                 .ForMember(x => x.ClientQuotationID, option => option.Ignore())
                 .ReverseMap();
