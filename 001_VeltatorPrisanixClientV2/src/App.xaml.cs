@@ -105,6 +105,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<PayCekPaymentStatusDialog>(nameof(PayCekPaymentStatusDialog));
             containerRegistry.RegisterDialog<InvoiceOptionsDialog>(nameof(InvoiceOptionsDialog));
             containerRegistry.RegisterDialog<ResidenceTaxDialog>(nameof(ResidenceTaxDialog));
+            containerRegistry.RegisterDialog<InvoiceViewerPdfDialog>(nameof(InvoiceViewerPdfDialog));
             containerRegistry.RegisterDialog<NotificationListDialog>(nameof(NotificationListDialog));
             containerRegistry.RegisterDialog<AdminCertificateDialog>(nameof(AdminCertificateDialog));
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));

@@ -108,13 +108,15 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             string invoiceType = "Račun broj: ";
             if (!string.IsNullOrEmpty(Invoice.InvoiceType))
             {
-                // Only "R1" and "R2" change the title; any other type, or padding around these
-                // two, falls back to the plain label.
-                switch(Invoice.InvoiceType.Trim())
+                // Only "R1" and "R2" change the title, or the type names whose descriptions they
+                // are (InvoiceType, as InvoicePos reads it); any other type falls back to the plain
+                // label.
+                var typeName = Enum.TryParse<InvoiceType>(Invoice.InvoiceType.Trim(), out var type) ? type.GetDescription() : Invoice.InvoiceType.Trim();
+                switch(typeName)
                 {
                     case "R1":
                     case "R2":
-                        invoiceType = $"{Invoice.InvoiceType.Trim()} račun broj: ";
+                        invoiceType = $"{typeName} račun broj: ";
                         break;
 
                     default:

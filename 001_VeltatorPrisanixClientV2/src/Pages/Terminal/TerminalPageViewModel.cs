@@ -14,8 +14,12 @@ using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Helpers;
+using Veltator.Prisanix.ClientV2.Invoices;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
+using Veltator.Prisanix.ClientV2.Printing;
+using Veltator.Prisanix.ClientV2.Quotations;
+using Veltator.Prisanix.ClientV2.Reports;
 using Veltator.Prisanix.ClientV2.Tables;
 using Veltator.Prisanix.ClientV2.UI;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
@@ -37,6 +41,10 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         private readonly ITableManager _tableManager;
         private readonly ISpecialOfferManager _specialOfferManager;
         private readonly INotificationManager _notificationManager;
+        private readonly IInvoiceService _invoiceService;
+        private readonly IQuotationService _quotationService;
+        private readonly IPrintService _printService;
+        private Quotation _fromQuotation;
         private readonly Dictionary<int, InvoiceOptions> _invoiceOptions = new Dictionary<int, InvoiceOptions>();
         private QuotationOptions _quotationOptions = new QuotationOptions();
         private ItemCategory _selectedCategory;
@@ -56,8 +64,12 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         /// </summary>
         public IDialogService _dialogCommonService;
 
-        public TerminalPageViewModel(INavigationService navigationService, ITableManager tableManager, ISpecialOfferManager specialOfferManager, INotificationManager notificationManager) : base(navigationService)
+        public TerminalPageViewModel(INavigationService navigationService, ITableManager tableManager, ISpecialOfferManager specialOfferManager, INotificationManager notificationManager,
+            IInvoiceService invoiceService, IQuotationService quotationService, IPrintService printService) : base(navigationService)
         {
+            _invoiceService = invoiceService;
+            _quotationService = quotationService;
+            _printService = printService;
             _tableManager = tableManager;
             _specialOfferManager = specialOfferManager;
             _notificationManager = notificationManager;
@@ -86,6 +98,9 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             CategorySelectedPhoneCommand = new DelegateCommand<ItemCategory>(category => _eventAggregator.GetEvent<CategorySelectedEvent>().Publish());
             SearchItemsCommand = new DelegateCommand<string>(ExecuteSearchItems);
             SortItemsCommand = new DelegateCommand<string>(sortOrder => _eventAggregator.GetEvent<ItemSortOrderChangeEvent>().Publish(sortOrder));
+            PrintInvoiceCommand = new DelegateCommand(ExecutePrintInvoice);
+            CreateQuotationCommand = new DelegateCommand(ExecuteCreateQuotation);
+            OpenQuotationsOptionsDialogCommand = new DelegateCommand(ExecuteOpenQuotationsOptionsDialog);
 
             ApplyLocalAppSettings();
             ApplySettings();
@@ -157,7 +172,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         public decimal InvoiceAmount { get => _invoiceAmount; private set => Set(ref _invoiceAmount, value); }
         public bool InvoiceHasItems => TerminalList.Count > 0;
         public bool IsQuotation => _applicationManager.TerminalMode == TerminalModeType.Quote;
-        public bool IsInvoiceFromQuotation => false;
+        public bool IsInvoiceFromQuotation => _fromQuotation != null;
         public bool IsInvoiceOrInvoiceFromQuotation => !IsQuotation;
         public bool HasInvoiceFromQuotationWarning => false;
 
@@ -250,13 +265,13 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         public DelegateCommand<string> SearchItemsCommand { get; }
         public DelegateCommand<string> SortItemsCommand { get; }
 
+        public DelegateCommand OpenQuotationsOptionsDialogCommand { get; }
+        public DelegateCommand PrintInvoiceCommand { get; }
+
         /// <summary>
-        /// Quotation options come with issuing quotations, as the invoice and the quotation
-        /// themselves do (IInvoiceService, IQuotationService).
+        /// Issues the quotation, or in an invoice from a quotation the invoice (the phone's button).
         /// </summary>
-        public DelegateCommand OpenQuotationsOptionsDialogCommand { get; } = new DelegateCommand(() => { });
-        public DelegateCommand PrintInvoiceCommand { get; } = new DelegateCommand(() => { });
-        public DelegateCommand CreateQuotationCommand { get; } = new DelegateCommand(() => { });
+        public DelegateCommand CreateQuotationCommand { get; }
 
         #endregion
 
@@ -516,6 +531,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         /// </summary>
         private void ClearBill()
         {
+            _fromQuotation = null;
+            RaisePropertyChanged(nameof(IsInvoiceFromQuotation));
             TerminalList.Clear();
             _invoiceOptions.Remove(_tableManager.CurrentTableNumber);
             UpdateInvoice();
@@ -600,12 +617,134 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             UpdateInvoice();
         }
 
+        /// <summary>
+        /// InvoiceOptionsDialog on the quotation's options (buyer, payment, discount, comment).
+        /// </summary>
+        private async void ExecuteOpenQuotationsOptionsDialog()
+        {
+            var result = await ShowDialog<InvoiceOptionsDialog, InvoiceOptions>(CopyOptions(_quotationOptions, new InvoiceOptions()), 600);
+            if (result != null)
+                _quotationOptions = CopyOptions(result, new QuotationOptions());
+        }
+
+        private T CopyOptions<T>(TerminalDocumentOptions from, T to) where T : TerminalDocumentOptions
+        {
+            to.TotalAmount = to.TerminalDocumentAmount = TerminalList.Amount;
+            to.Customer = from.Customer;
+            to.PaymentMethod = from.PaymentMethod;
+            to.CreditCardID = from.CreditCardID;
+            to.CreditCardString = from.CreditCardString;
+            to.Comment = from.Comment;
+            to.DiscountPercent = from.DiscountPercent;
+            return to;
+        }
+
         private void ExecuteToggleTerminalMode()
         {
             _applicationManager.TerminalMode = QuotationSwitchIsToggled ? TerminalModeType.Quote : TerminalModeType.Invoice;
             RaisePropertyChanged(nameof(IsQuotation));
             RaisePropertyChanged(nameof(IsInvoiceOrInvoiceFromQuotation));
             RaisePropertyChanged(nameof(TerminalModeString));
+        }
+
+        #endregion
+
+        #region Issuing
+
+        /// <summary>
+        /// Issues the invoice of the bill (from the quotation loaded into the terminal, if one is),
+        /// clears the terminal and prints or previews the receipt.
+        /// </summary>
+        private async void ExecutePrintInvoice()
+        {
+            await Issue(PrintInvoiceCommand, async () =>
+            {
+                UpdateInvoice();
+                // PayCek (job 22): a crypto payment is confirmed here, before the invoice is issued.
+                var invoice = await _invoiceService.NewAsync(TerminalList.ToList(), CurrentInvoiceOptions, _fromQuotation?.ClientID);
+                _eventAggregator.GetEvent<InvoiceResetEvent>().Publish();
+                var printable = new InvoicePrintable(invoice, _applicationManager.PrinterSettings.PrintFormat, PrintPreviewOperation.Print | PrintPreviewOperation.Storno | PrintPreviewOperation.Share | PrintPreviewOperation.Save,
+                    _settings.Company?.Logo, _settings.CompanySettings?.AnchorInvoiceFooterAtBottom == true);
+                await PrintOrPreview(printable);
+                // A PDF carries no drawer sequence, as the POS receipt does (InvoicePos).
+                if (invoice.PaymentMethodID == PaymentMethod.Cash && printable.PrintFormat == PrintFormat.pdf)
+                    await PrintOrPreview(new PosPrintable(new OpenDrawerPos(), PrintPreviewOperation.Print, "Ladica", "Otvaranje ladice..."), false);
+            });
+        }
+
+        private async void ExecuteCreateQuotation()
+        {
+            if (IsInvoiceFromQuotation)
+            {
+                ExecutePrintInvoice();
+                return;
+            }
+            await Issue(CreateQuotationCommand, async () =>
+            {
+                var quotation = await _quotationService.NewAsync(TerminalList.ToList(), CopyOptions(_quotationOptions, new QuotationOptions()));
+                _eventAggregator.GetEvent<InvoiceResetEvent>().Publish();
+                await PrintOrPreview(new QuotationPrintable(quotation, PrintPreviewOperation.Print | PrintPreviewOperation.Share | PrintPreviewOperation.Save | PrintPreviewOperation.InvoiceFromQuotation,
+                    _settings.Company?.Logo, _settings.CompanySettings?.AnchorInvoiceFooterAtBottom == true));
+            });
+        }
+
+        /// <summary>
+        /// One document at a time, from a bill with lines; what fails is shown and the bill stays.
+        /// </summary>
+        private async Task Issue(DelegateCommand command, Func<Task> issue)
+        {
+            if (!InvoiceHasItems || command.IsActive)
+                return;
+            command.IsActive = true;
+            try
+            {
+                await issue();
+            }
+            catch (Exception ex)
+            {
+                await UserDialogs.Instance.AlertAsync(ex.Message, TerminalModeString, "U redu");
+            }
+            finally
+            {
+                command.IsActive = false;
+            }
+        }
+
+        /// <summary>
+        /// The preview (InvoiceViewerPdfDialog) when the printer settings ask for it, else the print
+        /// on the default printer.
+        /// </summary>
+        private async Task PrintOrPreview(IPrintable printable, bool allowPreview = true)
+        {
+            if (allowPreview && _applicationManager.PrinterSettings?.PrintPreview == true)
+                await ShowDialog<InvoiceViewerPdfDialog, IPrintable>(printable, 700);
+            else if (_printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
+                await _printService.Print(printable, printer, printerSetting);
+        }
+
+        /// <summary>
+        /// "Račun iz ponude": the quotation's lines, buyer, payment and discount on an empty bill in
+        /// invoice mode; the invoice issued from them is linked to it.
+        /// </summary>
+        private async Task LoadQuotation(Quotation quotation)
+        {
+            var details = quotation.Details ?? await _databaseConfig.AsyncConnection.Table<QuotationDetail>().Where(x => x.ClientQuotationID == quotation.ClientID).ToListAsync();
+            ClearBill();
+            _fromQuotation = quotation;
+            if (IsQuotation)
+            {
+                QuotationSwitchIsToggled = false;
+                ExecuteToggleTerminalMode();
+            }
+            _mapper.Map<List<TerminalItem>>(details).ForEach(TerminalList.Add);
+            var options = CurrentInvoiceOptions;
+            options.Customer = quotation.CustomerName == null ? null : new Customer { ID = quotation.CustomerID, Name = quotation.CustomerName, OIB = quotation.CustomerOIB, Address = quotation.CustomerAddress, City = quotation.CustomerCity, ZipCode = quotation.CustomerZipCode };
+            options.PaymentMethod = quotation.PaymentMethod;
+            options.CreditCardID = quotation.CreditCardID;
+            UpdateInvoice();
+            options.DiscountPercent = quotation.Discount;
+            UpdateInvoice();
+            RaisePropertyChanged(nameof(IsInvoiceFromQuotation));
         }
 
         #endregion
@@ -834,6 +973,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
                 UpdateTablesMenu();
             });
             events.GetEvent<InvoiceResetEvent>().Subscribe(ClearBill);
+            events.GetEvent<InvoiceFromQuotationEvent>().Subscribe(async quotation => await LoadQuotation(quotation));
             events.GetEvent<UnreadNotificationEvent>().Subscribe(count => QuickMenuList.Where(x => x.Action == QuickMenuAction.Notifications).ToList().ForEach(x => x.NotificationCount = count));
             events.GetEvent<UrgentNotificationEvent>().Subscribe(message => UrgentNotificationMessage = string.IsNullOrEmpty(message) ? null : message);
             events.GetEvent<NetworkConnectivityEvent>().Subscribe(status => IsNetworkNotConnected = status == NetworkStatus.Offline);
