@@ -114,5 +114,42 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 Assert.NotNull(uploaded.JIR);
             }
         }
+
+        [Fact]
+        public void The_preview_of_a_PDF_receipt_prints_shares_saves_and_cancels_it_by_a_printed_storno_and_the_drawer_opens_for_cash()
+        {
+            Local.Execute("UPDATE PrinterSettings SET PrintPreview = 1, PrintFormat = ?", (int)PrintFormat.pdf);
+            _driver.Tap("Kava#2");
+            _driver.Tap("Račun");
+            var screen = _driver.Show();
+            Assert.Contains("Račun 1/1/1", screen);
+            Assert.Empty(Prints());
+
+            _driver.Tap("printButton");
+            _driver.Tap("shareButton");
+            _driver.Tap("saveButton");
+            Assert.Contains("je snimljen.", _driver.Show());
+            _driver.Answer("OK");
+            var files = Directory.GetFiles(PrintService.Folder).OrderBy(x => x).ToArray();
+            Assert.Equal(new[] { ".pdf", ".pdf", ".pdf" }, files.Select(Path.GetExtension));
+            Assert.All(files, x => Assert.StartsWith("%PDF", File.ReadAllText(x)));
+
+            _driver.Tap("stornoButton");
+            _driver.Answer("Da");
+            var original = Local.Table<Invoice>().Single(x => x.InvoiceNumber == 1);
+            var storno = Local.Table<Invoice>().Single(x => x.InvoiceNumber == 2);
+            Assert.Equal((1, -1.2m, original.ClientID, -1m), (original.Storno, storno.TotalAmount, storno.StornoReferenceClientID, Local.Table<InvoiceDetail>().Single(x => x.ClientInvoiceID == storno.ClientID).Quantity));
+            Assert.Equal((-0.96m, -0.24m), Local.Table<InvoiceTax>().ToList().Where(x => x.ClientInvoiceID == storno.ClientID).Select(x => (x.BaseAmount, x.TaxAmount)).Single());
+            lock (Server)
+            {
+                var serverOriginal = Server.Table<Invoice>().Single(x => x.InvoiceNumber == 1);
+                Assert.Equal((1, serverOriginal.ID), (serverOriginal.Storno, Server.Table<Invoice>().Single(x => x.InvoiceNumber == 2).StornoReferenceID));
+            }
+            files = Directory.GetFiles(PrintService.Folder).OrderBy(x => x).ToArray();
+            Assert.Equal(5, files.Length);
+            Assert.Equal(".pdf", Path.GetExtension(files[3]));
+            Assert.Equal(new byte[] { 27, 112, 0, 60, 240 }, File.ReadAllBytes(files[4]));
+            Assert.DoesNotContain("stornoButton", _driver.Show());
+        }
     }
 }

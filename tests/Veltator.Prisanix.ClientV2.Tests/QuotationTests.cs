@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Linq;
+using Microsoft.Extensions.DependencyInjection;
+using Prism.Events;
+using PosServer;
+using UwpHost;
+using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Events;
+using Veltator.Prisanix.ClientV2.Models.Database;
+using Xunit;
+
+namespace Veltator.Prisanix.ClientV2.Tests
+{
+    /// <summary>
+    /// Jobs 24 and 25 on the terminal of TerminalTestBase, with quotations in use and the
+    /// preview on: a quotation issued in quotation mode, then an invoice made from it through the
+    /// preview's operation; the company has no certificate until the test gives the device one,
+    /// and no invoice is issued without it.
+    /// </summary>
+    public class QuotationTests : TerminalTestBase
+    {
+        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
+
+        [Fact]
+        public void A_quotation_is_issued_printed_and_uploaded_and_its_preview_turns_it_into_an_invoice_linked_both_ways()
+        {
+            Local.Execute("UPDATE PrinterSettings SET PrintPreview = 1");
+            _driver.OnUi(() =>
+            {
+                _driver.Resolve<IApplicationManager>().LocalAppSettings.UseQuotations = true;
+                _driver.Resolve<IEventAggregator>().GetEvent<ClientConfigurationChangedEvent>().Publish();
+                return true;
+            });
+            _driver.Tap("swTerminalMode");
+            _driver.Tap("Kava#2");
+            _driver.Tap("Sendvič#2");
+            _driver.Tap("Opcije ponude");
+            _driver.Type("Naziv kupca", "Kupac d.o.o.");
+            _driver.Tap("Prihvati");
+            _driver.Tap("Ponuda");
+
+            var quotation = Local.Table<Quotation>().Single();
+            Assert.Equal(("1/1/1", 4.7m, "Kupac d.o.o.", true), (quotation.QuotationNumberFormatted, quotation.TotalAmount, quotation.CustomerName, quotation.IsSentToServer));
+            Assert.Equal(2, Local.Table<QuotationDetail>().Count(x => x.ClientQuotationID == quotation.ClientID));
+            Assert.Equal(0.94m, Local.Table<QuotationTax>().Single().TaxAmount);
+            Assert.Contains("Ponuda 1/1/1", _driver.Show());
+            _driver.Tap("printButton");
+            Assert.StartsWith("%PDF", File.ReadAllText(Assert.Single(Directory.GetFiles(PrintService.Folder, "*.pdf"))));
+
+            _driver.Tap("invoiceFromQuotationButton");
+            Assert.Contains("Label \"Račun iz ponude\"", _driver.Show());
+            Assert.Equal("Kava 1 x 1,50 = 1,20; Sendvič 1 x 3,50 = 3,50", Cart);
+            _driver.Tap("Račun");
+            Assert.Contains("Nema važećeg certifikata", _driver.Show());
+            _driver.Answer("U redu");
+            Assert.Equal(0, Local.Table<Invoice>().Count());
+            Assert.Equal(1, Local.Table<InvoiceCounter>().Single().NextNumber);
+            using (var key = RSA.Create(2048))
+                Local.Insert(new Certificate { ID = 1, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddDays(1), PrivateKey = key.ExportPkcs8PrivateKeyPem() });
+            _driver.Tap("Račun");
+            _driver.Tap("closeButton");
+
+            var invoice = Local.Table<Invoice>().Single();
+            quotation = Local.Table<Quotation>().Single();
+            Assert.Equal((quotation.ClientID, invoice.ClientID, "Kupac d.o.o.", "1/1/1"), (invoice.QuotationClientID, quotation.InvoiceClientID, invoice.CustomerName, invoice.InvoiceNumberFormated));
+            Assert.False(quotation.CanShowInvoiceButton);
+            Assert.DoesNotContain("Račun iz ponude", _driver.Show());
+            var db = _server.Services.GetRequiredService<Db>();
+            lock (db)
+                Assert.Equal((invoice.ClientID, quotation.ClientID), (db.Table<Quotation>().Single().InvoiceClientID, db.Table<Invoice>().Single().QuotationClientID));
+        }
+    }
+}
