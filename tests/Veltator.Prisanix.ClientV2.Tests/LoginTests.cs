@@ -80,7 +80,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void Demo_registers_this_device_in_a_new_demo_company_whose_first_sync_brings_the_shop_s_items()
+        public void Demo_registers_this_device_in_a_new_demo_company_whose_first_sync_brings_the_shop_s_items_and_whose_invoices_are_demo_receipts()
         {
             using var driver = Host.Start(Path.Combine(_folder, "client"));
             driver.Tap("Demo");
@@ -99,6 +99,12 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal(6, local.Table<Item>().Count());
             var apples = local.Table<Item>().Single(i => i.Name == "Jabuke");
             Assert.Equal(("Voće i povrće", "kg", 25m), (local.Find<ItemCategory>(apples.CategoryID).Name, local.Find<UnitOfMeasure>(apples.UnitOfMeasureID).Name, local.Table<Tax>().Single(t => t.TaxGroupID == apples.TaxGroupID).PDVPercent));
+
+            driver.Tap("Jabuke#2");
+            driver.Tap("Račun");
+            var invoice = local.Table<Invoice>().Single();
+            Assert.Equal((1, null, null, true), (invoice.InvoiceNumber, invoice.ProtectionCode, invoice.JIR, invoice.IsSentToServer));
+            Assert.Contains("Demo tvrtka - isklj", File.ReadAllText(Assert.Single(Directory.GetFiles(PrintService.Folder))));
             Assert.Empty(driver.Errors);
         }
     }
