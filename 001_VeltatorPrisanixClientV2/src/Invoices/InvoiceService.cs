@@ -92,7 +92,7 @@ namespace Veltator.Prisanix.ClientV2.Invoices
             storno.StornoReferenceID = original.ID;
             storno.JIR = storno.ProtectionCode = storno.PrintableRawBase64 = null;
             storno.IsSentLater = storno.IsSentToServer = false;
-            SetUser(storno);
+            SetUser(storno, _settings.User);
             storno.TotalAmount = -original.TotalAmount;
             storno.NetAmount = -original.NetAmount;
             storno.DiscountAmount = -original.DiscountAmount;
@@ -127,49 +127,59 @@ namespace Veltator.Prisanix.ClientV2.Invoices
 
         public async Task<Invoice> NewAsync(IEnumerable<TerminalItem> terminalItemList, InvoiceOptions invoiceOptions, string quotationClientID = null)
         {
-            var company = _settings.Company;
-            var location = _settings.Location;
-            var customer = invoiceOptions.Customer;
+            var invoice = await NewDocumentAsync(_databaseConfig, _settings, terminalItemList, invoiceOptions);
+            invoice.QuotationClientID = quotationClientID;
+            invoice.IsFiscal = _settings.Company.IsFiscal && _settings.Location.IsFiscal;
+            invoice.InvoiceNumberingType = _settings.Location.InvoiceNumberingType;
+            invoice.InvoiceType = invoiceOptions.InvoiceType.ToString();
+            invoice.PaymentDueDate = invoiceOptions.PaymentDueDate;
+            invoice.DeliveryDate = invoiceOptions.DeliveryDate;
+            invoice.IsReverseCharge = invoiceOptions.IsReverseCharge;
+            invoice.Tags = (invoiceOptions.Tags ?? new List<Tag>()).Select(x => new InvoiceTag { TagID = x.ID }).ToList();
+            await IssueAsync(invoice);
+            await LinkQuotation(invoice);
+            return invoice;
+        }
+
+        /// <summary>
+        /// What an invoice and a quotation share: the company, location, terminal and cashier, the
+        /// buyer, payment, comment and discount of the options, the lines and their taxes, the
+        /// amounts.
+        /// </summary>
+        internal static async Task<Invoice> NewDocumentAsync(IDatabaseConfig databaseConfig, ISettings settings, IEnumerable<TerminalItem> terminalItemList, TerminalDocumentOptions options)
+        {
+            var company = settings.Company;
+            var customer = options.Customer;
             var invoice = new Invoice
             {
                 ClientID = Guid.NewGuid().ToString(),
-                QuotationClientID = quotationClientID,
                 CompanyID = company.ID,
                 CompanyOIB = company.OIB,
                 IsTaxPayer = company.IsTaxPayer,
-                IsFiscal = company.IsFiscal && location.IsFiscal,
-                LocationID = location.ID,
-                LocationCode = location.Code,
-                InvoiceNumberingType = location.InvoiceNumberingType,
-                TerminalID = _settings.Terminal.ID,
-                TerminalCode = _settings.Terminal.Code,
+                LocationID = settings.Location.ID,
+                LocationCode = settings.Location.Code,
+                TerminalID = settings.Terminal.ID,
+                TerminalCode = settings.Terminal.Code,
                 InsertTime = DateTimeOffset.Now,
-                InvoiceType = invoiceOptions.InvoiceType.ToString(),
-                PaymentMethodID = invoiceOptions.PaymentMethod,
-                CreditCardID = invoiceOptions.PaymentMethod == PaymentMethod.Card ? invoiceOptions.CreditCardID : null,
+                PaymentMethodID = options.PaymentMethod,
+                CreditCardID = options.PaymentMethod == PaymentMethod.Card ? options.CreditCardID : null,
                 CustomerID = customer?.ID,
                 CustomerName = customer?.Name,
                 CustomerOIB = customer?.OIB,
                 CustomerAddress = customer?.Address,
                 CustomerCity = customer?.City,
                 CustomerZipCode = customer?.ZipCode,
-                Comment = invoiceOptions.Comment,
-                Discount = invoiceOptions.DiscountPercent,
-                PaymentDueDate = invoiceOptions.PaymentDueDate,
-                DeliveryDate = invoiceOptions.DeliveryDate,
-                IsReverseCharge = invoiceOptions.IsReverseCharge,
-                Details = await GetDetailsAsync(_databaseConfig, terminalItemList, company.IsTaxPayer),
-                Tags = (invoiceOptions.Tags ?? new List<Tag>()).Select(x => new InvoiceTag { TagID = x.ID }).ToList()
+                Comment = options.Comment,
+                Discount = options.DiscountPercent,
+                Details = await GetDetailsAsync(databaseConfig, terminalItemList, company.IsTaxPayer)
             };
-            SetUser(invoice);
+            SetUser(invoice, settings.User);
             var amount = invoice.Details.Sum(x => x.TotalAmount);
             invoice.DiscountAmount = (amount * invoice.Discount / 100).Round(2);
             invoice.TotalAmount = amount - invoice.DiscountAmount;
-            invoice.TaxDetails = (await GetTaxSummaryAsync(invoice)).ToList();
+            invoice.TaxDetails = GetTaxSummary(invoice.Details, invoice.Discount);
             invoice.NetAmount = invoice.TotalAmount - invoice.TaxDetails.Sum(x => x.TaxAmount);
             invoice.TaxNotApplicableAmount = company.IsTaxPayer ? 0 : invoice.TotalAmount;
-            await IssueAsync(invoice);
-            await LinkQuotation(invoice);
             return invoice;
         }
 
@@ -234,9 +244,8 @@ namespace Veltator.Prisanix.ClientV2.Invoices
             return details;
         }
 
-        private void SetUser(Invoice invoice)
+        private static void SetUser(Invoice invoice, User user)
         {
-            var user = _settings.User;
             invoice.UserID = user?.ID ?? 0;
             invoice.UserCode = string.IsNullOrEmpty(user?.TerminalCode) ? user?.Name : user.TerminalCode;
             invoice.UserOIB = user?.OIB;

@@ -497,6 +497,10 @@ namespace Veltator.Prisanix.ClientV2.Mapping
             // A quotation's lines and taxes are made as an invoice's (QuotationService).
             CreateMap<InvoiceDetail, Models.Database.QuotationDetail>().ReverseMap();
             CreateMap<InvoiceTax, Models.Database.QuotationTax>();
+            CreateMap<DatabaseInvoice, Models.Database.Quotation>()
+                .ForMember(x => x.ID, opt => opt.Ignore())
+                .ForMember(x => x.PaymentMethod, opt => opt.MapFrom(src => src.PaymentMethodID))
+                .ForMember(x => x.Taxes, opt => opt.MapFrom(src => src.TaxDetails));
 
             CreateMap<QuotationTaxEditData, Models.Database.QuotationTax>()
                 .ForMember(x => x.ClientQuotationID, option => option.Ignore())

@@ -83,43 +83,9 @@ namespace Veltator.Prisanix.ClientV2.Quotations
         public async Task<Quotation> NewAsync(IEnumerable<TerminalItem> terminalItemList, QuotationOptions quotationOptions)
         {
             var company = _settings.Company;
-            var location = _settings.Location;
-            var user = _settings.User;
-            var customer = quotationOptions.Customer;
-            var quotation = new Quotation
-            {
-                ClientID = Guid.NewGuid().ToString(),
-                CompanyID = company.ID,
-                CompanyOIB = company.OIB,
-                IsTaxPayer = company.IsTaxPayer,
-                FiscalizeQuotationsType = company.FiscalizeQuotations ?? 0,
-                IsFiscal = company.FiscalizeQuotations == (int)QuotationFiscalizationTypes.Fiscalize && company.IsFiscal && location.IsFiscal,
-                LocationID = location.ID,
-                LocationCode = location.Code,
-                TerminalID = _settings.Terminal.ID,
-                TerminalCode = _settings.Terminal.Code,
-                UserID = user?.ID ?? 0,
-                UserCode = string.IsNullOrEmpty(user?.TerminalCode) ? user?.Name : user.TerminalCode,
-                UserOIB = user?.OIB,
-                InsertTime = DateTimeOffset.Now,
-                PaymentMethod = quotationOptions.PaymentMethod,
-                CreditCardID = quotationOptions.PaymentMethod == PaymentMethod.Card ? quotationOptions.CreditCardID : null,
-                CustomerID = customer?.ID,
-                CustomerName = customer?.Name,
-                CustomerOIB = customer?.OIB,
-                CustomerAddress = customer?.Address,
-                CustomerCity = customer?.City,
-                CustomerZipCode = customer?.ZipCode,
-                Comment = quotationOptions.Comment,
-                Discount = quotationOptions.DiscountPercent,
-                Details = _mapper.Map<List<QuotationDetail>>(await InvoiceService.GetDetailsAsync(_databaseConfig, terminalItemList, company.IsTaxPayer))
-            };
-            var amount = quotation.Details.Sum(x => x.TotalAmount);
-            quotation.DiscountAmount = (amount * quotation.Discount / 100).Round(2);
-            quotation.TotalAmount = amount - quotation.DiscountAmount;
-            quotation.Taxes = (await GetTaxSummaryAsyncModels(quotation)).ToList();
-            quotation.NetAmount = quotation.TotalAmount - quotation.Taxes.Sum(x => x.TaxAmount);
-            quotation.TaxNotApplicableAmount = company.IsTaxPayer ? 0 : quotation.TotalAmount;
+            var quotation = _mapper.Map<Quotation>(await InvoiceService.NewDocumentAsync(_databaseConfig, _settings, terminalItemList, quotationOptions));
+            quotation.FiscalizeQuotationsType = company.FiscalizeQuotations ?? 0;
+            quotation.IsFiscal = company.FiscalizeQuotations == (int)QuotationFiscalizationTypes.Fiscalize && company.IsFiscal && _settings.Location.IsFiscal;
             await Link(quotation);
 
             var counter = new QuotationsCounterHelper(_databaseConfig);
