@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Veltator.Prisanix.ClientV2.Common.InvoiceBuilders;
+using Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared;
 using Veltator.Prisanix.ClientV2.Models.Database;
 
 namespace Veltator.Prisanix.ClientV2.Printing
@@ -76,16 +77,21 @@ namespace Veltator.Prisanix.ClientV2.Printing
         }
 
         /// <summary>
-        /// ESC/POS model 2 (the model, the module size, error correction L, the data, print), or the
-        /// content as a line of text where the settings print QR codes as text.
+        /// As the settings print QR codes: the printer's QR command (ESC/POS model 2: the model, the
+        /// module size, error correction M, the data, print), a raster image of it, or its text.
         /// </summary>
         private static IEnumerable<byte> QrCode(string content, PrinterSetting printerSettings, Encoding encoding)
         {
             var data = encoding.GetBytes(content);
             if (printerSettings.QrCodePrintMethod == QrCodePrintMethod.Text)
                 return data.Concat(encoding.GetBytes(System.Environment.NewLine));
+            if (printerSettings.QrCodePrintMethod == QrCodePrintMethod.Image)
+            {
+                var image = QrCodeGenerator.GetQrCodeRawPixels(content, 150 + 50 * (int)printerSettings.QrCodeSize, format: PosQrPixelFormat.Mono1bpp);
+                return new byte[] { 29, 118, 48, 0, (byte)(image.BytesWidth % 256), (byte)(image.BytesWidth / 256), (byte)(image.BytesHeight % 256), (byte)(image.BytesHeight / 256) }.Concat(image.Pixels);
+            }
             var length = data.Length + 3;
-            return new byte[] { 29, 40, 107, 4, 0, 49, 65, 50, 0, 29, 40, 107, 3, 0, 49, 67, (byte)(4 + 2 * (int)printerSettings.QrCodeSize), 29, 40, 107, 3, 0, 49, 69, 48,
+            return new byte[] { 29, 40, 107, 4, 0, 49, 65, (byte)PosQrModel.Model2, 0, 29, 40, 107, 3, 0, 49, 67, (byte)((int)PosQrSize.Size4 + 2 * (int)printerSettings.QrCodeSize), 29, 40, 107, 3, 0, 49, 69, (byte)PosQrEc.M15,
                 29, 40, 107, (byte)(length % 256), (byte)(length / 256), 49, 80, 48 }.Concat(data).Concat(new byte[] { 29, 40, 107, 3, 0, 49, 81, 48 });
         }
 
