@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using UwpHost;
@@ -100,8 +101,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var apples = local.Table<Item>().Single(i => i.Name == "Jabuke");
             Assert.Equal(("Voće i povrće", "kg", 25m), (local.Find<ItemCategory>(apples.CategoryID).Name, local.Find<UnitOfMeasure>(apples.UnitOfMeasureID).Name, local.Table<Tax>().Single(t => t.TaxGroupID == apples.TaxGroupID).PDVPercent));
 
-            driver.Tap("Jabuke#2");
+            // The demo label's pulse runs on, so the driver can't tell when the terminal has shown
+            // the items that the sync brought, nor when the receipt is printed: the test waits.
+            Assert.True(SpinWait.SpinUntil(() => { try { driver.Tap("Jabuke#2"); return true; } catch (InvalidOperationException) { return false; } }, 10000));
             driver.Tap("Račun");
+            Assert.True(SpinWait.SpinUntil(() => Directory.Exists(PrintService.Folder) && Directory.GetFiles(PrintService.Folder).Length > 0, 10000));
             var invoice = local.Table<Invoice>().Single();
             Assert.Equal((1, null, null, true), (invoice.InvoiceNumber, invoice.ProtectionCode, invoice.JIR, invoice.IsSentToServer));
             Assert.Contains("Demo tvrtka - isklj", File.ReadAllText(Assert.Single(Directory.GetFiles(PrintService.Folder))));

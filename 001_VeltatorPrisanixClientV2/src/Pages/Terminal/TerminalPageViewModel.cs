@@ -31,8 +31,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
     /// <summary>
     /// The terminal: the items of this location (special offers applied) and the search over
     /// them, the cart (TerminalList, the table manager's DisplayList), the side menu, the operator,
-    /// the bill's document options and the status indicators. The desktop, tablet and phone
-    /// TerminalPage and the tabs bind to it.
+    /// the bill's document options, issuing the invoice or quotation (printed or previewed), and
+    /// the status indicators. The desktop, tablet and phone TerminalPage and the tabs bind to it.
     /// </summary>
     public class TerminalPageViewModel : ViewModelBase
     {
