@@ -90,7 +90,8 @@ namespace Veltator.Prisanix.ClientV2.Invoices
             storno.InsertTime = DateTimeOffset.Now;
             storno.StornoReferenceClientID = original.ClientID;
             storno.StornoReferenceID = original.ID;
-            storno.JIR = storno.ProtectionCode = storno.PrintableRawBase64 = null;
+            storno.JIR = storno.ProtectionCode = storno.PrintableRawBase64 = storno.QuotationClientID = null;
+            storno.QuotationID = null;
             storno.IsSentLater = storno.IsSentToServer = false;
             SetUser(storno, _settings.User);
             storno.TotalAmount = -original.TotalAmount;
