@@ -16,11 +16,18 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// <summary>
     /// Jobs 24 and 25 on the terminal of TerminalTestBase, with quotations in use and the
     /// preview on: a quotation issued in quotation mode, then an invoice made from it through the
-    /// preview's operation; the company has no certificate until the test gives the device one,
-    /// and no invoice is issued without it.
+    /// preview's operation. The company fiscalizes its quotations and has no certificate until the
+    /// test gives the device one: no quotation is issued without it.
     /// </summary>
     public class QuotationTests : TerminalTestBase
     {
+        protected override void Seed(Db db, int companyID, int unitID)
+        {
+            var company = db.Company(companyID);
+            company.FiscalizeQuotations = 1;
+            db.Update(company);
+        }
+
         private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
 
         [Fact]
@@ -40,9 +47,18 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Type("Naziv kupca", "Kupac d.o.o.");
             _driver.Tap("Prihvati");
             _driver.Tap("Ponuda");
+            Assert.Contains("Nema važećeg certifikata", _driver.Show());
+            _driver.Answer("U redu");
+            Assert.Equal(0, Local.Table<Quotation>().Count());
+            Assert.Equal(1, Local.Table<QuotationCounters>().Single().NextNumber);
+            using (var key = RSA.Create(2048))
+                Local.Insert(new Certificate { ID = 1, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddDays(1), PrivateKey = key.ExportPkcs8PrivateKeyPem() });
+            _driver.Tap("Ponuda");
 
             var quotation = Local.Table<Quotation>().Single();
-            Assert.Equal(("1/1/1", 4.7m, "Kupac d.o.o.", true), (quotation.QuotationNumberFormatted, quotation.TotalAmount, quotation.CustomerName, quotation.IsSentToServer));
+            Assert.Equal(("1/1/1", 4.7m, "Kupac d.o.o.", true, true), (quotation.QuotationNumberFormatted, quotation.TotalAmount, quotation.CustomerName, quotation.IsSentToServer, quotation.IsFiscal));
+            Assert.Matches("^[0-9a-f]{32}$", quotation.ProtectionCode);
+            Assert.NotNull(quotation.JIR);
             Assert.Equal(2, Local.Table<QuotationDetail>().Count(x => x.ClientQuotationID == quotation.ClientID));
             Assert.Equal(0.94m, Local.Table<QuotationTax>().Single().TaxAmount);
             Assert.Contains("Ponuda 1/1/1", _driver.Show());
@@ -52,13 +68,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("invoiceFromQuotationButton");
             Assert.Contains("Label \"Račun iz ponude\"", _driver.Show());
             Assert.Equal("Kava 1 x 1,50 = 1,20; Sendvič 1 x 3,50 = 3,50", Cart);
-            _driver.Tap("Račun");
-            Assert.Contains("Nema važećeg certifikata", _driver.Show());
-            _driver.Answer("U redu");
-            Assert.Equal(0, Local.Table<Invoice>().Count());
-            Assert.Equal(1, Local.Table<InvoiceCounter>().Single().NextNumber);
-            using (var key = RSA.Create(2048))
-                Local.Insert(new Certificate { ID = 1, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddDays(1), PrivateKey = key.ExportPkcs8PrivateKeyPem() });
             _driver.Tap("Račun");
             _driver.Tap("closeButton");
 
