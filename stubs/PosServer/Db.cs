@@ -138,6 +138,8 @@ namespace PosServer
             CreateTable<ClientLog>();
             CreateTable<ClientConfiguration>();
             CreateTable<TerminalClosure>();
+            CreateTable<ServerQuotation>();
+            CreateTable<PayCekPayment>();
             if (Table<Lookup>().Count() == 0)
                 Seed.Fill(this);
         }

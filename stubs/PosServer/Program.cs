@@ -49,6 +49,7 @@ namespace PosServer
             var api = new Api(app, db);
             Registrations.Map(api);
             Sync.Map(api);
+            Invoices.Map(api);
             app.Start();
             return app;
         }
