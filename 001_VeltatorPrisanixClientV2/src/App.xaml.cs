@@ -18,6 +18,7 @@ using Veltator.Prisanix.ClientV2.Tables;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.RegistrationAndSetup;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 using Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin;
 using Veltator.Prisanix.ClientV2.UI.Pages.Reports;
@@ -106,6 +107,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<AdminCompanySettingsDialog>(nameof(AdminCompanySettingsDialog));
             containerRegistry.RegisterDialog<UserDialog>(nameof(UserDialog));
             containerRegistry.RegisterDialog<TerminalItemDialog>(nameof(TerminalItemDialog));
+            containerRegistry.RegisterDialog<InvoiceStornoDialog>(nameof(InvoiceStornoDialog));
         }
 
         protected override async void OnInitialized()
