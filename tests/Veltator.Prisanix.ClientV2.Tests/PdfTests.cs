@@ -26,7 +26,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         /// <summary>
         /// The text of each page as pdftotext lays it out.
         /// </summary>
-        private static string[] ReadPages(byte[] pdf)
+        internal static string[] ReadPages(byte[] pdf)
         {
             var info = new ProcessStartInfo("pdftotext", "-layout -enc UTF-8 - -") { RedirectStandardInput = true, RedirectStandardOutput = true, StandardOutputEncoding = Encoding.UTF8 };
             using (var process = Process.Start(info))

@@ -661,6 +661,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             {
                 UpdateInvoice();
                 // PayCek (job 22): a crypto payment is confirmed here, before the invoice is issued.
+                if (!await PaidThroughPayCek())
+                    return;
                 var invoice = await _invoiceService.NewAsync(TerminalList.ToList(), CurrentInvoiceOptions, _fromQuotation?.ClientID);
                 _eventAggregator.GetEvent<InvoiceResetEvent>().Publish();
                 var printable = new InvoicePrintable(invoice, _applicationManager.PrinterSettings.PrintFormat, PrintPreviewOperation.Print | PrintPreviewOperation.Storno | PrintPreviewOperation.Share | PrintPreviewOperation.Save,
@@ -720,6 +722,18 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
                 await ShowDialog<InvoiceViewerPdfDialog, IPrintable>(printable, 700);
             else if (_printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
                 await _printService.Print(printable, printer, printerSetting);
+        }
+
+        /// <summary>
+        /// A bill paid in crypto, where the company has PayCek, is paid through
+        /// PayCekPaymentStatusDialog before it is issued: false when the payment was cancelled.
+        /// </summary>
+        private async Task<bool> PaidThroughPayCek()
+        {
+            if (CurrentInvoiceOptions.CryptoCurrency != CryptoCurrency.PayCek || _settings.Company?.IsPayCekEnabled != true)
+                return true;
+            var bill = new Invoice { TotalAmount = InvoiceAmount, Details = TerminalList.Select(x => new InvoiceDetail { ItemName = x.Name, Quantity = x.Quantity, TotalAmount = x.Amount }).ToList() };
+            return await ShowDialog<PayCekPaymentStatusDialog, Invoice>(bill, 700, cancelable: false) != null;
         }
 
         /// <summary>

@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Prism.Commands;
 using Prism.Ioc;
+using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.Invoices;
 using Veltator.Prisanix.ClientV2.Models.Database;
+using Veltator.Prisanix.ClientV2.Printing;
 
 namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Reports
 {
@@ -13,7 +16,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Reports
     /// Asks before cancelling (storno) an invoice: a local one, or one that only the server holds,
     /// whose whole document GetInvoiceAsync brings. Storno makes the negative invoice through the
     /// invoice service and closes with it; an invoice already cancelled is refused, as
-    /// CanStornoConverter hides its Storno button.
+    /// CanStornoConverter hides its Storno button, and so is a storno itself.
     /// </summary>
     public class InvoiceStornoDialogViewModel : DialogViewModelBase<Invoice>
     {
@@ -36,13 +39,18 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Reports
             try
             {
                 var invoiceService = ContainerLocator.Container.Resolve<IInvoiceService>();
-                var original = await invoiceService.GetByClientIDAsync(Parameter.ClientID) ?? await GetServerInvoice(Parameter.ID);
-                if (original.Storno != null)
+                var local = await invoiceService.GetByClientIDAsync(Parameter.ClientID);
+                var original = local ?? await GetServerInvoice(Parameter.ID);
+                if (original.Storno != null || original.StornoReferenceClientID != null)
                 {
-                    await UserDialogs.Instance.AlertAsync($"Račun {original.InvoiceNumberFormated} je već storniran.", "Storno", "U redu");
+                    await UserDialogs.Instance.AlertAsync($"Račun {original.InvoiceNumberFormated} je već storniran ili je i sam storno.", "Storno", "U redu");
                     return;
                 }
-                CloseDialog(await invoiceService.StornoAsync(original));
+                var storno = await invoiceService.StornoAsync(original);
+                if (local == null)
+                    await SendServerInvoice(original);
+                await Print(storno);
+                CloseDialog(storno);
             }
             catch (Exception ex)
             {
@@ -56,6 +64,16 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Reports
         }
 
         /// <summary>
+        /// The storno's receipt, in the format of the printer settings, on the default printer.
+        /// </summary>
+        private async Task Print(Invoice storno)
+        {
+            var printService = ContainerLocator.Container.Resolve<IPrintService>();
+            if (printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
+                await printService.Print(new InvoicePrintable(storno, printerSetting.PrintFormat, PrintPreviewOperation.Print, _settings.Company?.Logo, _settings.CompanySettings?.AnchorInvoiceFooterAtBottom == true), printer, printerSetting);
+        }
+
+        /// <summary>
         /// The server's invoice with its lines, taxes and tags.
         /// </summary>
         private async Task<Invoice> GetServerInvoice(long id)
@@ -64,6 +82,18 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Reports
             var invoice = _mapper.Map<Invoice>(data);
             invoice.Tags = data.Tags?.Select(tag => new InvoiceTag { TagID = tag, ClientInvoiceID = invoice.ClientID }).ToList();
             return invoice;
+        }
+
+        /// <summary>
+        /// The server's invoice goes back marked cancelled; the service keeps only local ones.
+        /// </summary>
+        private async Task SendServerInvoice(Invoice invoice)
+        {
+            var data = _mapper.Map<InvoiceEditData>(invoice);
+            data.Details = _mapper.Map<List<InvoiceDetailEditData>>(invoice.Details);
+            data.TaxDetails = _mapper.Map<List<InvoiceTaxEditData>>(invoice.TaxDetails);
+            data.Tags = invoice.Tags?.Select(tag => tag.TagID).ToList();
+            await _posClient.InsertInvoiceAsync(new InsertInvoiceModel { SessionID = _posClient.SessionID, Data = data, ClientRequestTime = DateTimeOffset.Now });
         }
     }
 }
