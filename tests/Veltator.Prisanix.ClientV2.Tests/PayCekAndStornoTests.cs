@@ -111,7 +111,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void An_unpaid_crypto_payment_issues_nothing_and_its_cancel_keeps_the_bill()
+        public void An_unpaid_crypto_payment_issues_nothing_and_its_cancel_or_a_payment_PayCek_refuses_keeps_the_bill()
         {
             IssueInCrypto();
             Thread.Sleep(2500);
@@ -123,6 +123,13 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal("cancelled", OnServer(db => db.Table<PayCekPayment>().Single().Status));
             Assert.Empty(Local.Table<Invoice>().ToList());
             Assert.Equal("Kava 1 x 1,50 = 1,20; Sendvič 1 x 3,50 = 3,50", Cart);
+
+            OnServer(db => db.Execute("UPDATE Companies SET PayCekProfileCode = 'PROFIL2'"));
+            _driver.Tap("Račun");
+            Assert.Contains("PayCek plaćanje nije otvoreno: Nepoznat PayCek profil.", _driver.Show());
+            _driver.Answer("U redu");
+            Assert.DoesNotContain("PayCekPaymentStatusDialog", _driver.Show());
+            Assert.Empty(Local.Table<Invoice>().ToList());
         }
 
         [Fact]
