@@ -20,6 +20,7 @@ using Veltator.Prisanix.ClientV2.Tables;
 using Veltator.Prisanix.ClientV2.UI.Dialogs;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.RegistrationAndSetup;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 using Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin;
 using Veltator.Prisanix.ClientV2.UI.Pages.Reports;
@@ -128,6 +129,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<ItemCategoryDialog>(nameof(ItemCategoryDialog));
             containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
             containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
+            containerRegistry.RegisterDialog<InvoiceStornoDialog>(nameof(InvoiceStornoDialog));
         }
 
         protected override async void OnInitialized()

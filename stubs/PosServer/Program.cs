@@ -51,6 +51,7 @@ namespace PosServer
             Sync.Map(api);
             Admin.Map(api);
             AdminCompany.Map(api);
+            Invoices.Map(api);
             app.Start();
             return app;
         }
