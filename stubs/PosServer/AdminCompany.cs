@@ -127,7 +127,8 @@ namespace PosServer
 
         /// <summary>
         /// The company's new certificate, opened with its password; a demo company has none. When
-        /// asked, fiscalization is turned on for the company.
+        /// asked, fiscalization is turned on for the company and its locations,
+        /// as registration gives the location the company's.
         /// </summary>
         private static Response InsertCertificate(Db db, ServerCompany company, CertificateData data)
         {
@@ -147,6 +148,11 @@ namespace PosServer
             {
                 company.IsFiscal = true;
                 db.Update(company);
+                foreach (var location in db.Table<Location>().Where(l => l.CompanyID == company.ID).ToList())
+                {
+                    location.IsFiscal = true;
+                    db.Update(location);
+                }
             }
             return Response.Ok(certificate.ID);
         }

@@ -27,6 +27,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var company = db.Company(companyID);
             company.IsFiscal = false;
             db.Update(company);
+            var location = db.Table<Location>().First(l => l.CompanyID == companyID);
+            location.IsFiscal = false;
+            db.Update(location);
         }
 
         /// <summary>
@@ -156,6 +159,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.NotNull(Local.Find<Certificate>(id).PrivateKey);
             Sync();
             Assert.True(Local.Table<Company>().First().IsFiscal);
+            Assert.True(Local.Table<Location>().First().IsFiscal);
         }
 
         [Fact]
