@@ -69,7 +69,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Račun br: 1/1/1", receipt);
             Assert.Contains($"JIR: {cash.JIR}", receipt);
             Assert.Contains($"ZKI: {cash.ProtectionCode}", receipt);
-            Assert.Contains($"https://porezna.gov.hr/rn?zki={cash.ProtectionCode}&datv={cash.InsertTime:yyyyMMdd_HHmm}&izn=590", receipt);
+            Assert.Contains($"https://porezna.gov.hr/rn?zki={cash.ProtectionCode}&datv={cash.InsertTime.ToCroatianTime():yyyyMMdd_HHmm}&izn=590", receipt);
 
             _driver.Tap("Čaj#2");
             _driver.Tap("Opcije računa");

@@ -87,7 +87,7 @@ namespace Veltator.Prisanix.ClientV2.Invoices
             var storno = original.GetClone();
             storno.ID = 0;
             storno.ClientID = Guid.NewGuid().ToString();
-            storno.InsertTime = DateTimeOffset.Now;
+            storno.InsertTime = DateTimeOffsetExtensions.CurrentCroatianTimeWithOffset();
             storno.StornoReferenceClientID = original.ClientID;
             storno.StornoReferenceID = original.ID;
             storno.JIR = storno.ProtectionCode = storno.PrintableRawBase64 = storno.QuotationClientID = null;
@@ -161,7 +161,7 @@ namespace Veltator.Prisanix.ClientV2.Invoices
                 LocationCode = settings.Location.Code,
                 TerminalID = settings.Terminal.ID,
                 TerminalCode = settings.Terminal.Code,
-                InsertTime = DateTimeOffset.Now,
+                InsertTime = DateTimeOffsetExtensions.CurrentCroatianTimeWithOffset(),
                 PaymentMethodID = options.PaymentMethod,
                 CreditCardID = options.PaymentMethod == PaymentMethod.Card ? options.CreditCardID : null,
                 CustomerID = customer?.ID,

@@ -73,7 +73,7 @@ namespace Veltator.Prisanix.ClientV2.Quotations
             if (original.Storno != null)
                 throw new InvalidOperationException("Ponuda je već stornirana.");
             original.Storno = 1;
-            original.StornoTime = DateTimeOffset.Now;
+            original.StornoTime = DateTimeOffsetExtensions.CurrentCroatianTimeWithOffset();
             await _databaseConfig.AsyncConnection.UpdateAsync(original);
             _synchronization.MarkDirtyQuotation(original.ClientID);
             await InvoiceService.UploadAsync(_databaseConfig, _logService, null, original.ClientID, () => _synchronization.SyncQuotation(original.ClientID));
