@@ -57,6 +57,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         public void The_printer_settings_print_a_test_page_and_are_saved_as_the_default_printer()
         {
             _driver.Tap("Postavke ispisa");
+            Assert.Contains("RadioButton (x) \"POS printer (traka)\"", _driver.Show());
             _driver.Tap("POS printer (traka)");
             _driver.Type("printer", "(integrated) Ispis u mapu prints");
             _driver.Type("LineWidth", "40");

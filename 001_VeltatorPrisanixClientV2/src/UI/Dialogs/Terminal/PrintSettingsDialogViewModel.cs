@@ -30,6 +30,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             _printService = printService;
             CancelOnEscKey = true;
             Parameter = new PrinterConfiguration(_applicationManager.Printer, _applicationManager.PrinterSettings);
+            // A new row's format (InvoiceBlank) prints as POS, and the dialog shows it so.
+            if (Parameter.PrinterSetting.PrintFormat != PrintFormat.pdf)
+                Parameter.PrinterSetting.PrintFormat = PrintFormat.pos;
             ShowSelections();
             RefreshPrinters();
         }
