@@ -118,7 +118,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void The_preview_of_a_PDF_receipt_prints_shares_saves_and_cancels_it_by_a_printed_storno_and_the_drawer_opens_for_cash()
         {
-            Local.Execute("UPDATE PrinterSettings SET PrintPreview = 1, PrintFormat = ?", (int)PrintFormat.pdf);
+            _driver.Tap("Postavke ispisa");
+            _driver.Tap("Printer (stranica)");
+            _driver.Type("printer", "(integrated) Ispis u PDF u mapu prints");
+            _driver.Tap("printPreview");
+            _driver.Tap("Spremi");
             _driver.Tap("Kava#2");
             _driver.Tap("Račun");
             var screen = _driver.Show();
