@@ -47,6 +47,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Key("Escape");
             Assert.DoesNotContain("OBAVIJESTI", _driver.Show());
             Assert.Contains("- \"1 | Obavijesti\"", _driver.Show());
+            _driver.Key("Ctrl+F2");
+            Assert.Contains("Servis u 22 h", _driver.Show());
 
             var db = (Db)_server.Services.GetService(typeof(Db));
             lock (db)

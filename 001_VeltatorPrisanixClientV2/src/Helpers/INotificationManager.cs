@@ -16,6 +16,11 @@ namespace Veltator.Prisanix.ClientV2.Helpers
         /// </summary>
         SmartCollection<Notification> UnreadNotifications { get; }
 
+        /// <summary>
+        /// The urgent notifications' text that the banner shows; empty when none is urgent.
+        /// </summary>
+        string UrgentMessagesString { get; }
+
         Task Init();
 
         Task MarkRead(Notification notification);

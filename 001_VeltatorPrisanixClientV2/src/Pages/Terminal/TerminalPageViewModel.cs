@@ -105,6 +105,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
 
             ApplyLocalAppSettings();
             ApplySettings();
+            UrgentNotificationMessage = string.IsNullOrEmpty(_notificationManager.UrgentMessagesString) ? null : _notificationManager.UrgentMessagesString;
             QuickMenuList.Add(new QuickMenuItem { Action = QuickMenuAction.Reports, Text = "Izvještaji", ToolTip = "Izvještaji", ImageSource = "reports.png" });
             QuickMenuList.Add(new QuickMenuItem { Action = QuickMenuAction.TerminalInfo, Text = "Promet blagajne", ToolTip = "Promet blagajne", ImageSource = "terminalinfo.png" });
             QuickMenuList.Add(new QuickMenuItem { Action = QuickMenuAction.TerminalClosure, Text = "Zaključenje blagajne", ToolTip = "Zaključenje blagajne", ImageSource = "terminalclosure.png" });
