@@ -58,6 +58,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         {
             _driver.Tap("Postavke ispisa");
             _driver.Tap("POS printer (traka)");
+            Assert.Single(_driver.Show().Split('\n'), line => line.Contains("[BoldOff]"));
             _driver.Type("printer", "(integrated) Ispis u mapu prints");
             _driver.Type("LineWidth", "40");
             _driver.Type("BoldOn", "27,E,1");

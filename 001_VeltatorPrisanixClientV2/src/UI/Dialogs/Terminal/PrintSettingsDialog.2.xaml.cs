@@ -42,7 +42,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         /// </summary>
         private void AddPrinterCodeSettings(Layout<View> container)
         {
-            container.Children.Add(CreateCodeEntry("Parameter.PrinterSetting.BoldOff"));
             container.Children.Add(CreateCodeEntry("Parameter.PrinterSetting.DoubleHeightOn"));
             container.Children.Add(CreateCodeEntry("Parameter.PrinterSetting.DoubleHeightOff"));
             container.Children.Add(CreateCodeEntry("Parameter.PrinterSetting.DoubleWidthOn"));
