@@ -121,7 +121,7 @@ namespace PosServer
                 }
             }
             var c = data.Company;
-            var company = db.Add(new ServerCompany { Name = c.Name, OIB = c.OIB, Address = c.Address, Place = c.City, ZipCode = c.ZipCode, Phone = c.Phone, Email = data.Administrator.Email, IsTaxPayer = c.IsTaxPayer == true, IsFiscal = c.IsFiscal == true, ConfirmationKey = Guid.NewGuid().ToString("N") });
+            var company = db.Add(new ServerCompany { Name = c.Name, OIB = c.OIB, Address = c.Address, Place = c.City, ZipCode = c.ZipCode, Phone = c.Phone, Email = data.Administrator.Email, IsTaxPayer = c.IsTaxPayer == true, IsFiscal = c.IsFiscal == true, Permalink = c.OIB, ConfirmationKey = Guid.NewGuid().ToString("N") });
             var l = data.Location;
             var location = db.Add(new Location { CompanyID = company.ID, Name = l.Name, Code = l.Code, StreetName = l.StreetName, StreetNumber = l.StreetNumber, StreetNumberAdition = l.StreetNumberAddition, ZIPCode = l.ZipCode, City = l.City, BusinessType = l.BusinessType, IsDefault = true, IsFiscal = company.IsFiscal, ActivationDate = DateTimeOffset.Now });
             var t = data.Terminal;

@@ -237,9 +237,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void The_web_administration_shows_the_company_address_and_opens_it_in_the_browser()
         {
-            ChangeCompany(company => company.Permalink = "tvrtka-doo");
             Open("Web administracija");
-            Assert.Contains("\"http://127.0.0.1:5080/admin/tvrtka-doo\" [lblAdminUrl]", _driver.Show());
+            Assert.Contains("\"http://127.0.0.1:5080/admin/69696969694\" [lblAdminUrl]", _driver.Show());
             var console = System.Console.Out;
             var written = new System.IO.StringWriter();
             System.Console.SetOut(written);
@@ -252,7 +251,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             {
                 System.Console.SetOut(console);
             }
-            Assert.Contains("Browser: http://127.0.0.1:5080/admin/tvrtka-doo", written.ToString());
+            Assert.Contains("Browser: http://127.0.0.1:5080/admin/69696969694", written.ToString());
         }
     }
 }
