@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using Prism.Commands;
 using Prism.Ioc;
@@ -24,11 +25,12 @@ namespace Veltator.Prisanix.ClientV2.UI
         private bool _noItemsOrLoadingError;
         private DelegateCommand _loadItemsCommand;
         private DelegateCommand<object> _printItemCommand;
+        private DelegateCommand _printAllCommand;
 
         public Report Parameter
         {
             get => _parameter;
-            set { _parameter = value; OnPropertyChanged(); OnPropertyChanged(nameof(CanPrint)); OnPropertyChanged(nameof(EmptyListMessage)); }
+            set { _parameter = value; OnPropertyChanged(); OnPropertyChanged(nameof(CanPrint)); OnPropertyChanged(nameof(CanPrintAll)); OnPropertyChanged(nameof(EmptyListMessage)); }
         }
 
         public ObservableCollection<TItem> ReportItems { get; } = new ObservableCollection<TItem>();
@@ -59,9 +61,13 @@ namespace Veltator.Prisanix.ClientV2.UI
 
         public bool CanPrint => Parameter != null && Parameter.PrintSupport != ReportPrintSupport.None;
 
+        public bool CanPrintAll => CanPrint && Parameter.SupportsPrintAll;
+
         public DelegateCommand LoadItemsCommand => _loadItemsCommand ?? (_loadItemsCommand = new DelegateCommand(async () => await LoadNextPage(), () => !IsBusy));
 
         public DelegateCommand<object> PrintItemCommand => _printItemCommand ?? (_printItemCommand = new DelegateCommand<object>(async item => await PrintItem((TItem)item), item => !PrintItemCommand.IsActive));
+
+        public DelegateCommand PrintAllCommand => _printAllCommand ?? (_printAllCommand = new DelegateCommand(async () => await PrintAll(), () => !PrintAllCommand.IsActive));
 
         protected ViewModelReportBase(INavigationService navigationService) : base(navigationService)
         {
@@ -112,6 +118,38 @@ namespace Veltator.Prisanix.ClientV2.UI
             finally
             {
                 PrintItemCommand.IsActive = false;
+            }
+        }
+
+        /// <summary>
+        /// The list again from its first page (another search or period).
+        /// </summary>
+        protected async Task Reload()
+        {
+            ReportItems.Clear();
+            _loadedPages = 0;
+            await LoadNextPage();
+        }
+
+        /// <summary>
+        /// Every item of the report, its remaining pages loaded first, printed one after another.
+        /// </summary>
+        private async Task PrintAll()
+        {
+            PrintAllCommand.IsActive = true;
+            try
+            {
+                for (var count = -1; count != ReportItems.Count;)
+                {
+                    count = ReportItems.Count;
+                    await LoadNextPage();
+                }
+                foreach (var item in ReportItems.ToList())
+                    await PrintItem(item);
+            }
+            finally
+            {
+                PrintAllCommand.IsActive = false;
             }
         }
 

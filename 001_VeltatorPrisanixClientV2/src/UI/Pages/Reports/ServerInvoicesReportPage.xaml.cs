@@ -52,6 +52,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             _viewModel = (ServerInvoicesReportPageViewModel)BindingContext;
             _applicationManager = applicationManager;
             SearchDelay = _applicationManager.LocalAppSettings.SearchDelay;
+            Resources.Add("TagItemTemplate", CreateTagItemTemplate());
         }
 
         void sbSearch_TextChanged(System.Object sender, Xamarin.Forms.TextChangedEventArgs e)

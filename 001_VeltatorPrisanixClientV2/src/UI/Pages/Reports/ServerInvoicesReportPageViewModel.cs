@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using CloneExtensions;
+using System.Threading.Tasks;
+using Prism.Commands;
+using Prism.Navigation;
+using Prism.Services.Dialogs;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.Common.InvoiceBuilders;
+using Veltator.Prisanix.ClientV2.Helpers;
+using Veltator.Prisanix.ClientV2.Invoices;
+using Veltator.Prisanix.ClientV2.Models;
+using Veltator.Prisanix.ClientV2.Models.Database;
+using Veltator.Prisanix.ClientV2.Printing;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
+
+namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
+{
+    /// <summary>
+    /// The location's invoices on the server (GetInvoicesByPage), a page at a time, for the
+    /// report's period and the searched text (number, customer, amount or tag). A row is printed
+    /// again as the server prints it (GetInvoicePrintable), or from the local invoice while the
+    /// server lacks it, and is cancelled through InvoiceStornoDialog.
+    /// </summary>
+    public class ServerInvoicesReportPageViewModel : ViewModelReportBase<InvoiceListData>
+    {
+        private readonly IDialogService _dialogService;
+        private readonly IInvoiceService _invoiceService;
+        private string _searchedText;
+        private DelegateCommand<InvoiceListData> _invoiceStornoDialogCommand;
+        private DelegateCommand<string> _selectDateCommand;
+
+        public ServerInvoicesReportPageViewModel(INavigationService navigationService, IDialogService dialogService, IInvoiceService invoiceService) : base(navigationService)
+        {
+            _dialogService = dialogService;
+            _invoiceService = invoiceService;
+            GoBackOnEscKey = true;
+        }
+
+        public string SearchedText
+        {
+            get => _searchedText;
+            set { _searchedText = value; OnPropertyChanged(); }
+        }
+
+        public DelegateCommand<InvoiceListData> InvoiceStornoDialogCommand => _invoiceStornoDialogCommand ?? (_invoiceStornoDialogCommand = new DelegateCommand<InvoiceListData>(async item => await Storno(item)));
+
+        public DelegateCommand<string> SelectDateCommand => _selectDateCommand ?? (_selectDateCommand = new DelegateCommand<string>(async _ => await SelectDate()));
+
+        public async void ExecuteSearchInvoices(string text)
+        {
+            SearchedText = text;
+            await Reload();
+        }
+
+        protected override async Task<List<InvoiceListData>> LoadListDataInternal(int? page)
+        {
+            var interval = Parameter?.DateInterval;
+            var data = await _posClient.GetInvoicesByPageAsync(new GetInvoicesByPageModel { SessionID = _posClient.SessionID, FromDate = interval?.StartDate, ToDate = interval?.EndDate, SearchParameter = SearchedText, PageNumber = page, PageSize = PageSize });
+            TotalItems = data.Total ?? 0;
+            return _mapper.Map<List<InvoiceListData>>(data.Data);
+        }
+
+        protected override async Task<IPrintable> GetPrintableItemInternal(InvoiceListData item)
+        {
+            var setting = _applicationManager.PrinterSettings;
+            if (item.ID == null)
+                return new InvoicePrintable(await _invoiceService.GetByClientIDAsync(item.ClientId), setting.PrintFormat, PrintPreviewOperation.Print, _settings.Company?.Logo, _settings.CompanySettings?.AnchorInvoiceFooterAtBottom == true);
+            var data = await _posClient.GetInvoicePrintableAsync(item.ID.Value, (int)setting.PrintFormat, setting.LineWidth ?? 32, (int)setting.PosInvoiceType);
+            return setting.PrintFormat == PrintFormat.pdf ? new PdfPrintable(data.Data, item.InvoiceNumberFormatted)
+                : new PosPrintable(InvoicePos.FromRaw(data.Data), PrintPreviewOperation.Print, "Račun " + item.InvoiceNumberFormatted, "Priprema računa...");
+        }
+
+        /// <summary>
+        /// Another period from DateIntervalDialog, and the list for it.
+        /// </summary>
+        private async Task SelectDate()
+        {
+            var interval = await _dialogService.ShowDialogAsync<DateIntervalDialog, DateInterval>(this, Parameter.DateInterval.GetClone(), true, 450);
+            if (interval == null)
+                return;
+            Parameter.DateInterval = interval;
+            OnPropertyChanged(nameof(Parameter));
+            await Reload();
+        }
+
+        /// <summary>
+        /// The dialog finds the invoice locally by its ClientID, or on the server by its ID; the
+        /// list shows the storno once it is made.
+        /// </summary>
+        private async Task Storno(InvoiceListData item)
+        {
+            var invoice = new Invoice { ID = item.ID ?? 0, ClientID = item.ClientId, InvoiceNumberFormated = item.InvoiceNumberFormatted, InsertTime = item.InsertTime ?? default, TotalAmount = item.TotalAmount ?? 0 };
+            if (await _dialogService.ShowDialogAsync<InvoiceStornoDialog, Invoice>(this, invoice, true, 450) != null)
+                await Reload();
+        }
+
+        /// <summary>
+        /// The invoice's PDF as the server made it.
+        /// </summary>
+        private class PdfPrintable : PosPrintable
+        {
+            private readonly byte[] _pdf;
+
+            public PdfPrintable(byte[] pdf, string number) : base(null, PrintPreviewOperation.Print, "Račun " + number, "Priprema računa...")
+            {
+                _pdf = pdf;
+                PrintFormat = PrintFormat.pdf;
+            }
+
+            protected override byte[] CreatePdf(PrinterSetting printerSettings) => _pdf;
+        }
+    }
+}
