@@ -93,6 +93,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
             containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
             containerRegistry.RegisterForNavigation<ServerInvoicesReportPage>();
+            containerRegistry.RegisterForNavigation<ServerQuotationsReportPage>();
+            containerRegistry.RegisterForNavigation<LocalQuotationsReportPage>();
             containerRegistry.RegisterForNavigation<LoginPage>();
             containerRegistry.RegisterForNavigation<DemoPage>();
             containerRegistry.RegisterForNavigation<CompanyPage>();

@@ -447,8 +447,8 @@ namespace UwpHost
         }
 
         /// <summary>
-        /// A CollectionView's items get their views here, as its renderer would make them: made
-        /// again when it is given another list.
+        /// A CollectionView's items get their views here, as its renderer would make them (a
+        /// ViewCell's view in its place): made again when it is given another list.
         /// </summary>
         private IEnumerable<KeyValuePair<object, View>> ItemViews(ItemsView itemsView)
         {
@@ -463,7 +463,8 @@ namespace UwpHost
                 if (!views.TryGetValue(item, out var view))
                 {
                     var template = itemsView.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, itemsView) : itemsView.ItemTemplate;
-                    view = template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
+                    var content = template?.CreateContent();
+                    view = (content as ViewCell)?.View ?? content as View ?? new Label { Text = item?.ToString() };
                     view.BindingContext = item;
                     view.Parent = itemsView;
                     views[item] = view;

@@ -353,6 +353,8 @@ namespace Veltator.Prisanix.ClientV2.Mapping
 
             CreateMap<ClientV2InvoiceListData, InvoiceListData>();
             CreateMap<Api.QuotationListData, Models.QuotationListData>();
+            CreateMap<Api.QuotationInfoData, Models.Database.Quotation>()
+                .ForMember(x => x.PaymentMethod, opt => opt.MapFrom(src => src.PaymentMethodID));
 
             // ForAllOtherMembers ignores every TerminalItem member not listed here, so a new
             // TerminalItem property stays at its default until it is added. A null Quantity

@@ -2,12 +2,15 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using CloneExtensions;
 using Prism.Commands;
 using Prism.Ioc;
 using Prism.Navigation;
+using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Printing;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
 
 namespace Veltator.Prisanix.ClientV2.UI
 {
@@ -26,6 +29,7 @@ namespace Veltator.Prisanix.ClientV2.UI
         private DelegateCommand _loadItemsCommand;
         private DelegateCommand<object> _printItemCommand;
         private DelegateCommand _printAllCommand;
+        private DelegateCommand<string> _selectDateCommand;
 
         public Report Parameter
         {
@@ -68,6 +72,8 @@ namespace Veltator.Prisanix.ClientV2.UI
         public DelegateCommand<object> PrintItemCommand => _printItemCommand ?? (_printItemCommand = new DelegateCommand<object>(async item => await PrintItem((TItem)item), item => !PrintItemCommand.IsActive));
 
         public DelegateCommand PrintAllCommand => _printAllCommand ?? (_printAllCommand = new DelegateCommand(async () => await PrintAll(), () => !PrintAllCommand.IsActive));
+
+        public DelegateCommand<string> SelectDateCommand => _selectDateCommand ?? (_selectDateCommand = new DelegateCommand<string>(async _ => await SelectDate()));
 
         protected ViewModelReportBase(INavigationService navigationService) : base(navigationService)
         {
@@ -129,6 +135,19 @@ namespace Veltator.Prisanix.ClientV2.UI
             ReportItems.Clear();
             _loadedPages = 0;
             await LoadNextPage();
+        }
+
+        /// <summary>
+        /// Another period from DateIntervalDialog, and the list for it.
+        /// </summary>
+        private async Task SelectDate()
+        {
+            var interval = await ContainerLocator.Container.Resolve<IDialogService>().ShowDialogAsync<DateIntervalDialog, DateInterval>(this, Parameter.DateInterval.GetClone(), true, 450);
+            if (interval == null)
+                return;
+            Parameter.DateInterval = interval;
+            OnPropertyChanged(nameof(Parameter));
+            await Reload();
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using Veltator.Prisanix.ClientV2.UI.Renderers;
+using Prism.Mvvm;
 using Xamarin.Forms;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
@@ -19,12 +20,18 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
         private void InitializeComponent()
         {
             page = this;
+            ViewModelLocator.SetAutowireViewModel(this, true);
             this.SetBinding(TitleProperty, "Parameter.DisplayName", BindingMode.TwoWay);
 
             sbSearch = new CustomEntry();
             sbSearch.SetBinding(Entry.TextProperty, "SearchedText", BindingMode.TwoWay);
 
+            sbSearch.TextChanged += sbSearch_TextChanged;
+            sbSearch.Focused += sbSearch_Focused;
+            sbSearch.Unfocused += sbSearch_Unfocused;
+
             clearSearchButton = new ImageButton();
+            clearSearchButton.Clicked += clearSearchButton_Clicked;
 
             var searchLayout = new Grid
             {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CloneExtensions;
 using System.Threading.Tasks;
 using Prism.Commands;
 using Prism.Navigation;
@@ -27,7 +26,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
         private readonly IInvoiceService _invoiceService;
         private string _searchedText;
         private DelegateCommand<InvoiceListData> _invoiceStornoDialogCommand;
-        private DelegateCommand<string> _selectDateCommand;
 
         public ServerInvoicesReportPageViewModel(INavigationService navigationService, IDialogService dialogService, IInvoiceService invoiceService) : base(navigationService)
         {
@@ -43,8 +41,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
         }
 
         public DelegateCommand<InvoiceListData> InvoiceStornoDialogCommand => _invoiceStornoDialogCommand ?? (_invoiceStornoDialogCommand = new DelegateCommand<InvoiceListData>(async item => await Storno(item)));
-
-        public DelegateCommand<string> SelectDateCommand => _selectDateCommand ?? (_selectDateCommand = new DelegateCommand<string>(async _ => await SelectDate()));
 
         public async void ExecuteSearchInvoices(string text)
         {
@@ -68,19 +64,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             var data = await _posClient.GetInvoicePrintableAsync(item.ID.Value, (int)setting.PrintFormat, setting.LineWidth ?? 32, (int)setting.PosInvoiceType);
             return setting.PrintFormat == PrintFormat.pdf ? new PdfPrintable(data.Data, item.InvoiceNumberFormatted)
                 : new PosPrintable(InvoicePos.FromRaw(data.Data), PrintPreviewOperation.Print, "Račun " + item.InvoiceNumberFormatted, "Priprema računa...");
-        }
-
-        /// <summary>
-        /// Another period from DateIntervalDialog, and the list for it.
-        /// </summary>
-        private async Task SelectDate()
-        {
-            var interval = await _dialogService.ShowDialogAsync<DateIntervalDialog, DateInterval>(this, Parameter.DateInterval.GetClone(), true, 450);
-            if (interval == null)
-                return;
-            Parameter.DateInterval = interval;
-            OnPropertyChanged(nameof(Parameter));
-            await Reload();
         }
 
         /// <summary>
