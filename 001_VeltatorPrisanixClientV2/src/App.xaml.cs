@@ -130,6 +130,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
             containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
             containerRegistry.RegisterDialog<InvoiceStornoDialog>(nameof(InvoiceStornoDialog));
+            containerRegistry.RegisterDialog<DateIntervalDialog>(nameof(DateIntervalDialog));
         }
 
         protected override async void OnInitialized()

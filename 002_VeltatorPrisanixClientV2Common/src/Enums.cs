@@ -85,7 +85,15 @@ namespace Veltator.Prisanix.ClientV2
 
     public enum ReportPrintSupport
     {
-        None = 0
+        None = 0,
+        /// <summary>
+        /// Printed as the app's own POS report.
+        /// </summary>
+        Pos = 1,
+        /// <summary>
+        /// The server's PDF report of the period (GetPdfReportAsync).
+        /// </summary>
+        Pdf = 2
     }
 
     /// <summary>
