@@ -5,14 +5,12 @@ using System.Security.Cryptography;
 using System.Text;
 using Microsoft.Extensions.DependencyInjection;
 using Prism.Events;
-using Prism.Navigation;
 using PosServer;
 using UwpHost;
-using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
-using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
+using Xamarin.Forms;
 using Xunit;
 
 namespace Veltator.Prisanix.ClientV2.Tests
@@ -47,10 +45,14 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap(document);
         }
 
-        private void Open(string page)
+        /// <summary>
+        /// The report of the reports menu (which opens on "Računi").
+        /// </summary>
+        private void Open(string report)
         {
-            var report = new Report { DisplayName = page, ViewName = page, DateInterval = new DateInterval(DateIntervalSelection.ThisMonth), SupportsTimeInterval = true };
-            _driver.OnUi(() => _driver.Resolve<INavigationService>().NavigateAsync(page, new NavigationParameters { { "Parameter", report } })).Wait();
+            _driver.Tap("Izvještaji");
+            if (report != "Računi")
+                _driver.Tap(report);
         }
 
         private static string LastPrint()
@@ -77,11 +79,14 @@ namespace Veltator.Prisanix.ClientV2.Tests
             foreach (var table in new[] { "Invoices", "InvoiceDetails", "InvoiceTaxes", "InvoiceTags" })
                 Local.Execute("DELETE FROM " + table);
             Issue("Čaj");
-            Open("ServerInvoicesReportPage");
+            Open("Računi");
             var screen = _driver.Show();
-            File.WriteAllText("/tmp/w14c-screen.txt", screen);
             Assert.Contains("2/1/1 | 1,20 €", screen);
             Assert.Contains("1/1/1 | 3,50 €", screen);
+            _driver.Tap("Ispis#2");
+            var jir = OnServer(db => db.Table<Invoice>().Single(x => x.InvoiceNumber == 1).JIR);
+            Assert.Contains("Račun br: 1/1/1", LastPrint());
+            Assert.Contains("JIR: " + jir, LastPrint().Replace(Environment.NewLine, ""));
 
             _driver.Tap("Storno");
             Assert.Contains("Stornirati račun?", _driver.Show());
@@ -90,7 +95,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Storno#2");
             _driver.Tap("Storniraj");
             screen = _driver.Show();
-            File.WriteAllText("/tmp/w14c-screen2.txt", screen);
             Assert.Contains("4/1/1 | −3,50 €", screen);
             Assert.Equal(-1.2m, Local.Table<Invoice>().Single(x => x.InvoiceNumberFormated == "3/1/1").TotalAmount);
             var invoices = OnServer(db => db.Table<Invoice>().ToList());
@@ -111,16 +115,16 @@ namespace Veltator.Prisanix.ClientV2.Tests
             QuotationMode();
             Issue("Kava", "Ponuda");
             Issue("Čaj", "Ponuda");
-            Open("LocalQuotationsReportPage");
-            var screen = _driver.Show();
-            File.WriteAllText("/tmp/w14c-screen3.txt", screen);
+            Open("Lokalne ponude");
             _driver.Tap("Storno");
             _driver.Answer("Da");
             var cancelled = Local.Table<Quotation>().Single(x => x.QuotationNumber == 2);
             Assert.Equal(1, cancelled.Storno);
             Assert.Equal(1, OnServer(db => db.Table<Quotation>().Single(x => x.ClientID == cancelled.ClientID).Storno));
-            screen = _driver.Show();
-            File.WriteAllText("/tmp/w14c-screen4.txt", screen);
+            Assert.Contains("2/1/1 | 1,20 € |   | Ispis", _driver.Show());
+            var printed = Directory.GetFiles(PrintService.Folder, "*.pdf").Length;
+            _driver.Tap("Ispis#2");
+            Assert.Equal(printed + 1, Directory.GetFiles(PrintService.Folder, "*.pdf").Length);
 
             _driver.Tap("Račun");
             Assert.Contains("Label \"Račun iz ponude\"", _driver.Show());
@@ -137,20 +141,88 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Issue("Kava", "Ponuda");
             Issue("Čaj", "Ponuda");
             Local.Execute("DELETE FROM Quotations WHERE QuotationNumber = 1");
-            Open("ServerQuotationsReportPage");
-            var screen = _driver.Show();
-            File.WriteAllText("/tmp/w14c-screen5.txt", screen);
+            Open("Ponude");
+            Assert.Contains("Label \"Ukupno: 2\"", _driver.Show());
             _driver.Tap("Storno");
             _driver.Answer("Da");
             Assert.Equal((1, 2), OnServer(db => { var q = db.Table<ServerQuotation>().Single(x => x.QuotationNumber == 2); return (q.Storno, q.StornoUserID); }));
-            screen = _driver.Show();
-            File.WriteAllText("/tmp/w14c-screen6.txt", screen);
+            _driver.Tap("Ispis");
+            Assert.Contains("Ponuda je stornirana", PdfTests.ReadPages(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.pdf").OrderBy(x => x).Last()))[0]);
 
             _driver.Tap("Račun");
             Assert.Contains("Label \"Račun iz ponude\"", _driver.Show());
             Assert.Equal("Kava 1 x 1,50 = 1,20", Cart);
             _driver.Tap("Račun");
-            Assert.Equal(1, Local.Table<Invoice>().Count());
+            Assert.Equal("1/1/1", Local.Table<Invoice>().Single().InvoiceNumberFormated);
+        }
+
+        /// <summary>
+        /// Invoices on the server at the given times in the session's location.
+        /// </summary>
+        private void OnServerAt(params DateTimeOffset[] times)
+        {
+            OnServer(db =>
+            {
+                var session = db.Table<Session>().ToList().Last(x => x.TerminalID > 0);
+                for (var i = 0; i < times.Length; i++)
+                    db.Insert(new Invoice { ClientID = Guid.NewGuid().ToString(), CompanyID = session.CompanyID, LocationID = session.LocationID, TerminalID = session.TerminalID, InvoiceNumber = i + 1, InvoiceNumberFormated = $"{i + 1}/1/1", InsertTime = times[i], TotalAmount = 1 });
+                return true;
+            });
+        }
+
+        private static int Rows(string screen) => screen.Split('\n').Count(x => x.TrimStart().StartsWith("- \"") && x.Contains("/1/1"));
+
+        [Fact]
+        public void The_invoices_come_a_page_of_fifty_at_a_time_up_to_the_last()
+        {
+            OnServerAt(Enumerable.Range(0, 52).Select(i => DateTimeOffset.Now.AddMinutes(-i)).ToArray());
+            Open("Računi");
+            var screen = _driver.Show();
+            Assert.Contains("TotalItemsText: 52", screen);
+            Assert.Equal(50, Rows(screen));
+            Assert.Contains("1/1/1 | 1,00 €", screen);
+            Assert.DoesNotContain("51/1/1", screen);
+
+            _driver.OnUi(() => ListEnd(Application.Current.MainPage));
+            Assert.Equal(52, Rows(_driver.Show()));
+            _driver.OnUi(() => ListEnd(Application.Current.MainPage));
+            Assert.Equal(52, Rows(_driver.Show()));
+        }
+
+        /// <summary>
+        /// The list's renderer reaching the end of the rows loaded.
+        /// </summary>
+        private static bool ListEnd(Element element)
+        {
+            (element as CollectionView)?.SendRemainingItemsThresholdReached();
+            return ((IElementController)element).LogicalChildren.All(ListEnd);
+        }
+
+        [Fact]
+        public void The_period_takes_whole_days_and_an_empty_one_shows_the_reports_message()
+        {
+            var first = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            var firstOfMonth = new DateTimeOffset(first, TimeZoneInfo.FindSystemTimeZoneById("Europe/Zagreb").GetUtcOffset(first));
+            OnServerAt(firstOfMonth.AddMinutes(-30), firstOfMonth.AddMinutes(10));
+            Open("Računi");
+            var screen = _driver.Show();
+            Assert.Equal(1, Rows(screen));
+            Assert.Contains("2/1/1", screen);
+
+            _driver.Type("From", "");
+            _driver.Tap("Prošli mjesec");
+            _driver.Key("End");
+            screen = _driver.Show();
+            Assert.Equal(1, Rows(screen));
+            Assert.Contains("1/1/1", screen);
+
+            _driver.Type("From#2", "");
+            _driver.Type("startDate", "01.01.2013.");
+            _driver.Type("endDate", "31.01.2013.");
+            _driver.Key("End");
+            screen = _driver.Show();
+            Assert.Equal(0, Rows(screen));
+            Assert.Contains("Label \"Nema računa u odabranom razdoblju\"", screen);
         }
     }
 }

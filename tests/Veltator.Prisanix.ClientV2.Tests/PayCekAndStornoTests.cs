@@ -4,30 +4,19 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
-using Prism.Events;
-using Prism.Services.Dialogs;
 using PosServer;
 using UwpHost;
-using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
-using Veltator.Prisanix.ClientV2.Events;
-using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.Database;
-using Veltator.Prisanix.ClientV2.Quotations;
-using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
 using Xunit;
 
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The crypto payment through PayCek before an invoice is issued (job 22) and the storno of
-    /// invoices (job 23) and quotations (job 26), on the terminal of TerminalTestBase whose fiscal
-    /// company has a certificate made by the test and PayCek on its profile. The lists of server
-    /// invoices and quotations (issue 14) are not here: the tests open InvoiceStornoDialog through
-    /// the app's dialog service and cancel quotations through IQuotationService and IPosClient,
-    /// as those lists do.
+    /// The crypto payment through PayCek before an invoice is issued (job 22), on the terminal of
+    /// TerminalTestBase whose fiscal company has a certificate made by the test and PayCek on its
+    /// profile. The storno of invoices and quotations from their lists is in InvoiceListTests.
     /// </summary>
     public class PayCekAndStornoTests : TerminalTestBase
     {
@@ -77,12 +66,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             return screen;
         }
 
-        /// <summary>
-        /// InvoiceStornoDialog with the invoice, as a list row opens it; the task ends with the
-        /// dialog's result.
-        /// </summary>
-        private Task<Invoice> OpenStornoDialog(Invoice invoice) => _driver.OnUi(() => _driver.Resolve<IDialogService>().ShowDialogAsync<InvoiceStornoDialog, Invoice>(Terminal, invoice, true, 450));
-
         private static string LastPrint()
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
@@ -130,90 +113,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Answer("U redu");
             Assert.DoesNotContain("PayCekPaymentStatusDialog", _driver.Show());
             Assert.Empty(Local.Table<Invoice>().ToList());
-        }
-
-        [Fact]
-        public void A_local_invoice_is_cancelled_through_the_storno_dialog_its_storno_printed_and_both_uploaded()
-        {
-            _driver.Tap("Sendvič#2");
-            _driver.Tap("Račun");
-            var original = Local.Table<Invoice>().Single();
-
-            var result = OpenStornoDialog(original);
-            var screen = _driver.Show();
-            Assert.Contains("Stornirati račun?", screen);
-            Assert.Contains("Label \"1/1/1\"", screen);
-            Assert.Contains("Label \"3,50 €\"", screen);
-            _driver.Key("End");
-
-            var storno = result.Result;
-            Assert.Equal((-3.5m, original.ClientID, "2/1/1"), (storno.TotalAmount, storno.StornoReferenceClientID, storno.InvoiceNumberFormated));
-            Assert.Equal(1, Local.Table<Invoice>().Single(x => x.ClientID == original.ClientID).Storno);
-            Assert.Contains("Račun br: 2/1/1", LastPrint());
-            var uploaded = OnServer(db => db.Table<Invoice>().ToList());
-            Assert.Equal(1, uploaded.Single(x => x.ClientID == original.ClientID).Storno);
-            Assert.Equal(uploaded.Single(x => x.ClientID == original.ClientID).ID, uploaded.Single(x => x.ClientID == storno.ClientID).StornoReferenceID);
-        }
-
-        [Fact]
-        public void An_invoice_only_on_the_server_is_cancelled_from_the_server_copy_and_a_cancelled_one_is_refused()
-        {
-            _driver.Tap("Sendvič#2");
-            _driver.Tap("Račun");
-            var issued = Local.Table<Invoice>().Single();
-            foreach (var table in new[] { "Invoices", "InvoiceDetails", "InvoiceTaxes", "InvoiceTags" })
-                Local.Execute("DELETE FROM " + table);
-            var row = OnServer(db => db.Table<Invoice>().Single());
-            var listed = new Invoice { ID = row.ID, ClientID = row.ClientID, InvoiceNumberFormated = row.InvoiceNumberFormated, InsertTime = row.InsertTime, TotalAmount = row.TotalAmount };
-
-            var result = OpenStornoDialog(listed);
-            _driver.Tap("Storniraj");
-            var storno = result.Result;
-            Assert.Equal((-3.5m, issued.ClientID, "2/1/1"), (storno.TotalAmount, storno.StornoReferenceClientID, storno.InvoiceNumberFormated));
-            Assert.Equal(-1m, Local.Table<InvoiceDetail>().Single(x => x.ClientInvoiceID == storno.ClientID).Quantity);
-            Assert.Equal((1, row.ID), OnServer(db => (db.Find<Invoice>(row.ID).Storno, db.Table<Invoice>().Single(x => x.ClientID == storno.ClientID).StornoReferenceID)));
-
-            result = OpenStornoDialog(listed);
-            _driver.Tap("Storniraj");
-            Assert.Contains("Račun 1/1/1 je već storniran ili je i sam storno.", _driver.Show());
-            _driver.Answer("U redu");
-            _driver.Key("Escape");
-            Assert.Null(result.Result);
-            Assert.Equal(2, OnServer(db => db.Table<Invoice>().Count()));
-        }
-
-        [Fact]
-        public void A_local_quotation_and_one_only_on_the_server_are_cancelled_and_the_server_refuses_a_second_storno()
-        {
-            _driver.OnUi(() =>
-            {
-                _driver.Resolve<IApplicationManager>().LocalAppSettings.UseQuotations = true;
-                _driver.Resolve<IEventAggregator>().GetEvent<ClientConfigurationChangedEvent>().Publish();
-                return true;
-            });
-            _driver.Tap("swTerminalMode");
-            _driver.Tap("Kava#2");
-            _driver.Tap("Ponuda");
-            _driver.Tap("Čaj#2");
-            _driver.Tap("Ponuda");
-            var quotations = Local.Table<Quotation>().OrderBy(x => x.QuotationNumber).ToList();
-            Assert.Equal(2, quotations.Count);
-
-            _driver.OnUi(() => _driver.Resolve<IQuotationService>().StornoAsync(quotations[0].ClientID)).Wait();
-            Assert.Equal(1, Local.Table<Quotation>().Single(x => x.ClientID == quotations[0].ClientID).Storno);
-            Assert.Equal(1, OnServer(db => db.Table<Quotation>().Single(x => x.ClientID == quotations[0].ClientID).Storno));
-
-            var onServer = OnServer(db => db.Table<Quotation>().Single(x => x.ClientID == quotations[1].ClientID));
-            var posClient = _driver.Resolve<IPosClient>();
-            var userID = _driver.Resolve<ISettings>().User.ID;
-            _driver.OnUi(() => posClient.StornoQuotationAsync(onServer.ID, userID)).Wait();
-            var cancelled = OnServer(db => db.Find<ServerQuotation>(onServer.ID));
-            Assert.Equal((1, userID), (cancelled.Storno, cancelled.StornoUserID));
-            var info = _driver.OnUi(() => posClient.GetQuotationInfoDataAsync(onServer.ID)).Result;
-            Assert.Equal((1, "Tvrtka d.o.o.", "Čaj"), (info.Storno, info.CompanyName, info.Details.Single().ItemName));
-
-            var refused = Assert.Throws<AggregateException>(() => _driver.OnUi(() => posClient.StornoQuotationAsync(onServer.ID, userID)).Wait());
-            Assert.Equal(409, Assert.IsType<ApiException>(refused.InnerException).StatusCode);
         }
     }
 }

@@ -228,6 +228,9 @@ namespace Veltator.Prisanix.ClientV2.Api
         [Newtonsoft.Json.JsonPropertyAttribute("Storno", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public int? Storno { get; set; }
 
+        [Newtonsoft.Json.JsonPropertyAttribute("StornoTime", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+        public System.DateTimeOffset? StornoTime { get; set; }
+
         [Newtonsoft.Json.JsonPropertyAttribute("Comment", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Comment { get; set; }
         

@@ -128,10 +128,13 @@ namespace Veltator.Prisanix.ClientV2.UI
         }
 
         /// <summary>
-        /// The list again from its first page (another search or period).
+        /// The list again from its first page (another search or period), unless a page is being
+        /// loaded (the list's refresh follows IsBusy).
         /// </summary>
         protected async Task Reload()
         {
+            if (IsBusy)
+                return;
             ReportItems.Clear();
             _loadedPages = 0;
             await LoadNextPage();

@@ -61,8 +61,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             var setting = _applicationManager.PrinterSettings;
             if (item.ID == null)
                 return new InvoicePrintable(await _invoiceService.GetByClientIDAsync(item.ClientId), setting.PrintFormat, PrintPreviewOperation.Print, _settings.Company?.Logo, _settings.CompanySettings?.AnchorInvoiceFooterAtBottom == true);
-            var data = await _posClient.GetInvoicePrintableAsync(item.ID.Value, (int)setting.PrintFormat, setting.LineWidth ?? 32, (int)setting.PosInvoiceType);
-            return setting.PrintFormat == PrintFormat.pdf ? new PdfPrintable(data.Data, item.InvoiceNumberFormatted)
+            var format = setting.PrintFormat == PrintFormat.pdf ? PrintFormat.pdf : PrintFormat.pos;
+            var data = await _posClient.GetInvoicePrintableAsync(item.ID.Value, (int)format, setting.LineWidth ?? 32, (int)setting.PosInvoiceType);
+            return format == PrintFormat.pdf ? new PdfReportPrintable(data.Data, "Račun " + item.InvoiceNumberFormatted, "Priprema računa...")
                 : new PosPrintable(InvoicePos.FromRaw(data.Data), PrintPreviewOperation.Print, "Račun " + item.InvoiceNumberFormatted, "Priprema računa...");
         }
 
@@ -75,22 +76,6 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             var invoice = new Invoice { ID = item.ID ?? 0, ClientID = item.ClientId, InvoiceNumberFormated = item.InvoiceNumberFormatted, InsertTime = item.InsertTime ?? default, TotalAmount = item.TotalAmount ?? 0 };
             if (await _dialogService.ShowDialogAsync<InvoiceStornoDialog, Invoice>(this, invoice, true, 450) != null)
                 await Reload();
-        }
-
-        /// <summary>
-        /// The invoice's PDF as the server made it.
-        /// </summary>
-        private class PdfPrintable : PosPrintable
-        {
-            private readonly byte[] _pdf;
-
-            public PdfPrintable(byte[] pdf, string number) : base(null, PrintPreviewOperation.Print, "Račun " + number, "Priprema računa...")
-            {
-                _pdf = pdf;
-                PrintFormat = PrintFormat.pdf;
-            }
-
-            protected override byte[] CreatePdf(PrinterSetting printerSettings) => _pdf;
         }
     }
 }
