@@ -73,16 +73,21 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void The_server_invoices_are_listed_and_a_local_one_and_one_only_on_the_server_cancelled_from_the_list()
+        public void The_invoices_are_listed_reprinted_and_cancelled_when_only_on_the_server_or_not_yet_sent()
         {
             Issue("Sendvič");
             foreach (var table in new[] { "Invoices", "InvoiceDetails", "InvoiceTaxes", "InvoiceTags" })
                 Local.Execute("DELETE FROM " + table);
             Issue("Čaj");
+            Local.Execute("UPDATE Invoices SET IsSentToServer = 0");
+            OnServer(db => db.Execute("DELETE FROM Invoices WHERE InvoiceNumber = 2"));
             Open("Računi");
             var screen = _driver.Show();
+            Assert.Contains("TotalItemsText: 2", screen);
             Assert.Contains("2/1/1 | 1,20 €", screen);
             Assert.Contains("1/1/1 | 3,50 €", screen);
+            _driver.Tap("Ispis");
+            Assert.Contains("Račun br: 2/1/1", LastPrint());
             _driver.Tap("Ispis#2");
             var jir = OnServer(db => db.Table<Invoice>().Single(x => x.InvoiceNumber == 1).JIR);
             Assert.Contains("Račun br: 1/1/1", LastPrint());
@@ -94,8 +99,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Račun br: 3/1/1", LastPrint());
             _driver.Tap("Storno#2");
             _driver.Tap("Storniraj");
-            screen = _driver.Show();
-            Assert.Contains("4/1/1 | −3,50 €", screen);
+            Assert.Contains("4/1/1 | −3,50 €", _driver.Show());
             Assert.Equal(-1.2m, Local.Table<Invoice>().Single(x => x.InvoiceNumberFormated == "3/1/1").TotalAmount);
             var invoices = OnServer(db => db.Table<Invoice>().ToList());
             Assert.Equal((1, 1), (invoices.Single(x => x.InvoiceNumber == 1).Storno, invoices.Single(x => x.InvoiceNumber == 2).Storno));

@@ -352,6 +352,11 @@ namespace Veltator.Prisanix.ClientV2.Mapping
                 .ReverseMap();
 
             CreateMap<ClientV2InvoiceListData, InvoiceListData>();
+            // An invoice not yet sent is listed without an ID.
+            CreateMap<DatabaseInvoice, InvoiceListData>()
+                .ForMember(x => x.ID, opt => opt.Ignore())
+                .ForMember(x => x.InvoiceNumberFormatted, opt => opt.MapFrom(src => src.InvoiceNumberFormated))
+                .ForMember(x => x.Tags, opt => opt.Ignore());
             CreateMap<Api.QuotationListData, Models.QuotationListData>();
             CreateMap<Api.QuotationInfoData, Models.Database.Quotation>()
                 .ForMember(x => x.PaymentMethod, opt => opt.MapFrom(src => src.PaymentMethodID));

@@ -22,6 +22,7 @@ namespace Veltator.Prisanix.ClientV2.UI
     public abstract class ViewModelReportBase<TItem> : ViewModelBase
     {
         private Report _parameter;
+        private string _searchedText;
         private int _totalItems;
         private int _loadedPages;
         private bool _isBusy;
@@ -35,6 +36,12 @@ namespace Veltator.Prisanix.ClientV2.UI
         {
             get => _parameter;
             set { _parameter = value; OnPropertyChanged(); OnPropertyChanged(nameof(CanPrint)); OnPropertyChanged(nameof(CanPrintAll)); OnPropertyChanged(nameof(EmptyListMessage)); }
+        }
+
+        public string SearchedText
+        {
+            get => _searchedText;
+            set { _searchedText = value; OnPropertyChanged(); }
         }
 
         public ObservableCollection<TItem> ReportItems { get; } = new ObservableCollection<TItem>();
@@ -138,6 +145,23 @@ namespace Veltator.Prisanix.ClientV2.UI
             ReportItems.Clear();
             _loadedPages = 0;
             await LoadNextPage();
+        }
+
+        /// <summary>
+        /// Whether a document of the time falls in the report's period (whole days).
+        /// </summary>
+        protected bool InPeriod(System.DateTimeOffset time)
+        {
+            var interval = Parameter?.DateInterval;
+            return (interval?.StartDate == null || time.Date >= interval.StartDate.Value.Date) && (interval?.EndDate == null || time.Date <= interval.EndDate.Value.Date);
+        }
+
+        /// <summary>
+        /// Whether one of the texts holds the searched text (any when nothing is searched).
+        /// </summary>
+        protected bool Matches(params string[] texts)
+        {
+            return string.IsNullOrEmpty(SearchedText) || texts.Any(text => text?.IndexOf(SearchedText, System.StringComparison.CurrentCultureIgnoreCase) >= 0);
         }
 
         /// <summary>

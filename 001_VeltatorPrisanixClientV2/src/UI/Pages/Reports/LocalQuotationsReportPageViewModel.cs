@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -22,10 +21,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 
         protected override async Task<List<Quotation>> LoadListDataInternal(int? page)
         {
-            var interval = Parameter?.DateInterval;
             var found = (await _databaseConfig.AsyncConnection.Table<Quotation>().ToListAsync())
-                .Where(x => (interval?.StartDate == null || x.InsertTime.Date >= interval.StartDate.Value.Date) && (interval?.EndDate == null || x.InsertTime.Date <= interval.EndDate.Value.Date))
-                .Where(x => string.IsNullOrEmpty(SearchedText) || new[] { x.QuotationNumberFormatted, x.CustomerName, x.CustomerOIB, x.TotalAmount.ToString("0.00") }.Any(text => text?.IndexOf(SearchedText, StringComparison.CurrentCultureIgnoreCase) >= 0))
+                .Where(x => InPeriod(x.InsertTime) && Matches(x.QuotationNumberFormatted, x.CustomerName, x.CustomerOIB, x.TotalAmount.ToString("0.00")))
                 .OrderByDescending(x => x.InsertTime).ToList();
             TotalItems = found.Count;
             return found.Skip(((page ?? 1) - 1) * PageSize).Take(PageSize).ToList();

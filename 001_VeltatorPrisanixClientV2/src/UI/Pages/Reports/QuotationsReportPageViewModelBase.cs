@@ -17,19 +17,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
     public abstract class QuotationsReportPageViewModelBase<TItem> : ViewModelReportBase<TItem>
     {
         protected readonly IQuotationService _quotationService;
-        private string _searchedText;
         private DelegateCommand<TItem> _createInvoiceFromQuotationCommand;
         private DelegateCommand<TItem> _quotationStornoDialogCommand;
 
         protected QuotationsReportPageViewModelBase(INavigationService navigationService, IQuotationService quotationService) : base(navigationService)
         {
             _quotationService = quotationService;
-        }
-
-        public string SearchedText
-        {
-            get => _searchedText;
-            set { _searchedText = value; OnPropertyChanged(); }
         }
 
         public string PrintButtonText => "Ispis";

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Prism.Commands;
 using Prism.Navigation;
@@ -16,28 +17,21 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 {
     /// <summary>
     /// The location's invoices on the server (GetInvoicesByPage), a page at a time, for the
-    /// report's period and the searched text (number, customer, amount or tag). A row is printed
-    /// again as the server prints it (GetInvoicePrintable), or from the local invoice while the
-    /// server lacks it, and is cancelled through InvoiceStornoDialog.
+    /// report's period and the searched text (number, customer, amount or tag), after this
+    /// terminal's invoices that wait to be sent. A row is printed again as the server prints it
+    /// (GetInvoicePrintable), or from the local invoice while the server lacks it, and is
+    /// cancelled through InvoiceStornoDialog.
     /// </summary>
     public class ServerInvoicesReportPageViewModel : ViewModelReportBase<InvoiceListData>
     {
         private readonly IDialogService _dialogService;
         private readonly IInvoiceService _invoiceService;
-        private string _searchedText;
         private DelegateCommand<InvoiceListData> _invoiceStornoDialogCommand;
 
         public ServerInvoicesReportPageViewModel(INavigationService navigationService, IDialogService dialogService, IInvoiceService invoiceService) : base(navigationService)
         {
             _dialogService = dialogService;
             _invoiceService = invoiceService;
-            GoBackOnEscKey = true;
-        }
-
-        public string SearchedText
-        {
-            get => _searchedText;
-            set { _searchedText = value; OnPropertyChanged(); }
         }
 
         public DelegateCommand<InvoiceListData> InvoiceStornoDialogCommand => _invoiceStornoDialogCommand ?? (_invoiceStornoDialogCommand = new DelegateCommand<InvoiceListData>(async item => await Storno(item)));
@@ -52,8 +46,18 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
         {
             var interval = Parameter?.DateInterval;
             var data = await _posClient.GetInvoicesByPageAsync(new GetInvoicesByPageModel { SessionID = _posClient.SessionID, FromDate = interval?.StartDate, ToDate = interval?.EndDate, SearchParameter = SearchedText, PageNumber = page, PageSize = PageSize });
-            TotalItems = data.Total ?? 0;
-            return _mapper.Map<List<InvoiceListData>>(data.Data);
+            var unsent = page == 1 ? await UnsentInvoices() : new List<InvoiceListData>();
+            TotalItems = (data.Total ?? 0) + unsent.Count;
+            return unsent.Concat(_mapper.Map<List<InvoiceListData>>(data.Data)).ToList();
+        }
+
+        /// <summary>
+        /// The invoices of this terminal that wait to be sent (no ID yet), listed first.
+        /// </summary>
+        private async Task<List<InvoiceListData>> UnsentInvoices()
+        {
+            var unsent = await _databaseConfig.AsyncConnection.Table<Invoice>().Where(x => !x.IsSentToServer).ToListAsync();
+            return _mapper.Map<List<InvoiceListData>>(unsent.Where(x => InPeriod(x.InsertTime) && Matches(x.InvoiceNumberFormated, x.CustomerName, x.CustomerOIB)).OrderByDescending(x => x.InsertTime));
         }
 
         protected override async Task<IPrintable> GetPrintableItemInternal(InvoiceListData item)
