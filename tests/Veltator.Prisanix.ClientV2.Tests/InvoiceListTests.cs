@@ -92,6 +92,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var jir = OnServer(db => db.Table<Invoice>().Single(x => x.InvoiceNumber == 1).JIR);
             Assert.Contains("Račun br: 1/1/1", LastPrint());
             Assert.Contains("JIR: " + jir, LastPrint().Replace(Environment.NewLine, ""));
+            _driver.Tap("printAllButton");
+            Assert.Equal(6, Directory.GetFiles(PrintService.Folder, "*.txt").Length);
 
             _driver.Tap("Storno");
             Assert.Contains("Stornirati račun?", _driver.Show());
@@ -177,7 +179,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         private static int Rows(string screen) => screen.Split('\n').Count(x => x.TrimStart().StartsWith("- \"") && x.Contains("/1/1"));
 
         [Fact]
-        public void The_invoices_come_a_page_of_fifty_at_a_time_up_to_the_last()
+        public void The_invoices_come_a_page_of_fifty_at_a_time_up_to_the_last_and_are_found_by_their_tag()
         {
             OnServerAt(Enumerable.Range(0, 52).Select(i => DateTimeOffset.Now.AddMinutes(-i)).ToArray());
             Open("Računi");
@@ -191,6 +193,18 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal(52, Rows(_driver.Show()));
             _driver.OnUi(() => ListEnd(Application.Current.MainPage));
             Assert.Equal(52, Rows(_driver.Show()));
+
+            OnServer(db =>
+            {
+                var tagged = db.Table<Invoice>().Single(x => x.InvoiceNumber == 51);
+                db.Insert(new Tag { ID = 99, CompanyID = tagged.CompanyID, Name = "Terasa" });
+                return db.Insert(new InvoiceTag { InvoiceID = tagged.ID, ClientInvoiceID = tagged.ClientID, TagID = 99 });
+            });
+            _driver.Type("sbSearch", "terasa");
+            _driver.Tap("52/1/1");
+            screen = _driver.Show();
+            Assert.Equal(1, Rows(screen));
+            Assert.Contains("51/1/1 | 1,00 € |      | Ispis | Storno | Terasa", screen);
         }
 
         /// <summary>
