@@ -1,7 +1,8 @@
 // Stands in for the back-end server's lists of invoices and quotations that the client's report
 // pages page through (GetInvoicesByPage, GetQuotationsByPage): the documents of the session's
 // location whose day (Croatian time) falls in the period, newest first, filtered by the search
-// text (number, customer, amount, and for invoices a tag), one page with the count of them all.
+// text (number, customer, amount, and for invoices a tag), one page with the count of them all;
+// a quotation names the invoice made from it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,7 +38,7 @@ namespace PosServer
                 var found = Page(a.Model, db.Table<ServerQuotation>().Where(q => q.LocationID == location).ToList(), q => q.InsertTime,
                     q => new[] { q.QuotationNumberFormatted, q.CustomerName, q.CustomerOIB }, q => q.TotalAmount);
                 var invoices = db.Table<Invoice>().Where(i => i.LocationID == location).ToList();
-                return new { QuotationListData = found.Page.Select(q => Row(db, q, q.InsertTime, q.UserID, q.TerminalID, new { InvoiceID = invoices.FirstOrDefault(i => q.InvoiceClientID != null && i.ClientID == q.InvoiceClientID)?.ID })), found.Total };
+                return new { QuotationListData = found.Page.Select(q => Row(db, q, q.InsertTime, q.UserID, q.TerminalID, new { InvoiceID = invoices.FirstOrDefault(i => i.QuotationClientID == q.ClientID || (q.InvoiceClientID != null && i.ClientID == q.InvoiceClientID))?.ID })), found.Total };
             });
         }
 

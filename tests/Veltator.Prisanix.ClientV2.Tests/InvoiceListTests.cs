@@ -160,6 +160,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal("Kava 1 x 1,50 = 1,20", Cart);
             _driver.Tap("Račun");
             Assert.Equal("1/1/1", Local.Table<Invoice>().Single().InvoiceNumberFormated);
+            Open("Ponude");
+            Assert.Contains("1/1/1 | 1,20 € |   | Ispis", _driver.Show());
         }
 
         /// <summary>
