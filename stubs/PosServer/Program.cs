@@ -52,6 +52,9 @@ namespace PosServer
             Admin.Map(api);
             AdminCompany.Map(api);
             Invoices.Map(api);
+            StockReports.MapInventoryStatus(api);
+            StockReports.MapInventoryStatusPaged(api);
+            StockReports.MapPdfReport(api);
             app.Start();
             return app;
         }
