@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using PosServer;
+using UwpHost;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.Models.Database;
+using Xunit;
+
+namespace Veltator.Prisanix.ClientV2.Tests
+{
+    /// <summary>
+    /// The stock levels (job 39), the item and price list (job 40) and the server's PDF report of
+    /// the turnover by tag (job 42), opened from the reports menu on the terminal of
+    /// TerminalTestBase, whose company also has Mlijeko and the composite Bijela kava (Kava and
+    /// 0,2 Mlijeko), the tag Terasa and a certificate made by the test.
+    /// </summary>
+    public class StockReportTests : TerminalTestBase
+    {
+        protected override void Seed(Db db, int companyID, int unitID)
+        {
+            db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+            var drinks = db.Table<ItemCategory>().Single(c => c.CompanyID == companyID && c.Name == "Pića").ID;
+            var milk = db.Add(new ServerItem { CompanyID = companyID, Name = "Mlijeko", Code = "3", RetailPrice = 0.5m, CategoryID = drinks, TaxGroupID = 1, UnitOfMeasureID = unitID, ItemTypeID = 1 });
+            var latte = db.Add(new ServerItem { CompanyID = companyID, Name = "Bijela kava", Code = "4", RetailPrice = 2m, CategoryID = drinks, TaxGroupID = 1, UnitOfMeasureID = unitID, ItemTypeID = 3 });
+            db.Add(new ItemPart { ItemID = latte.ID, PartID = db.Table<ServerItem>().Single(i => i.Name == "Kava").ID, Quantity = 1 });
+            db.Add(new ItemPart { ItemID = latte.ID, PartID = milk.ID, Quantity = 0.2m });
+            db.Add(new Tag { CompanyID = companyID, Name = "Terasa", InsertTime = DateTimeOffset.Now });
+        }
+
+        private IPosClient Client => _driver.Resolve<IPosClient>();
+
+        /// <summary>
+        /// Two Bijela kava and a Čaj, issued and uploaded.
+        /// </summary>
+        private void Sell()
+        {
+            _driver.Tap("Bijela kava#2");
+            _driver.Tap("Bijela kava#2");
+            _driver.Tap("Čaj#2");
+            _driver.Tap("Račun");
+            Sync();
+        }
+
+        private static string LastPrint(string extension) => Directory.GetFiles(PrintService.Folder, "*" + extension).OrderBy(x => x).Last();
+
+        private static string PosText(string path)
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(path));
+        }
+
+        [Fact]
+        public void Stock_is_paged_with_its_total_lists_goods_only_and_a_composite_item_takes_out_its_parts()
+        {
+            Sell();
+            var first = Client.GetInventoryStatusPagedAsync(1, 3).Result;
+            var second = Client.GetInventoryStatusPagedAsync(2, 3).Result;
+            Assert.Equal((4, 4, 3), (first.Total.Value, second.Total.Value, first.Data.Count));
+            var rows = first.Data.Concat(second.Data).ToList();
+            Assert.Equal("Čaj -1, Kava -2, Mlijeko -0.4, Sendvič 0", string.Join(", ", rows.Select(r => $"{r.ItemName} {r.ItemsTotal.Value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)}")));
+            Assert.Equal((2m, 58.82m), (rows[1].ItemsOut.Value, rows[1].PercentOfTotalOut.Value));
+            Assert.Equal(rows.Select(r => r.ItemName), Client.GetInventoryStatusAsync().Result.Select(r => r.ItemName));
+        }
+
+        [Fact]
+        public void An_unknown_PDF_report_is_refused_with_its_message_and_the_turnover_by_tag_keeps_to_the_period()
+        {
+            Sell();
+            var unknown = Client.GetPdfReportAsync("Nepostojeći", DateTimeOffset.Now.Date, DateTimeOffset.Now.Date).Result;
+            Assert.Equal(("Error", "Izvještaj 'Nepostojeći' ne postoji.", null), (unknown.Status, unknown.ErrorMessage, unknown.Report));
+            var yesterday = Client.GetPdfReportAsync("TurnoverByTags", DateTimeOffset.Now.Date.AddDays(-1), DateTimeOffset.Now.Date.AddDays(-1)).Result;
+            var today = Client.GetPdfReportAsync("TurnoverByTags", DateTimeOffset.Now.Date, DateTimeOffset.Now.Date).Result;
+            Assert.DoesNotContain("Bez oznake", PdfTests.ReadPages(yesterday.Report)[0]);
+            Assert.Matches(@"Bez oznake +1 +5,20 EUR", PdfTests.ReadPages(today.Report)[0]);
+        }
+    }
+}
