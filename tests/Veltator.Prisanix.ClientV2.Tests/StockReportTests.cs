@@ -46,10 +46,75 @@ namespace Veltator.Prisanix.ClientV2.Tests
 
         private static string LastPrint(string extension) => Directory.GetFiles(PrintService.Folder, "*" + extension).OrderBy(x => x).Last();
 
-        private static string PosText(string path)
+        /// <summary>
+        /// The report opened from the reports menu: the screen it shows.
+        /// </summary>
+        private string Open(string report)
         {
+            _driver.Tap("Izvještaji");
+            _driver.Tap(report);
+            return _driver.Show();
+        }
+
+        /// <summary>
+        /// The report page's print, read as the printer's code page reads it.
+        /// </summary>
+        private string Print()
+        {
+            _driver.Tap("Ispiši izvještaj");
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(path));
+            return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(LastPrint(".txt")));
+        }
+
+        [Fact]
+        public void The_stock_levels_show_and_print_what_the_sales_took_out()
+        {
+            Sell();
+            var screen = Open("Stanje zaliha");
+            Assert.Contains("- \"1 | Kava | kom | −2,00\"", screen);
+            Assert.Contains("- \"3 | Mlijeko | kom | −0,40\"", screen);
+            Assert.Contains("- \"2 | Čaj | kom | −1,00\"", screen);
+
+            var print = Print();
+            Assert.Contains("Stanje zaliha", print);
+            Assert.Matches(@"Kava +kom +-2\r?\nMlijeko +kom +-0,4\r?\nSendvič +kom +0", print);
+        }
+
+        [Fact]
+        public void The_item_list_shows_and_prints_the_local_items_with_their_taxes_and_prices()
+        {
+            Assert.Contains("- \"4 | Složeni artikl | Bijela kava | PDV 25% | 2,00 €\"", Open("Lista artikala"));
+
+            var print = Print();
+            Assert.Contains("Lista artikala", print);
+            Assert.Matches(@"Bijela kava\r?\n +PDV 25 +2,00\r?\nČaj\r?\n +PDV 25 +1,20", print);
+        }
+
+        [Fact]
+        public void The_turnover_by_tag_for_the_period_comes_from_the_server_as_a_PDF_in_the_preview_and_prints()
+        {
+            _driver.Tap("Sendvič#2");
+            _driver.Tap("Opcije računa");
+            _driver.Type("Dodaj oznaku", "te");
+            _driver.Tap("Terasa");
+            _driver.Key("End");
+            _driver.Tap("Račun");
+            Sell();
+            _driver.Tap("Postavke ispisa");
+            _driver.Tap("printPreview");
+            _driver.Type("printer", "(integrated) Ispis u mapu prints");
+            _driver.Tap("Spremi");
+
+            Open("Promet po oznakama");
+            _driver.Tap("Danas");
+            _driver.Tap("Prikaži");
+            Assert.Contains("Dialog InvoiceViewerPdfDialog", _driver.Show());
+            _driver.Tap("printButton");
+            var text = PdfTests.ReadPages(File.ReadAllBytes(LastPrint(".pdf")))[0];
+            Assert.Contains("Promet po oznakama", text);
+            Assert.Contains($"Razdoblje: {DateTime.Today:d.M.yyyy.} - {DateTime.Today:d.M.yyyy.}", text);
+            Assert.Matches(@"Terasa +1 +3,50 EUR", text);
+            Assert.Matches(@"Bez oznake +1 +5,20 EUR", text);
         }
 
         [Fact]
