@@ -106,13 +106,12 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Spremi");
 
             Open("Promet po oznakama");
-            _driver.Tap("Danas");
             _driver.Tap("Prikaži");
             Assert.Contains("Dialog InvoiceViewerPdfDialog", _driver.Show());
             _driver.Tap("printButton");
             var text = PdfTests.ReadPages(File.ReadAllBytes(LastPrint(".pdf")))[0];
             Assert.Contains("Promet po oznakama", text);
-            Assert.Contains($"Razdoblje: {DateTime.Today:d.M.yyyy.} - {DateTime.Today:d.M.yyyy.}", text);
+            Assert.Contains($"Razdoblje: 1.{DateTime.Today:M.yyyy.} - {DateTime.Today:d.M.yyyy.}", text);
             Assert.Matches(@"Terasa +1 +3,50 EUR", text);
             Assert.Matches(@"Bez oznake +1 +5,20 EUR", text);
         }
@@ -134,12 +133,12 @@ namespace Veltator.Prisanix.ClientV2.Tests
         public void An_unknown_PDF_report_is_refused_with_its_message_and_the_turnover_by_tag_keeps_to_the_period()
         {
             Sell();
-            var unknown = Client.GetPdfReportAsync("Nepostojeći", DateTimeOffset.Now.Date, DateTimeOffset.Now.Date).Result;
+            var today = DateTimeOffsetExtensions.CurrentCroatianTime().Date;
+            var unknown = Client.GetPdfReportAsync("Nepostojeći", today, today).Result;
             Assert.Equal(("Error", "Izvještaj 'Nepostojeći' ne postoji.", null), (unknown.Status, unknown.ErrorMessage, unknown.Report));
-            var yesterday = Client.GetPdfReportAsync("TurnoverByTags", DateTimeOffset.Now.Date.AddDays(-1), DateTimeOffset.Now.Date.AddDays(-1)).Result;
-            var today = Client.GetPdfReportAsync("TurnoverByTags", DateTimeOffset.Now.Date, DateTimeOffset.Now.Date).Result;
+            var yesterday = Client.GetPdfReportAsync("TurnoverByTags", today.AddDays(-1), today.AddDays(-1)).Result;
             Assert.DoesNotContain("Bez oznake", PdfTests.ReadPages(yesterday.Report)[0]);
-            Assert.Matches(@"Bez oznake +1 +5,20 EUR", PdfTests.ReadPages(today.Report)[0]);
+            Assert.Matches(@"Bez oznake +1 +5,20 EUR", PdfTests.ReadPages(Client.GetPdfReportAsync("TurnoverByTags", today, today).Result.Report)[0]);
         }
     }
 }
