@@ -92,6 +92,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<InventoryReportPage>();
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
             containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
+            containerRegistry.RegisterForNavigation<RecapitulationByTaxGroupsReportPage>();
             containerRegistry.RegisterForNavigation<LoginPage>();
             containerRegistry.RegisterForNavigation<DemoPage>();
             containerRegistry.RegisterForNavigation<CompanyPage>();

@@ -11,6 +11,8 @@ public partial class RecapitulationByTaxGroupsReportPage : ContentPage
 	public RecapitulationByTaxGroupsReportPage()
 	{
 		InitializeComponent();
+		ReportList.HeaderTemplate = CreateReportHeaderTemplate();
+		ReportList.ItemTemplate = CreateReportItemTemplate();
 	}
 
 	private DataTemplate CreateReportHeaderTemplate()

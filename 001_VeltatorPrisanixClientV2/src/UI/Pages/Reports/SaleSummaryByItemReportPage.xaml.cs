@@ -14,6 +14,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
         {
             // Must run first; named XAML elements are null until this builds the tree.
             InitializeComponent();
+            ReportList.ItemTemplate = CreateItemTemplate();
         }
     }
 }
