@@ -83,7 +83,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         /// </summary>
         private Task<Invoice> OpenStornoDialog(Invoice invoice) => _driver.OnUi(() => _driver.Resolve<IDialogService>().ShowDialogAsync<InvoiceStornoDialog, Invoice>(Terminal, invoice, true, 450));
 
-        private static string LastPrint()
+        internal static string LastPrint()
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.txt").OrderBy(x => x).Last()));

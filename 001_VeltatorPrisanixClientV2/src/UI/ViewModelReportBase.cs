@@ -1,19 +1,22 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
+using CloneExtensions;
 using Prism.Commands;
 using Prism.Ioc;
 using Prism.Navigation;
+using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Printing;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
 
 namespace Veltator.Prisanix.ClientV2.UI
 {
     /// <summary>
     /// A report page: Parameter is the Report it was opened for; items load a page of PageSize at
-    /// a time while the list asks for more, and the print command prints the report on the
-    /// default printer.
+    /// a time while the list asks for more, the period command asks a new period and loads the
+    /// list again, and the print command prints the report on the default printer.
     /// </summary>
     public abstract class ViewModelReportBase<TItem> : ViewModelBase
     {
@@ -24,6 +27,7 @@ namespace Veltator.Prisanix.ClientV2.UI
         private bool _noItemsOrLoadingError;
         private DelegateCommand _loadItemsCommand;
         private DelegateCommand<object> _printItemCommand;
+        private DelegateCommand<object> _selectDateCommand;
 
         public Report Parameter
         {
@@ -63,6 +67,8 @@ namespace Veltator.Prisanix.ClientV2.UI
 
         public DelegateCommand<object> PrintItemCommand => _printItemCommand ?? (_printItemCommand = new DelegateCommand<object>(async item => await PrintItem((TItem)item), item => !PrintItemCommand.IsActive));
 
+        public DelegateCommand<object> SelectDateCommand => _selectDateCommand ?? (_selectDateCommand = new DelegateCommand<object>(async _ => await SelectDate()));
+
         protected ViewModelReportBase(INavigationService navigationService) : base(navigationService)
         {
         }
@@ -97,6 +103,18 @@ namespace Veltator.Prisanix.ClientV2.UI
                 IsBusy = false;
             }
             OnPropertyChanged(nameof(HasItems));
+        }
+
+        private async Task SelectDate()
+        {
+            var interval = await ContainerLocator.Container.Resolve<IDialogService>().ShowDialogAsync<DateIntervalDialog, DateInterval>(this, Parameter.DateInterval.GetClone(), true, 450);
+            if (interval == null)
+                return;
+            Parameter.DateInterval = interval;
+            Parameter = Parameter;
+            ReportItems.Clear();
+            _loadedPages = 0;
+            await LoadNextPage();
         }
 
         private async Task PrintItem(TItem item)
