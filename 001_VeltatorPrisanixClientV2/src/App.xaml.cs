@@ -92,6 +92,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<InventoryReportPage>();
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
             containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
+            containerRegistry.RegisterForNavigation<TerminalClosuresReportPage>();
             containerRegistry.RegisterForNavigation<LoginPage>();
             containerRegistry.RegisterForNavigation<DemoPage>();
             containerRegistry.RegisterForNavigation<CompanyPage>();
@@ -130,6 +131,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
             containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
             containerRegistry.RegisterDialog<InvoiceStornoDialog>(nameof(InvoiceStornoDialog));
+            containerRegistry.RegisterDialog<TerminalInfoDialog>(nameof(TerminalInfoDialog));
+            containerRegistry.RegisterDialog<TerminalClosureDialog>(nameof(TerminalClosureDialog));
         }
 
         protected override async void OnInitialized()

@@ -52,6 +52,7 @@ namespace PosServer
             Admin.Map(api);
             AdminCompany.Map(api);
             Invoices.Map(api);
+            Closures.Map(api);
             app.Start();
             return app;
         }

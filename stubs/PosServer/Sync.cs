@@ -365,8 +365,7 @@ namespace PosServer
             var closures = db.Table<TerminalClosure>().Where(c => c.TerminalID == session.TerminalID).OrderBy(c => c.ID).ToList();
             var closure = a.ClosureID != null ? closures.First(c => c.ID == a.ClosureID) : null;
             var until = closure?.ClosureTime ?? a.ClosureTime ?? DateTimeOffset.Now;
-            var from = closures.LastOrDefault(c => c.ClosureTime < until)?.ClosureTime ?? DateTimeOffset.MinValue;
-            var invoices = db.Table<Invoice>().Where(i => i.TerminalID == session.TerminalID).ToList().Where(i => i.InsertTime > from && i.InsertTime <= until).ToList();
+            var invoices = Closures.Invoices(db, closures, new TerminalClosure { TerminalID = session.TerminalID, ClosureTime = until });
             var ids = invoices.Select(i => i.ID).ToList();
             var details = db.Table<InvoiceDetail>().ToList().Where(d => ids.Contains(d.InvoiceID)).ToList();
             var taxes = db.Table<InvoiceTax>().ToList().Where(t => ids.Contains(t.InvoiceID)).ToList();

@@ -13,6 +13,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         {
             // Loads the compiled XAML markup, creating and wiring the declared controls.
             InitializeComponent ();
+            BindableLayout.SetItemTemplate(taxList, CreateTaxRowTemplate());
+            BindableLayout.SetItemTemplate(itemList, CreateItemTemplate());
         }
     }
 }

@@ -10,6 +10,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 {
     public partial class TerminalClosuresReportPage : ContentPage
     {
+        public TerminalClosuresReportPage()
+        {
+            InitializeComponent();
+            closureList.ItemTemplate = new DataTemplate(CreateTerminalClosureCell);
+        }
+
         private ListViewTemplateCell CreateTerminalClosureCell()
         {
             var grid = new Grid();

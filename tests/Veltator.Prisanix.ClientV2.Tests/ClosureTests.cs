@@ -1,0 +1,66 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography;
+using Microsoft.Extensions.DependencyInjection;
+using PosServer;
+using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Models.Database;
+using Xunit;
+
+namespace Veltator.Prisanix.ClientV2.Tests
+{
+    /// <summary>
+    /// The terminal's turnover, its closure and the closures' report (jobs 29, 30, 41), on invoices
+    /// issued from the terminal of TerminalTestBase; Sendvič is made of two Kruh, and the company's
+    /// closure report type asks for the material report.
+    /// </summary>
+    public class ClosureTests : TerminalTestBase
+    {
+        protected override void Seed(Db db, int companyID, int unitID)
+        {
+            db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+            var bread = db.Add(new ServerItem { CompanyID = companyID, Name = "Kruh", Code = "90", RetailPrice = 1m, TaxGroupID = 1, UnitOfMeasureID = unitID, ItemTypeID = 2 });
+            db.Add(new ItemPart { ItemID = db.Table<ServerItem>().First(i => i.Name == "Sendvič").ID, PartID = bread.ID, Quantity = 2 });
+            db.Execute("UPDATE CompanySettings SET TerminalClosuresReportTypeID = 2 WHERE CompanyID = ?", companyID);
+        }
+
+        private Db Server => _server.Services.GetRequiredService<Db>();
+
+        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
+
+        private void Issue(string item, string paymentMethod = null)
+        {
+            _driver.Tap(item + "#2");
+            if (paymentMethod != null)
+            {
+                _driver.Tap("Opcije računa");
+                _driver.Type("paymentMethod", paymentMethod);
+                _driver.Type("creditCard", "Visa");
+                _driver.Tap("Prihvati");
+            }
+            _driver.Tap("Račun");
+        }
+
+        [Fact]
+        public void The_turnover_shows_today_s_invoices_by_payment_method_with_the_deposit_and_prints_them()
+        {
+            Issue("Kava");
+            Issue("Sendvič", "Kartica");
+            _driver.Tap("Promet blagajne");
+            _driver.Type("deposit", "50");
+            _driver.Tap("Dodaj polog");
+
+            var screen = _driver.Show();
+            Assert.Contains("Izdanih računa: 2", screen);
+            Assert.Contains("Računi: 1/1/1 - 2/1/1", screen);
+            Assert.Contains("Gotovina: 1,20 €", screen);
+            Assert.Contains("Kartice: 3,50 €", screen);
+            Assert.Contains("UKUPNO + POLOG: 54,70 €", screen);
+            _driver.Tap("Ispis");
+            var slip = InvoiceTests.Prints().Last();
+            Assert.Contains("Promet blagajne", slip);
+            Assert.Contains("Polog", slip);
+        }
+    }
+}
