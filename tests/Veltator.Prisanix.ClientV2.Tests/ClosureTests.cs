@@ -62,5 +62,54 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Promet blagajne", slip);
             Assert.Contains("Polog", slip);
         }
+
+        [Fact]
+        public void The_closure_uploads_shows_and_prints_the_shift_by_tax_and_item_with_its_material_use()
+        {
+            Issue("Kava");
+            Issue("Sendvič", "Kartica");
+            _driver.Tap("Zaključenje blagajne");
+            var screen = _driver.Show();
+            Assert.Contains("Izdanih računa: 2", screen);
+            Assert.Contains("Sendvič", screen);
+            Assert.Contains("[M] - Zaključenje smjene i utrošak materijala", screen);
+            _driver.Tap("Zaključi");
+
+            lock (Server)
+                Assert.Single(Server.Table<TerminalClosure>().ToList());
+            var prints = InvoiceTests.Prints();
+            Assert.Matches("PDV +25 +3,76 +0,94", prints.Single(x => x.Contains("NAČINI PLAĆANJA")));
+            Assert.Matches("Kava +1Kruh +2", prints.Single(x => x.Contains("utrošak materijala")));
+            Assert.DoesNotContain("Zaključi", _driver.Show());
+        }
+
+        private T Api<T>(Func<IPosClient, System.Threading.Tasks.Task<T>> call) => _driver.OnUi(() => call(_driver.Resolve<IPosClient>())).GetAwaiter().GetResult();
+
+        [Fact]
+        public void Each_closure_sums_by_payment_method_and_tax_the_invoices_since_the_one_before()
+        {
+            Issue("Kava");
+            Issue("Sendvič", "Kartica");
+            _driver.Tap("Zaključenje blagajne");
+            _driver.Tap("Zaključi");
+            Issue("Čaj");
+            Issue("Čaj");
+            _driver.Tap("Zaključenje blagajne");
+            _driver.Tap("Zaključi");
+
+            var today = DateTimeOffset.Now.Date;
+            var closures = Api(c => c.GetTerminalClosuresListAsync(today, today));
+            Assert.Equal(new decimal?[] { 2.4m, 4.7m }, closures.Select(x => x.TotalAmount));
+            foreach (var (closure, numbers) in closures.Zip(new[] { new[] { 3, 4 }, new[] { 1, 2 } }))
+            {
+                var summary = Api(c => c.GetTerminalClosureSummaryAsync(closure.ID, closure.ClosureTime));
+                var invoices = Local.Table<Invoice>().ToList().Where(x => numbers.Contains(x.InvoiceNumber)).ToList();
+                var taxes = Local.Table<InvoiceTax>().ToList().Where(x => invoices.Any(i => i.ClientID == x.ClientInvoiceID)).ToList();
+                Assert.Equal((numbers[0], numbers[1], invoices.Count), (summary.FirstInvoiceNumber.Value, summary.LastInvoiceNumber.Value, summary.InvoiceCount.Value));
+                Assert.Equal(invoices.Where(x => x.PaymentMethodID == PaymentMethod.Cash).Sum(x => x.TotalAmount), summary.CashAmount);
+                Assert.Equal(invoices.Where(x => x.PaymentMethodID == PaymentMethod.Card).Sum(x => x.TotalAmount), summary.CardAmount);
+                Assert.Equal((taxes.Sum(x => x.BaseAmount), taxes.Sum(x => x.TaxAmount)), (summary.TaxSummaries.Sum(x => x.TaxBase.Value), summary.TaxSummaries.Sum(x => x.Total.Value)));
+            }
+        }
     }
 }

@@ -87,11 +87,11 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
                 _eventAggregator.GetEvent<TerminalClosedEvent>().Publish();
                 var summary = _mapper.Map<TerminalClosureSummary>(await _posClient.GetTerminalClosureSummaryAsync(closureID, null));
                 var closureTime = summary.ClosureTime.ToCroatianTime();
-                await Print(new TerminalClosurePos(_applicationManager.PrinterSettings, summary, closureTime, _settings.Company, _settings.Location));
+                await Print(new TerminalClosurePos(_applicationManager.PrinterSettings, summary, closureTime, _settings.Company, _settings.Location), "Zaključenje blagajne");
                 if (SelectedReport.ID == ClosureWithInventoryReportID)
                 {
                     var inventory = _mapper.Map<List<InventoryItem>>(await _posClient.GetTerminalClosureInventoryInfoAsync(closureID));
-                    await Print(new TerminalClosureInventoryInfoPos(_applicationManager.PrinterSettings, inventory, closureTime, _settings.Company, _settings.Location));
+                    await Print(new TerminalClosureInventoryInfoPos(_applicationManager.PrinterSettings, inventory, closureTime, _settings.Company, _settings.Location), "Utrošak materijala");
                 }
                 CloseDialog();
             }
@@ -105,10 +105,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             }
         }
 
-        private async Task Print(PosReport report)
+        private async Task Print(PosReport report, string title)
         {
             if (_printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
-                await _printService.Print(new PosPrintable(report, PrintPreviewOperation.Print, "Zaključenje blagajne", "Zaključenje blagajne"), printer, printerSetting);
+                await _printService.Print(new PosPrintable(report, PrintPreviewOperation.Print, title, title), printer, printerSetting);
         }
     }
 }
