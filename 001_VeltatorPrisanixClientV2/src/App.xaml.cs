@@ -133,6 +133,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<InvoiceStornoDialog>(nameof(InvoiceStornoDialog));
             containerRegistry.RegisterDialog<TerminalInfoDialog>(nameof(TerminalInfoDialog));
             containerRegistry.RegisterDialog<TerminalClosureDialog>(nameof(TerminalClosureDialog));
+            containerRegistry.RegisterDialog<DateIntervalDialog>(nameof(DateIntervalDialog));
         }
 
         protected override async void OnInitialized()
