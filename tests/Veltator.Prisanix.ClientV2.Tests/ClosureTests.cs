@@ -83,6 +83,33 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.DoesNotContain("Zaključi", _driver.Show());
         }
 
+        [Fact]
+        public void The_closures_report_lists_the_month_s_closures_reprints_one_with_its_material_use_and_takes_a_period()
+        {
+            Issue("Sendvič");
+            _driver.Tap("Zaključenje blagajne");
+            _driver.Tap("Zaključi");
+            _driver.Tap("Izvještaji");
+            _driver.Tap("Zaključenja blagajne");
+            var screen = _driver.Show();
+            Assert.Contains("Ana Anić", screen);
+            Assert.Contains("3,50 €", screen);
+
+            var printed = InvoiceTests.Prints().Length;
+            _driver.Tap("Ispis");
+            var prints = InvoiceTests.Prints().Skip(printed).ToList();
+            Assert.Equal(2, prints.Count);
+            Assert.Contains(prints, x => x.Contains("NAČINI PLAĆANJA") && x.Contains("Sendvič"));
+            Assert.Contains(prints, x => x.Contains("utrošak materijala") && x.Contains("Kruh"));
+
+            _driver.Tap("Odaberi razdoblje");
+            _driver.Tap("Prošli mjesec");
+            _driver.Tap("Prikaži");
+            screen = _driver.Show();
+            Assert.Contains("Nema zaključenja u odabranom razdoblju", screen);
+            Assert.DoesNotContain("Ana Anić", screen);
+        }
+
         private T Api<T>(Func<IPosClient, System.Threading.Tasks.Task<T>> call) => _driver.OnUi(() => call(_driver.Resolve<IPosClient>())).GetAwaiter().GetResult();
 
         [Fact]

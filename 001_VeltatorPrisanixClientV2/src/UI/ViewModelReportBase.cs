@@ -99,6 +99,16 @@ namespace Veltator.Prisanix.ClientV2.UI
             OnPropertyChanged(nameof(HasItems));
         }
 
+        /// <summary>
+        /// Loads the list again from its first page, as after a change of the period.
+        /// </summary>
+        protected Task ReloadItems()
+        {
+            _loadedPages = 0;
+            ReportItems.Clear();
+            return LoadNextPage();
+        }
+
         private async Task PrintItem(TItem item)
         {
             PrintItemCommand.IsActive = true;

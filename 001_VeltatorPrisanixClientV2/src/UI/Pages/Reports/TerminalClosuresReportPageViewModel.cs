@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Prism.Commands;
 using Prism.Navigation;
+using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Common;
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Printing;
 using Veltator.Prisanix.ClientV2.Reports;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
@@ -19,13 +22,31 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
     public class TerminalClosuresReportPageViewModel : ViewModelReportBase<TerminalClosure>
     {
         private readonly IPrintService _printService;
+        private readonly IDialogService _dialogService;
+        private DelegateCommand _selectDateCommand;
 
-        public TerminalClosuresReportPageViewModel(INavigationService navigationService, IPrintService printService) : base(navigationService)
+        public TerminalClosuresReportPageViewModel(INavigationService navigationService, IPrintService printService, IDialogService dialogService) : base(navigationService)
         {
             _printService = printService;
+            _dialogService = dialogService;
         }
 
         public DelegateCommand<object> ItemSelectionCommand => PrintItemCommand;
+
+        public DelegateCommand SelectDateCommand => _selectDateCommand ?? (_selectDateCommand = new DelegateCommand(ExecuteSelectDate));
+
+        /// <summary>
+        /// The period chosen in DateIntervalDialog lists its closures.
+        /// </summary>
+        private async void ExecuteSelectDate()
+        {
+            var interval = await _dialogService.ShowDialogAsync<DateIntervalDialog, DateInterval>(this, Parameter.DateInterval, true, 450);
+            if (interval == null)
+                return;
+            Parameter.DateInterval = interval;
+            Parameter = Parameter;
+            await ReloadItems();
+        }
 
         protected override async Task<IPrintable> GetPrintableItemInternal(TerminalClosure item)
         {
