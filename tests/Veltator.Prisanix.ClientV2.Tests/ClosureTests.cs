@@ -110,6 +110,22 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.DoesNotContain("Ana Anić", screen);
         }
 
+        [Fact]
+        public async System.Threading.Tasks.Task Invoices_that_can_t_be_uploaded_keep_the_terminal_from_closing()
+        {
+            var url = _server.Urls.First();
+            await _server.DisposeAsync();
+            Issue("Kava");
+            _driver.Tap("Zaključenje blagajne");
+            Assert.Contains("Zaključenje nije moguće", _driver.Show());
+            _driver.Answer("U redu");
+            Assert.DoesNotContain("Zaključi", _driver.Show());
+
+            _server = PosServer.Program.Start(url, System.IO.Path.Combine(_folder, "server"));
+            lock (Server)
+                Assert.Empty(Server.Table<TerminalClosure>().ToList());
+        }
+
         private T Api<T>(Func<IPosClient, System.Threading.Tasks.Task<T>> call) => _driver.OnUi(() => call(_driver.Resolve<IPosClient>())).GetAwaiter().GetResult();
 
         [Fact]
