@@ -93,6 +93,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
             containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
             containerRegistry.RegisterForNavigation<TerminalClosuresReportPage>();
+            containerRegistry.RegisterForNavigation<RecapitulationByTaxGroupsReportPage>();
             containerRegistry.RegisterForNavigation<LoginPage>();
             containerRegistry.RegisterForNavigation<DemoPage>();
             containerRegistry.RegisterForNavigation<CompanyPage>();

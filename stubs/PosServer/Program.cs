@@ -53,6 +53,7 @@ namespace PosServer
             AdminCompany.Map(api);
             Invoices.Map(api);
             Closures.Map(api);
+            Reports.Map(api);
             app.Start();
             return app;
         }
