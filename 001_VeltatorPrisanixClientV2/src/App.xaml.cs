@@ -92,6 +92,7 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<InventoryReportPage>();
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
             containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
+            containerRegistry.RegisterForNavigation<TerminalClosuresReportPage>();
             containerRegistry.RegisterForNavigation<RecapitulationByTaxGroupsReportPage>();
             containerRegistry.RegisterForNavigation<LoginPage>();
             containerRegistry.RegisterForNavigation<DemoPage>();
@@ -131,6 +132,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
             containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
             containerRegistry.RegisterDialog<InvoiceStornoDialog>(nameof(InvoiceStornoDialog));
+            containerRegistry.RegisterDialog<TerminalInfoDialog>(nameof(TerminalInfoDialog));
+            containerRegistry.RegisterDialog<TerminalClosureDialog>(nameof(TerminalClosureDialog));
             containerRegistry.RegisterDialog<DateIntervalDialog>(nameof(DateIntervalDialog));
         }
 

@@ -55,6 +55,7 @@ namespace PosServer
             StockReports.MapInventoryStatus(api);
             StockReports.MapInventoryStatusPaged(api);
             StockReports.MapPdfReport(api);
+            Closures.Map(api);
             Reports.Map(api);
             app.Start();
             return app;
