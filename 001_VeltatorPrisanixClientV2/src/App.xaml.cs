@@ -95,6 +95,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<ServerInvoicesReportPage>();
             containerRegistry.RegisterForNavigation<ServerQuotationsReportPage>();
             containerRegistry.RegisterForNavigation<LocalQuotationsReportPage>();
+            containerRegistry.RegisterForNavigation<TerminalClosuresReportPage>();
+            containerRegistry.RegisterForNavigation<RecapitulationByTaxGroupsReportPage>();
             containerRegistry.RegisterForNavigation<LoginPage>();
             containerRegistry.RegisterForNavigation<DemoPage>();
             containerRegistry.RegisterForNavigation<CompanyPage>();
@@ -133,6 +135,8 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterDialog<UnitOfMeasureDialog>(nameof(UnitOfMeasureDialog));
             containerRegistry.RegisterDialog<ItemDialog>(nameof(ItemDialog));
             containerRegistry.RegisterDialog<InvoiceStornoDialog>(nameof(InvoiceStornoDialog));
+            containerRegistry.RegisterDialog<TerminalInfoDialog>(nameof(TerminalInfoDialog));
+            containerRegistry.RegisterDialog<TerminalClosureDialog>(nameof(TerminalClosureDialog));
             containerRegistry.RegisterDialog<DateIntervalDialog>(nameof(DateIntervalDialog));
         }
 

@@ -53,6 +53,11 @@ namespace PosServer
             AdminCompany.Map(api);
             Invoices.Map(api);
             InvoiceLists.Map(api);
+            StockReports.MapInventoryStatus(api);
+            StockReports.MapInventoryStatusPaged(api);
+            StockReports.MapPdfReport(api);
+            Closures.Map(api);
+            Reports.Map(api);
             app.Start();
             return app;
         }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
-using System.Text;
 using Microsoft.Extensions.DependencyInjection;
 using Prism.Events;
 using PosServer;
@@ -55,11 +54,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 _driver.Tap(report);
         }
 
-        private static string LastPrint()
-        {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.txt").OrderBy(x => x).Last()));
-        }
+        private static string LastPrint() => PayCekAndStornoTests.LastPrint();
 
         private void QuotationMode()
         {

@@ -66,7 +66,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             return screen;
         }
 
-        private static string LastPrint()
+        internal static string LastPrint()
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.txt").OrderBy(x => x).Last()));

@@ -16,8 +16,8 @@ namespace Veltator.Prisanix.ClientV2.UI
 {
     /// <summary>
     /// A report page: Parameter is the Report it was opened for; items load a page of PageSize at
-    /// a time while the list asks for more, and the print command prints the report on the
-    /// default printer.
+    /// a time while the list asks for more, the period command asks a new period and loads the
+    /// list again, and the print command prints the report on the default printer.
     /// </summary>
     public abstract class ViewModelReportBase<TItem> : ViewModelBase
     {
@@ -30,7 +30,7 @@ namespace Veltator.Prisanix.ClientV2.UI
         private DelegateCommand _loadItemsCommand;
         private DelegateCommand<object> _printItemCommand;
         private DelegateCommand _printAllCommand;
-        private DelegateCommand<string> _selectDateCommand;
+        private DelegateCommand<object> _selectDateCommand;
 
         public Report Parameter
         {
@@ -80,7 +80,7 @@ namespace Veltator.Prisanix.ClientV2.UI
 
         public DelegateCommand PrintAllCommand => _printAllCommand ?? (_printAllCommand = new DelegateCommand(async () => await PrintAll(), () => !PrintAllCommand.IsActive));
 
-        public DelegateCommand<string> SelectDateCommand => _selectDateCommand ?? (_selectDateCommand = new DelegateCommand<string>(async _ => await SelectDate()));
+        public DelegateCommand<object> SelectDateCommand => _selectDateCommand ?? (_selectDateCommand = new DelegateCommand<object>(async _ => await SelectDate()));
 
         protected ViewModelReportBase(INavigationService navigationService) : base(navigationService)
         {
@@ -116,6 +116,16 @@ namespace Veltator.Prisanix.ClientV2.UI
                 IsBusy = false;
             }
             OnPropertyChanged(nameof(HasItems));
+        }
+
+        private async Task SelectDate()
+        {
+            var interval = await ContainerLocator.Container.Resolve<IDialogService>().ShowDialogAsync<DateIntervalDialog, DateInterval>(this, Parameter.DateInterval.GetClone(), true, 450);
+            if (interval == null)
+                return;
+            Parameter.DateInterval = interval;
+            Parameter = Parameter;
+            await Reload();
         }
 
         private async Task PrintItem(TItem item)
@@ -162,19 +172,6 @@ namespace Veltator.Prisanix.ClientV2.UI
         protected bool Matches(params string[] texts)
         {
             return string.IsNullOrEmpty(SearchedText) || texts.Any(text => text?.IndexOf(SearchedText, System.StringComparison.CurrentCultureIgnoreCase) >= 0);
-        }
-
-        /// <summary>
-        /// Another period from DateIntervalDialog, and the list for it.
-        /// </summary>
-        private async Task SelectDate()
-        {
-            var interval = await ContainerLocator.Container.Resolve<IDialogService>().ShowDialogAsync<DateIntervalDialog, DateInterval>(this, Parameter.DateInterval.GetClone(), true, 450);
-            if (interval == null)
-                return;
-            Parameter.DateInterval = interval;
-            OnPropertyChanged(nameof(Parameter));
-            await Reload();
         }
 
         /// <summary>
