@@ -92,6 +92,9 @@ namespace Veltator.Prisanix.ClientV2
             containerRegistry.RegisterForNavigation<InventoryReportPage>();
             containerRegistry.RegisterForNavigation<InventoryStatusReportPage>();
             containerRegistry.RegisterForNavigation<SaleSummaryByItemReportPage>();
+            containerRegistry.RegisterForNavigation<ServerInvoicesReportPage>();
+            containerRegistry.RegisterForNavigation<ServerQuotationsReportPage>();
+            containerRegistry.RegisterForNavigation<LocalQuotationsReportPage>();
             containerRegistry.RegisterForNavigation<TerminalClosuresReportPage>();
             containerRegistry.RegisterForNavigation<RecapitulationByTaxGroupsReportPage>();
             containerRegistry.RegisterForNavigation<LoginPage>();

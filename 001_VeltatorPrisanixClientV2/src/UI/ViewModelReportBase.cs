@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using CloneExtensions;
 using Prism.Commands;
@@ -21,18 +22,26 @@ namespace Veltator.Prisanix.ClientV2.UI
     public abstract class ViewModelReportBase<TItem> : ViewModelBase
     {
         private Report _parameter;
+        private string _searchedText;
         private int _totalItems;
         private int _loadedPages;
         private bool _isBusy;
         private bool _noItemsOrLoadingError;
         private DelegateCommand _loadItemsCommand;
         private DelegateCommand<object> _printItemCommand;
+        private DelegateCommand _printAllCommand;
         private DelegateCommand<object> _selectDateCommand;
 
         public Report Parameter
         {
             get => _parameter;
-            set { _parameter = value; OnPropertyChanged(); OnPropertyChanged(nameof(CanPrint)); OnPropertyChanged(nameof(EmptyListMessage)); }
+            set { _parameter = value; OnPropertyChanged(); OnPropertyChanged(nameof(CanPrint)); OnPropertyChanged(nameof(CanPrintAll)); OnPropertyChanged(nameof(EmptyListMessage)); }
+        }
+
+        public string SearchedText
+        {
+            get => _searchedText;
+            set { _searchedText = value; OnPropertyChanged(); }
         }
 
         public ObservableCollection<TItem> ReportItems { get; } = new ObservableCollection<TItem>();
@@ -63,9 +72,13 @@ namespace Veltator.Prisanix.ClientV2.UI
 
         public bool CanPrint => Parameter != null && Parameter.PrintSupport != ReportPrintSupport.None;
 
+        public bool CanPrintAll => CanPrint && Parameter.SupportsPrintAll;
+
         public DelegateCommand LoadItemsCommand => _loadItemsCommand ?? (_loadItemsCommand = new DelegateCommand(async () => await LoadNextPage(), () => !IsBusy));
 
         public DelegateCommand<object> PrintItemCommand => _printItemCommand ?? (_printItemCommand = new DelegateCommand<object>(async item => await PrintItem((TItem)item), item => !PrintItemCommand.IsActive));
+
+        public DelegateCommand PrintAllCommand => _printAllCommand ?? (_printAllCommand = new DelegateCommand(async () => await PrintAll(), () => !PrintAllCommand.IsActive));
 
         public DelegateCommand<object> SelectDateCommand => _selectDateCommand ?? (_selectDateCommand = new DelegateCommand<object>(async _ => await SelectDate()));
 
@@ -112,9 +125,7 @@ namespace Veltator.Prisanix.ClientV2.UI
                 return;
             Parameter.DateInterval = interval;
             Parameter = Parameter;
-            ReportItems.Clear();
-            _loadedPages = 0;
-            await LoadNextPage();
+            await Reload();
         }
 
         private async Task PrintItem(TItem item)
@@ -130,6 +141,58 @@ namespace Veltator.Prisanix.ClientV2.UI
             finally
             {
                 PrintItemCommand.IsActive = false;
+            }
+        }
+
+        /// <summary>
+        /// The list again from its first page (another search or period), unless a page is being
+        /// loaded (the list's refresh follows IsBusy).
+        /// </summary>
+        protected async Task Reload()
+        {
+            if (IsBusy)
+                return;
+            ReportItems.Clear();
+            _loadedPages = 0;
+            await LoadNextPage();
+        }
+
+        /// <summary>
+        /// Whether a document of the time falls in the report's period (whole days).
+        /// </summary>
+        protected bool InPeriod(System.DateTimeOffset time)
+        {
+            var interval = Parameter?.DateInterval;
+            return (interval?.StartDate == null || time.Date >= interval.StartDate.Value.Date) && (interval?.EndDate == null || time.Date <= interval.EndDate.Value.Date);
+        }
+
+        /// <summary>
+        /// Whether one of the texts holds the searched text (any when nothing is searched).
+        /// </summary>
+        protected bool Matches(params string[] texts)
+        {
+            return string.IsNullOrEmpty(SearchedText) || texts.Any(text => text?.IndexOf(SearchedText, System.StringComparison.CurrentCultureIgnoreCase) >= 0);
+        }
+
+        /// <summary>
+        /// Every item of the report, its remaining pages loaded first, printed one after another.
+        /// </summary>
+        private async Task PrintAll()
+        {
+            PrintAllCommand.IsActive = true;
+            try
+            {
+                for (var count = -1; count != ReportItems.Count;)
+                {
+                    count = ReportItems.Count;
+                    await LoadNextPage();
+                }
+                foreach (var item in ReportItems.ToList())
+                    await PrintItem(item);
+            }
+            finally
+            {
+                PrintAllCommand.IsActive = false;
             }
         }
 
