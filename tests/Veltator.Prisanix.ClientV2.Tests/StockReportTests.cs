@@ -91,7 +91,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void The_turnover_by_tag_for_the_period_comes_from_the_server_as_a_PDF_in_the_preview_and_prints()
+        public void The_turnover_by_tag_for_the_period_comes_from_the_server_as_a_PDF_in_the_preview_and_prints_and_a_report_page_prints_through_the_preview_too()
         {
             _driver.Tap("Sendvič#2");
             _driver.Tap("Opcije računa");
@@ -114,6 +114,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains($"Razdoblje: 1.{DateTime.Today:M.yyyy.} - {DateTime.Today:d.M.yyyy.}", text);
             Assert.Matches(@"Terasa +1 +3,50 EUR", text);
             Assert.Matches(@"Bez oznake +1 +5,20 EUR", text);
+
+            _driver.Key("Escape");
+            _driver.Tap("Lista artikala");
+            _driver.Tap("Ispiši izvještaj");
+            Assert.Contains("Dialog InvoiceViewerPdfDialog", _driver.Show());
         }
 
         [Fact]

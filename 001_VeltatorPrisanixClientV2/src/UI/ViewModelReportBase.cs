@@ -11,6 +11,7 @@ using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Printing;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 
 namespace Veltator.Prisanix.ClientV2.UI
 {
@@ -128,14 +129,20 @@ namespace Veltator.Prisanix.ClientV2.UI
             await Reload();
         }
 
-        private async Task PrintItem(TItem item)
+        /// <summary>
+        /// In the preview when the print settings ask for it (not while printing all), else on
+        /// the default printer.
+        /// </summary>
+        private async Task PrintItem(TItem item, bool allowPreview = true)
         {
             PrintItemCommand.IsActive = true;
             try
             {
                 var printable = await GetPrintableItemInternal(item);
                 var printService = ContainerLocator.Container.Resolve<IPrintService>();
-                if (printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
+                if (allowPreview && _applicationManager.PrinterSettings?.PrintPreview == true)
+                    await ContainerLocator.Container.Resolve<IDialogService>().ShowDialogAsync<InvoiceViewerPdfDialog, IPrintable>(this, printable, true, 700);
+                else if (printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
                     await printService.Print(printable, printer, printerSetting);
             }
             finally
@@ -188,7 +195,7 @@ namespace Veltator.Prisanix.ClientV2.UI
                     await LoadNextPage();
                 }
                 foreach (var item in ReportItems.ToList())
-                    await PrintItem(item);
+                    await PrintItem(item, false);
             }
             finally
             {
