@@ -41,5 +41,17 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Prikaži");
             Assert.Contains("Entry \"01.01.2013.\"", _driver.Show());
         }
+
+        [Fact]
+        public async System.Threading.Tasks.Task With_the_server_down_a_report_print_says_so_and_the_app_stays()
+        {
+            _driver.Tap("Izvještaji");
+            _driver.Tap("Prodaja po artiklima");
+            await _server.StopAsync();
+            _driver.Tap("Ispis");
+            Assert.Contains(Common.MagicStrings.CannotConnectToServer, _driver.Show());
+            _driver.Answer("U redu");
+            Assert.Contains("Page SaleSummaryByItemReportPage", _driver.Show());
+        }
     }
 }

@@ -127,6 +127,10 @@ namespace Veltator.Prisanix.ClientV2.UI
                 if (printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
                     await printService.Print(printable, printer, printerSetting);
             }
+            catch (System.Exception ex)
+            {
+                await UserDialogsHelper.NetworkExceptionAlert(ex);
+            }
             finally
             {
                 PrintItemCommand.IsActive = false;
