@@ -145,6 +145,10 @@ namespace Veltator.Prisanix.ClientV2.UI
                 else if (printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
                     await printService.Print(printable, printer, printerSetting);
             }
+            catch (System.Exception ex)
+            {
+                await UserDialogsHelper.NetworkExceptionAlert(ex);
+            }
             finally
             {
                 PrintItemCommand.IsActive = false;
