@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Resources;
 using AutoMapper;
 using DryIoc;
 using Prism;
@@ -29,6 +30,7 @@ using Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup;
 using Veltator.Prisanix.ClientV2.UI.Pages.Setup;
 using Veltator.Prisanix.ClientV2.UI.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Setup;
+using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 
 namespace Veltator.Prisanix.ClientV2
@@ -142,6 +144,7 @@ namespace Veltator.Prisanix.ClientV2
 
         protected override async void OnInitialized()
         {
+            LocalizationResourceManager.Current.Init(new ResourceManager("Veltator.Prisanix.ClientV2.src.UI.Resources.AppResources", typeof(App).Assembly));
             InitializeComponent();
             AppContainer = Container.GetContainer();
 

@@ -78,7 +78,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             OnServer(db => db.Execute("DELETE FROM Invoices WHERE InvoiceNumber = 2"));
             Open("Računi");
             var screen = _driver.Show();
-            Assert.Contains("TotalItemsText: 2", screen);
+            Assert.Contains("Ukupno računa: 2", screen);
             Assert.Contains("2/1/1 | 1,20 €", screen);
             Assert.Contains("1/1/1 | 3,50 €", screen);
             _driver.Tap("Ispis");
@@ -181,7 +181,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             OnServerAt(Enumerable.Range(0, 52).Select(i => DateTimeOffset.Now.AddMinutes(-i)).ToArray());
             Open("Računi");
             var screen = _driver.Show();
-            Assert.Contains("TotalItemsText: 52", screen);
+            Assert.Contains("Ukupno računa: 52", screen);
             Assert.Equal(50, Rows(screen));
             Assert.Contains("1/1/1 | 1,00 €", screen);
             Assert.DoesNotContain("51/1/1", screen);
@@ -224,14 +224,14 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal(1, Rows(screen));
             Assert.Contains("2/1/1", screen);
 
-            _driver.Type("From", "");
+            _driver.Type("Datum", "");
             _driver.Tap("Prošli mjesec");
             _driver.Key("End");
             screen = _driver.Show();
             Assert.Equal(1, Rows(screen));
             Assert.Contains("1/1/1", screen);
 
-            _driver.Type("From#2", "");
+            _driver.Type("Datum#2", "");
             _driver.Type("startDate", "01.01.2013.");
             _driver.Type("endDate", "31.01.2013.");
             _driver.Key("End");

@@ -1,7 +1,7 @@
-// Stand-in for Xamarin.CommunityToolkit's TranslateExtension: the text for a resource key. The
-// program ships no string resources and sets no LocalizationResourceManager, so the key itself is
-// the text.
+// Stand-in for Xamarin.CommunityToolkit's TranslateExtension: the text for a resource key from
+// LocalizationResourceManager, the key itself where it has none.
 using System;
+using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -12,7 +12,7 @@ namespace Xamarin.CommunityToolkit.Extensions
     {
         public string Text { get; set; }
 
-        public string ProvideValue(IServiceProvider serviceProvider) => Text;
+        public string ProvideValue(IServiceProvider serviceProvider) => LocalizationResourceManager.Current[Text];
 
         object IMarkupExtension.ProvideValue(IServiceProvider serviceProvider) => ProvideValue(serviceProvider);
     }
