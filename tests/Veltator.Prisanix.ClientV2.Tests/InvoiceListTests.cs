@@ -146,7 +146,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Label \"Ukupno: 2\"", _driver.Show());
             _driver.Tap("Storno");
             _driver.Answer("Da");
-            Assert.Equal((1, 2), OnServer(db => { var q = db.Table<ServerQuotation>().Single(x => x.QuotationNumber == 2); return (q.Storno, q.StornoUserID); }));
+            Assert.Equal((1, 1), (OnServer(db => db.Table<ServerQuotation>().Single(x => x.QuotationNumber == 2).Storno), Local.Table<Quotation>().Single().Storno));
             _driver.Tap("Ispis");
             Assert.Contains("Ponuda je stornirana", PdfTests.ReadPages(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.pdf").OrderBy(x => x).Last()))[0]);
 

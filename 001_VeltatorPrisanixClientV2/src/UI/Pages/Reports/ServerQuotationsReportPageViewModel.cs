@@ -44,6 +44,14 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             return await _quotationService.GetByClientIDAsync(quotation.ClientID) ?? quotation;
         }
 
-        protected override Task StornoQuotation(Models.QuotationListData item) => _posClient.StornoQuotationAsync((int)item.ID, _settings.User.ID);
+        /// <summary>
+        /// This terminal's own copy is cancelled through the quotation service (which sends it on),
+        /// lest its next upload undo the storno; any other on the server.
+        /// </summary>
+        protected override async Task StornoQuotation(Models.QuotationListData item)
+        {
+            var local = await _quotationService.GetByClientIDAsync(_mapper.Map<Quotation>(await _posClient.GetQuotationAsync(item.ID)).ClientID);
+            await (local != null ? _quotationService.StornoAsync(local) : _posClient.StornoQuotationAsync((int)item.ID, _settings.User.ID));
+        }
     }
 }
