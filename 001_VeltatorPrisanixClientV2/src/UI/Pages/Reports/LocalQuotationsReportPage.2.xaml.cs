@@ -44,7 +44,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             searchLayout.Children.Add(sbSearch, 0, 0);
             searchLayout.Children.Add(clearSearchButton, 1, 0);
 
-            var printAllButton = new Button();
+            var printAllButton = new Button { Text = "Ispis svih" };
             printAllButton.SetBinding(Button.CommandProperty, "PrintAllCommand");
             printAllButton.SetBinding(IsVisibleProperty, "CanPrintAll", BindingMode.TwoWay);
 
