@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Veltator.Prisanix.ClientV2;
 using Veltator.Prisanix.ClientV2.Models.Database;
 
 namespace PosServer
@@ -58,19 +59,19 @@ namespace PosServer
         }
 
         /// <summary>
-        /// The closures made on the days from StartDate to EndDate, newest first.
+        /// The closures made on the days from StartDate to EndDate, newest first, in Croatian time.
         /// </summary>
         private static List<object> List(Db db, ClosuresArgs a)
         {
             var closures = TerminalClosures(db);
             var company = db.Session.CompanyID;
             var users = db.Table<ServerUser>().Where(u => u.CompanyID == company).ToList();
-            return closures.Where(c => c.ClosureTime.Date >= a.StartDate.Date && c.ClosureTime.Date <= a.EndDate.Date).OrderByDescending(c => c.ClosureTime).Select(c =>
+            return closures.Where(c => c.ClosureTime.ToCroatianTimeOffset().Date >= a.StartDate.Date && c.ClosureTime.ToCroatianTimeOffset().Date <= a.EndDate.Date).OrderByDescending(c => c.ClosureTime).Select(c =>
             {
                 var invoices = Invoices(db, closures, c);
                 var total = invoices.Sum(i => i.TotalAmount);
                 var net = invoices.Sum(i => i.NetAmount);
-                return (object)new { c.ID, c.TerminalID, c.ClosureTime, c.UserID, ClosureUserID = c.UserID, NetAmount = net, TaxAmount = total - net, TotalAmount = total, UserName = users.FirstOrDefault(u => u.ID == c.UserID)?.Name, c.CompanyID };
+                return (object)new { c.ID, c.TerminalID, ClosureTime = c.ClosureTime.ToCroatianTimeOffset(), c.UserID, ClosureUserID = c.UserID, NetAmount = net, TaxAmount = total - net, TotalAmount = total, UserName = users.FirstOrDefault(u => u.ID == c.UserID)?.Name, c.CompanyID };
             }).ToList();
         }
     }

@@ -94,6 +94,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var screen = _driver.Show();
             Assert.Contains("Ana Anić", screen);
             Assert.Contains("3,50 €", screen);
+            lock (Server)
+                Assert.Contains(Server.Table<TerminalClosure>().Single().ClosureTime.ToCroatianTime().ToString("d.M.yyyy. H:mm"), screen);
 
             var printed = InvoiceTests.Prints().Length;
             _driver.Tap("Ispis");
