@@ -72,7 +72,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var screen = _driver.Show();
             Assert.Contains("Izdanih računa: 2", screen);
             Assert.Contains("Sendvič", screen);
+            Assert.Contains("Transakcijski: 0,00 €", screen);
             Assert.Contains("[M] - Zaključenje smjene i utrošak materijala", screen);
+            _driver.Key("Z");
+            Assert.Contains("Picker \"[Z] - Zaključenje smjene\"", _driver.Show());
+            _driver.Key("M");
             _driver.Tap("Zaključi");
 
             lock (Server)

@@ -2,7 +2,8 @@ namespace Veltator.Prisanix.ClientV2.Events
 {
     /// <summary>
     /// The keys the shared code reacts to, numbered as Windows numbers its virtual keys, so a
-    /// Windows key converts by a plain cast. The digit keys equal the characters '0' to '9'.
+    /// Windows key converts by a plain cast. The digit and letter keys equal the characters '0'
+    /// to '9' and 'A' to 'Z'.
     /// </summary>
     public enum VirtualKey
     {
@@ -26,6 +27,8 @@ namespace Veltator.Prisanix.ClientV2.Events
         Digit7 = 55,
         Digit8 = 56,
         Digit9 = 57,
+        M = 77,
+        Z = 90,
         NumberPad0 = 96,
         NumberPad1 = 97,
         NumberPad2 = 98,

@@ -77,6 +77,15 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             }
         }
 
+        /// <summary>
+        /// The letter shown before a report ([Z], [M]) chooses it.
+        /// </summary>
+        protected override void OnKeyDown(VirtualKey key)
+        {
+            base.OnKeyDown(key);
+            SelectedReport = Reports.FirstOrDefault(x => x.KeyboardShortcut == (char)key) ?? SelectedReport;
+        }
+
         private async void ExecuteCloseTerminal()
         {
             CloseTerminalCommand.IsActive = true;
