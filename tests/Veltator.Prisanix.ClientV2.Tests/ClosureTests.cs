@@ -132,6 +132,22 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 Assert.Empty(Server.Table<TerminalClosure>().ToList());
         }
 
+        [Fact]
+        public async System.Threading.Tasks.Task A_reprint_without_the_server_says_it_failed()
+        {
+            Issue("Sendvič");
+            _driver.Tap("Zaključenje blagajne");
+            _driver.Tap("Zaključi");
+            _driver.Tap("Izvještaji");
+            _driver.Tap("Zaključenja blagajne");
+            var url = _server.Urls.First();
+            await _server.DisposeAsync();
+            _driver.Tap("Ispis");
+            Assert.Contains("Ispis nije uspio", _driver.Show());
+            _driver.Answer("U redu");
+            _server = PosServer.Program.Start(url, System.IO.Path.Combine(_folder, "server"));
+        }
+
         private T Api<T>(Func<IPosClient, System.Threading.Tasks.Task<T>> call) => _driver.OnUi(() => call(_driver.Resolve<IPosClient>())).GetAwaiter().GetResult();
 
         [Fact]

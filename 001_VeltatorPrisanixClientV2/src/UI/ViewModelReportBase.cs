@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
+using Acr.UserDialogs;
 using CloneExtensions;
 using Prism.Commands;
 using Prism.Ioc;
@@ -126,6 +127,11 @@ namespace Veltator.Prisanix.ClientV2.UI
                 var printService = ContainerLocator.Container.Resolve<IPrintService>();
                 if (printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
                     await printService.Print(printable, printer, printerSetting);
+            }
+            catch (System.Exception ex)
+            {
+                ex.LogException();
+                await UserDialogs.Instance.AlertAsync("Ispis nije uspio. " + ex.Message, Parameter.DisplayName, "U redu");
             }
             finally
             {
