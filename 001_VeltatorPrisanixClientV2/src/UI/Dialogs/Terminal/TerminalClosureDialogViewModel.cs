@@ -89,6 +89,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         private async void ExecuteCloseTerminal()
         {
             CloseTerminalCommand.IsActive = true;
+            CloseTerminalCommand.RaiseCanExecuteChanged();
             try
             {
                 var closureID = await _synchronization.CloseTerminal();
@@ -111,6 +112,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             finally
             {
                 CloseTerminalCommand.IsActive = false;
+                CloseTerminalCommand.RaiseCanExecuteChanged();
             }
         }
 
