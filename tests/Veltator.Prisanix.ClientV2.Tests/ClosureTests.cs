@@ -162,7 +162,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Zaključenje blagajne");
             _driver.Tap("Zaključi");
 
-            var today = DateTimeOffset.Now.Date;
+            var today = DateTimeOffsetExtensions.CurrentCroatianTime().Date;
             var closures = Api(c => c.GetTerminalClosuresListAsync(today, today));
             Assert.Equal(new decimal?[] { 2.4m, 4.7m }, closures.Select(x => x.TotalAmount));
             foreach (var (closure, numbers) in closures.Zip(new[] { new[] { 3, 4 }, new[] { 1, 2 } }))
