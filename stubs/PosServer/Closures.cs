@@ -59,7 +59,7 @@ namespace PosServer
         }
 
         /// <summary>
-        /// The closures made on the days from StartDate to EndDate, newest first.
+        /// The closures made on the days from StartDate to EndDate, newest first, in Croatian time.
         /// </summary>
         private static List<object> List(Db db, ClosuresArgs a)
         {

@@ -72,7 +72,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var screen = _driver.Show();
             Assert.Contains("Izdanih računa: 2", screen);
             Assert.Contains("Sendvič", screen);
+            Assert.Contains("Transakcijski: 0,00 €", screen);
             Assert.Contains("[M] - Zaključenje smjene i utrošak materijala", screen);
+            _driver.Key("Z");
+            Assert.Contains("Picker \"[Z] - Zaključenje smjene\"", _driver.Show());
+            _driver.Key("M");
             _driver.Tap("Zaključi");
 
             lock (Server)
@@ -94,6 +98,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var screen = _driver.Show();
             Assert.Contains("Ana Anić", screen);
             Assert.Contains("3,50 €", screen);
+            lock (Server)
+                Assert.Contains(Server.Table<TerminalClosure>().Single().ClosureTime.ToCroatianTime().ToString("d.M.yyyy. H:mm"), screen);
 
             var printed = InvoiceTests.Prints().Length;
             _driver.Tap("Ispis");
@@ -140,7 +146,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Zaključenje blagajne");
             _driver.Tap("Zaključi");
 
-            var today = DateTimeOffset.Now.Date;
+            var today = DateTimeOffsetExtensions.CurrentCroatianTime().Date;
             var closures = Api(c => c.GetTerminalClosuresListAsync(today, today));
             Assert.Equal(new decimal?[] { 2.4m, 4.7m }, closures.Select(x => x.TotalAmount));
             foreach (var (closure, numbers) in closures.Zip(new[] { new[] { 3, 4 }, new[] { 1, 2 } }))

@@ -77,9 +77,19 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             }
         }
 
+        /// <summary>
+        /// The letter shown before a report ([Z], [M]) chooses it.
+        /// </summary>
+        protected override void OnKeyDown(VirtualKey key)
+        {
+            base.OnKeyDown(key);
+            SelectedReport = Reports.FirstOrDefault(x => x.KeyboardShortcut == (char)key) ?? SelectedReport;
+        }
+
         private async void ExecuteCloseTerminal()
         {
             CloseTerminalCommand.IsActive = true;
+            CloseTerminalCommand.RaiseCanExecuteChanged();
             try
             {
                 var closureID = await _synchronization.CloseTerminal();
@@ -102,6 +112,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             finally
             {
                 CloseTerminalCommand.IsActive = false;
+                CloseTerminalCommand.RaiseCanExecuteChanged();
             }
         }
 
