@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using AutoMapper;
 using FluentValidation;
 using Prism;
@@ -8,15 +9,20 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Mvvm;
+using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
+using Veltator.Prisanix.ClientV2.Helpers;
+using Veltator.Prisanix.ClientV2.Printing;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 
 namespace Veltator.Prisanix.ClientV2.UI
 {
     /// <summary>
     /// What the page and dialog view models share: the application's services, the keys that
-    /// submit (Enter, End), and validation results keyed by property path with '_' for '.'.
+    /// submit (Enter, End), validation results keyed by property path with '_' for '.', and
+    /// printing or previewing a document.
     /// Only an active view model hears the keys, so a dialog takes them from the page below it.
     /// </summary>
     public abstract class ViewModelCommon : BindableBase, IActiveAware
@@ -83,5 +89,18 @@ namespace Veltator.Prisanix.ClientV2.UI
         }
 
         public void ClearErrors() => ValidationErrors = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The preview (InvoiceViewerPdfDialog) when the print settings ask for it and it is
+        /// allowed, else the print on the default printer.
+        /// </summary>
+        protected async Task PrintOrPreview(IPrintable printable, bool allowPreview = true)
+        {
+            var printService = ContainerLocator.Container.Resolve<IPrintService>();
+            if (allowPreview && _applicationManager.PrinterSettings?.PrintPreview == true)
+                await ContainerLocator.Container.Resolve<IDialogService>().ShowDialogAsync<InvoiceViewerPdfDialog, IPrintable>(this, printable, true, 700);
+            else if (printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
+                await printService.Print(printable, printer, printerSetting);
+        }
     }
 }

@@ -11,7 +11,6 @@ using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Printing;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
-using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 
 namespace Veltator.Prisanix.ClientV2.UI
 {
@@ -138,12 +137,7 @@ namespace Veltator.Prisanix.ClientV2.UI
             PrintItemCommand.IsActive = true;
             try
             {
-                var printable = await GetPrintableItemInternal(item);
-                var printService = ContainerLocator.Container.Resolve<IPrintService>();
-                if (allowPreview && _applicationManager.PrinterSettings?.PrintPreview == true)
-                    await ContainerLocator.Container.Resolve<IDialogService>().ShowDialogAsync<InvoiceViewerPdfDialog, IPrintable>(this, printable, true, 700);
-                else if (printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
-                    await printService.Print(printable, printer, printerSetting);
+                await PrintOrPreview(await GetPrintableItemInternal(item), allowPreview);
             }
             catch (System.Exception ex)
             {

@@ -27,15 +27,13 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         public const int ClosureWithInventoryReportID = 2;
 
         private readonly ISynchronization _synchronization;
-        private readonly IPrintService _printService;
         private TerminalClosureSummary _summary;
         private TerminalClosureReport _selectedReport;
         private DelegateCommand _closeTerminalCommand;
 
-        public TerminalClosureDialogViewModel(ISynchronization synchronization, IPrintService printService)
+        public TerminalClosureDialogViewModel(ISynchronization synchronization)
         {
             _synchronization = synchronization;
-            _printService = printService;
             CancelOnEscKey = true;
             SelectedReport = Reports.FirstOrDefault(x => x.ID == _settings.CompanySettings?.TerminalClosuresReportTypeID) ?? Reports[0];
         }
@@ -118,8 +116,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 
         private async Task Print(PosReport report, string title)
         {
-            if (_printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
-                await _printService.Print(new PosPrintable(report, PrintPreviewOperation.Print, title, title), printer, printerSetting);
+            await PrintOrPreview(new PosPrintable(report, PrintPreviewOperation.Print, title, title), false);
         }
     }
 }

@@ -16,15 +16,13 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
     /// </summary>
     public class TerminalInfoDialogViewModel : DialogViewModelCommon
     {
-        private readonly IPrintService _printService;
         private List<TerminalInfo> _terminalInfoList;
         private string _depositText;
         private DelegateCommand _addDepositCommand;
         private DelegateCommand _printCommand;
 
-        public TerminalInfoDialogViewModel(IPrintService printService)
+        public TerminalInfoDialogViewModel()
         {
-            _printService = printService;
             CancelOnEscKey = true;
             LoadTerminalInfo();
         }
@@ -93,8 +91,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         private async void ExecutePrint()
         {
             var report = new TerminalInfoPos(_applicationManager.PrinterSettings, TerminalInfoList, _settings.Company, _settings.Location);
-            if (_printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
-                await _printService.Print(new PosPrintable(report, PrintPreviewOperation.Print, "Promet blagajne", "Promet blagajne"), printer, printerSetting);
+            await PrintOrPreview(new PosPrintable(report, PrintPreviewOperation.Print, "Promet blagajne", "Promet blagajne"), false);
         }
     }
 }

@@ -14,7 +14,6 @@ using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Printing;
 using Veltator.Prisanix.ClientV2.Reports;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
-using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 {
@@ -26,15 +25,13 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
     public class ReportsMainPageViewModel : ViewModelBase
     {
         private readonly IDialogService _dialogService;
-        private readonly IPrintService _printService;
         private DelegateCommand _goBackCommand;
         private DelegateCommand _navigateCommand;
         private Report _selectedReport;
 
-        public ReportsMainPageViewModel(INavigationService navigationService, IDialogService dialogService, IPrintService printService) : base(navigationService)
+        public ReportsMainPageViewModel(INavigationService navigationService, IDialogService dialogService) : base(navigationService)
         {
             _dialogService = dialogService;
-            _printService = printService;
         }
 
         public ObservableCollection<Report> ReportList { get; } = new ObservableCollection<Report>();
@@ -129,10 +126,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
                 printable = new PosPrintable(posReport, PrintPreviewOperation.Print, report.DisplayName, report.LoadingDialogDocumentTitle);
             }
 
-            if (_applicationManager.PrinterSettings?.PrintPreview == true)
-                await _dialogService.ShowDialogAsync<InvoiceViewerPdfDialog, IPrintable>(this, printable, true, 700);
-            else if (_printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
-                await _printService.Print(printable, printer, printerSetting);
+            await PrintOrPreview(printable);
         }
     }
 }

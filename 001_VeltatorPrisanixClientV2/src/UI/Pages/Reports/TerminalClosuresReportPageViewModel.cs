@@ -18,11 +18,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
     /// </summary>
     public class TerminalClosuresReportPageViewModel : ViewModelReportBase<TerminalClosure>
     {
-        private readonly IPrintService _printService;
-
-        public TerminalClosuresReportPageViewModel(INavigationService navigationService, IPrintService printService) : base(navigationService)
+        public TerminalClosuresReportPageViewModel(INavigationService navigationService) : base(navigationService)
         {
-            _printService = printService;
         }
 
         public DelegateCommand<object> ItemSelectionCommand => PrintItemCommand;
@@ -34,8 +31,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             var printable = new PosPrintable(new TerminalClosurePos(_applicationManager.PrinterSettings, summary, closureTime, _settings.Company, _settings.Location), PrintPreviewOperation.Print, Parameter.DisplayName, Parameter.LoadingDialogDocumentTitle);
             if (_settings.CompanySettings?.TerminalClosuresReportTypeID != TerminalClosureDialogViewModel.ClosureWithInventoryReportID)
                 return printable;
-            if (_printService.GetDefaultPrinterAndSettings(out var printer, out var printerSetting))
-                await _printService.Print(printable, printer, printerSetting);
+            await PrintOrPreview(printable, false);
             var inventory = _mapper.Map<List<InventoryItem>>(await _posClient.GetTerminalClosureInventoryInfoAsync(item.ID.Value));
             return new PosPrintable(new TerminalClosureInventoryInfoPos(_applicationManager.PrinterSettings, inventory, closureTime, _settings.Company, _settings.Location), PrintPreviewOperation.Print, Parameter.DisplayName, Parameter.LoadingDialogDocumentTitle);
         }
