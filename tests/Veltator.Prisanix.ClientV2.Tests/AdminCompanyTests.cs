@@ -1,7 +1,5 @@
 using System.Linq;
-using Microsoft.Extensions.DependencyInjection;
 using PosServer;
-using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xunit;
 
@@ -15,10 +13,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// </summary>
     public class AdminCompanyTests : TerminalTestBase
     {
-        private Db ServerDb => _server.Services.GetRequiredService<Db>();
-
-        private SQLite.SQLiteConnection Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
-
         protected override void Seed(Db db, int companyID, int unitID)
         {
             var archived = db.Add(new Location { CompanyID = companyID, Code = "9", Name = "Stari dućan", Archived = true });
@@ -49,11 +43,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
         /// </summary>
         private void ChangeCompany(System.Action<ServerCompany> change)
         {
-            lock (ServerDb)
+            lock (Server)
             {
-                var company = ServerDb.Table<ServerCompany>().ToList().Last();
+                var company = Server.Table<ServerCompany>().ToList().Last();
                 change(company);
-                ServerDb.Update(company);
+                Server.Update(company);
             }
             Sync();
         }
@@ -77,13 +71,13 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Spremi");
             Assert.Contains("Ivo Ivić | (1) Caffe", Until("Ivo Ivić | (1) Caffe"));
             int id;
-            lock (ServerDb)
+            lock (Server)
             {
-                var ivo = ServerDb.Table<ServerUser>().Single(u => u.Name == "Ivo Ivić");
+                var ivo = Server.Table<ServerUser>().Single(u => u.Name == "Ivo Ivić");
                 Assert.Null(ivo.Username);
                 Assert.Null(ivo.PasswordHash);
                 id = ivo.ID;
-                Assert.Single(ServerDb.Table<UsersLocations>().Where(ul => ul.UserID == id));
+                Assert.Single(Server.Table<UsersLocations>().Where(ul => ul.UserID == id));
             }
             Assert.Equal("2222", Local.Find<User>(id).PosPin);
             Assert.Single(Local.Table<UsersLocations>().Where(ul => ul.UserID == id));
@@ -128,8 +122,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Spremi");
             Assert.Contains("Hvala na posjeti!", Until("Hvala na posjeti!"));
             var id = _driver.Resolve<ISettings>().Location.ID;
-            lock (ServerDb)
-                Assert.Equal("Hvala na posjeti!", ServerDb.Find<Location>(id).InvoiceFooterText1);
+            lock (Server)
+                Assert.Equal("Hvala na posjeti!", Server.Find<Location>(id).InvoiceFooterText1);
             Assert.Equal("Caffe bar Ana", Local.Find<Location>(id).InvoiceHeaderText1);
             Assert.Equal("Hvala na posjeti!", _driver.Resolve<ISettings>().Location.InvoiceFooterText1);
         }
@@ -151,10 +145,10 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Answer("Da, uključi");
             Until("Trenutni");
             int id;
-            lock (ServerDb)
+            lock (Server)
             {
-                id = ServerDb.Table<ServerCertificate>().Single().ID;
-                Assert.True(ServerDb.Table<ServerCompany>().ToList().Last().IsFiscal);
+                id = Server.Table<ServerCertificate>().Single().ID;
+                Assert.True(Server.Table<ServerCompany>().ToList().Last().IsFiscal);
             }
             Assert.NotNull(Local.Find<Certificate>(id).PrivateKey);
             Sync();
@@ -175,8 +169,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Certifikat nije moguće učitati u demo tvrtku!", _driver.Show());
             _driver.Answer("U redu");
             Assert.Empty(Local.Table<Certificate>().ToList());
-            lock (ServerDb)
-                Assert.Empty(ServerDb.Table<ServerCertificate>().ToList());
+            lock (Server)
+                Assert.Empty(Server.Table<ServerCertificate>().ToList());
         }
 
         [Fact]
@@ -196,12 +190,12 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Type("pckFiscalizeQuotations", "Da");
             _driver.Tap("Spremi");
             Until("GOST");
-            lock (ServerDb)
+            lock (Server)
             {
-                var settings = ServerDb.Table<CompanySetting>().ToList().Last();
+                var settings = Server.Table<CompanySetting>().ToList().Last();
                 Assert.True(settings.ResidenceTaxModule && settings.RequireR1R2BuyerInfo && settings.AnchorInvoiceFooterAtBottom);
                 Assert.Equal("GOST", settings.UserDefinedBuyersName);
-                Assert.Equal(1, ServerDb.Table<ServerCompany>().ToList().Last().FiscalizeQuotations);
+                Assert.Equal(1, Server.Table<ServerCompany>().ToList().Last().FiscalizeQuotations);
             }
             var local = Local.Table<CompanySetting>().Single();
             Assert.NotEqual(local.ResidenceTaxAdultsID, local.ResidenceTaxChildrenID);
@@ -213,11 +207,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void A_paid_subscription_is_extended_by_an_unpaid_renewal()
         {
-            lock (ServerDb)
+            lock (Server)
             {
-                var paid = ServerDb.Table<Subscription>().ToList().Last();
+                var paid = Server.Table<Subscription>().ToList().Last();
                 paid.SubscriptionStatus = "Aktivno";
-                ServerDb.Update(paid);
+                Server.Update(paid);
             }
             Sync();
             Open("Pretplate");
@@ -225,9 +219,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Answer("12 mjeseci – 120,00 €");
             _driver.Answer("Prihvaćam");
             var screen = Until("Neplaćeno");
-            lock (ServerDb)
+            lock (Server)
             {
-                var renewal = ServerDb.Table<Subscription>().ToList().Last();
+                var renewal = Server.Table<Subscription>().ToList().Last();
                 Assert.Equal("Neplaćeno", renewal.SubscriptionStatus);
                 Assert.Contains(renewal.PaymentNumber + " | - | 1 | 120,00 € | " + renewal.ValidFrom.Value.ToString("dd.MM.yyyy."), screen);
             }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Extensions.DependencyInjection;
 using Prism.Events;
 using PosServer;
 using UwpHost;
@@ -23,8 +22,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// </summary>
     public class AdminTests : TerminalTestBase
     {
-        private Db ServerDb => _server.Services.GetRequiredService<Db>();
-
         private int CompanyID => _driver.Resolve<ISettings>().Company.ID;
 
         private void OpenAdmin(string section)
@@ -46,11 +43,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Povratak na blagajnu");
             Assert.Contains("Page TerminalPage", _driver.Show());
 
-            lock (ServerDb)
+            lock (Server)
             {
-                var company = ServerDb.Table<ServerCompany>().ToList().Last();
+                var company = Server.Table<ServerCompany>().ToList().Last();
                 company.IsDemo = true;
-                ServerDb.Update(company);
+                Server.Update(company);
             }
             Sync();
             _driver.Tap("Administracija");
@@ -59,8 +56,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.DoesNotContain("FINA certifikati", screen);
 
             _driver.Tap("Povratak na blagajnu");
-            lock (ServerDb)
-                ServerDb.Table<ServerItem>().Where(i => i.CompanyID == CompanyID).ToList().ForEach(i => ServerDb.Delete(i));
+            lock (Server)
+                Server.Table<ServerItem>().Where(i => i.CompanyID == CompanyID).ToList().ForEach(i => Server.Delete(i));
             Sync();
             _driver.Tap("administracijskog sučelja");
             Assert.Contains("- \"Artikli\"", _driver.Show());
@@ -92,8 +89,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var screen = _driver.Show();
             Assert.Contains("- \"Sajam knjiga\"", screen);
             Assert.DoesNotContain("Štand", screen);
-            lock (ServerDb)
-                Assert.Equal("Sajam knjiga, Štand (obrisana)", string.Join(", ", ServerDb.Table<Tag>().ToList().Where(t => t.CompanyID == CompanyID).Select(t => t.Name + (t.IsDeleted ? " (obrisana)" : ""))));
+            lock (Server)
+                Assert.Equal("Sajam knjiga, Štand (obrisana)", string.Join(", ", Server.Table<Tag>().ToList().Where(t => t.CompanyID == CompanyID).Select(t => t.Name + (t.IsDeleted ? " (obrisana)" : ""))));
             _driver.Tap("Povratak na blagajnu");
             _driver.Tap("Čaj#2");
             _driver.Tap("Opcije računa");
@@ -125,8 +122,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var screen = _driver.Show();
             Assert.Contains("- \"Kolači | PDV 13 %\"", screen);
             Assert.DoesNotContain("Pića", screen);
-            lock (ServerDb)
-                Assert.Equal("Kolači, Pića, Topla hrana", string.Join(", ", ServerDb.Table<ItemCategory>().ToList().Where(c => c.CompanyID == CompanyID).Select(c => c.Name).OrderBy(n => n)));
+            lock (Server)
+                Assert.Equal("Kolači, Pića, Topla hrana", string.Join(", ", Server.Table<ItemCategory>().ToList().Where(c => c.CompanyID == CompanyID).Select(c => c.Name).OrderBy(n => n)));
 
             _driver.Tap("Povratak na blagajnu");
             screen = _driver.Show();
@@ -159,8 +156,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("- \"kom | komad\"", _driver.Show());
             var local = _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
             Assert.Equal("kom komad, l litra", string.Join(", ", local.Table<UnitOfMeasure>().ToList().Select(u => u.Name + " " + u.Description).OrderBy(n => n)));
-            lock (ServerDb)
-                Assert.Equal("kom komad, l litra", string.Join(", ", ServerDb.Table<UnitOfMeasure>().ToList().Where(u => u.CompanyID == CompanyID).Select(u => u.Name + " " + u.Description).OrderBy(n => n)));
+            lock (Server)
+                Assert.Equal("kom komad, l litra", string.Join(", ", Server.Table<UnitOfMeasure>().ToList().Where(u => u.CompanyID == CompanyID).Select(u => u.Name + " " + u.Description).OrderBy(n => n)));
         }
     
         [Fact]
@@ -191,11 +188,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Key("Escape");
 
             ServerItem breakfast;
-            lock (ServerDb)
+            lock (Server)
             {
-                breakfast = ServerDb.Table<ServerItem>().Single(i => i.Name == "Doručak");
+                breakfast = Server.Table<ServerItem>().Single(i => i.Name == "Doručak");
                 Assert.Equal((3, 4.5m, 1), (breakfast.ItemTypeID, breakfast.RetailPrice, breakfast.TaxGroupID));
-                Assert.Equal(new[] { 1m, 2m }, ServerDb.Table<ItemPart>().Where(p => p.ItemID == breakfast.ID).ToList().OrderBy(p => p.Quantity).Select(p => p.Quantity));
+                Assert.Equal(new[] { 1m, 2m }, Server.Table<ItemPart>().Where(p => p.ItemID == breakfast.ID).ToList().OrderBy(p => p.Quantity).Select(p => p.Quantity));
             }
             _driver.Tap("Povratak na blagajnu");
             Assert.Equal("Čaj, Doručak, Kava, Sendvič", Items);
@@ -205,8 +202,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Složeni artikl | Doručak | Hrana | 4,50 €#2");
             _driver.Tap("Obriši");
             _driver.Answer("Da");
-            lock (ServerDb)
-                Assert.Empty(ServerDb.Table<ItemPart>().Where(p => p.ItemID == breakfast.ID).ToList());
+            lock (Server)
+                Assert.Empty(Server.Table<ItemPart>().Where(p => p.ItemID == breakfast.ID).ToList());
             Assert.Equal(0, _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<ItemPart>().Count());
             _driver.Tap("Povratak na blagajnu");
             Assert.Equal("Čaj, Kava, Sendvič", Items);
@@ -220,8 +217,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var config = new DatabaseConfig { AppDataLocation = second, DatabaseName = "Prisanix.db3", LastDatabaseVersion = DatabaseUpdates.CurrentDatabaseVersion };
             new DatabaseHelper(config).CreateDatabase();
             var key = Guid.NewGuid().ToString("N");
-            lock (ServerDb)
-                ServerDb.Insert(new PosServer.Device { RegistrationKey = key, CompanyID = first.CompanyID, LocationID = first.LocationID, TerminalID = first.TerminalID, Created = DateTimeOffset.Now });
+            lock (Server)
+                Server.Insert(new PosServer.Device { RegistrationKey = key, CompanyID = first.CompanyID, LocationID = first.LocationID, TerminalID = first.TerminalID, Created = DateTimeOffset.Now });
             config.ConnectionWithLock.Insert(new Registration { CompanyID = first.CompanyID, LocationID = first.LocationID, TerminalID = first.TerminalID, RegistrationKey = key, IsConfirmed = true });
             config.ConnectionWithLock.Close();
             Restart(second);
@@ -247,16 +244,16 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var admin = client.AdminUserID;
             Assert.NotNull(admin);
             int cashier;
-            lock (ServerDb)
-                cashier = ServerDb.Add(new ServerUser { CompanyID = CompanyID, Name = "Ivo", PosPin = "2222", IsActive = true }).ID;
+            lock (Server)
+                cashier = Server.Add(new ServerUser { CompanyID = CompanyID, Name = "Ivo", PosPin = "2222", IsActive = true }).ID;
             foreach (var user in new int?[] { null, cashier, admin })
             {
                 client.SetAdminUserID(user);
                 var answer = await client.Admin_InsertTagAsync(new TagEditData { Name = "Sajam" });
                 Assert.Equal(user == admin ? (false, null) : (true, "Za ovu radnju potrebna su administratorska prava."), (answer.Error, answer.Message));
             }
-            lock (ServerDb)
-                Assert.Single(ServerDb.Table<Tag>().Where(t => t.CompanyID == CompanyID).ToList());
+            lock (Server)
+                Assert.Single(Server.Table<Tag>().Where(t => t.CompanyID == CompanyID).ToList());
         }
 
         /// <summary>

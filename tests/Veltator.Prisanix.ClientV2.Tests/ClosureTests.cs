@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
-using System.Security.Cryptography;
-using Microsoft.Extensions.DependencyInjection;
 using PosServer;
 using Veltator.Prisanix.ClientV2.Api;
-using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xunit;
 
@@ -19,15 +16,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
     {
         protected override void Seed(Db db, int companyID, int unitID)
         {
-            db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+            AddCertificate(db, companyID);
             var bread = db.Add(new ServerItem { CompanyID = companyID, Name = "Kruh", Code = "90", RetailPrice = 1m, TaxGroupID = 1, UnitOfMeasureID = unitID, ItemTypeID = 2 });
             db.Add(new ItemPart { ItemID = db.Table<ServerItem>().First(i => i.Name == "Sendvič").ID, PartID = bread.ID, Quantity = 2 });
             db.Execute("UPDATE CompanySettings SET TerminalClosuresReportTypeID = 2 WHERE CompanyID = ?", companyID);
         }
-
-        private Db Server => _server.Services.GetRequiredService<Db>();
-
-        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
 
         private void Issue(string item, string paymentMethod = null)
         {

@@ -1,12 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using Microsoft.Extensions.DependencyInjection;
 using Prism.Events;
 using PosServer;
 using UwpHost;
-using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xamarin.Forms;
@@ -25,12 +22,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
     {
         protected override void Seed(Db db, int companyID, int unitID)
         {
-            db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+            AddCertificate(db, companyID);
         }
-
-        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
-
-        private Db Server => _server.Services.GetRequiredService<Db>();
 
         private T OnServer<T>(Func<Db, T> read)
         {

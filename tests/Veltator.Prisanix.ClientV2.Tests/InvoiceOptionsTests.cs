@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
 using PosServer;
-using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.Models.Database;
@@ -33,8 +32,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         private InvoiceOptions Options => _driver.OnUi(() => Terminal.CurrentInvoiceOptions);
-
-        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
 
         private static DateTime Today => DateTimeOffsetExtensions.CurrentCroatianTime().Date;
 

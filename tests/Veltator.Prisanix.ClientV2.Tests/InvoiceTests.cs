@@ -3,11 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using Microsoft.Extensions.DependencyInjection;
 using PosServer;
 using UwpHost;
 using Veltator.Prisanix.ClientV2.Common;
-using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xunit;
 
@@ -25,10 +23,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
         {
             db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = _key.ExportPkcs8PrivateKeyPem() });
         }
-
-        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
-
-        private Db Server => _server.Services.GetRequiredService<Db>();
 
         /// <summary>
         /// The prints so far, oldest first, read as the printer's code page reads them, without

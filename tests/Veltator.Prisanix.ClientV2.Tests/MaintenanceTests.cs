@@ -25,8 +25,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
     /// </summary>
     public class MaintenanceTests : TerminalTestBase
     {
-        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
-
         protected override void Seed(Db db, int companyID, int unitID)
         {
             db.Add(new Notification { ID = 2, Message = "Servis u 22 h", IsActive = true, NotificationTypeID = NotificationType.UrgentNotification, CreatedOn = DateTimeOffset.Now });

@@ -1,13 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
-using Microsoft.Extensions.DependencyInjection;
 using PosServer;
 using UwpHost;
-using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xunit;
 
@@ -22,16 +19,12 @@ namespace Veltator.Prisanix.ClientV2.Tests
     {
         protected override void Seed(Db db, int companyID, int unitID)
         {
-            db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+            AddCertificate(db, companyID);
             var company = db.Company(companyID);
             company.IsPayCekEnabled = true;
             company.PayCekProfileCode = "PROFIL1";
             db.Update(company);
         }
-
-        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
-
-        private Db Server => _server.Services.GetRequiredService<Db>();
 
         private T OnServer<T>(Func<Db, T> read)
         {

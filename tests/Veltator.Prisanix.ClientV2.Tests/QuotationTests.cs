@@ -6,7 +6,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Prism.Events;
 using PosServer;
 using UwpHost;
-using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xunit;
@@ -27,8 +26,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             company.FiscalizeQuotations = 1;
             db.Update(company);
         }
-
-        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
 
         [Fact]
         public void A_quotation_is_issued_printed_and_uploaded_and_its_preview_turns_it_into_an_invoice_linked_both_ways()

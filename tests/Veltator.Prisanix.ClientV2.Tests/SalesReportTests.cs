@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using Prism.Services.Dialogs;
 using PosServer;
 using Veltator.Prisanix.ClientV2.Api;
-using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
@@ -23,11 +21,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
     {
         protected override void Seed(Db db, int companyID, int unitID)
         {
-            db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+            AddCertificate(db, companyID);
             db.Execute("UPDATE Items SET TaxGroupID = 2 WHERE Name = 'Sendvič'");
         }
-
-        private SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
 
         /// <summary>
         /// Two Kava and a Sendvič on one invoice, Čaj on a second, and the second cancelled by its

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using PosServer;
 using UwpHost;
@@ -21,7 +20,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
     {
         protected override void Seed(Db db, int companyID, int unitID)
         {
-            db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+            AddCertificate(db, companyID);
             var drinks = db.Table<ItemCategory>().Single(c => c.CompanyID == companyID && c.Name == "Pića").ID;
             var milk = db.Add(new ServerItem { CompanyID = companyID, Name = "Mlijeko", Code = "3", RetailPrice = 0.5m, CategoryID = drinks, TaxGroupID = 1, UnitOfMeasureID = unitID, ItemTypeID = 1 });
             var latte = db.Add(new ServerItem { CompanyID = companyID, Name = "Bijela kava", Code = "4", RetailPrice = 2m, CategoryID = drinks, TaxGroupID = 1, UnitOfMeasureID = unitID, ItemTypeID = 3 });

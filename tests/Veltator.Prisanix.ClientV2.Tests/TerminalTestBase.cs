@@ -1,11 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using PosServer;
 using UwpHost;
+using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.Sync;
@@ -51,6 +53,16 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         protected virtual void Seed(Db db, int companyID, int unitID) { }
+
+        /// <summary>
+        /// A certificate made by the test, so that the company's invoices get their protection code.
+        /// </summary>
+        protected static void AddCertificate(Db db, int companyID) =>
+            db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+
+        protected Db Server => _server.Services.GetRequiredService<Db>();
+
+        protected SQLite.SQLiteConnectionWithLock Local => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock;
 
         public async Task DisposeAsync()
         {
