@@ -51,7 +51,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Kartice: 3,50 €", screen);
             Assert.Contains("UKUPNO + POLOG: 54,70 €", screen);
             _driver.Tap("Ispis");
-            var slip = InvoiceTests.Prints().Last();
+            var slip = Prints().Last();
             Assert.Contains("Promet blagajne", slip);
             Assert.Contains("Polog", slip);
         }
@@ -74,7 +74,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
 
             lock (Server)
                 Assert.Single(Server.Table<TerminalClosure>().ToList());
-            var prints = InvoiceTests.Prints();
+            var prints = Prints();
             Assert.Matches("PDV +25 +3,76 +0,94", prints.Single(x => x.Contains("NAČINI PLAĆANJA")));
             Assert.Matches("Kava +1Kruh +2", prints.Single(x => x.Contains("utrošak materijala")));
             Assert.DoesNotContain("Zaključi", _driver.Show());
@@ -94,9 +94,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
             lock (Server)
                 Assert.Contains(Server.Table<TerminalClosure>().Single().ClosureTime.ToCroatianTime().ToString("d.M.yyyy. H:mm"), screen);
 
-            var printed = InvoiceTests.Prints().Length;
+            var printed = Prints().Length;
             _driver.Tap("Ispis");
-            var prints = InvoiceTests.Prints().Skip(printed).ToList();
+            var prints = Prints().Skip(printed).ToList();
             Assert.Equal(2, prints.Count);
             Assert.Contains(prints, x => x.Contains("NAČINI PLAĆANJA") && x.Contains("Sendvič"));
             Assert.Contains(prints, x => x.Contains("utrošak materijala") && x.Contains("Kruh"));

@@ -47,8 +47,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 _driver.Tap(report);
         }
 
-        private static string LastPrint() => PayCekAndStornoTests.LastPrint();
-
         private void QuotationMode()
         {
             _driver.OnUi(() =>

@@ -25,16 +25,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         /// <summary>
-        /// The prints so far, oldest first, read as the printer's code page reads them, without
-        /// their line breaks (the JIR and ZKI lines break at the printer's width).
-        /// </summary>
-        internal static string[] Prints()
-        {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            return Directory.Exists(PrintService.Folder) ? Directory.GetFiles(PrintService.Folder).OrderBy(x => x).Select(x => Encoding.GetEncoding(852).GetString(File.ReadAllBytes(x)).Replace(Environment.NewLine, "")).ToArray() : new string[0];
-        }
-
-        /// <summary>
         /// Croatian fiscalization's ZKI, made here from the test's key.
         /// </summary>
         private string Zki(Invoice invoice)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using PosServer;
 using UwpHost;
@@ -57,12 +56,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 screen = _driver.Show();
             }
             return screen;
-        }
-
-        internal static string LastPrint()
-        {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.txt").OrderBy(x => x).Last()));
         }
 
         [Fact]

@@ -70,7 +70,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains($"Label \"Od 01.{DateTime.Today:MM.yyyy}.\"", screen);
             Assert.Contains("- \"Čaj | 0,00 | 0,00 €\"\n  - \"Kava | 2,00 | 2,40 €\"\n  - \"Sendvič | 1,00 | 3,50 €\"", screen.Replace("\r", ""));
             _driver.Tap("Ispis");
-            var print = PayCekAndStornoTests.LastPrint();
+            var print = LastPrint();
             Assert.Contains("Prodaja po artiklima", print);
             Assert.Matches(@"Kava +2 +2,40", print);
             Assert.Matches(@"UKUPNO +5,90", print);
@@ -93,7 +93,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("- \"PDV 13% | 0,40 € | 3,10 €\"", screen);
             Assert.Contains("- \"PDV 25% | 0,48 € | 1,92 €\"", screen);
             _driver.Tap("Ispis");
-            var print = PayCekAndStornoTests.LastPrint();
+            var print = LastPrint();
             Assert.Contains("Rekapitulacija po porezima", print);
             Assert.Matches(@"PDV 13% +0,40 +3,10", print);
             Assert.Matches(@"UKUPNO +0,88", print);
@@ -108,7 +108,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Dialog DateIntervalDialog", _driver.Show());
             _driver.Tap("Danas");
             _driver.Tap("Prikaži");
-            var print = PayCekAndStornoTests.LastPrint();
+            var print = LastPrint();
             Assert.Contains("Financijski promet po danima", print);
             Assert.Matches($@"{DateTime.Today:dd\.MM\.yy\.} +0,88 +5,90", print);
         }

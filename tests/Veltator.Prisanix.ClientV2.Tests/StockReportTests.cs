@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using PosServer;
 using UwpHost;
 using Veltator.Prisanix.ClientV2.Api;
@@ -61,8 +60,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         private string Print()
         {
             _driver.Tap("Ispiši izvještaj");
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(LastPrint(".txt")));
+            return LastPrint();
         }
 
         [Fact]

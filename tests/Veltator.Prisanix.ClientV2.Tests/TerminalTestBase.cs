@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -59,6 +60,25 @@ namespace Veltator.Prisanix.ClientV2.Tests
         /// </summary>
         protected static void AddCertificate(Db db, int companyID) =>
             db.Add(new ServerCertificate { CompanyID = companyID, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddYears(1), PrivateKey = RSA.Create(2048).ExportPkcs8PrivateKeyPem() });
+
+        /// <summary>
+        /// The prints so far, oldest first, read as the printer's code page reads them, without
+        /// their line breaks (the JIR and ZKI lines break at the printer's width).
+        /// </summary>
+        protected static string[] Prints()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            return Directory.Exists(PrintService.Folder) ? Directory.GetFiles(PrintService.Folder).OrderBy(x => x).Select(x => Encoding.GetEncoding(852).GetString(File.ReadAllBytes(x)).Replace(Environment.NewLine, "")).ToArray() : new string[0];
+        }
+
+        /// <summary>
+        /// The last POS print, read as the printer's code page reads it.
+        /// </summary>
+        protected static string LastPrint()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.txt").OrderBy(x => x).Last()));
+        }
 
         protected Db Server => _server.Services.GetRequiredService<Db>();
 
