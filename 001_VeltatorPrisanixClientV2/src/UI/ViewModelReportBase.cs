@@ -163,12 +163,14 @@ namespace Veltator.Prisanix.ClientV2.UI
         }
 
         /// <summary>
-        /// Whether a document of the time falls in the report's period (whole days).
+        /// Whether a document of the time falls in the report's period (whole Croatian days; a local
+        /// document's time is read back from the database in UTC).
         /// </summary>
         protected bool InPeriod(System.DateTimeOffset time)
         {
             var interval = Parameter?.DateInterval;
-            return (interval?.StartDate == null || time.Date >= interval.StartDate.Value.Date) && (interval?.EndDate == null || time.Date <= interval.EndDate.Value.Date);
+            var day = time.ToCroatianTime().Date;
+            return (interval?.StartDate == null || day >= interval.StartDate.Value.Date) && (interval?.EndDate == null || day <= interval.EndDate.Value.Date);
         }
 
         /// <summary>
