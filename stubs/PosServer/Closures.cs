@@ -17,11 +17,7 @@ namespace PosServer
         public static void Map(Api api)
         {
             api.Post("GetTerminalClosuresList", (ClosuresArgs a, Db db) => List(db, a));
-            api.Post("GetTerminalClosuresListPaged", (ClosuresArgs a, Db db) =>
-            {
-                var list = List(db, a);
-                return new { Data = list.Skip((a.PageNumber - 1) * a.PageSize).Take(a.PageSize).ToList(), Total = list.Count };
-            });
+            api.Post("GetTerminalClosuresListPaged", (ClosuresArgs a, Db db) => Reports.Page(List(db, a), a.PageNumber, a.PageSize));
             api.Post("GetTerminalClosureInventoryInfo", (ClosureIDArgs a, Db db) =>
             {
                 var closures = TerminalClosures(db);

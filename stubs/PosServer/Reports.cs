@@ -18,11 +18,7 @@ namespace PosServer
         public static void Map(Api api)
         {
             api.Post("GetSaleSummaryByItems", (PeriodArgs a, Db db) => ByItems(db, a.StartDate, a.EndDate));
-            api.Post("GetSaleSummaryByItemsPaged", (PagedPeriodArgs a, Db db) =>
-            {
-                var items = ByItems(db, a.StartDate, a.EndDate);
-                return new { Data = items.Skip((a.PageNumber - 1) * a.PageSize).Take(a.PageSize).ToList(), Total = items.Count };
-            });
+            api.Post("GetSaleSummaryByItemsPaged", (PagedPeriodArgs a, Db db) => Page(ByItems(db, a.StartDate, a.EndDate), a.PageNumber, a.PageSize));
             api.Post("GetSaleSummaryByDays", (PeriodArgs a, Db db) =>
             {
                 var invoices = Invoices(db, a.StartDate, a.EndDate);
@@ -42,6 +38,11 @@ namespace PosServer
                 Taxes(db, Invoices(db, a.StartDate, a.EndDate)).GroupBy(t => (t.TaxType, t.TaxPercent)).OrderBy(g => g.Key.TaxType).ThenBy(g => g.Key.TaxPercent)
                     .Select(g => new { g.Key.TaxType, TaxRate = g.Key.TaxPercent, TaxAmount = g.Sum(t => t.TaxAmount), TaxBase = g.Sum(t => t.BaseAmount) }).ToList());
         }
+
+        /// <summary>
+        /// The page of a list (from 1) with the list's count, as the paged operations answer.
+        /// </summary>
+        public static object Page<T>(List<T> list, int pageNumber, int pageSize) => new { Data = list.Skip((pageNumber - 1) * pageSize).Take(pageSize).ToList(), Total = list.Count };
 
         /// <summary>
         /// The location's invoices from the start day to the end day, in Croatian time.

@@ -38,11 +38,7 @@ namespace PosServer
     {
         public static void MapInventoryStatus(Api api) => api.Post("GetInventoryStatus", (None a, Db db) => InventoryStatus(db));
 
-        public static void MapInventoryStatusPaged(Api api) => api.Post("GetInventoryStatusPaged", (StockPageArgs a, Db db) =>
-        {
-            var rows = InventoryStatus(db);
-            return new { Data = rows.Skip((a.PageNumber - 1) * a.PageSize).Take(a.PageSize).ToList(), Total = rows.Count };
-        });
+        public static void MapInventoryStatusPaged(Api api) => api.Post("GetInventoryStatusPaged", (StockPageArgs a, Db db) => Reports.Page(InventoryStatus(db), a.PageNumber, a.PageSize));
 
         public static void MapPdfReport(Api api) => api.Post("GetPdfReport", (PdfReportArgs a, Db db) =>
         {
