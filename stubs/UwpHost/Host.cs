@@ -1,5 +1,5 @@
 // Stand-in for 006's App.OnLaunched and MainPage, the UWP head that starts the Forms application:
-// culture hr-HR, the headless Forms platform, the App with 006's platform initializer and the
+// culture hr-HR and the Europe/Zagreb time zone, the headless Forms platform, the App with 006's platform initializer and the
 // platform services that 006 can't build here, the 30 s sync timer, the first window size, the
 // restart, the close request, suspending and resuming, and an unhandled error. The Driver it returns is the screen and the keyboard.
 using System;
@@ -47,6 +47,9 @@ namespace UwpHost
             Directory.CreateDirectory(dataDir);
             Environment.SetEnvironmentVariable(DataDirVariable, dataDir);
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("hr-HR");
+            // A Croatian device's clock: DateTime.Now and Today are Croatian time, as on the till.
+            Environment.SetEnvironmentVariable("TZ", "Europe/Zagreb");
+            TimeZoneInfo.ClearCachedData();
             return new Driver(dataDir);
         }
     }

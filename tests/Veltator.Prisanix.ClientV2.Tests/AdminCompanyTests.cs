@@ -223,7 +223,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             {
                 var renewal = Server.Table<Subscription>().ToList().Last();
                 Assert.Equal("Neplaćeno", renewal.SubscriptionStatus);
-                Assert.Contains(renewal.PaymentNumber + " | - | 1 | 120,00 € | " + renewal.ValidFrom.Value.ToString("dd.MM.yyyy."), screen);
+                Assert.Contains(renewal.PaymentNumber + " | - | 1 | 120,00 € | " + renewal.ValidFrom.Value.ToCroatianTime().ToString("dd.MM.yyyy."), screen);
             }
             Assert.Equal(2, Local.Table<CompanySubscription>().Count());
         }
