@@ -151,6 +151,20 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void Two_reloads_of_the_special_offers_at_once_publish_whole_offers()
+        {
+            _driver.OnUi(() =>
+            {
+                var finished = _driver.Resolve<IEventAggregator>().GetEvent<SyncTableFinishedEvent>();
+                finished.Publish("Items");
+                finished.Publish("SpecialOffers");
+                return true;
+            });
+            Assert.Contains("Kava | Šifra: 1 | 1,20 €", _driver.Show());
+            Assert.Empty(_driver.Errors);
+        }
+
+        [Fact]
         public void A_terminal_that_the_server_disabled_stops_selling_and_says_so()
         {
             var db = _server.Services.GetRequiredService<Db>();

@@ -61,9 +61,9 @@ namespace Veltator.Prisanix.ClientV2.Helpers
         /// </summary>
         private async Task loadData()
         {
-            SpecialOffers = await _databaseConfig.AsyncConnection.Table<SpecialOffer>().ToListAsync();
+            var specialOffers = await _databaseConfig.AsyncConnection.Table<SpecialOffer>().ToListAsync();
 
-            foreach (var so in SpecialOffers)
+            foreach (var so in specialOffers)
             {
                 so.SpecialOffers_Items =
                     await _databaseConfig.AsyncConnection.Table<SpecialOfferItems>()
@@ -79,6 +79,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                     .ToListAsync();
             }
 
+            SpecialOffers = specialOffers;
             updateStatus();
         }
 
