@@ -12,7 +12,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Issuing invoices from the terminal of TerminalTestBase (jobs 21, 23, 28), whose fiscal
+    /// Issuing invoices from the terminal of TerminalTestBase (jobs 21, 23, 27, 28), whose fiscal
     /// company has a certificate made by the test; the receipts land in prints/.
     /// </summary>
     public class InvoiceTests : TerminalTestBase
@@ -72,6 +72,25 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("OIB: 69435151530", receipt);
             Assert.Contains("Način plaćanja: Kartica (Visa)", receipt);
             Assert.Contains($"JIR: {card.JIR}", receipt);
+        }
+
+        [Fact]
+        public void A_table_whose_bill_was_issued_stays_empty()
+        {
+            _driver.Tap("Postavke");
+            _driver.Tap("useTables");
+            _driver.Key("End");
+            _driver.Tap("Kava#2");
+            _driver.Key("Digit2");
+            _driver.Answer("U redu");
+            _driver.Key("Digit2");
+            _driver.Tap("Račun");
+            _driver.Tap("Stolovi");
+            Assert.Contains("Stol 2: 0,00]", _driver.Show());
+            _driver.Answer("Odustani od promjena");
+            _driver.Key("Digit2");
+            Assert.Equal("", Cart);
+            Assert.Single(Local.Table<Invoice>().ToList());
         }
 
         [Fact]

@@ -993,7 +993,11 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
                 _tableManager.GetTableData();
                 UpdateTablesMenu();
             });
-            events.GetEvent<InvoiceResetEvent>().Subscribe(ClearBill);
+            events.GetEvent<InvoiceResetEvent>().Subscribe(() =>
+            {
+                _tableManager.InvoiceList.Find(x => x.TableNumber == _tableManager.CurrentTableNumber)?.Clear();
+                ClearBill();
+            });
             events.GetEvent<InvoiceFromQuotationEvent>().Subscribe(async quotation => await LoadQuotation(quotation));
             events.GetEvent<UnreadNotificationEvent>().Subscribe(count => QuickMenuList.Where(x => x.Action == QuickMenuAction.Notifications).ToList().ForEach(x => x.NotificationCount = count));
             events.GetEvent<UrgentNotificationEvent>().Subscribe(message => UrgentNotificationMessage = string.IsNullOrEmpty(message) ? null : message);
