@@ -165,8 +165,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void A_terminal_that_the_server_disabled_stops_selling_and_says_so()
+        public void A_terminal_that_the_server_disabled_stops_selling_and_issuing_and_says_so()
         {
+            _driver.Tap("Čaj#2");
             var db = _server.Services.GetRequiredService<Db>();
             lock (db)
             {
@@ -177,8 +178,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.OnUi(() => _driver.Resolve<ISynchronization>().Sync()).GetAwaiter().GetResult();
 
             Assert.Contains("Blagajna je onemogućena: prodaja nije moguća.", _driver.Show());
+            Assert.Contains("Button \"Račun\" (disabled)", _driver.Show());
             _driver.Tap("Čaj#2");
-            Assert.Equal("", Cart);
+            Assert.Equal("Čaj 1 x 1,20 = 1,20", Cart);
         }
 
         [Fact]

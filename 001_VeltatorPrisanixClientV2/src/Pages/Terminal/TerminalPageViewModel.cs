@@ -87,7 +87,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             AddMultipleItemsCommand = new DelegateCommand(ExecuteAddMultipleItems);
             DeleteBucketListCommand = new DelegateCommand(() => ClearBucket());
             OpenInvoiceOptionsDialogCommand = new DelegateCommand(ExecuteOpenInvoiceOptionsDialog);
-            OpenResidenceTaxDialogCommand = new DelegateCommand(ExecuteOpenResidenceTaxDialog);
+            OpenResidenceTaxDialogCommand = new DelegateCommand(ExecuteOpenResidenceTaxDialog, () => CanSell);
             OpenMiniAdminCommand = new DelegateCommand(ExecuteOpenMiniAdmin);
             OpenNetworkStatusCommand = new DelegateCommand(async () => await UserDialogs.Instance.AlertAsync(IsNetworkNotConnected ? "Veza sa serverom nije dostupna; računi se šalju kad se veza uspostavi." : "Veza sa serverom je dostupna.", "Status veze", "U redu"));
             OpenPrinterStatusCommand = new DelegateCommand(async () => await UserDialogs.Instance.AlertAsync(IsPrinterNotAvailable ? "Printer nije dostupan." : "Printer je dostupan.", "Status printera", "U redu"));
@@ -99,8 +99,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             CategorySelectedPhoneCommand = new DelegateCommand<ItemCategory>(category => _eventAggregator.GetEvent<CategorySelectedEvent>().Publish());
             SearchItemsCommand = new DelegateCommand<string>(ExecuteSearchItems);
             SortItemsCommand = new DelegateCommand<string>(sortOrder => _eventAggregator.GetEvent<ItemSortOrderChangeEvent>().Publish(sortOrder));
-            PrintInvoiceCommand = new DelegateCommand(ExecutePrintInvoice);
-            CreateQuotationCommand = new DelegateCommand(ExecuteCreateQuotation);
+            PrintInvoiceCommand = new DelegateCommand(ExecutePrintInvoice, () => CanSell);
+            CreateQuotationCommand = new DelegateCommand(ExecuteCreateQuotation, () => CanSell);
             OpenQuotationsOptionsDialogCommand = new DelegateCommand(ExecuteOpenQuotationsOptionsDialog);
 
             ApplyLocalAppSettings();
@@ -701,7 +701,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         /// </summary>
         private async Task Issue(DelegateCommand command, Func<Task> issue)
         {
-            if (!InvoiceHasItems || command.IsActive)
+            if (!InvoiceHasItems || !CanSell || command.IsActive)
                 return;
             command.IsActive = true;
             try
@@ -1017,6 +1017,9 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             RaisePropertyChanged(nameof(TerminalBlockedMessage));
             ItemSelectionCommand.RaiseCanExecuteChanged();
             ItemLongSelectionCommand.RaiseCanExecuteChanged();
+            OpenResidenceTaxDialogCommand.RaiseCanExecuteChanged();
+            PrintInvoiceCommand.RaiseCanExecuteChanged();
+            CreateQuotationCommand.RaiseCanExecuteChanged();
         }
 
         #endregion
