@@ -152,6 +152,7 @@ namespace Veltator.Prisanix.ClientV2
                 Container.Resolve<DatabaseHelper>().SetForceResync();
 
             var settings = Container.Resolve<ISettings>();
+            Container.Resolve<IApplicationManager>().IsTerminalEnabled = settings.Terminal?.IsEnabled ?? true;
             Container.Resolve<IEventManager>().MonitorEvents();
             await Container.Resolve<ISpecialOfferManager>().Init();
             await Container.Resolve<INotificationManager>().Init();

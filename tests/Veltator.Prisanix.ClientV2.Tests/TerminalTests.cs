@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using Prism.Events;
 using PosServer;
+using UwpHost;
 using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
@@ -165,7 +167,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void A_terminal_that_the_server_disabled_stops_selling_and_issuing_and_says_so()
+        public async Task A_terminal_that_the_server_disabled_stops_selling_and_issuing_and_says_so_also_after_a_restart_offline()
         {
             _driver.Tap("Čaj#2");
             var db = _server.Services.GetRequiredService<Db>();
@@ -181,6 +183,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Button \"Račun\" (disabled)", _driver.Show());
             _driver.Tap("Čaj#2");
             Assert.Equal("Čaj 1 x 1,20 = 1,20", Cart);
+
+            await _server.StopAsync();
+            _driver.Dispose();
+            _driver = Host.Start(_folder);
+            Assert.Contains("Blagajna je onemogućena: prodaja nije moguća.", _driver.Show());
         }
 
         [Fact]
