@@ -191,6 +191,18 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void The_clock_warning_shows_the_server_time_in_the_device_time()
+        {
+            var now = DateTimeOffset.Now;
+            _driver.OnUi(() =>
+            {
+                _driver.Resolve<IEventAggregator>().GetEvent<ServerTimeErrorEvent>().Publish((now.AddHours(2).ToUniversalTime(), now, false));
+                return true;
+            });
+            Assert.Contains($"Vrijeme na uređaju ({now:d.M.yyyy. H:mm}) razlikuje se od vremena na serveru ({now.AddHours(2):d.M.yyyy. H:mm}).", _driver.Show());
+        }
+
+        [Fact]
         public void Switching_tables_keeps_each_bill()
         {
             _driver.OnUi(() => _driver.Resolve<IApplicationManager>().LocalAppSettings.UseTables = true);

@@ -1006,7 +1006,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             events.GetEvent<EnergySaverStatusChangedEvent>().Subscribe(status => IsBatteryError = status == EnergySaverStatus.On);
             events.GetEvent<SubscriptionExpiryMessageChangedEvent>().Subscribe(message => SubscriptionExpiryMessage = message);
             events.GetEvent<ServerTimeErrorEvent>().Subscribe(time => ServerTimeErrorMessage = time.isValid ? null
-                : $"Vrijeme na uređaju ({time.localTime:d.M.yyyy. H:mm}) razlikuje se od vremena na serveru ({time.serverTime:d.M.yyyy. H:mm}).");
+                : $"Vrijeme na uređaju ({time.localTime:d.M.yyyy. H:mm}) razlikuje se od vremena na serveru ({time.serverTime?.ToLocalTime():d.M.yyyy. H:mm}).");
             events.GetEvent<TerminalArchivedEvent>().Subscribe(archived => { _isTerminalArchived = archived; RaiseCanSellChanged(); });
             events.GetEvent<TerminalEnabledEvent>().Subscribe(_ => RaiseCanSellChanged());
         }
