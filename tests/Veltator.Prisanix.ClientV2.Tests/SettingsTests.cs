@@ -113,6 +113,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         {
             _driver.Tap("Postavke");
             _driver.Tap("useQuotations");
+            _driver.Tap("useTables");
             _driver.Key("End");
             var registration = _driver.OnUi(() => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<Registration>().First());
             _driver.Dispose();
@@ -127,6 +128,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Sync();
             Assert.True(Local(x => x.UseQuotations));
             Assert.True(_driver.OnUi(() => _driver.Resolve<IApplicationManager>().LocalAppSettings.UseQuotations));
+            Assert.Contains("- \"Stolovi\"", _driver.Show());
         }
     }
 }

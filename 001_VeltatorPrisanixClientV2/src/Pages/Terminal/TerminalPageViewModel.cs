@@ -952,6 +952,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
                 QuotationSwitchIsToggled = false;
                 ExecuteToggleTerminalMode();
             }
+            _tableManager.GetTableData();
+            UpdateTablesMenu();
         }
 
         private void ApplySettings()
