@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using Prism.Events;
 using PosServer;
+using UwpHost;
 using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.DataAccess;
 using Veltator.Prisanix.ClientV2.Events;
@@ -151,8 +153,23 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
-        public void A_terminal_that_the_server_disabled_stops_selling_and_says_so()
+        public void Two_reloads_of_the_special_offers_at_once_publish_whole_offers()
         {
+            _driver.OnUi(() =>
+            {
+                var finished = _driver.Resolve<IEventAggregator>().GetEvent<SyncTableFinishedEvent>();
+                finished.Publish("Items");
+                finished.Publish("SpecialOffers");
+                return true;
+            });
+            Assert.Contains("Kava | Šifra: 1 | 1,20 €", _driver.Show());
+            Assert.Empty(_driver.Errors);
+        }
+
+        [Fact]
+        public async Task A_terminal_that_the_server_disabled_stops_selling_and_issuing_and_says_so_also_after_a_restart_offline()
+        {
+            _driver.Tap("Čaj#2");
             var db = _server.Services.GetRequiredService<Db>();
             lock (db)
             {
@@ -163,8 +180,26 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.OnUi(() => _driver.Resolve<ISynchronization>().Sync()).GetAwaiter().GetResult();
 
             Assert.Contains("Blagajna je onemogućena: prodaja nije moguća.", _driver.Show());
+            Assert.Contains("Button \"Račun\" (disabled)", _driver.Show());
             _driver.Tap("Čaj#2");
-            Assert.Equal("", Cart);
+            Assert.Equal("Čaj 1 x 1,20 = 1,20", Cart);
+
+            await _server.StopAsync();
+            _driver.Dispose();
+            _driver = Host.Start(_folder);
+            Assert.Contains("Blagajna je onemogućena: prodaja nije moguća.", _driver.Show());
+        }
+
+        [Fact]
+        public void The_clock_warning_shows_the_server_time_in_the_device_time()
+        {
+            var now = DateTimeOffset.Now;
+            _driver.OnUi(() =>
+            {
+                _driver.Resolve<IEventAggregator>().GetEvent<ServerTimeErrorEvent>().Publish((now.AddHours(2).ToUniversalTime(), now, false));
+                return true;
+            });
+            Assert.Contains($"Vrijeme na uređaju ({now:d.M.yyyy. H:mm}) razlikuje se od vremena na serveru ({now.AddHours(2):d.M.yyyy. H:mm}).", _driver.Show());
         }
 
         [Fact]

@@ -87,7 +87,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             AddMultipleItemsCommand = new DelegateCommand(ExecuteAddMultipleItems);
             DeleteBucketListCommand = new DelegateCommand(() => ClearBucket());
             OpenInvoiceOptionsDialogCommand = new DelegateCommand(ExecuteOpenInvoiceOptionsDialog);
-            OpenResidenceTaxDialogCommand = new DelegateCommand(ExecuteOpenResidenceTaxDialog);
+            OpenResidenceTaxDialogCommand = new DelegateCommand(ExecuteOpenResidenceTaxDialog, () => CanSell);
             OpenMiniAdminCommand = new DelegateCommand(ExecuteOpenMiniAdmin);
             OpenNetworkStatusCommand = new DelegateCommand(async () => await UserDialogs.Instance.AlertAsync(IsNetworkNotConnected ? "Veza sa serverom nije dostupna; računi se šalju kad se veza uspostavi." : "Veza sa serverom je dostupna.", "Status veze", "U redu"));
             OpenPrinterStatusCommand = new DelegateCommand(async () => await UserDialogs.Instance.AlertAsync(IsPrinterNotAvailable ? "Printer nije dostupan." : "Printer je dostupan.", "Status printera", "U redu"));
@@ -99,8 +99,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             CategorySelectedPhoneCommand = new DelegateCommand<ItemCategory>(category => _eventAggregator.GetEvent<CategorySelectedEvent>().Publish());
             SearchItemsCommand = new DelegateCommand<string>(ExecuteSearchItems);
             SortItemsCommand = new DelegateCommand<string>(sortOrder => _eventAggregator.GetEvent<ItemSortOrderChangeEvent>().Publish(sortOrder));
-            PrintInvoiceCommand = new DelegateCommand(ExecutePrintInvoice);
-            CreateQuotationCommand = new DelegateCommand(ExecuteCreateQuotation);
+            PrintInvoiceCommand = new DelegateCommand(ExecutePrintInvoice, () => CanSell);
+            CreateQuotationCommand = new DelegateCommand(ExecuteCreateQuotation, () => CanSell);
             OpenQuotationsOptionsDialogCommand = new DelegateCommand(ExecuteOpenQuotationsOptionsDialog);
 
             ApplyLocalAppSettings();
@@ -701,7 +701,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         /// </summary>
         private async Task Issue(DelegateCommand command, Func<Task> issue)
         {
-            if (!InvoiceHasItems || command.IsActive)
+            if (!InvoiceHasItems || !CanSell || command.IsActive)
                 return;
             command.IsActive = true;
             try
@@ -952,6 +952,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
                 QuotationSwitchIsToggled = false;
                 ExecuteToggleTerminalMode();
             }
+            _tableManager.GetTableData();
+            UpdateTablesMenu();
         }
 
         private void ApplySettings()
@@ -993,7 +995,11 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
                 _tableManager.GetTableData();
                 UpdateTablesMenu();
             });
-            events.GetEvent<InvoiceResetEvent>().Subscribe(ClearBill);
+            events.GetEvent<InvoiceResetEvent>().Subscribe(() =>
+            {
+                _tableManager.InvoiceList.Find(x => x.TableNumber == _tableManager.CurrentTableNumber)?.Clear();
+                ClearBill();
+            });
             events.GetEvent<InvoiceFromQuotationEvent>().Subscribe(async quotation => await LoadQuotation(quotation));
             events.GetEvent<UnreadNotificationEvent>().Subscribe(count => QuickMenuList.Where(x => x.Action == QuickMenuAction.Notifications).ToList().ForEach(x => x.NotificationCount = count));
             events.GetEvent<UrgentNotificationEvent>().Subscribe(message => UrgentNotificationMessage = string.IsNullOrEmpty(message) ? null : message);
@@ -1002,7 +1008,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             events.GetEvent<EnergySaverStatusChangedEvent>().Subscribe(status => IsBatteryError = status == EnergySaverStatus.On);
             events.GetEvent<SubscriptionExpiryMessageChangedEvent>().Subscribe(message => SubscriptionExpiryMessage = message);
             events.GetEvent<ServerTimeErrorEvent>().Subscribe(time => ServerTimeErrorMessage = time.isValid ? null
-                : $"Vrijeme na uređaju ({time.localTime:d.M.yyyy. H:mm}) razlikuje se od vremena na serveru ({time.serverTime:d.M.yyyy. H:mm}).");
+                : $"Vrijeme na uređaju ({time.localTime:d.M.yyyy. H:mm}) razlikuje se od vremena na serveru ({time.serverTime?.ToLocalTime():d.M.yyyy. H:mm}).");
             events.GetEvent<TerminalArchivedEvent>().Subscribe(archived => { _isTerminalArchived = archived; RaiseCanSellChanged(); });
             events.GetEvent<TerminalEnabledEvent>().Subscribe(_ => RaiseCanSellChanged());
         }
@@ -1013,6 +1019,9 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             RaisePropertyChanged(nameof(TerminalBlockedMessage));
             ItemSelectionCommand.RaiseCanExecuteChanged();
             ItemLongSelectionCommand.RaiseCanExecuteChanged();
+            OpenResidenceTaxDialogCommand.RaiseCanExecuteChanged();
+            PrintInvoiceCommand.RaiseCanExecuteChanged();
+            CreateQuotationCommand.RaiseCanExecuteChanged();
         }
 
         #endregion
