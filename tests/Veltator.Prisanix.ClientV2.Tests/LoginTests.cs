@@ -80,13 +80,29 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Empty(driver.Errors);
         }
 
-        [Fact]
-        public void Demo_registers_this_device_in_a_new_demo_company_whose_first_sync_brings_the_shop_s_items_and_whose_invoices_are_demo_receipts()
+        private Driver Demo()
         {
-            using var driver = Host.Start(Path.Combine(_folder, "client"));
+            var driver = Host.Start(Path.Combine(_folder, "client"));
             driver.Tap("Demo");
             driver.Type("Demo poslovni prostor", "Trgovina");
             driver.Tap("Nastavi");
+            return driver;
+        }
+
+        [Fact]
+        public void After_Nastavi_the_company_the_server_let_in_is_not_asked_to_confirm_its_registration()
+        {
+            using var driver = Demo();
+
+            var screen = driver.Show();
+            Assert.StartsWith("Page TerminalPage", screen);
+            Assert.DoesNotContain("Prisanix neaktivna", screen);
+        }
+
+        [Fact]
+        public void Demo_registers_this_device_in_a_new_demo_company_whose_first_sync_brings_the_shop_s_items_and_whose_invoices_are_demo_receipts()
+        {
+            using var driver = Demo();
 
             var registration = driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<Registration>().Single();
             var company = _db.Company(registration.CompanyID);

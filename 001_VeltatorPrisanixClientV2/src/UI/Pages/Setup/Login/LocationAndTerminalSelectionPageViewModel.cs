@@ -87,7 +87,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login
             _posClient.RegisterExistingTerminalAsync(SelectedLocation.ID.Value, SelectedTerminal.ID.Value, (int)_posClient.ClientType, PlatformInfoHelper.GetPlatformInfo());
 
         /// <summary>
-        /// The registration the server gives is stored, and the app restarts on it.
+        /// The registration the server gives is stored, confirmed (the server lets in no unconfirmed
+        /// company), and the app restarts on it.
         /// </summary>
         private async Task RegisterDevice()
         {
@@ -97,7 +98,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login
                 await UserDialogs.Instance.AlertAsync(registered.Error, "Greška", "U redu");
                 return;
             }
-            _databaseConfig.ConnectionWithLock.Insert(new Registration { CompanyID = registered.CompanyID.Value, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey });
+            _databaseConfig.ConnectionWithLock.Insert(new Registration { CompanyID = registered.CompanyID.Value, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
             _eventAggregator.GetEvent<AppRestartEvent>().Publish();
         }
 
