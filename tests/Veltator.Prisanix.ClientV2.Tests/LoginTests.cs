@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Threading;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -38,10 +39,13 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Directory.Delete(_folder, true);
         }
 
-        [Fact]
-        public void Login_then_the_chosen_terminal_is_bound_to_this_device()
+        /// <summary>
+        /// The company Tvrtka d.o.o. (OIB 69696969694), registered by the client given and confirmed:
+        /// the administrator ana@tvrtka.hr (password tajna123) and the location Dućan with Blagajna 1.
+        /// </summary>
+        private ClientRegistrationInfoData Register(PosClient client)
         {
-            var registered = new PosClient(new AppConfiguration { ApiBaseAddress = _server.Urls.First() }, null).RegistrationAndSetupAsync(new RegistrationAndSetupData
+            var registered = client.RegistrationAndSetupAsync(new RegistrationAndSetupData
             {
                 Company = new CompanyRegistrationData { Name = "Tvrtka d.o.o.", OIB = "69696969694", Address = "Vukovarska 5", City = "Split", ZipCode = "21000" },
                 Administrator = new UserRegistrationData { Name = "Ana Anić", Email = "ana@tvrtka.hr", Password = "tajna123", PosPin = "1111" },
@@ -54,7 +58,15 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 company.IsConfirmed = true;
                 _db.Update(company);
             }
+            return registered;
+        }
 
+        private PosClient Client => new PosClient(new AppConfiguration { ApiBaseAddress = _server.Urls.First() }, null);
+
+        [Fact]
+        public void Login_then_the_chosen_terminal_is_bound_to_this_device()
+        {
+            var registered = Register(Client);
             using var driver = Host.Start(Path.Combine(_folder, "client"));
             driver.Tap("Prijava");
             driver.Type("OIB", "69696969695");
@@ -78,6 +90,53 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var device = _db.Find<PosServer.Device>(registration.RegistrationKey);
             Assert.Equal((registration.CompanyID, registration.LocationID, registration.TerminalID, (int)ClientType.WindowsXamarinClientV2), (device.CompanyID, device.LocationID, device.TerminalID, device.ClientType));
             Assert.Empty(driver.Errors);
+        }
+
+        /// <summary>
+        /// The old client's registration file in the client's data folder.
+        /// </summary>
+        private string OldClient(object registration)
+        {
+            var path = Path.Combine(Directory.CreateDirectory(Path.Combine(_folder, "client")).FullName, "OldClientRegistration.json");
+            File.WriteAllText(path, JsonSerializer.Serialize(registration));
+            return path;
+        }
+
+        [Fact]
+        public void Nadogradnja_takes_over_the_old_client_s_registration_binds_a_terminal_of_its_location_and_removes_the_old_client()
+        {
+            var client = Client;
+            var registered = Register(client);
+            client.SetSessionID(client.LoginExtendedAsync("69696969694", "ana@tvrtka.hr", "tajna123", "1.0", "").Result.SessionID);
+            var old = client.RegisterExistingTerminalAsync(registered.LocationID.Value, registered.TerminalID.Value, 1, "").Result;
+            var oldClient = OldClient(new { old.CompanyID, old.LocationID, old.TerminalID, old.RegistrationKey });
+
+            using var driver = Host.Start(Path.Combine(_folder, "client"));
+            driver.Tap("Nadogradnja");
+            Assert.Contains("Picker \"Dućan\" {Dućan} (disabled)", driver.Show());
+            driver.Type("Prisanix", "Blagajna 1");
+            driver.Tap("Nastavi");
+            Assert.Contains("Alert \"Nadogradnja\": Stari klijent je uklonjen.", driver.Show());
+            driver.Answer("U redu");
+
+            Assert.StartsWith("Page TerminalPage", driver.Show());
+            Assert.False(File.Exists(oldClient));
+            var registration = driver.Resolve<ISettings>().Registration;
+            Assert.Equal((old.LocationID, old.TerminalID), (registration.LocationID, registration.TerminalID));
+            Assert.NotNull(_db.Find<PosServer.Device>(registration.RegistrationKey));
+            Assert.Empty(driver.Errors);
+        }
+
+        [Fact]
+        public void Nadogradnja_tells_why_the_old_client_s_registration_can_t_be_taken_over()
+        {
+            OldClient(new { CompanyID = 1 });
+            using var driver = Host.Start(Path.Combine(_folder, "client"));
+            driver.Tap("Nadogradnja");
+
+            Assert.Contains("Alert \"Nadogradnja\": Registracija starog klijenta nije potpuna.", driver.Show());
+            driver.Answer("U redu");
+            Assert.StartsWith("Page WelcomeScreenPage", driver.Show());
         }
 
         private Driver Demo()

@@ -1,3 +1,4 @@
+using Acr.UserDialogs;
 using Prism.Commands;
 using Prism.Navigation;
 using Veltator.Prisanix.ClientV2.Helpers;
@@ -37,11 +38,17 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup
         public DelegateCommand NavigateToDemoPageCommand => _navigateToDemoPageCommand ?? (_navigateToDemoPageCommand = new DelegateCommand(async () =>
             await _navigationService.NavigateAsync("DemoPage")));
 
+        /// <summary>
+        /// A successful check leaves the old client's registration in ISettings.Registration, not
+        /// stored; the next page opens its session and binds a terminal of its location.
+        /// </summary>
         public DelegateCommand MigrationCommand => _migrationCommand ?? (_migrationCommand = new DelegateCommand(async () =>
         {
             var result = await _migrationService.MigrationCheck();
             if (result.Success)
-                await _navigationService.NavigateAsync("LocationAndTerminalSelectionPage", new LocationAndTerminalSelection { IsMigration = true }, false);
+                await _navigationService.NavigateAsync("LocationAndTerminalSelectionPage", new LocationAndTerminalSelection { IsMigration = true, Registration = _settings.Registration }, false);
+            else
+                await UserDialogs.Instance.AlertAsync(result.Message, "Nadogradnja", "U redu");
         }));
 
         public WelcomeScreenPageViewModel(INavigationService navigationService, IMigrationService migrationService) : base(navigationService)

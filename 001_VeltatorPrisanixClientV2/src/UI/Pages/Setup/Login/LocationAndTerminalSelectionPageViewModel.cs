@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using FluentValidation;
+using Prism;
 using Prism.Commands;
+using Prism.Ioc;
 using Prism.Navigation;
 using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.Events;
@@ -17,7 +20,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login
     /// After the login: the company's locations, the terminals of the chosen one, and "Nastavi"
     /// binding this device to the chosen terminal. The registration the server gives is stored and
     /// the app restarts on it (the settings are read at start); the company, location and terminal
-    /// rows come with the first sync.
+    /// rows come with the first sync. Moving from the old client (Parameter.IsMigration), the page
+    /// opens a session for the old client's registration, whose location stays chosen, and removes
+    /// the old client once this device is bound.
     /// </summary>
     public class LocationAndTerminalSelectionPageViewModel : ViewModelBase<LocationAndTerminalSelection, InlineValidator<LocationAndTerminalSelectionPageViewModel>>
     {
@@ -27,6 +32,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login
         private TerminalEditData _selectedTerminal;
         private DelegateCommand _getTerminalsCommand;
         private DelegateCommand _navigateToMasterTerminalCommand;
+
+        private IMigrationService _migrationService => ContainerLocator.Container.Resolve<IMigrationService>();
 
         public ICollection<LocationInfoData> Locations
         {
@@ -78,7 +85,14 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login
         public override async void Initialize(INavigationParameters parameters)
         {
             base.Initialize(parameters);
-            await Run(async () => Locations = await GetLocations());
+            await Run(async () =>
+            {
+                if (Parameter?.IsMigration == true)
+                    await _posClient.FetchSessionID(Parameter.Registration);
+                Locations = await GetLocations();
+                if (Parameter?.IsMigration == true)
+                    SelectedLocation = Locations.FirstOrDefault(x => x.ID == Parameter.Registration.LocationID);
+            });
         }
 
         protected virtual Task<ICollection<LocationInfoData>> GetLocations() => _posClient.GetLocationsAsync();
@@ -88,7 +102,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login
 
         /// <summary>
         /// The registration the server gives is stored, confirmed (the server lets in no unconfirmed
-        /// company), and the app restarts on it.
+        /// company), the old client is removed where it can be, and the app restarts on it.
         /// </summary>
         private async Task RegisterDevice()
         {
@@ -99,6 +113,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.Login
                 return;
             }
             _databaseConfig.ConnectionWithLock.Insert(new Registration { CompanyID = registered.CompanyID.Value, LocationID = registered.LocationID.Value, TerminalID = registered.TerminalID.Value, RegistrationKey = registered.RegistrationKey, IsConfirmed = true });
+            if (Parameter?.IsMigration == true && await _migrationService.IsUninstallPossible())
+                await UserDialogs.Instance.AlertAsync((await _migrationService.MigrationUninstalOld()).Message, "Nadogradnja", "U redu");
             _eventAggregator.GetEvent<AppRestartEvent>().Publish();
         }
 
