@@ -168,6 +168,20 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void A_subscription_ending_within_a_week_is_announced_with_its_date()
+        {
+            var end = DateTimeOffset.Now.AddDays(3);
+            lock (Server)
+            {
+                var subscription = Server.Table<Subscription>().ToList().Last();
+                subscription.ValidTo = end;
+                Server.Update(subscription);
+            }
+            Sync();
+            Assert.Contains("\"Pretplata ističe " + end.ToCroatianTimeOffset().ToString("d.M.yyyy.") + "\"", _driver.Show());
+        }
+
+        [Fact]
         public void Switching_tables_keeps_each_bill()
         {
             _driver.OnUi(() => _driver.Resolve<IApplicationManager>().LocalAppSettings.UseTables = true);

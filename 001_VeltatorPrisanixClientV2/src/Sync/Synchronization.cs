@@ -500,7 +500,7 @@ namespace Veltator.Prisanix.ClientV2.Sync
             var now = DateTimeOffset.Now;
             var current = Connection.Table<Subscription>().ToList().FirstOrDefault(s => s.ValidFrom <= now && s.ValidTo >= now.Date);
             var message = current == null ? "Pretplata je istekla."
-                : current.ValidTo.Value.AddDays(-7) < now ? "Pretplata ističe " + current.ValidTo.Value.ToCroatianTimeOffset().ToString("d.M.yyyy.") + "."
+                : current.ValidTo.Value.AddDays(-7) < now ? "Pretplata ističe " + current.ValidTo.Value.ToCroatianTimeOffset().ToString("d.M.yyyy.")
                 : null;
             if (message != _subscriptionMessage)
             {
