@@ -217,7 +217,8 @@ namespace UwpHost
 
         /// <summary>
         /// One console line: show, tap X, press X (long), type X text (X in quotes if it has
-        /// spaces), key K, answer A, pick PATH, quit, suspend, resume. Answers what the screen shows after it.
+        /// spaces), key K, answer A, pick PATH, quit, suspend, resume, energysaver On|Off (the
+        /// platform's energy saver status). Answers what the screen shows after it.
         /// </summary>
         public string Run(string line)
         {
@@ -255,8 +256,11 @@ namespace UwpHost
                 case "resume":
                     Resume();
                     break;
+                case "energysaver":
+                    Act(() => Xamarin.Essentials.Battery.EnergySaverStatus = Enum.Parse<Xamarin.Essentials.EnergySaverStatus>(rest, true));
+                    break;
                 default:
-                    throw new ArgumentException("Commands: show, tap X, press X, type X text, key K, answer A, pick PATH, quit, suspend, resume");
+                    throw new ArgumentException("Commands: show, tap X, press X, type X text, key K, answer A, pick PATH, quit, suspend, resume, energysaver On|Off");
             }
             return Show();
         }

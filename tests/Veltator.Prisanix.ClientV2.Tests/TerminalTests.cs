@@ -182,6 +182,13 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void The_platform_energy_saver_shows_the_battery_indicator()
+        {
+            Assert.Contains("Label \"Baterija\"", _driver.Run("energysaver On"));
+            Assert.DoesNotContain("Baterija", _driver.Run("energysaver Off"));
+        }
+
+        [Fact]
         public void Switching_tables_keeps_each_bill()
         {
             _driver.OnUi(() => _driver.Resolve<IApplicationManager>().LocalAppSettings.UseTables = true);

@@ -9,12 +9,14 @@ using Veltator.Prisanix.ClientV2.Tables;
 using Prism.Events;
 using Prism.Services.Dialogs;
 using System;
+using Xamarin.Essentials;
 
 namespace Veltator.Prisanix.ClientV2.Events
 {
     /// <summary>
     /// Maps shared events onto application state. It keeps the network status in step with sync
-    /// results, passes the admin login to the client, and saves interface preferences.
+    /// results, passes the admin login to the client, publishes the energy saver's changes and
+    /// saves interface preferences.
     /// </summary>
     public class EventManager : IEventManager
     {
@@ -72,6 +74,7 @@ namespace Veltator.Prisanix.ClientV2.Events
             _eventAggregator.GetEvent<ShowAdvancedOptionsEvent>().Subscribe(OnShowAdvancedOptionsEvent);
             _eventAggregator.GetEvent<ApplicationUpdateAvailableEvent>().Subscribe(OnApplicationUpdateAvailableEvent);
             _eventAggregator.GetEvent<ApplicationUpdateCompletedEvent>().Subscribe(OnApplicationUpdateCompletedEvent);
+            Battery.EnergySaverStatusChanged += (sender, e) => _eventAggregator.GetEvent<EnergySaverStatusChangedEvent>().Publish(e.EnergySaverStatus);
         }
 
         private void OnTableSettingsChangedEvent(int tableNumber)

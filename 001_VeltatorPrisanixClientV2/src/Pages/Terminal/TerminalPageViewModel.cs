@@ -961,6 +961,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             OperatorDisplayValue = _settings.User?.Name;
             QuotationSwitchIsToggled = IsQuotation;
             IsNetworkNotConnected = _applicationManager.NetworkStatus == NetworkStatus.Offline;
+            IsBatteryError = Battery.EnergySaverStatus == EnergySaverStatus.On;
         }
 
         private void SubscribeEvents()
