@@ -75,6 +75,18 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void The_special_offer_of_an_invoiced_line_reaches_the_local_database_and_the_server()
+        {
+            _driver.Tap("Kava#2");
+            _driver.Tap("Račun");
+            Assert.Equal("", Cart);
+            var offerID = Local.Table<SpecialOffer>().Single().ID;
+            Assert.Equal(offerID, Local.Table<InvoiceDetail>().Single().SpecialOfferID);
+            lock (Server)
+                Assert.Equal(offerID, Server.Table<InvoiceDetail>().Single().SpecialOfferID);
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task An_invoice_issued_offline_keeps_its_number_and_gets_its_JIR_from_the_next_sync()
         {
             var url = _server.Urls.First();

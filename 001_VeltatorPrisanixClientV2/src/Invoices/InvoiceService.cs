@@ -232,6 +232,7 @@ namespace Veltator.Prisanix.ClientV2.Invoices
                     NetAmount = net,
                     UnitOfMeasureID = item.UnitOfMeasureID,
                     UnitOfMeasureName = item.UnitOfMeasureName,
+                    SpecialOfferID = item.SpecialOfferID,
                     Tax1ID = tax?.PDVID,
                     Tax1Type = tax?.PDVType,
                     Tax1Percent = tax?.PDVPercent,

@@ -161,6 +161,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         public bool IsPriceChanged { get => _isPriceChanged; set => Set(ref _isPriceChanged, value); }
         public bool IsResidenceTaxItem { get => _isResidenceTaxItem; set => Set(ref _isResidenceTaxItem, value); }
         public bool HasSpecialOffer { get => _hasSpecialOffer; set => Set(ref _hasSpecialOffer, value); }
+        public int? SpecialOfferID { get; set; }
 
         /// <summary>
         /// A line added to a table's cart since the table was last saved.
