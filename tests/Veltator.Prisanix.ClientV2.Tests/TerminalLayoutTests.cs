@@ -65,5 +65,22 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Label \"1,50 €\"", driver.Show());
             Assert.Empty(driver.Errors);
         }
+
+        [Fact]
+        public void The_tablet_shows_the_items_gathered_in_multiple_add_mode_and_adds_them_together()
+        {
+            Environment.SetEnvironmentVariable(Host.IdiomVariable, "Tablet");
+            using var driver = Host.Start(Path.Combine(_folder, "client"));
+            driver.OnUi(() => driver.Resolve<ISynchronization>().Sync()).Wait();
+
+            driver.Tap("Višestruki unos");
+            driver.Tap("Kava#2");
+            driver.Tap("Kava#2");
+            Assert.Contains("Odabrano: 2", driver.Show());
+            driver.Tap("Dodaj odabrane");
+            Assert.Contains("Label \"3,00 €\"", driver.Show());
+            Assert.Contains("Odabrano: 0", driver.Show());
+            Assert.Empty(driver.Errors);
+        }
     }
 }
