@@ -10,6 +10,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using Veltator.Prisanix.ClientV2;
 using Veltator.Prisanix.ClientV2.Models.Database;
 
 namespace PosServer
@@ -196,10 +197,11 @@ namespace PosServer
             if (data.AreServiceTermsAccepted != true)
                 return Response.Fail("Za produljenje pretplate potrebno je prihvatiti uvjete korištenja.");
             var months = data.SelectedSubscriptionLength ?? 12;
-            var from = new[] { renewed.ValidTo?.Date.AddDays(1) ?? DateTime.Today, DateTime.Today }.Max();
+            var today = DateTimeOffsetExtensions.CurrentCroatianTime().Date;
+            var from = new[] { renewed.ValidTo?.ToCroatianTime().Date.AddDays(1) ?? today, today }.Max();
             var to = from.AddMonths(months).AddDays(-1);
             var terminals = data.NumberOfTerminals ?? renewed.IncludedTerminals ?? 1;
-            var subscription = db.Add(new Subscription { CompanyID = c, SubscriptionLength = months, ValidFrom = from, ValidTo = to, IncludedTerminals = terminals, UsedTerminalSlots = renewed.UsedTerminalSlots, SubscriptionStatus = "Neplaćeno", ValidFromDateString = from.ToString("dd.MM.yyyy."), ValidToDateString = to.ToString("dd.MM.yyyy.") });
+            var subscription = db.Add(new Subscription { CompanyID = c, SubscriptionLength = months, ValidFrom = from.FromCroatianTime(), ValidTo = to.FromCroatianTime(), IncludedTerminals = terminals, UsedTerminalSlots = renewed.UsedTerminalSlots, SubscriptionStatus = "Neplaćeno", ValidFromDateString = from.ToString("dd.MM.yyyy."), ValidToDateString = to.ToString("dd.MM.yyyy.") });
             subscription.PaymentNumber = c + "-" + subscription.ID;
             db.Update(subscription);
             return Response.Ok(subscription.ID);

@@ -140,9 +140,9 @@ namespace PosServer
                 certificate.CompanyID = company.ID;
                 db.Add(certificate);
             }
-            var from = (t.SubscriptionValidFrom ?? DateTimeOffset.Now).Date;
+            var from = (t.SubscriptionValidFrom ?? DateTimeOffset.Now).ToCroatianTimeOffset().Date;
             var months = t.SubscriptionDurationMonths ?? 12;
-            var subscription = db.Add(new Subscription { CompanyID = company.ID, SubscriptionLength = months, ValidFrom = from, ValidTo = from.AddMonths(months).AddDays(-1), IncludedTerminals = 1, UsedTerminalSlots = 1, SubscriptionStatus = "Neplaćeno", ValidFromDateString = from.ToString("dd.MM.yyyy."), ValidToDateString = from.AddMonths(months).AddDays(-1).ToString("dd.MM.yyyy.") });
+            var subscription = db.Add(new Subscription { CompanyID = company.ID, SubscriptionLength = months, ValidFrom = from.FromCroatianTime(), ValidTo = from.AddMonths(months).AddDays(-1).FromCroatianTime(), IncludedTerminals = 1, UsedTerminalSlots = 1, SubscriptionStatus = "Neplaćeno", ValidFromDateString = from.ToString("dd.MM.yyyy."), ValidToDateString = from.AddMonths(months).AddDays(-1).ToString("dd.MM.yyyy.") });
             subscription.PaymentNumber = company.ID + "-" + subscription.ID;
             db.Update(subscription);
             var device = BindDevice(db, terminal, data.ClientType == null ? 0 : (int)Enum.Parse<ClientType>(data.ClientType), data.PlatformInfo);

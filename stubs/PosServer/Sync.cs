@@ -166,11 +166,12 @@ namespace PosServer
             {
                 var c = db.Session.CompanyID;
                 var now = DateTimeOffset.Now;
+                var today = now.ToCroatianTime().Date;
                 var subscriptions = db.Table<Subscription>().Where(s => s.CompanyID == c).ToList().OrderBy(s => s.ValidFrom).ToList();
                 return new
                 {
-                    PreviousSubscriptionData = subscriptions.LastOrDefault(s => s.ValidTo < now.Date),
-                    CurrentSubscriptionData = subscriptions.FirstOrDefault(s => s.ValidFrom <= now && s.ValidTo >= now.Date),
+                    PreviousSubscriptionData = subscriptions.LastOrDefault(s => s.ValidTo?.ToCroatianTime().Date < today),
+                    CurrentSubscriptionData = subscriptions.FirstOrDefault(s => s.ValidFrom <= now && s.ValidTo?.ToCroatianTime().Date >= today),
                     NextSubscriptionData = subscriptions.FirstOrDefault(s => s.ValidFrom > now)
                 };
             });

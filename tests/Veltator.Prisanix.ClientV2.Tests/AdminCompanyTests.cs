@@ -224,6 +224,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 var renewal = Server.Table<Subscription>().ToList().Last();
                 Assert.Equal("Neplaćeno", renewal.SubscriptionStatus);
                 Assert.Contains(renewal.PaymentNumber + " | - | 1 | 120,00 € | " + renewal.ValidFrom.Value.ToCroatianTime().ToString("dd.MM.yyyy."), screen);
+                Assert.Equal(Server.Table<Subscription>().ToList().First().ValidTo.Value.ToCroatianTime().AddDays(1), renewal.ValidFrom.Value.ToCroatianTime());
             }
             Assert.Equal(2, Local.Table<CompanySubscription>().Count());
         }

@@ -59,7 +59,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 Company = new CompanyRegistrationData { Name = "Tvrtka d.o.o.", OIB = "69696969694", Address = "Vukovarska 5", City = "Split", ZipCode = "21000", IsTaxPayer = true, IsFiscal = true },
                 Administrator = new UserRegistrationData { Name = "Ana Anić", Email = "ana@tvrtka.hr", Password = "tajna123", PosPin = "1111" },
                 Location = new LocationRegistrationData { Name = "Dućan", Code = "1", StreetName = "Vukovarska", StreetNumber = "5", ZipCode = "21000", City = "Split", BusinessType = 2 },
-                Terminal = new TerminalRegistrationData { Name = "Blagajna 1", Code = 1, SubscriptionDurationMonths = 12, NextInvoiceNumber = 1 },
+                Terminal = new TerminalRegistrationData { Name = "Blagajna 1", Code = 1, SubscriptionValidFrom = new DateTimeOffset(2026, 12, 14, 23, 30, 0, TimeSpan.Zero), SubscriptionDurationMonths = 12, NextInvoiceNumber = 1 },
                 Users = new List<UserRegistrationData> { new UserRegistrationData { Name = "Ivo Ivić", PosPin = "2222", Password = "$pos-only$", AllowedLocationCodes = new List<string> { "1" } } },
                 Certificate = new CertificateRegistrationData { FileName = "tvrtka.p12", Base64File = Convert.ToBase64String(certificate.Export(X509ContentType.Pkcs12, "krivo")), Password = "certifikat" },
                 ClientType = RegistrationAndSetupDataClientType.WindowsXamarinClientV2
@@ -69,6 +69,8 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var registered = await _client.RegistrationAndSetupAsync(data);
             Assert.Null(registered.Error);
             Assert.Equal("ana@tvrtka.hr", registered.Username);
+            // 23:30 UTC is the next Croatian day.
+            Assert.Contains("(15.12.2026. - 14.12.2027.)", registered.SubscriptionInfo);
             Assert.NotNull((await _client.RegistrationAndSetupAsync(data)).Error);
             Assert.True(await _client.IsCompanyAlreadyRegisteredAsync("69696969694"));
 
