@@ -57,6 +57,15 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void A_deposit_typed_with_a_dot_reads_the_dot_as_the_decimal_separator()
+        {
+            _driver.Tap("Promet blagajne");
+            _driver.Type("deposit", "12.5");
+            _driver.Tap("Dodaj polog");
+            Assert.Contains("UKUPNO + POLOG: 12,50 €", _driver.Show());
+        }
+
+        [Fact]
         public void The_closure_uploads_shows_and_prints_the_shift_by_tax_and_item_with_its_material_use()
         {
             Issue("Kava");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Prism.Commands;
 using Veltator.Prisanix.ClientV2.Common;
@@ -77,11 +78,11 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         }
 
         /// <summary>
-        /// The amount typed is added to the cash deposit.
+        /// The amount typed is added to the cash deposit, a dot read as the decimal separator as CustomEntry.IsNumber reads it.
         /// </summary>
         private void ExecuteAddDeposit()
         {
-            if (!decimal.TryParse(DepositText, out var value))
+            if (!decimal.TryParse(DepositText?.Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator), out var value))
                 return;
             _databaseConfig.ConnectionWithLock.Insert(new Deposit { Value = value });
             DepositText = null;
