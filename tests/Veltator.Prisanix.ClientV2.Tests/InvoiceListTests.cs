@@ -102,6 +102,18 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void Print_all_right_after_a_search_prints_the_rows_found()
+        {
+            Issue("Kava");
+            Issue("Sendvič");
+            Open("Računi");
+            _driver.Type("sbSearch", "3,50");
+            _driver.Tap("printAllButton");
+            Assert.Equal(3, Directory.GetFiles(PrintService.Folder, "*.txt").Length);
+            Assert.Contains("Račun br: 2/1/1", LastPrint());
+        }
+
+        [Fact]
         public void The_local_quotations_are_listed_cancelled_and_turned_into_an_invoice()
         {
             QuotationMode();

@@ -182,17 +182,18 @@ namespace Veltator.Prisanix.ClientV2.UI
         }
 
         /// <summary>
-        /// Every item of the report, its remaining pages loaded first, printed one after another.
+        /// Every item of the report, the load under way (a search's) awaited and its remaining pages
+        /// loaded first, printed one after another.
         /// </summary>
         private async Task PrintAll()
         {
             PrintAllCommand.IsActive = true;
             try
             {
-                for (var count = -1; count != ReportItems.Count;)
+                for (var count = -1; count != ReportItems.Count || IsBusy;)
                 {
                     count = ReportItems.Count;
-                    await LoadNextPage();
+                    await (IsBusy ? Task.Delay(100) : LoadNextPage());
                 }
                 foreach (var item in ReportItems.ToList())
                     await PrintItem(item, false);
