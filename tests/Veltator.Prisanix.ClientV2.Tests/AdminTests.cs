@@ -132,6 +132,17 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
     
         [Fact]
+        public void Clearing_the_categories_search_lists_each_category_once()
+        {
+            OpenAdmin("Kategorije");
+            _driver.Type("sbSearch", "pi");
+            Thread.Sleep(1500);
+            _driver.Type("sbSearch", "");
+            Thread.Sleep(1500);
+            Assert.Single(_driver.Show().Split('\n'), x => x.Trim() == "- \"Hrana | PDV 25 %\"");
+        }
+
+        [Fact]
         public void Units_of_measure_are_added_changed_and_deleted_on_the_server_and_locally_and_one_in_use_is_kept()
         {
             OpenAdmin("Jedinice mjere");

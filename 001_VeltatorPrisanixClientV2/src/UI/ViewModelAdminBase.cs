@@ -65,7 +65,10 @@ namespace Veltator.Prisanix.ClientV2.UI
             AdminItems.Clear();
             try
             {
-                foreach (var item in await LoadListDataInternal())
+                var items = await LoadListDataInternal();
+                // A load that overlapped this one (two searches at once) may have added its rows.
+                AdminItems.Clear();
+                foreach (var item in items)
                     AdminItems.Add(item);
                 NoItemsOrLoadingError = AdminItems.Count == 0;
             }
