@@ -221,6 +221,21 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
     
         [Fact]
+        public void An_item_taking_its_tax_group_from_no_category_needs_a_tax_group()
+        {
+            OpenAdmin("Artikli");
+            _driver.Tap("Novi artikl");
+            _driver.Type("Naziv artikla", "Sok");
+            _driver.Type("Cijena", "2,00");
+            _driver.Type("Jedinica mjere", "kom");
+            _driver.Tap("chkCategoryTaxGroup");
+            _driver.Key("Enter");
+            Assert.Contains("Obavezan odabir porezne grupe!", _driver.Show());
+            lock (Server)
+                Assert.Empty(Server.Table<ServerItem>().Where(i => i.Name == "Sok").ToList());
+        }
+
+        [Fact]
         public void A_price_changed_in_the_mini_admin_reaches_a_second_device_of_the_company_at_its_next_sync()
         {
             var first = _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<Registration>().Single();

@@ -42,7 +42,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal("Obavezan unos naziva artikla! Obavezan unos cijene artikla! Minimalna dozvoljena cijena je 0,01! Obavezan odabir porezne grupe!", Errors());
 
             var item = dialog.Parameter.Item;
-            (item.Name, item.Code, item.RetailPrice, item.IsItemCategoryTaxGroup) = ("Kava", new string('1', 51), 0.005m, true);
+            (item.Name, item.Code, item.RetailPrice, item.IsItemCategoryTaxGroup, dialog.SelectedCategory) = ("Kava", new string('1', 51), 0.005m, true, new ItemCategory { ID = 1 });
             Assert.Equal("Dozvoljen je unos do 50 znakova! Minimalna dozvoljena cijena je 0,01!", Errors());
             (item.Code, dialog.SelectedItemType) = ("1", new EnumKeyValue { ID = 4 });
             Assert.Equal("", Errors());

@@ -20,9 +20,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
                 // A price of 0.005 fails here even though it is above zero.
                 RuleFor(x => x.Parameter.Item.RetailPrice).NotEmpty().WithMessage("Obavezan unos cijene artikla!").GreaterThanOrEqualTo(0.01M).WithMessage("Minimalna dozvoljena cijena je 0,01!");
             });
-            // When the item's category carries a tax group, the tax group selection is not
-            // checked.
-            When(x => !((Item)x.Parameter.Item).IsItemCategoryTaxGroup, () =>
+            // When the item's category carries a tax group (the box ticked and a category chosen),
+            // the tax group selection is not checked.
+            When(x => !(((Item)x.Parameter.Item).IsItemCategoryTaxGroup && x.SelectedCategory?.ID > 0), () =>
             {
                 RuleFor(x => x.SelectedTaxGroup.TaxGroupID).GreaterThanOrEqualTo(0).WithMessage("Obavezan odabir porezne grupe!");
             });
