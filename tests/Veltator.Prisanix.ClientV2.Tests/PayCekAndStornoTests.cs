@@ -100,5 +100,17 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.DoesNotContain("PayCekPaymentStatusDialog", _driver.Show());
             Assert.Empty(Local.Table<Invoice>().ToList());
         }
+
+        [Fact]
+        public async System.Threading.Tasks.Task Cancelling_a_crypto_payment_with_the_server_away_alerts_and_leaves_the_dialog_keeping_the_bill()
+        {
+            IssueInCrypto();
+            await _server.DisposeAsync();
+            _driver.Tap("Otkaži transakciju");
+            Assert.Contains("Nije moguće spojiti se na server.", _driver.Show());
+            _driver.Answer("U redu");
+            Assert.DoesNotContain("PayCekPaymentStatusDialog", _driver.Show());
+            Assert.Equal("Kava 1 x 1,50 = 1,20; Sendvič 1 x 3,50 = 3,50", Cart);
+        }
     }
 }

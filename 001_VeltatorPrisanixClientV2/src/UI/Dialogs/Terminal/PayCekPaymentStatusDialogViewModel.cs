@@ -6,6 +6,7 @@ using Prism.Commands;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
 using Veltator.Prisanix.ClientV2.Api;
+using Veltator.Prisanix.ClientV2.Helpers;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.Printing;
 using Xamarin.Forms;
@@ -26,7 +27,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         private bool _isRunning;
 
         private DelegateCommand _cancelPaymentCommand;
-        public DelegateCommand CancelPaymentCommand => _cancelPaymentCommand ?? (_cancelPaymentCommand = new DelegateCommand(async () => Show(await _posClient.PayCekCancelPaymentAsync(_paymentCode))));
+        public DelegateCommand CancelPaymentCommand => _cancelPaymentCommand ?? (_cancelPaymentCommand = new DelegateCommand(ExecuteCancelPayment));
 
         private DelegateCommand _printQRCodeCommand;
         public DelegateCommand PrintQRCodeCommand => _printQRCodeCommand ?? (_printQRCodeCommand = new DelegateCommand(ExecutePrintQRCode));
@@ -104,6 +105,22 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             catch (Exception)
             {
                 // No answer now: the next poll asks again.
+            }
+        }
+
+        /// <summary>
+        /// A cancel that fails (the server away) is told, and the dialog closes with none.
+        /// </summary>
+        private async void ExecuteCancelPayment()
+        {
+            try
+            {
+                Show(await _posClient.PayCekCancelPaymentAsync(_paymentCode));
+            }
+            catch (Exception ex)
+            {
+                await UserDialogsHelper.NetworkExceptionAlert(ex);
+                CancelDialog();
             }
         }
 
