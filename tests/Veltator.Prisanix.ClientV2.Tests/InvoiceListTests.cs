@@ -139,6 +139,22 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void An_unsent_invoice_and_a_local_quotation_reprint_in_Croatian_time()
+        {
+            Issue("Čaj");
+            Local.Execute("UPDATE Invoices SET IsSentToServer = 0");
+            QuotationMode();
+            Issue("Kava", "Ponuda");
+            Open("Računi");
+            _driver.Tap("Ispis");
+            Assert.Contains(Local.Table<Invoice>().Single().InsertTime.ToCroatianTime().ToString("dd.MM.yyyy. HH:mm"), LastPrint());
+            _driver.Tap("Lokalne ponude");
+            _driver.Tap("Ispis");
+            var time = Local.Table<Quotation>().Single().InsertTime.ToCroatianTime().ToString("dd.MM.yyyy. HH:mm");
+            Assert.Contains("Vrijeme ponude: " + time, PdfTests.ReadPages(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.pdf").OrderBy(x => x).Last()))[0]);
+        }
+
+        [Fact]
         public void The_server_quotations_are_listed_cancelled_on_the_server_and_turned_into_an_invoice()
         {
             QuotationMode();

@@ -51,6 +51,9 @@ namespace Veltator.Prisanix.ClientV2.Invoices
             invoice.Details = await connection.Table<InvoiceDetail>().Where(x => x.ClientInvoiceID == clientID).ToListAsync();
             invoice.TaxDetails = await connection.Table<InvoiceTax>().Where(x => x.ClientInvoiceID == clientID).ToListAsync();
             invoice.Tags = await connection.Table<InvoiceTag>().Where(x => x.ClientInvoiceID == clientID).ToListAsync();
+            // The database gives the times back in UTC; the invoice is printed in Croatian time.
+            invoice.InsertTime = invoice.InsertTime.ToCroatianTimeOffset();
+            (invoice.DeliveryDate, invoice.PaymentDueDate) = (invoice.DeliveryDate?.ToCroatianTimeOffset(), invoice.PaymentDueDate?.ToCroatianTimeOffset());
             return invoice;
         }
 

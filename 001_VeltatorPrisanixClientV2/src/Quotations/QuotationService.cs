@@ -48,6 +48,8 @@ namespace Veltator.Prisanix.ClientV2.Quotations
                 return null;
             quotation.Details = await connection.Table<QuotationDetail>().Where(x => x.ClientQuotationID == clientID).ToListAsync();
             quotation.Taxes = await connection.Table<QuotationTax>().Where(x => x.ClientQuotationID == clientID).ToListAsync();
+            // The database gives the time back in UTC; the quotation is printed in Croatian time.
+            quotation.InsertTime = quotation.InsertTime.ToCroatianTimeOffset();
             await Link(quotation);
             return quotation;
         }
