@@ -301,7 +301,8 @@ namespace PosServer
 
         /// <summary>
         /// Stores the quotation once per (company, ClientID) with its lines and taxes, as invoices
-        /// are; quotations are fiscalized when the company says so (FiscalizeQuotations).
+        /// are (an upload keeps the server's storno); quotations are fiscalized when the company
+        /// says so (FiscalizeQuotations).
         /// </summary>
         private static string InsertQuotation(Db db, JsonObject data)
         {
@@ -319,6 +320,8 @@ namespace PosServer
             {
                 quotation.ID = stored.ID;
                 quotation.JIR = stored.JIR;
+                if (stored.Storno != null)
+                    (quotation.Storno, quotation.StornoTime) = (stored.Storno, stored.StornoTime);
                 db.Update(quotation);
                 return quotation.JIR;
             }

@@ -155,6 +155,19 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void A_quotation_cancelled_elsewhere_stays_cancelled_on_the_server_when_an_invoice_made_from_it_uploads_it()
+        {
+            QuotationMode();
+            Issue("Kava", "Ponuda");
+            OnServer(db => db.Execute("UPDATE Quotations SET Storno = 1, StornoTime = ?", DateTimeOffset.Now));
+            Open("Lokalne ponude");
+            _driver.Tap("Račun");
+            _driver.Tap("Račun");
+            var quotation = OnServer(db => db.Table<Quotation>().Single());
+            Assert.Equal((1, Local.Table<Invoice>().Single().ClientID), (quotation.Storno, quotation.InvoiceClientID));
+        }
+
+        [Fact]
         public void The_server_quotations_are_listed_cancelled_on_the_server_and_turned_into_an_invoice()
         {
             QuotationMode();
