@@ -27,10 +27,11 @@ namespace Veltator.Prisanix.ClientV2.Tests
             db.Update(company);
         }
 
-        [Fact]
-        public void A_quotation_is_issued_printed_and_uploaded_and_its_preview_turns_it_into_an_invoice_linked_both_ways()
+        /// <summary>
+        /// Quotations in use and the terminal in quotation mode.
+        /// </summary>
+        private void QuotationMode()
         {
-            Local.Execute("UPDATE PrinterSettings SET PrintPreview = 1");
             _driver.OnUi(() =>
             {
                 _driver.Resolve<IApplicationManager>().LocalAppSettings.UseQuotations = true;
@@ -38,6 +39,19 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 return true;
             });
             _driver.Tap("swTerminalMode");
+        }
+
+        private void AddDeviceCertificate()
+        {
+            using (var key = RSA.Create(2048))
+                Local.Insert(new Certificate { ID = 1, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddDays(1), PrivateKey = key.ExportPkcs8PrivateKeyPem() });
+        }
+
+        [Fact]
+        public void A_quotation_is_issued_printed_and_uploaded_and_its_preview_turns_it_into_an_invoice_linked_both_ways()
+        {
+            Local.Execute("UPDATE PrinterSettings SET PrintPreview = 1");
+            QuotationMode();
             _driver.Tap("Kava#2");
             _driver.Tap("Sendvič#2");
             _driver.Tap("Opcije ponude");
@@ -48,8 +62,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Answer("U redu");
             Assert.Equal(0, Local.Table<Quotation>().Count());
             Assert.Equal(1, Local.Table<QuotationCounters>().Single().NextNumber);
-            using (var key = RSA.Create(2048))
-                Local.Insert(new Certificate { ID = 1, ValidFrom = DateTimeOffset.Now.AddDays(-1), ValidTo = DateTimeOffset.Now.AddDays(1), PrivateKey = key.ExportPkcs8PrivateKeyPem() });
+            AddDeviceCertificate();
             _driver.Tap("Ponuda");
 
             var quotation = Local.Table<Quotation>().Single();
@@ -76,6 +89,25 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var db = _server.Services.GetRequiredService<Db>();
             lock (db)
                 Assert.Equal((invoice.ClientID, quotation.ClientID), (db.Table<Quotation>().Single().InvoiceClientID, db.Table<Invoice>().Single().QuotationClientID));
+        }
+
+        [Fact]
+        public void A_quotation_s_buyer_and_discount_go_onto_it_and_its_total_only()
+        {
+            AddDeviceCertificate();
+            QuotationMode();
+            _driver.Tap("Sendvič#2");
+            _driver.Tap("Opcije ponude");
+            _driver.Type("Naziv kupca", "Hotel Lipa d.o.o.");
+            _driver.Type("discountPercent", "10");
+            _driver.Tap("Prihvati");
+            Assert.Contains("Label \"3,15 €\"", _driver.Show());
+            _driver.Tap("Ponuda");
+            _driver.Tap("Sendvič#2");
+            Assert.Contains("Label \"3,50 €\"", _driver.Show());
+            _driver.Tap("Ponuda");
+            var quotations = Local.Table<Quotation>().OrderBy(x => x.QuotationNumber).ToList();
+            Assert.Equal(new[] { (3.15m, "Hotel Lipa d.o.o."), (3.5m, null) }, quotations.Select(x => (x.TotalAmount, x.CustomerName)));
         }
     }
 }

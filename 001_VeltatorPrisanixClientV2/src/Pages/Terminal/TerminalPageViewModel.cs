@@ -541,11 +541,13 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             RaisePropertyChanged(nameof(IsInvoiceFromQuotation));
             TerminalList.Clear();
             _invoiceOptions.Remove(_tableManager.CurrentTableNumber);
+            _quotationOptions = new QuotationOptions();
             UpdateInvoice();
         }
 
         /// <summary>
-        /// The amounts and flags of the cart after a change; the bill's options learn its total.
+        /// The amounts and flags of the cart after a change; the bill's options learn its total (in
+        /// quotation mode it takes the quotation's discount).
         /// </summary>
         private void UpdateInvoice()
         {
@@ -553,7 +555,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             options.TotalAmount = options.TerminalDocumentAmount = TerminalList.Amount;
             options.ItemsHaveIndividualDiscounts = TerminalList.Any(x => x.HasDiscount);
             options.RecalculateDiscountAmount(options.DiscountPercent);
-            InvoiceAmount = options.AmountWithDiscount.Round(2);
+            InvoiceAmount = (IsQuotation ? CopyOptions<TerminalDocumentOptions>(_quotationOptions, new QuotationOptions()) : options).AmountWithDiscount.Round(2);
             _applicationManager.InvoiceHasItems = InvoiceHasItems;
             RaisePropertyChanged(nameof(InvoiceHasItems));
             RaisePropertyChanged(nameof(InvoiceTypeAndPayment));
@@ -631,6 +633,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             var result = await ShowDialog<InvoiceOptionsDialog, InvoiceOptions>(CopyOptions(_quotationOptions, new InvoiceOptions()), 600);
             if (result != null)
                 _quotationOptions = CopyOptions(result, new QuotationOptions());
+            UpdateInvoice();
         }
 
         private T CopyOptions<T>(TerminalDocumentOptions from, T to) where T : TerminalDocumentOptions
@@ -651,6 +654,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             RaisePropertyChanged(nameof(IsQuotation));
             RaisePropertyChanged(nameof(IsInvoiceOrInvoiceFromQuotation));
             RaisePropertyChanged(nameof(TerminalModeString));
+            UpdateInvoice();
         }
 
         #endregion
