@@ -109,5 +109,20 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var quotations = Local.Table<Quotation>().OrderBy(x => x.QuotationNumber).ToList();
             Assert.Equal(new[] { (3.15m, "Hotel Lipa d.o.o."), (3.5m, null) }, quotations.Select(x => (x.TotalAmount, x.CustomerName)));
         }
+
+        [Fact]
+        public void An_invoice_from_a_quotation_is_marked_once_its_lines_no_longer_match_the_quotation_s()
+        {
+            AddDeviceCertificate();
+            QuotationMode();
+            _driver.Tap("Sendvič#2");
+            _driver.Tap("Ponuda");
+            _driver.Tap("Izvještaji");
+            _driver.Tap("Lokalne ponude");
+            _driver.Tap("Račun");
+            Assert.False(_driver.OnUi(() => Terminal.HasInvoiceFromQuotationWarning));
+            _driver.Tap("Sendvič#2");
+            Assert.True(_driver.OnUi(() => Terminal.HasInvoiceFromQuotationWarning));
+        }
     }
 }

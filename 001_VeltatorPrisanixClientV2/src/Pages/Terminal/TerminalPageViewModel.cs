@@ -180,7 +180,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         public bool IsQuotation => _applicationManager.TerminalMode == TerminalModeType.Quote;
         public bool IsInvoiceFromQuotation => _fromQuotation != null;
         public bool IsInvoiceOrInvoiceFromQuotation => !IsQuotation;
-        public bool HasInvoiceFromQuotationWarning => false;
+        public bool HasInvoiceFromQuotationWarning => IsInvoiceFromQuotation
+            && !TerminalList.Select(x => (x.ID, x.Name, x.Price, x.DiscountPercent, x.Quantity)).SequenceEqual(_fromQuotation.Details.Select(x => (x.ItemID, x.ItemName, x.Price, x.Discount, x.Quantity)));
 
         /// <summary>
         /// "Račun, Gotovina", "R1 račun, Kartica (Visa)": the options of the bill on screen (the
@@ -558,6 +559,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             InvoiceAmount = (IsQuotation ? CopyOptions<TerminalDocumentOptions>(_quotationOptions, new QuotationOptions()) : options).AmountWithDiscount.Round(2);
             _applicationManager.InvoiceHasItems = InvoiceHasItems;
             RaisePropertyChanged(nameof(InvoiceHasItems));
+            RaisePropertyChanged(nameof(HasInvoiceFromQuotationWarning));
             RaisePropertyChanged(nameof(InvoiceTypeAndPayment));
             RaisePropertyChanged(nameof(CurrentTable));
             _eventAggregator.GetEvent<TerminalListChangedEvent>().Publish();
@@ -752,7 +754,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         /// </summary>
         private async Task LoadQuotation(Quotation quotation)
         {
-            var details = quotation.Details ?? await _databaseConfig.AsyncConnection.Table<QuotationDetail>().Where(x => x.ClientQuotationID == quotation.ClientID).ToListAsync();
+            var details = quotation.Details ??= await _databaseConfig.AsyncConnection.Table<QuotationDetail>().Where(x => x.ClientQuotationID == quotation.ClientID).ToListAsync();
             ClearBill();
             _fromQuotation = quotation;
             if (IsQuotation)
