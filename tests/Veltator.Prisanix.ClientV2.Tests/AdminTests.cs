@@ -132,6 +132,17 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
     
         [Fact]
+        public void Clearing_the_categories_search_lists_each_category_once()
+        {
+            OpenAdmin("Kategorije");
+            _driver.Type("sbSearch", "pi");
+            Thread.Sleep(1500);
+            _driver.Type("sbSearch", "");
+            Thread.Sleep(1500);
+            Assert.Single(_driver.Show().Split('\n'), x => x.Trim() == "- \"Hrana | PDV 25 %\"");
+        }
+
+        [Fact]
         public void Units_of_measure_are_added_changed_and_deleted_on_the_server_and_locally_and_one_in_use_is_kept()
         {
             OpenAdmin("Jedinice mjere");
@@ -209,6 +220,21 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Equal("Čaj, Kava, Sendvič", Items);
         }
     
+        [Fact]
+        public void An_item_taking_its_tax_group_from_no_category_needs_a_tax_group()
+        {
+            OpenAdmin("Artikli");
+            _driver.Tap("Novi artikl");
+            _driver.Type("Naziv artikla", "Sok");
+            _driver.Type("Cijena", "2,00");
+            _driver.Type("Jedinica mjere", "kom");
+            _driver.Tap("chkCategoryTaxGroup");
+            _driver.Key("Enter");
+            Assert.Contains("Obavezan odabir porezne grupe!", _driver.Show());
+            lock (Server)
+                Assert.Empty(Server.Table<ServerItem>().Where(i => i.Name == "Sok").ToList());
+        }
+
         [Fact]
         public void A_price_changed_in_the_mini_admin_reaches_a_second_device_of_the_company_at_its_next_sync()
         {

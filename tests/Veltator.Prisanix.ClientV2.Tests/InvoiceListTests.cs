@@ -102,6 +102,18 @@ namespace Veltator.Prisanix.ClientV2.Tests
         }
 
         [Fact]
+        public void Print_all_right_after_a_search_prints_the_rows_found()
+        {
+            Issue("Kava");
+            Issue("Sendvič");
+            Open("Računi");
+            _driver.Type("sbSearch", "3,50");
+            _driver.Tap("printAllButton");
+            Assert.Equal(3, Directory.GetFiles(PrintService.Folder, "*.txt").Length);
+            Assert.Contains("Račun br: 2/1/1", LastPrint());
+        }
+
+        [Fact]
         public void The_local_quotations_are_listed_cancelled_and_turned_into_an_invoice()
         {
             QuotationMode();
@@ -124,6 +136,35 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Račun");
             var invoice = Local.Table<Invoice>().Single();
             Assert.Equal(invoice.ClientID, Local.Table<Quotation>().Single(x => x.QuotationNumber == 1).InvoiceClientID);
+        }
+
+        [Fact]
+        public void An_unsent_invoice_and_a_local_quotation_reprint_in_Croatian_time()
+        {
+            Issue("Čaj");
+            Local.Execute("UPDATE Invoices SET IsSentToServer = 0");
+            QuotationMode();
+            Issue("Kava", "Ponuda");
+            Open("Računi");
+            _driver.Tap("Ispis");
+            Assert.Contains(Local.Table<Invoice>().Single().InsertTime.ToCroatianTime().ToString("dd.MM.yyyy. HH:mm"), LastPrint());
+            _driver.Tap("Lokalne ponude");
+            _driver.Tap("Ispis");
+            var time = Local.Table<Quotation>().Single().InsertTime.ToCroatianTime().ToString("dd.MM.yyyy. HH:mm");
+            Assert.Contains("Vrijeme ponude: " + time, PdfTests.ReadPages(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.pdf").OrderBy(x => x).Last()))[0]);
+        }
+
+        [Fact]
+        public void A_quotation_cancelled_elsewhere_stays_cancelled_on_the_server_when_an_invoice_made_from_it_uploads_it()
+        {
+            QuotationMode();
+            Issue("Kava", "Ponuda");
+            OnServer(db => db.Execute("UPDATE Quotations SET Storno = 1, StornoTime = ?", DateTimeOffset.Now));
+            Open("Lokalne ponude");
+            _driver.Tap("Račun");
+            _driver.Tap("Račun");
+            var quotation = OnServer(db => db.Table<Quotation>().Single());
+            Assert.Equal((1, Local.Table<Invoice>().Single().ClientID), (quotation.Storno, quotation.InvoiceClientID));
         }
 
         [Fact]

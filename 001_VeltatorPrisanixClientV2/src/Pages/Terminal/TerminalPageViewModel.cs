@@ -180,7 +180,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         public bool IsQuotation => _applicationManager.TerminalMode == TerminalModeType.Quote;
         public bool IsInvoiceFromQuotation => _fromQuotation != null;
         public bool IsInvoiceOrInvoiceFromQuotation => !IsQuotation;
-        public bool HasInvoiceFromQuotationWarning => false;
+        public bool HasInvoiceFromQuotationWarning => IsInvoiceFromQuotation
+            && !TerminalList.Select(x => (x.ID, x.Name, x.Price, x.DiscountPercent, x.Quantity)).SequenceEqual(_fromQuotation.Details.Select(x => (x.ItemID, x.ItemName, x.Price, x.Discount, x.Quantity)));
 
         /// <summary>
         /// "Račun, Gotovina", "R1 račun, Kartica (Visa)": the options of the bill on screen (the
@@ -541,11 +542,13 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             RaisePropertyChanged(nameof(IsInvoiceFromQuotation));
             TerminalList.Clear();
             _invoiceOptions.Remove(_tableManager.CurrentTableNumber);
+            _quotationOptions = new QuotationOptions();
             UpdateInvoice();
         }
 
         /// <summary>
-        /// The amounts and flags of the cart after a change; the bill's options learn its total.
+        /// The amounts and flags of the cart after a change; the bill's options learn its total (in
+        /// quotation mode it takes the quotation's discount).
         /// </summary>
         private void UpdateInvoice()
         {
@@ -553,9 +556,10 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             options.TotalAmount = options.TerminalDocumentAmount = TerminalList.Amount;
             options.ItemsHaveIndividualDiscounts = TerminalList.Any(x => x.HasDiscount);
             options.RecalculateDiscountAmount(options.DiscountPercent);
-            InvoiceAmount = options.AmountWithDiscount.Round(2);
+            InvoiceAmount = (IsQuotation ? CopyOptions<TerminalDocumentOptions>(_quotationOptions, new QuotationOptions()) : options).AmountWithDiscount.Round(2);
             _applicationManager.InvoiceHasItems = InvoiceHasItems;
             RaisePropertyChanged(nameof(InvoiceHasItems));
+            RaisePropertyChanged(nameof(HasInvoiceFromQuotationWarning));
             RaisePropertyChanged(nameof(InvoiceTypeAndPayment));
             RaisePropertyChanged(nameof(CurrentTable));
             _eventAggregator.GetEvent<TerminalListChangedEvent>().Publish();
@@ -631,6 +635,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             var result = await ShowDialog<InvoiceOptionsDialog, InvoiceOptions>(CopyOptions(_quotationOptions, new InvoiceOptions()), 600);
             if (result != null)
                 _quotationOptions = CopyOptions(result, new QuotationOptions());
+            UpdateInvoice();
         }
 
         private T CopyOptions<T>(TerminalDocumentOptions from, T to) where T : TerminalDocumentOptions
@@ -651,6 +656,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             RaisePropertyChanged(nameof(IsQuotation));
             RaisePropertyChanged(nameof(IsInvoiceOrInvoiceFromQuotation));
             RaisePropertyChanged(nameof(TerminalModeString));
+            UpdateInvoice();
         }
 
         #endregion
@@ -748,7 +754,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
         /// </summary>
         private async Task LoadQuotation(Quotation quotation)
         {
-            var details = quotation.Details ?? await _databaseConfig.AsyncConnection.Table<QuotationDetail>().Where(x => x.ClientQuotationID == quotation.ClientID).ToListAsync();
+            var details = quotation.Details ??= await _databaseConfig.AsyncConnection.Table<QuotationDetail>().Where(x => x.ClientQuotationID == quotation.ClientID).ToListAsync();
             ClearBill();
             _fromQuotation = quotation;
             if (IsQuotation)
