@@ -170,6 +170,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
         public async Task A_terminal_that_the_server_disabled_stops_selling_and_issuing_and_says_so_also_after_a_restart_offline()
         {
             _driver.Tap("Čaj#2");
+            _driver.Tap("Kava#2");
             var db = _server.Services.GetRequiredService<Db>();
             lock (db)
             {
@@ -180,9 +181,10 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.OnUi(() => _driver.Resolve<ISynchronization>().Sync()).GetAwaiter().GetResult();
 
             Assert.Contains("Blagajna je onemogućena: prodaja nije moguća.", _driver.Show());
-            Assert.Contains("Button \"Račun\" (disabled)", _driver.Show());
             _driver.Tap("Čaj#2");
+            _driver.Key("Delete");
             Assert.Equal("Čaj 1 x 1,20 = 1,20", Cart);
+            Assert.Contains("Button \"Račun\" (disabled)", _driver.Show());
 
             await _server.StopAsync();
             _driver.Dispose();

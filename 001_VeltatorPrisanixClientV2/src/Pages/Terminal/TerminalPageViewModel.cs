@@ -99,8 +99,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             CategorySelectedPhoneCommand = new DelegateCommand<ItemCategory>(category => _eventAggregator.GetEvent<CategorySelectedEvent>().Publish());
             SearchItemsCommand = new DelegateCommand<string>(ExecuteSearchItems);
             SortItemsCommand = new DelegateCommand<string>(sortOrder => _eventAggregator.GetEvent<ItemSortOrderChangeEvent>().Publish(sortOrder));
-            PrintInvoiceCommand = new DelegateCommand(ExecutePrintInvoice, () => CanSell);
-            CreateQuotationCommand = new DelegateCommand(ExecuteCreateQuotation, () => CanSell);
+            PrintInvoiceCommand = new DelegateCommand(ExecutePrintInvoice, () => CanSell && InvoiceHasItems);
+            CreateQuotationCommand = new DelegateCommand(ExecuteCreateQuotation, () => CanSell && InvoiceHasItems);
             OpenQuotationsOptionsDialogCommand = new DelegateCommand(ExecuteOpenQuotationsOptionsDialog);
 
             ApplyLocalAppSettings();
@@ -560,6 +560,8 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             _applicationManager.InvoiceHasItems = InvoiceHasItems;
             RaisePropertyChanged(nameof(InvoiceHasItems));
             RaisePropertyChanged(nameof(HasInvoiceFromQuotationWarning));
+            PrintInvoiceCommand.RaiseCanExecuteChanged();
+            CreateQuotationCommand.RaiseCanExecuteChanged();
             RaisePropertyChanged(nameof(InvoiceTypeAndPayment));
             RaisePropertyChanged(nameof(CurrentTable));
             _eventAggregator.GetEvent<TerminalListChangedEvent>().Publish();
