@@ -120,9 +120,9 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Izvještaji");
             _driver.Tap("Lokalne ponude");
             _driver.Tap("Račun");
-            Assert.False(_driver.OnUi(() => Terminal.HasInvoiceFromQuotationWarning));
+            Assert.Contains("Label \"Račun iz ponude\"", _driver.Show());
             _driver.Tap("Sendvič#2");
-            Assert.True(_driver.OnUi(() => Terminal.HasInvoiceFromQuotationWarning));
+            Assert.Contains("Label \"* Račun iz ponude\"", _driver.Show());
         }
     }
 }
