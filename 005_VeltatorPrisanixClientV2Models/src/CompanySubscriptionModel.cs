@@ -47,12 +47,12 @@ namespace Veltator.Prisanix.ClientV2.Models
             {
                 if (SubscriptionStatus == "Otkazano") 
                     return "Otkazana";
-                if (ValidFrom.Date > DateTime.Now.Date)
+                if (ValidFrom.ToCroatianTime().Date > DateTime.Now.Date)
                     return "Nije počela";
                 if (!ValidTo.HasValue)
                     return "-";
 
-                var timeSpan = ValidTo.Value.Date - DateTime.Now.Date;
+                var timeSpan = ValidTo.Value.ToCroatianTime().Date - DateTime.Now.Date;
                 var doubleDays = timeSpan.TotalDays;
                 // TotalDays is whole, because both operands are dates. For example, ValidTo on the
                 // 12th with today the 10th gives 2, shown as "Za " plus ToBrojDanaString.

@@ -207,9 +207,10 @@ namespace Veltator.Prisanix.ClientV2.Tests
         [Fact]
         public void A_paid_subscription_is_extended_by_an_unpaid_renewal()
         {
+            Subscription paid;
             lock (Server)
             {
-                var paid = Server.Table<Subscription>().ToList().Last();
+                paid = Server.Table<Subscription>().ToList().Last();
                 paid.SubscriptionStatus = "Aktivno";
                 Server.Update(paid);
             }
@@ -224,6 +225,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
                 var renewal = Server.Table<Subscription>().ToList().Last();
                 Assert.Equal("Neplaćeno", renewal.SubscriptionStatus);
                 Assert.Contains(renewal.PaymentNumber + " | - | 1 | 120,00 € | " + renewal.ValidFrom.Value.ToCroatianTime().ToString("dd.MM.yyyy."), screen);
+                Assert.Contains($"| Aktivno | Za {(paid.ValidTo.Value.ToCroatianTime().Date - System.DateTime.Today).Days} dana", screen);
                 Assert.Equal(Server.Table<Subscription>().ToList().First().ValidTo.Value.ToCroatianTime().AddDays(1), renewal.ValidFrom.Value.ToCroatianTime());
             }
             Assert.Equal(2, Local.Table<CompanySubscription>().Count());
