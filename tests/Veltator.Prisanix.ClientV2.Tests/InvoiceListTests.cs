@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using Prism.Events;
 using PosServer;
 using UwpHost;
-using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xamarin.Forms;
 using Xunit;
@@ -45,17 +43,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Tap("Izvještaji");
             if (report != "Računi")
                 _driver.Tap(report);
-        }
-
-        private void QuotationMode()
-        {
-            _driver.OnUi(() =>
-            {
-                _driver.Resolve<IApplicationManager>().LocalAppSettings.UseQuotations = true;
-                _driver.Resolve<IEventAggregator>().GetEvent<ClientConfigurationChangedEvent>().Publish();
-                return true;
-            });
-            _driver.Tap("swTerminalMode");
         }
 
         [Fact]

@@ -3,10 +3,8 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
-using Prism.Events;
 using PosServer;
 using UwpHost;
-using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Xunit;
 
@@ -25,20 +23,6 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var company = db.Company(companyID);
             company.FiscalizeQuotations = 1;
             db.Update(company);
-        }
-
-        /// <summary>
-        /// Quotations in use and the terminal in quotation mode.
-        /// </summary>
-        private void QuotationMode()
-        {
-            _driver.OnUi(() =>
-            {
-                _driver.Resolve<IApplicationManager>().LocalAppSettings.UseQuotations = true;
-                _driver.Resolve<IEventAggregator>().GetEvent<ClientConfigurationChangedEvent>().Publish();
-                return true;
-            });
-            _driver.Tap("swTerminalMode");
         }
 
         private void AddDeviceCertificate()

@@ -7,8 +7,10 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using PosServer;
+using Prism.Events;
 using UwpHost;
 using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.Sync;
@@ -78,6 +80,20 @@ namespace Veltator.Prisanix.ClientV2.Tests
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             return Encoding.GetEncoding(852).GetString(File.ReadAllBytes(Directory.GetFiles(PrintService.Folder, "*.txt").OrderBy(x => x).Last()));
+        }
+
+        /// <summary>
+        /// Quotations in use and the terminal in quotation mode.
+        /// </summary>
+        protected void QuotationMode()
+        {
+            _driver.OnUi(() =>
+            {
+                _driver.Resolve<IApplicationManager>().LocalAppSettings.UseQuotations = true;
+                _driver.Resolve<IEventAggregator>().GetEvent<ClientConfigurationChangedEvent>().Publish();
+                return true;
+            });
+            _driver.Tap("swTerminalMode");
         }
 
         protected Db Server => _server.Services.GetRequiredService<Db>();
