@@ -26,10 +26,11 @@ namespace Veltator.Prisanix.ClientV2.Helpers
 
         private object locker = new();
         /// <summary>
-        /// Keyed by item ID, so an item may appear in only one active offer at a time. A second
-        /// active offer that lists the same item makes Dictionary.Add throw.
+        /// Keyed by item ID, so an item may appear in only one active offer at a time. When a second
+        /// active offer lists the same item, the later offer's entry replaces the earlier one.
         /// </summary>
         private Dictionary<int, SpecialOfferItems> offeredItems = new();
+        private int timerGeneration;
         /// <summary>
         /// When set, this percentage applies to every item and takes priority over per-item offers.
         /// </summary>
@@ -47,8 +48,8 @@ namespace Veltator.Prisanix.ClientV2.Helpers
             // subscribe to any changes to database tables 'Items' and 'SpecialOffers'
             _eventAggregator.GetEvent<SyncTableFinishedEvent>().Subscribe(async (arg) =>
             {
-                // Each matching table sync reloads all offers, and every reload arms another
-                // timer.
+                // Each matching table sync reloads all offers; every reload arms a new timer,
+                // and the ones armed before it then do nothing.
                 if (arg == "Items" || arg == "SpecialOffers") await loadData();
             });
 
@@ -116,7 +117,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                         allItemsDiscountPercent = null;
                         allItemsDiscountPercentOfferID = null;
 
-                        offer.SpecialOffers_Items.ToList().ForEach(it => offeredItems.Add(it.ItemID, it));
+                        offer.SpecialOffers_Items.ToList().ForEach(it => offeredItems[it.ItemID] = it);
                     }
                 }
                 finally
@@ -130,12 +131,17 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                     // gives a delay of 1:30:01.
                     var changeTime = GetNextOfferChangeTimeWithin24h().ToCroatianTime();
                     var interval = changeTime.HasValue ? (changeTime.Value - DateTime.Now).Add(new TimeSpan(0, 0, 1)) : new TimeSpan(6, 0, 0);
+                    var generation = ++timerGeneration;
 
                     // Device.StartTimer is started from the main thread.
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         // ponovo pokreni za 24 sata ili manje
-                        Device.StartTimer(interval, updateStatus);
+                        Device.StartTimer(interval, () =>
+                        {
+                            if (generation == timerGeneration) updateStatus();
+                            return false;
+                        });
                     });
                 }
 
