@@ -55,8 +55,8 @@ namespace Veltator.Prisanix.ClientV2.Reports
             {
                 this.writeColumns(new[] {
                     item.DayFormatted,
-                    item.TaxAmount.Value.ToCurrency(),
-                    item.TotalAmount.Value.ToCurrency()
+                    item.TaxAmount.GetValueOrDefault().ToCurrency(),
+                    item.TotalAmount.GetValueOrDefault().ToCurrency()
                 });
 
                 if (item.TaxAmount.HasValue) totalTax += item.TaxAmount.Value;
