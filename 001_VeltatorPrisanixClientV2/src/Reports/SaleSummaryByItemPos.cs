@@ -54,8 +54,8 @@ namespace Veltator.Prisanix.ClientV2.Reports
             {
                 this.writeColumns(new[] {
                     item.Name,
-                    item.TotalQuantity.Value.Round(2).ToString(),
-                    item.TotalAmount.Value.ToCurrency()
+                    item.TotalQuantity.HasValue ? item.TotalQuantity.Value.Round(2).ToString() : string.Empty,
+                    item.TotalAmount.HasValue ? item.TotalAmount.Value.ToCurrency() : string.Empty
                 });
 
                 if (item.TotalAmount.HasValue) total += item.TotalAmount.Value;
