@@ -34,7 +34,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Converters
                     // user just typed stays in the field.
                     if ((lastValue.Length == 0 && (decimal)value == 0)
                         || ((lastValue.EndsWith(NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator))
-                        && decimal.Parse(lastValue, NumberStyles.AllowDecimalPoint, Thread.CurrentThread.CurrentCulture) == (decimal)value))
+                        && decimal.Parse(lastValue, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, Thread.CurrentThread.CurrentCulture) == (decimal)value))
                         return lastValue;
                 }
 
