@@ -184,6 +184,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
         // A refused CanCloseDialog leaves the drawer open and invokes no callback.
         if (dex.Message != "CanClose returned false")
           callback?.Invoke(new PrismDialogResult { Exception = dex, Parameters = parameters });
+        else
+          _isExecuting = false;
       }
       catch (Exception e)
       {
