@@ -166,12 +166,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Reports
                 }
 
                 _isBusy = value;
-                // The selection commands' can-execute reads IsBusy, so their bindings are
-                // refreshed whenever it flips.
-                OnPropertyChanged(nameof(CurrentMonthCheckChangedCommand));
-                OnPropertyChanged(nameof(LastMonthCheckChangedCommand));
-                OnPropertyChanged(nameof(TodayCheckChangedCommand));
-                OnPropertyChanged(nameof(DateChangedCommand));
+                // The selection commands' can-execute reads IsBusy, so they announce a change
+                // whenever it flips.
+                CurrentMonthCheckChangedCommand.RaiseCanExecuteChanged();
+                LastMonthCheckChangedCommand.RaiseCanExecuteChanged();
+                TodayCheckChangedCommand.RaiseCanExecuteChanged();
+                DateChangedCommand.RaiseCanExecuteChanged();
                 OnPropertyChanged(nameof(IsBusy));
             }
         }
