@@ -163,9 +163,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             if (!HasStartDateError && !string.IsNullOrWhiteSpace(StartDateString) || Parameter.StartDate != null)
             {
                 // Only on UWP is the date re-read from the typed text. On other platforms the
-                // value already in Parameter is kept. ParseExact throws if the text matches none
-                // of the allowed formats.
-                Parameter.StartDate = Device.RuntimePlatform == "UWP" ? DateTime.ParseExact(StartDateString, MagicStrings.AllowedDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None) : Parameter.StartDate;
+                // value already in Parameter is kept. If the text matches none of the allowed
+                // formats, the value already in Parameter is kept as well.
+                Parameter.StartDate = Device.RuntimePlatform == "UWP" && DateTime.TryParseExact(StartDateString, MagicStrings.AllowedDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None, out var parsedStart) ? parsedStart : Parameter.StartDate;
                 // Start is moved before the end first and clamped to the range second, so the
                 // range limits win. With the end on day 10 and the start on day 12, the start
                 // becomes day 9.
@@ -201,7 +201,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
             // enough to enter the branch.
             if (!HasEndDateError && !string.IsNullOrWhiteSpace(EndDateString) || Parameter.EndDate != null)
             {
-                Parameter.EndDate = Device.RuntimePlatform == "UWP" ? DateTime.ParseExact(EndDateString, MagicStrings.AllowedDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None) : Parameter.EndDate;
+                Parameter.EndDate = Device.RuntimePlatform == "UWP" && DateTime.TryParseExact(EndDateString, MagicStrings.AllowedDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None, out var parsedEnd) ? parsedEnd : Parameter.EndDate;
                 // This compares against the start date as already corrected above, so the end
                 // always lands at least one day after it.
                 if (!string.IsNullOrWhiteSpace(StartDateString) && Parameter.EndDate <= Parameter.StartDate)
@@ -370,7 +370,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
         }
 
         /// <summary>
-        /// This uses the same formats and culture as the UWP ParseExact calls, so text that passes
+        /// This uses the same formats and culture as the UWP TryParseExact calls, so text that passes
         /// here parses there.
         /// </summary>
         private static bool BeValidDate(string dateString)
