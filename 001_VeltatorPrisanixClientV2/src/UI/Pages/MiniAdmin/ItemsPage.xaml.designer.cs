@@ -226,7 +226,11 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin {
                 Binding = new Binding("HasImage"),
                 Value = "False"
             };
-            withoutImageTrigger.Setters.Add(new Setter { Property = CachedImage.SourceProperty, Value = new Binding("ImageUri") });
+            withoutImageTrigger.Setters.Add(new Setter
+            {
+                Property = CachedImage.SourceProperty,
+                Value = new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("noImage.png")
+            });
             image.Triggers.Add(withoutImageTrigger);
 
             var withImageTrigger = new DataTrigger(typeof(CachedImage))
@@ -234,11 +238,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin {
                 Binding = new Binding("HasImage"),
                 Value = "True"
             };
-            withImageTrigger.Setters.Add(new Setter
-            {
-                Property = CachedImage.SourceProperty,
-                Value = new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("noImage.png")
-            });
+            withImageTrigger.Setters.Add(new Setter { Property = CachedImage.SourceProperty, Value = new Binding("ImageUri") });
             image.Triggers.Add(withImageTrigger);
         }
 
