@@ -117,9 +117,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 
         private static int GetColumn(int androidPhone, int androidTablet, int uwp)
         {
-            // Column index comes from platform and idiom together; any other platform, or an
-            // Android device that is neither phone nor tablet, gets column 0, so every label would
-            // stack in the first column.
+            // Column index comes from platform and idiom together; an Android device that is
+            // neither phone nor tablet gets column 0, so every label would stack in the first
+            // column. Other platforms pick the phone or non-phone index by idiom.
             if (Device.RuntimePlatform == Device.Android)
             {
                 if (Device.Idiom == TargetIdiom.Phone)
@@ -134,7 +134,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
             if (Device.RuntimePlatform == Device.UWP)
                 return uwp;
 
-            return 0;
+            return Device.Idiom == TargetIdiom.Phone ? androidPhone : androidTablet;
         }
     }
 }
