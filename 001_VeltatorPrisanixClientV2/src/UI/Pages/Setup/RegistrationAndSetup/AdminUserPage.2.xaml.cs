@@ -162,7 +162,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
             
         }
         
-        private void ExecuteNavigateNext()
+        private async void ExecuteNavigateNext()
         {
             // Guards against a second submit, since the button, toolbar item, PIN return key and
             // Enter key all reach this method.
@@ -177,13 +177,13 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Setup.RegistrationAndSetup
                 if (!Validate()) return;
 
                 //Clear list of users if user has selected that this is a single user out solution
-                if (!Parameter.SingleUserOnly)  _navigationService.NavigateAsync<UsersPage, RegistrationAndSetupData>(Parameter);
+                if (!Parameter.SingleUserOnly)  await _navigationService.NavigateAsync<UsersPage, RegistrationAndSetupData>(Parameter);
                 else
                 {
                     // Single-user mode drops any users entered earlier, so none reach the
                     // certificate step.
                     Parameter.Users.Clear();
-                    _navigationService.NavigateAsync<CertificatePage, RegistrationAndSetupData>(Parameter); 
+                    await _navigationService.NavigateAsync<CertificatePage, RegistrationAndSetupData>(Parameter); 
                 } 
             }
             finally
