@@ -188,7 +188,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 				stringBuilderDelete(sbLine, 0, qtyLLineZnakIsLeft);
 				int startLinePosition = 1;
 				int addWidth = lineWidth - removeStart(sbLine.ToString(), " ").Length;
-				sbLine.Insert(0, stringLeft(values[iColumnWithFloatingPart], (addWidth - startLinePosition)).PadRight(addWidth));
+				sbLine.Insert(0, stringLeft(values[iColumnWithFloatingPart] ?? string.Empty, (addWidth - startLinePosition)).PadRight(addWidth));
 			}
 			string stLine = sbLine.ToString();
 			report.Append(stLine);
@@ -234,7 +234,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 				freeColumnWidth = getUnderflow(currentColumn, currentValue, sbLine);
 				// Deletes the borrowed blanks from the line end, leaving the last character in
 				// place as a separator.
-				stringBuilderDelete(sbLine, sbLine.Length - 1 - freeColumnWidth, sbLine.Length - 1);
+				if (freeColumnWidth > 0) stringBuilderDelete(sbLine, sbLine.Length - 1 - freeColumnWidth, sbLine.Length - 1);
 			}
 			if (freeColumnWidth <= 0)
 			{
