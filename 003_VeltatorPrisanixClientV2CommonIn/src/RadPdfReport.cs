@@ -225,20 +225,14 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			pagePositions[currentPageIndex].SavedPosition = pagePositions[currentPageIndex].CurrentOffset;
 		}
 		/// <summary>
-		/// If the layout has since moved to another page, it goes to the top of the current page
-		/// and leaves the saved position alone.
+		/// If the layout has since moved to another page, it goes back to the saved page and
+		/// continues from the saved position there.
 		/// </summary>
 		protected void RestorePosition()
 		{
-			if (currentPageIndex == savedPositionPageIndex)
-			{
+			if (currentPageIndex != savedPositionPageIndex)
 				setActivePageIndex(savedPositionPageIndex);
-				pagePositions[currentPageIndex].CurrentOffset = pagePositions[currentPageIndex].SavedPosition;
-			}
-			else
-			{
-				pagePositions[currentPageIndex].CurrentOffset = margins.Top;
-			}
+			pagePositions[currentPageIndex].CurrentOffset = pagePositions[currentPageIndex].SavedPosition;
 		}
 
 		private void addTableCell(string text, TableRow tr, double prefferedSize, TableCellBorders borders, HorizontalAlignment align = HorizontalAlignment.Left, bool bold = false, bool smallFont = false)
