@@ -20,7 +20,7 @@ namespace Veltator.Prisanix.ClientV2.Models.Database
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ID.GetHashCode();
         }
 
     }
