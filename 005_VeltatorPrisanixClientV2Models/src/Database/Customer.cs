@@ -91,6 +91,15 @@ namespace Veltator.Prisanix.ClientV2.Models.Database
             return true;
         }
 
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = (ItemDisplayName ?? string.Empty).GetHashCode();
+                return hash * 31 + (ItemDisplayDescription ?? string.Empty).GetHashCode();
+            }
+        }
+
 
         #endregion
     }
