@@ -129,8 +129,8 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                     // offer has already flipped when the timer fires. With no change due in the
                     // next 24 hours it rechecks in 6 hours. For example, a change 90 minutes away
                     // gives a delay of 1:30:01.
-                    var changeTime = GetNextOfferChangeTimeWithin24h().ToCroatianTime();
-                    var interval = changeTime.HasValue ? (changeTime.Value - DateTime.Now).Add(new TimeSpan(0, 0, 1)) : new TimeSpan(6, 0, 0);
+                    var changeTime = GetNextOfferChangeTimeWithin24h()?.DateTime;
+                    var interval = changeTime.HasValue ? (changeTime.Value - DateTimeOffsetExtensions.CurrentCroatianTime()).Add(new TimeSpan(0, 0, 1)) : new TimeSpan(6, 0, 0);
                     var generation = ++timerGeneration;
 
                     // Device.StartTimer is started from the main thread.

@@ -44,14 +44,14 @@ namespace Veltator.Prisanix.ClientV2.Models.Database
         {
             get
             {
-                var now = DateTimeOffset.Now;
+                var now = DateTimeOffsetExtensions.CurrentCroatianTimeWithOffset();
                 var dayIndex = (int) now.Date.DayOfWeek;
                 // DayOfWeek puts Sunday at 0; mapping it to 7 makes index dayIndex-1 run Monday=0
                 // through Sunday=6.
                 if (dayIndex == 0) dayIndex = 7;
 
-                if (now.Date >= ValidFrom.ToCroatianTimeOffset() &&
-                    (ValidTo == null || now.Date <= ValidTo.Value.ToCroatianTimeOffset()) &&
+                if (new DateTimeOffset(now.Date, now.Offset) >= ValidFrom.ToCroatianTimeOffset() &&
+                    (ValidTo == null || new DateTimeOffset(now.Date, now.Offset) <= ValidTo.Value.ToCroatianTimeOffset()) &&
                     DayOfWeekMask[dayIndex - 1] == '1')
                 {
                     var validTimes = new List<DateTime>();
@@ -76,7 +76,7 @@ namespace Veltator.Prisanix.ClientV2.Models.Database
                     }
 
                     var nextChangeTime =
-                        validTimes.Where(t => t > now).OrderBy(t => t).FirstOrDefault();
+                        validTimes.Where(t => t > now.DateTime).OrderBy(t => t).FirstOrDefault();
 
                     // default(DateTime) means no later change point today, and null is returned.
                     if (nextChangeTime != default(DateTime))
@@ -107,8 +107,8 @@ namespace Veltator.Prisanix.ClientV2.Models.Database
                     if ((SpecialOffers_Triggers.Count == 0 ||
                          SpecialOffers_Triggers.Any(
                              t =>
-                                 (now >= today.AddMinutes(t.HourFrom*60 + t.MinutesFrom)) &&
-                                 (now <= today.AddMinutes(t.HourTo*60 + t.MinutesTo)))))
+                                 (now.DateTime >= today.AddMinutes(t.HourFrom*60 + t.MinutesFrom)) &&
+                                 (now.DateTime <= today.AddMinutes(t.HourTo*60 + t.MinutesTo)))))
                     {
                         return true;
                     }
