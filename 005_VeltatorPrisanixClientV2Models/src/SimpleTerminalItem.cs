@@ -48,17 +48,18 @@ namespace Veltator.Prisanix.ClientV2.Models
                 if (this.quantity != value)
                 {
                     this.quantity = value;
-                    OnPropertyChanged(nameof(DiscountAmount));
-                    OnPropertyChanged(nameof(Amount));
-                    OnPropertyChanged(nameof(Price));
-                    OnPropertyChanged(nameof(DiscountPercent));
-                    OnPropertyChanged(nameof(Quantity));
 
                     // Writes the backing field directly so the DiscountAmount setter does not run
                     // and reclamp; the percent stays fixed and the amount follows, e.g. 10% of 3 x
                     // 4.50 = 1.35.
                     var originalAmount = (this.Quantity * this.Price);
                     this.discountAmount = Math.Round(this.discountPercent * originalAmount / 100, 2, MidpointRounding.AwayFromZero);
+
+                    OnPropertyChanged(nameof(DiscountAmount));
+                    OnPropertyChanged(nameof(Amount));
+                    OnPropertyChanged(nameof(Price));
+                    OnPropertyChanged(nameof(DiscountPercent));
+                    OnPropertyChanged(nameof(Quantity));
                 }
             }
         }
@@ -204,7 +205,8 @@ namespace Veltator.Prisanix.ClientV2.Models
                 {
                     // Percent is rounded to two decimals, so 1.00 off 3.00 gives 33.33 and a later
                     // recompute yields 1.00 again.
-                    DiscountPercent = Math.Round(100 * discountAmount / originalAmount, 2, MidpointRounding.AwayFromZero);
+                    this.discountPercent = Math.Round(100 * discountAmount / originalAmount, 2, MidpointRounding.AwayFromZero);
+                    OnPropertyChanged(nameof(DiscountPercent));
                     if (discountPercent < 0) DiscountPercent = 0; else if (discountPercent > 100) DiscountPercent = 100;
                 }
             }
