@@ -215,7 +215,7 @@ namespace Veltator.Prisanix.ClientV2.Models
             }
             set
             {
-                if (decimal.Equals(_discountPercentRounded, value)) return;
+                if (decimal.Equals(DiscountPercentRounded, value)) return;
 
                 _discountPercentRounded = value;
 
