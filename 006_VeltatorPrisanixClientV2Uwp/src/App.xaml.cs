@@ -125,14 +125,18 @@ namespace Veltator.Prisanix.ClientV2.UWP
             }
 
             var currentView = SystemNavigationManagerPreview.GetForCurrentView();
+            currentView.CloseRequested -= App_CloseRequested;
             currentView.CloseRequested += App_CloseRequested;
 
             Window.Current.Activate();
 
             // Handlers are attached after Activate, once Window.Current.Content exists.
+            Window.Current.Content.PreviewKeyDown -= Content_PreviewKeyDown;
             Window.Current.Content.PreviewKeyDown += Content_PreviewKeyDown;
 
+            Window.Current.SizeChanged -= Current_SizeChanged;
             Window.Current.SizeChanged += Current_SizeChanged;
+            CoreWindow.GetForCurrentThread().KeyDown -= App_KeyDown;
             CoreWindow.GetForCurrentThread().KeyDown += App_KeyDown;
 
             timerSync.Start();
@@ -141,7 +145,9 @@ namespace Veltator.Prisanix.ClientV2.UWP
             // Resolved only after Forms.Init and navigation to MainPage. Handlers that run earlier
             // find _eventAggregator null.
             _eventAggregator = DryIoc.Resolver.Resolve<IEventAggregator>(FormsApp.AppContainer);
+            _eventAggregator.GetEvent<ApplicationUpdateConfirmedEvent>().Unsubscribe(OnApplicationUpdateConfirmedEvent);
             _eventAggregator.GetEvent<ApplicationUpdateConfirmedEvent>().Subscribe(OnApplicationUpdateConfirmedEvent);
+            _eventAggregator.GetEvent<AppRestartEvent>().Unsubscribe(OnAppRestartEvent);
             _eventAggregator.GetEvent<AppRestartEvent>().Subscribe(OnAppRestartEvent);
 
             ApplicationView appView = ApplicationView.GetForCurrentView();
