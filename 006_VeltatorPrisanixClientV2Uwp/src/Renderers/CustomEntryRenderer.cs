@@ -147,7 +147,7 @@ namespace Veltator.Prisanix.ClientV2.Uwp.Renderers
                         }
                     }
 
-                    NumberStyles validNumberStyle = NumberStyles.Integer;
+                    NumberStyles validNumberStyle = NumberStyles.Integer & ~NumberStyles.AllowLeadingSign;
 
                     if (customEntry.AllowDecimal)
                         validNumberStyle = validNumberStyle | NumberStyles.AllowDecimalPoint;
@@ -178,7 +178,7 @@ namespace Veltator.Prisanix.ClientV2.Uwp.Renderers
                     // Check if customEntry allows leading zero, so string accepted as is
                     if (customEntry.AllowLeadingZero && newText.StartsWith("0"))
                     {
-                        customEntry.SetValue(CustomEntry.DecimalValueProperty, newText);
+                        customEntry.SetValue(CustomEntry.DecimalValueProperty, value);
                         customEntry.SetValue(Xamarin.Forms.Entry.TextProperty, newText);
                         customEntry.CursorPosition = newText.Length;
                         return;
