@@ -150,6 +150,17 @@ namespace Veltator.Prisanix.ClientV2.Tests
             var line = _driver.OnUi(() => Terminal.TerminalList.Single());
             Assert.True(line.HasSpecialOffer);
             Assert.Equal((1.5m, 20m, 1.2m), (line.Price, line.DiscountPercent, line.Amount));
+
+            var db = _server.Services.GetRequiredService<Db>();
+            lock (db)
+            {
+                var coffee = db.Table<ServerItem>().Single(x => x.Name == "Kava");
+                var offer = db.Add(new SpecialOffer { CompanyID = coffee.CompanyID, Name = "Sretni sat", ValidFrom = DateTimeOffset.Now.AddDays(-1), DayOfWeekMask = "1111111", isActive = true });
+                db.Add(new SpecialOfferItems { SpecialOfferID = offer.ID.Value, ItemID = coffee.ID, DiscountPercent = 50 });
+            }
+            Sync();
+            Assert.Contains("Kava | Šifra: 1 | 0,75 €", _driver.Show());
+            Assert.Empty(_driver.Errors);
         }
 
         [Fact]
