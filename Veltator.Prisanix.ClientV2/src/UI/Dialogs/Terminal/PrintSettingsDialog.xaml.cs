@@ -119,8 +119,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 					boldLayout
 				}
 			};
-			// The other escape codes, the code page and the buttons follow (.2); the header of the
-			// XAML stays above the list.
+			// The other escape codes, the code page and the buttons follow (PrinterCodes); the header
+			// of the XAML stays above the list.
 			AddPrinterCodeSettings(layout);
 			return new ScrollView { Margin = new Thickness(0, 60, 0, 0), Content = layout };
 		}

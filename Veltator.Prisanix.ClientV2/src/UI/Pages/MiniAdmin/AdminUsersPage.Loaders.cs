@@ -2,8 +2,8 @@ using Xamarin.Forms;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-    // The template loaders that InitializeComponent (.2) names, over the nested templates of .3
-    // and .4.
+    // The template loaders that InitializeComponent (Layout) names, over the nested templates of
+    // HeaderAndBindings and ItemTemplate.
     public partial class AdminUsersPage : ContentPage
     {
         private object CreateHeaderTemplate()

@@ -3,8 +3,8 @@ using Xamarin.Forms;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 {
-    // What InitializeComponent (.2) uses and no shipped part declares: the x:Name fields and the
-    // loaders of the list header (.4) and row (.6).
+    // What InitializeComponent (Layout) uses and no shipped part declares: the x:Name fields and
+    // the loaders of the list header (HeaderTemplate) and row (ItemTemplate).
     public partial class CategoryPage : ContentPage
     {
         private CategoryPage page;
