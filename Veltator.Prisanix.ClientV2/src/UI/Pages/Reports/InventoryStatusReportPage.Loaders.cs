@@ -2,9 +2,9 @@ using Xamarin.Forms;
 
 namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 {
-    // The names that InitializeComponent (.2) uses and no shipped part declares, mapped onto the
-    // template builders of the other parts: the phone header (.3), the wide header (.4) and the
-    // row (.5).
+    // The names that InitializeComponent (.Layout) uses and no shipped part declares, mapped onto
+    // the template builders of the other parts: the phone header (.PhoneHeader), the wide header
+    // (.WideHeader) and the row (.RowTemplate).
     public partial class InventoryStatusReportPage
     {
         private InventoryStatusReportPage page;

@@ -3,8 +3,9 @@ using Xamarin.Forms;
 namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
 {
     // The lists of the layout (TerminalPage.xaml) take their rows from the template loaders of the
-    // other parts: the side menu (QuickMenuItemTemplate, with the notification badge, and .4),
-    // the categories (.5), the item tiles (ItemTemplateLoader) and the bill (.2).
+    // other parts: the side menu (QuickMenuItemTemplate, with the notification badge, and
+    // .BottomMenuTemplate), the categories (.CategoryTemplate), the item tiles (ItemTemplateLoader)
+    // and the bill (.BasketRowTemplate).
     public partial class TerminalPage : ContentPage
     {
         private void SetListTemplates()
