@@ -6,7 +6,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The mini-admin's company sections (jobs 47, 49-53) from the terminal of TerminalTestBase,
+    /// The mini-admin's company sections from the terminal of TerminalTestBase,
     /// whose default user Ana is the company's administrator. The server also holds Marko, a
     /// cashier of a location that is archived, so that the device doesn't know it; the company is
     /// not fiscal yet.

@@ -17,7 +17,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The mini-admin (jobs 43-46, 48) from the terminal of TerminalTestBase, whose default user
+    /// The mini-admin from the terminal of TerminalTestBase, whose default user
     /// Ana is the company's administrator.
     /// </summary>
     public class AdminTests : TerminalTestBase

@@ -8,7 +8,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The terminal's turnover, its closure and the closures' report (jobs 29, 30, 41), on invoices
+    /// The terminal's turnover, its closure and the closures' report, on invoices
     /// issued from the terminal of TerminalTestBase; Sendvič is made of two Kruh, and the company's
     /// closure report type asks for the material report.
     /// </summary>

@@ -10,7 +10,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The lists of the reports menu (jobs 33–35) on documents that the test issues from the
+    /// The lists of the reports menu on documents that the test issues from the
     /// terminal of TerminalTestBase, whose company has a certificate: the server's invoices
     /// (reprint, print all, storno of one not yet sent and of one only on the server), the
     /// server's quotations and the terminal's own (invoice from a quotation, storno, print); then

@@ -10,7 +10,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Jobs 19 and 20 from the terminal's buttons "Opcije računa" and "Boravišna pristojba", on
+    /// The bill's options and the residence tax from the terminal's buttons "Opcije računa" and "Boravišna pristojba", on
     /// the terminal of TerminalTestBase whose company also has a customer, a tag, PayCek and the
     /// settings: buyer data required on R1/R2, the residence-tax module with its items
     /// "Pristojba odrasli" (1,33) and "Pristojba djeca" (0,67).

@@ -12,7 +12,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Issuing invoices from the terminal of TerminalTestBase (jobs 21, 23, 27, 28), whose fiscal
+    /// Issuing invoices from the terminal of TerminalTestBase, whose fiscal
     /// company has a certificate made by the test; the receipts land in prints/.
     /// </summary>
     public class InvoiceTests : TerminalTestBase

@@ -15,7 +15,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Jobs 6, 7 and 8 from the Welcome page against the server stand-in: logging in to a company
+    /// The Welcome page against the server stand-in: logging in to a company
     /// the server holds and binding this device to one of its terminals, and a new demo company.
     /// </summary>
     public class LoginTests : IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The crypto payment through PayCek before an invoice is issued (job 22), on the terminal of
+    /// The crypto payment through PayCek before an invoice is issued, on the terminal of
     /// TerminalTestBase whose fiscal company has a certificate made by the test and PayCek on its
     /// profile. The storno of invoices and quotations from their lists is in InvoiceListTests.
     /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Jobs 24 and 25 on the terminal of TerminalTestBase, with quotations in use and the
+    /// Quotations on the terminal of TerminalTestBase, with quotations in use and the
     /// preview on: a quotation issued in quotation mode, then an invoice made from it through the
     /// preview's operation. The company fiscalizes its quotations and has no certificate until the
     /// test gives the device one: no quotation is issued without it.

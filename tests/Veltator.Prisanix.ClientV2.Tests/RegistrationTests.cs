@@ -17,7 +17,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Registering a new company from the Welcome page (jobs 4 and 5) against the server
+    /// Registering a new company from the Welcome page against the server
     /// stand-in on a loopback port, whose console (the confirmation e-mail) the test reads.
     /// </summary>
     public class RegistrationTests : IDisposable

@@ -3,7 +3,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The reports menu from the terminal's quick menu (job 32) and the period dialog that its
+    /// The reports menu from the terminal's quick menu and the period dialog that its
     /// reports without a page ask first.
     /// </summary>
     public class ReportsMenuTests : TerminalTestBase

@@ -13,7 +13,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The server's sales reports (jobs 36, 37, 38) on invoices issued from the terminal of
+    /// The server's sales reports on invoices issued from the terminal of
     /// TerminalTestBase, whose fiscal company has a certificate made by the test and sells Sendvič
     /// at 13 % PDV (Kava and Čaj at 25 %).
     /// </summary>

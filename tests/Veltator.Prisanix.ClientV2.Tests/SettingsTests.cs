@@ -15,7 +15,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The terminal's settings and the printer's (jobs 61, 62) from the terminal's side menu.
+    /// The terminal's settings and the printer's from the terminal's side menu.
     /// </summary>
     public class SettingsTests : TerminalTestBase
     {

@@ -10,8 +10,8 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// The stock levels (job 39), the item and price list (job 40) and the server's PDF report of
-    /// the turnover by tag (job 42), opened from the reports menu on the terminal of
+    /// The stock levels, the item and price list and the server's PDF report of
+    /// the turnover by tag, opened from the reports menu on the terminal of
     /// TerminalTestBase, whose company also has Mlijeko and the composite Bijela kava (Kava and
     /// 0,2 Mlijeko), the tag Terasa and a certificate made by the test.
     /// </summary>

@@ -16,7 +16,7 @@ using Xunit;
 namespace Veltator.Prisanix.ClientV2.Tests
 {
     /// <summary>
-    /// Selling on the desktop terminal (jobs 11-18, 27, 31, 57) from the program's start, on the
+    /// Selling on the desktop terminal from the program's start, on the
     /// items and device of TerminalTestBase.
     /// </summary>
     public class TerminalTests : TerminalTestBase

@@ -674,7 +674,7 @@ namespace Veltator.Prisanix.ClientV2.Pages.Terminal
             await Issue(PrintInvoiceCommand, async () =>
             {
                 UpdateInvoice();
-                // PayCek (job 22): a crypto payment is confirmed here, before the invoice is issued.
+                // PayCek: a crypto payment is confirmed here, before the invoice is issued.
                 if (!await PaidThroughPayCek())
                     return;
                 var invoice = await _invoiceService.NewAsync(TerminalList.ToList(), CurrentInvoiceOptions, _fromQuotation?.ClientID);
