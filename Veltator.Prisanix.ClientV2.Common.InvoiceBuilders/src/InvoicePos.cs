@@ -261,12 +261,12 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                 AddColumn("Iznos", 10, PosAlignment.Right);
                 writeColumnHeaders();
                 writeSeparator();
-                foreach (var presjek in taxByPercent)
+                foreach (var taxGroup in taxByPercent)
                     writeColumns(
-                        presjek.TaxType,
-                        presjek.TaxPercent.ToString("0.##"),
-                        presjek.Amount.ToCurrency(),
-                        presjek.Tax.ToCurrency());
+                        taxGroup.TaxType,
+                        taxGroup.TaxPercent.ToString("0.##"),
+                        taxGroup.Amount.ToCurrency(),
+                        taxGroup.Tax.ToCurrency());
                 writeSeparator();
             }
 

@@ -183,9 +183,9 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			// never touches the next column.
 			if (iColumnWithFloatingPart != -1)
 			{
-				int qtyLLineZnakIsLeft = 0;
-				while (sbLine[qtyLLineZnakIsLeft] == ' ') qtyLLineZnakIsLeft++;
-				stringBuilderDelete(sbLine, 0, qtyLLineZnakIsLeft);
+				int leadingSpaces = 0;
+				while (sbLine[leadingSpaces] == ' ') leadingSpaces++;
+				stringBuilderDelete(sbLine, 0, leadingSpaces);
 				int startLinePosition = 1;
 				int addWidth = lineWidth - removeStart(sbLine.ToString(), " ").Length;
 				sbLine.Insert(0, stringLeft(values[iColumnWithFloatingPart], (addWidth - startLinePosition)).PadRight(addWidth));

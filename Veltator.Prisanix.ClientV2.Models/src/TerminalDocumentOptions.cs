@@ -285,11 +285,11 @@ namespace Veltator.Prisanix.ClientV2.Models
                 // TotalAmount.
                 if (!DiscountWasIncreasedFromZero && DiscountPercent == 0)
                     return TerminalDocumentAmount;
-                var t0 = TotalAmount;
+                var total = TotalAmount;
 
                 if(DiscountPercent > 0)
                 {
-                    t0 = TotalAmount;
+                    total = TotalAmount;
                 }
                 
                 if (DiscountPercent > 100)
@@ -298,7 +298,7 @@ namespace Veltator.Prisanix.ClientV2.Models
                 }
 
                 // Not rounded here; e.g. 99.99 at 10% gives 89.991.
-                return t0 - t0 * DiscountPercent / 100;
+                return total - total * DiscountPercent / 100;
             }
         }
 

@@ -126,22 +126,22 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 			// in the column starting at 0.60.
 			SavePosition();
 			DrawText(text3 + Quotation.QuotationNumberFormatted, true);
-			StringBuilder stringBuilder0 = new StringBuilder();
-			stringBuilder0.AppendLine("Vrijeme ponude: " + Quotation.InsertTime.ToString("dd.MM.yyyy. HH:mm"));
-			stringBuilder0.AppendLine("JIR: " + (string.IsNullOrWhiteSpace(Quotation.JIR) ? "-" : Quotation.JIR));
-			stringBuilder0.AppendLine("ZKI: " + (string.IsNullOrWhiteSpace(Quotation.ProtectionCode) ? "-" : Quotation.ProtectionCode));
-			stringBuilder0.AppendLine("Oznaka blagajnika: " + Quotation.UserCode);
-			DrawText(stringBuilder0.ToString());
+			StringBuilder lines = new StringBuilder();
+			lines.AppendLine("Vrijeme ponude: " + Quotation.InsertTime.ToString("dd.MM.yyyy. HH:mm"));
+			lines.AppendLine("JIR: " + (string.IsNullOrWhiteSpace(Quotation.JIR) ? "-" : Quotation.JIR));
+			lines.AppendLine("ZKI: " + (string.IsNullOrWhiteSpace(Quotation.ProtectionCode) ? "-" : Quotation.ProtectionCode));
+			lines.AppendLine("Oznaka blagajnika: " + Quotation.UserCode);
+			DrawText(lines.ToString());
 			// The buyer block is drawn only when a customer name is present; without it the right
 			// column stays empty.
 			if (!string.IsNullOrEmpty(Quotation.CustomerName))
 			{
 				RestorePosition();
 				DrawText(string.Format("{0}: ", Quotation.UserDefinedBuyersName), true, 14, HorizontalAlignment.Left, true, 0.60);
-				stringBuilder0 = new StringBuilder();
-				stringBuilder0.AppendLine(Quotation.CustomerName);
-				stringBuilder0.AppendLine("OIB: " + Quotation.CustomerOIB);
-				stringBuilder0.AppendLine("Adresa: " + Quotation.CustomerAddress);
+				lines = new StringBuilder();
+				lines.AppendLine(Quotation.CustomerName);
+				lines.AppendLine("OIB: " + Quotation.CustomerOIB);
+				lines.AppendLine("Adresa: " + Quotation.CustomerAddress);
 				// The place line is added only if the zip code or the city is present, and a
 				// missing part is left out along with its space.
 				if (!String.IsNullOrEmpty(Quotation.CustomerZipCode) || !String.IsNullOrEmpty(Quotation.CustomerCity))
@@ -151,9 +151,9 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 						cityString += Quotation.CustomerZipCode + " ";
 					if (!String.IsNullOrEmpty(Quotation.CustomerCity))
 						cityString += Quotation.CustomerCity;
-					stringBuilder0.AppendLine(cityString);
+					lines.AppendLine(cityString);
 				}
-				DrawText(stringBuilder0.ToString().TrimEnd(new char[0]), false, 14, HorizontalAlignment.Left, true, 0.6);
+				DrawText(lines.ToString().TrimEnd(new char[0]), false, 14, HorizontalAlignment.Left, true, 0.6);
 			}
 			// MoveToEnd continues below the taller of the two columns.
 			MoveToEnd();
@@ -193,10 +193,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 			// The tax summary is skipped only when there are no tax lines and the company is not a
 			// VAT payer.
 			var noTaxes = Quotation.Taxes.Count() == 0 && !Quotation.CompanyIsTaxPayer;
-			var stList = Quotation.Taxes.Where(x => x.TaxType != "PPOM" && x.TaxType != "OSLPDV");
+			var standard = Quotation.Taxes.Where(x => x.TaxType != "PPOM" && x.TaxType != "OSLPDV");
 			var marginal = Quotation.Taxes.Where(x => x.TaxType == "PPOM");
 			var special = Quotation.Taxes.Where(x => x.TaxType == "OSLPDV");
-			var hasStandard = stList.Count() > 0;
+			var hasStandard = standard.Count() > 0;
 			var hasMarginal = marginal.Count() > 0;
 			var hasSpecial = special.Count() > 0;
 			if (!noTaxes)
@@ -258,8 +258,8 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 									} into o
 									orderby o.TaxPercent
 									select o;
-				foreach (var current2 in standardTaxes)
-					AddTableRow(current2.TaxType, current2.TaxPercent.ToPercent(), current2.BaseAmount.ToCurrency(), current2.TaxAmount.ToCurrency());
+				foreach (var tax in standardTaxes)
+					AddTableRow(tax.TaxType, tax.TaxPercent.ToPercent(), tax.BaseAmount.ToCurrency(), tax.TaxAmount.ToCurrency());
 				EndTableAndWrite();
 			}
 			MoveToEnd();

@@ -171,14 +171,14 @@ namespace Veltator.Prisanix.ClientV2.Helpers
         {
             // vrati vrijeme kada se mijenja status u narednih 24h ili null
             var nowDt = DateTime.Now;
-            var ncl = new List<DateTimeOffset?>();
+            var changeTimes = new List<DateTimeOffset?>();
             // Only a start or end time that is later than now and at most 24 hours away counts;
             // past times and later ones give null.
             if (infoData.StartDate != null && (infoData.StartDate.Value - nowDt).TotalHours > 0
-                && (infoData.StartDate.Value - nowDt).TotalHours <= 24) ncl.Add(infoData.StartDate);
+                && (infoData.StartDate.Value - nowDt).TotalHours <= 24) changeTimes.Add(infoData.StartDate);
             if (infoData.EndDate != null && (infoData.EndDate.Value - nowDt).TotalHours > 0
-                && (infoData.EndDate.Value - nowDt).TotalHours <= 24) ncl.Add(infoData.EndDate);
-            var retval = ncl.Where(t => t > nowDt).OrderBy(t => t).FirstOrDefault();
+                && (infoData.EndDate.Value - nowDt).TotalHours <= 24) changeTimes.Add(infoData.EndDate);
+            var retval = changeTimes.Where(t => t > nowDt).OrderBy(t => t).FirstOrDefault();
             return retval;
         }
 

@@ -13,15 +13,15 @@ namespace Veltator.Prisanix.ClientV2.Helpers
             // description.
             if (manufacturer?.ToUpper().Trim() == "SYSTEM MANUFACTURER") manufacturer = "";
             if (model?.ToUpper().Trim() == "SYSTEM PRODUCT NAME") model = "";
-            var mmdl = (manufacturer + " " + model).Trim();
+            var manufacturerAndModel = (manufacturer + " " + model).Trim();
             var platform = DeviceInfo.Platform.ToString();
-            var devtype = DeviceInfo.Idiom.ToString();
+            var idiom = DeviceInfo.Idiom.ToString();
             var version = DeviceInfo.VersionString;
             var bits = Environment.Is64BitOperatingSystem ? "64-bit" : "32-bit";
-            var szUWP = DeviceInfo.Platform == DevicePlatform.UWP ? " Windows" : "";
+            var windowsSuffix = DeviceInfo.Platform == DevicePlatform.UWP ? " Windows" : "";
             // Combines manufacturer and model, idiom, platform, OS version and bitness into one
             // line; Trim removes the spaces left around empty parts.
-            var res = (mmdl + " " + devtype + " " + platform + szUWP + " " + version + " " + bits).Trim();
+            var res = (manufacturerAndModel + " " + idiom + " " + platform + windowsSuffix + " " + version + " " + bits).Trim();
             return res;
         }
     }

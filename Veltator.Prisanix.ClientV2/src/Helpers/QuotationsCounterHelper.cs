@@ -42,13 +42,13 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                 .FirstOrDefault(x => x.CounterYear == year);
             // Reusing the existing ID makes InsertOrReplace overwrite that year's row instead of
             // adding a second one. A null number throws here.
-            var ipbcm = new QuotationCounters()
+            var counters = new QuotationCounters()
             {
                 ID = existing?.ID,
                 CounterYear = year,
                 NextNumber = number.Value
             };
-            databaseConfig.ConnectionWithLock.InsertOrReplace(ipbcm);
+            databaseConfig.ConnectionWithLock.InsertOrReplace(counters);
         }
 
         //--------------------------------------------------------------------------------

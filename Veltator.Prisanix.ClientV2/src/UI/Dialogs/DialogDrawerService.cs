@@ -155,9 +155,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
           return;
 
         var ea = App.AppContainer.Resolve<IEventAggregator>();
-        var menuOpenedEvent = ea.GetEvent<PopupDialogClosingEvent>();
+        var dialogClosingEvent = ea.GetEvent<PopupDialogClosingEvent>();
         // Listeners hear about the close before the drawer slides shut.
-        menuOpenedEvent.Publish();
+        dialogClosingEvent.Publish();
 
         _radSideDrawer.DrawerClosed -= _drawerClosedEventHandler;
         _radSideDrawer.DrawerOpened -= _radSideDrawer_DrawerOpened;
@@ -174,8 +174,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
         _radSideDrawer.DrawerContent = null;
         _radSideDrawer = null;
 
-        var eaTe = App.AppContainer.Resolve<IEventAggregator>();
-        eaTe.GetEvent<TerminalReadyEvent>().Publish();          // <-- Po zatvaranju dijaloga poziv za update terminala
+        var eventAggregator = App.AppContainer.Resolve<IEventAggregator>();
+        eventAggregator.GetEvent<TerminalReadyEvent>().Publish();          // <-- Po zatvaranju dijaloga poziv za update terminala
 
         GC.Collect();
       }
@@ -261,8 +261,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
       var cp = GetCurrentPage();
       // If modals are already shown, the top modal becomes the host, so dialogs stack over
       // existing modals.
-      var mp = TryGetModalPage(cp);
-      return mp ?? cp;
+      var modalPage = TryGetModalPage(cp);
+      return modalPage ?? cp;
     }
 
     private ContentPage TryGetModalPage(ContentPage cp)
@@ -375,8 +375,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
         }
         if (item is RadSideDrawer rsd)
         {
-          var dc = rsd.DrawerContent;
-          var layoutchildren = (dc as Layout<View>).Children;
+          var drawerContent = rsd.DrawerContent;
+          var layoutchildren = (drawerContent as Layout<View>).Children;
           EvilChildKiller(layoutchildren);
         }
         if (item is RadDateTimePicker picker)

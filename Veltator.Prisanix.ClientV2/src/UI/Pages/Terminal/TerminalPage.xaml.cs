@@ -434,10 +434,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
 
         async void lblDemo_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var sl = sender as Label;
+            var label = sender as Label;
             if (e.PropertyName == nameof(lblDemo.IsVisible))
             {
-                if (sl.IsVisible)
+                if (label.IsVisible)
                 {
                     lblDemo.Opacity = 0;
                     isAnimating = true;
