@@ -77,7 +77,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
                     {
                         // Each item template is expected to contain a check box bound to a
                         // UserLocationSelectionModel; First throws if an item has none.
-                        var checkBox = childInCollectionView.GetChildren<CheckBox>().First() as CheckBox;
+                        var checkBox = childInCollectionView.GetChildren<CheckBox>().First();
                         var checkBoxBindingContext = checkBox.BindingContext as UserLocationSelectionModel;
 
                         if (checkBoxBindingContext.ID == id)

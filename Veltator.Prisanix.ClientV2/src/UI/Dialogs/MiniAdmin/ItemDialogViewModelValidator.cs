@@ -22,7 +22,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.MiniAdmin
             });
             // When the item's category carries a tax group (the box ticked and a category chosen),
             // the tax group selection is not checked.
-            When(x => !(((Item)x.Parameter.Item).IsItemCategoryTaxGroup && x.SelectedCategory?.ID > 0), () =>
+            When(x => !(x.Parameter.Item.IsItemCategoryTaxGroup && x.SelectedCategory?.ID > 0), () =>
             {
                 RuleFor(x => x.SelectedTaxGroup.TaxGroupID).GreaterThanOrEqualTo(0).WithMessage("Obavezan odabir porezne grupe!");
             });

@@ -14,12 +14,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal {
 		public TerminalItemDialog(IApplicationManager applicationManager) {
 			InitializeComponent();
 			this.mode = applicationManager.LocalAppSettings.ItemSelectionMode;
-			App.AppContainer.Resolve<Prism.Events.IEventAggregator>().GetEvent<Veltator.Prisanix.ClientV2.Events.PopupDialogOpenedEvent>().Subscribe((System.Action)(async () => {
+			App.AppContainer.Resolve<Prism.Events.IEventAggregator>().GetEvent<Veltator.Prisanix.ClientV2.Events.PopupDialogOpenedEvent>().Subscribe(async () => {
 				await System.Threading.Tasks.Task.Delay(300);
 				if (this.mode == ItemSelectionMode.Price) this.cijena.Focus();
 				else
 					this.kolicina.Focus();
-			}));
+			});
 		}
 
 		private void numberInput_TextChanged(object sender, Xamarin.Forms.TextChangedEventArgs e)

@@ -300,7 +300,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
                     LineBreakMode = LineBreakMode.TailTruncation,
                     LineHeight = 1,
                     MaxLines = 3,
-                    Style = ((ResourceDictionary)Application.Current.Resources)["LabelTablet"] as Style,
+                    Style = Application.Current.Resources["LabelTablet"] as Style,
                     TextColor = (Color)Application.Current.Resources["Droid_AccentTextColor"],
                     VerticalOptions = LayoutOptions.Fill,
                     Triggers =
@@ -421,7 +421,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
                     Padding = 0,
                     FontAttributes = FontAttributes.Bold,
                     HeightRequest = 20,
-                    Style = ((ResourceDictionary)Application.Current.Resources)["LabelTablet"] as Style,
+                    Style = Application.Current.Resources["LabelTablet"] as Style,
                     TextColor = (Color)Application.Current.Resources["Droid_DarkTextColor"],
                     VerticalTextAlignment = TextAlignment.End
                 };
