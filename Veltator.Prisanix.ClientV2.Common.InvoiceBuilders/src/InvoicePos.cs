@@ -230,7 +230,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             {
                 writeLine("", Invoice.TotalAmount.ToSecondaryCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
                 writeLine("Fiksni tečaj konverzije:");
-                writeLine($"1 € = {7.53450m:N5} kn");
+                writeLine($"1 € = {EuroHelpers.EuroConversionRate:N5} kn");
             }
 
             writeSeparator();

@@ -88,8 +88,8 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             if (drawCompanyLogo())
                 logoWidthProp = 0.26;
 
-            DrawText(Invoice.CompanyName, true, 21, HorizontalAlignment.Left, true, logoWidthProp);
-            DrawText(Invoice.InvoiceHeader, false, 14, HorizontalAlignment.Left, true, logoWidthProp);
+            DrawText(Invoice.CompanyName, true, DefaultHeavyFontSize, HorizontalAlignment.Left, true, logoWidthProp);
+            DrawText(Invoice.InvoiceHeader, false, DefaultFontSize, HorizontalAlignment.Left, true, logoWidthProp);
 
             AddOffset(20);
         }
@@ -126,7 +126,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             // Saves the top of this block so the buyer column can be drawn beside the receipt data
             // at the same height.
             SavePosition();
-            DrawText(invoiceType + Invoice.InvoiceNumberFormated, true, 14);
+            DrawText(invoiceType + Invoice.InvoiceNumberFormated, true, DefaultFontSize);
 
             var values = new StringBuilder();
             values.AppendLine("Vrijeme računa: " + Invoice.InsertTime.ToString("dd.MM.yyyy. HH:mm"));
@@ -141,14 +141,14 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                 deliveryDate = Invoice.DeliveryDate.Value;
 
             values.AppendLine("Datum isporuke: " + deliveryDate.ToString("dd.MM.yyyy."));
-            DrawText(values.ToString(), false, 14);
+            DrawText(values.ToString(), false, DefaultFontSize);
 
             if (!string.IsNullOrEmpty(Invoice.CustomerName))
             {
                 // Goes back to the saved top and draws the buyer at width proportion 0.6, which
                 // puts it next to the receipt data rather than below it.
                 RestorePosition();
-                DrawText(Invoice.UserDefinedBuyersName + ": ", true, 14, HorizontalAlignment.Left, true, 0.6);
+                DrawText(Invoice.UserDefinedBuyersName + ": ", true, DefaultFontSize, HorizontalAlignment.Left, true, 0.6);
 
                 values = new StringBuilder();
                 values.AppendLine(Invoice.CustomerName);
@@ -162,7 +162,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                     values.AppendLine(city);
                 }
 
-                DrawText(values.ToString().TrimEnd(), false, 14, HorizontalAlignment.Left, true, 0.6);
+                DrawText(values.ToString().TrimEnd(), false, DefaultFontSize, HorizontalAlignment.Left, true, 0.6);
             }
 
             // Moves past whichever column ended lower before continuing.
@@ -271,16 +271,16 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                     taxResult.AppendLine("Iznos poreza: " + (Invoice.TotalAmount - Invoice.NetAmount).ToCurrency(withSufix: true));
                 }
 
-                DrawText(taxResult.ToString().Trim(), true, 14, HorizontalAlignment.Right, alignTop: true);
+                DrawText(taxResult.ToString().Trim(), true, DefaultFontSize, HorizontalAlignment.Right, alignTop: true);
             }
 
             decimal discountAmount = Invoice.Details.Sum(d => d.DiscountAmount);
             if (discountAmount != 0)
             {
-                DrawText("Popust: " + discountAmount.ToCurrency(withSufix: true), true, 14, HorizontalAlignment.Right, alignTop: true);
+                DrawText("Popust: " + discountAmount.ToCurrency(withSufix: true), true, DefaultFontSize, HorizontalAlignment.Right, alignTop: true);
             }
 
-            DrawText("Ukupan iznos: " + Invoice.TotalAmount.ToCurrency(withSufix: true), true, 21, HorizontalAlignment.Right, alignTop: true);
+            DrawText("Ukupan iznos: " + Invoice.TotalAmount.ToCurrency(withSufix: true), true, DefaultHeavyFontSize, HorizontalAlignment.Right, alignTop: true);
 
             // During the changeover the total is also shown in the secondary currency, computed
             // for the receipt's insert time.
@@ -292,14 +292,14 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                 DrawText(
                     "Ukupan iznos: " + Invoice.TotalAmount.ToSecondaryCurrency(withSufix: true, withSymbol: true, refDateTime: Invoice.InsertTime),
                     true,
-                    14,
+                    DefaultFontSize,
                     HorizontalAlignment.Right,
                     alignTop: true
                     );
                 DrawText(
-                    string.Format("Fiksni tečaj konverzije: 1 € = {0:N5} kn", 7.53450m),
+                    string.Format("Fiksni tečaj konverzije: 1 € = {0:N5} kn", EuroHelpers.EuroConversionRate),
                     false,
-                    14,
+                    DefaultFontSize,
                     HorizontalAlignment.Right,
                     alignTop: true
                     );
@@ -309,12 +309,12 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             // Returns to the saved top so payment terms go in the left column.
             RestorePosition();
 
-            DrawText("Način plaćanja: " + Invoice.PaymentMethodString, true, 14, alignTop: true);
+            DrawText("Način plaćanja: " + Invoice.PaymentMethodString, true, DefaultFontSize, alignTop: true);
 
             // The due date is printed only when it is set and differs from the receipt time.
             if (Invoice.PaymentDueDate != null && Invoice.PaymentDueDate.Value != Invoice.InsertTime)
             {
-                DrawText("Datum dospijeća: " + Invoice.PaymentDueDate.Value.ToString("dd.MM.yyyy."), false, 14, alignTop: true);
+                DrawText("Datum dospijeća: " + Invoice.PaymentDueDate.Value.ToString("dd.MM.yyyy."), false, DefaultFontSize, alignTop: true);
             }
 
             #region Tax table
@@ -372,7 +372,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             if (sb.Length > 0)
             {
                 AddOffset(15);
-                DrawText(sb.ToString().Trim(), false, 14, alignTop: true);
+                DrawText(sb.ToString().Trim(), false, DefaultFontSize, alignTop: true);
             }
 
             // The QR code is drawn only on fiscal receipts not paid by voucher.
@@ -396,7 +396,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             if (!Invoice.CompanyIsDemo) return;
 
             AddOffset(15);
-            DrawText("Demo tvrtka - isključivo za testiranje" + Environment.NewLine + "Ovaj račun nije prijavljen u Poreznu upravu, niti je zakonski valjan.", true, 21, HorizontalAlignment.Center);
+            DrawText("Demo tvrtka - isključivo za testiranje" + Environment.NewLine + "Ovaj račun nije prijavljen u Poreznu upravu, niti je zakonski valjan.", true, DefaultHeavyFontSize, HorizontalAlignment.Center);
             AddOffset(15);
         }
 
@@ -406,7 +406,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             DrawText(
                 (Invoice.InvoiceFooter ?? "").Trim(),
                 false,
-                14,
+                DefaultFontSize,
                 HorizontalAlignment.Center,
                 true,
                 0,

@@ -105,8 +105,8 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 			// sit beside the image.
 			if (drawCompanyLogo())
 				logoPos = 0.26;
-			DrawText(Quotation.CompanyName, true, 21, HorizontalAlignment.Left, true, logoPos, false, false);
-			DrawText(Quotation.QuotationHeader, false, 14, HorizontalAlignment.Left, true, logoPos, false, false);
+			DrawText(Quotation.CompanyName, true, DefaultHeavyFontSize, HorizontalAlignment.Left, true, logoPos, false, false);
+			DrawText(Quotation.QuotationHeader, false, DefaultFontSize, HorizontalAlignment.Left, true, logoPos, false, false);
 			AddOffset(20);
 		}
 
@@ -137,7 +137,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 			if (!string.IsNullOrEmpty(Quotation.CustomerName))
 			{
 				RestorePosition();
-				DrawText(string.Format("{0}: ", Quotation.UserDefinedBuyersName), true, 14, HorizontalAlignment.Left, true, 0.60);
+				DrawText(string.Format("{0}: ", Quotation.UserDefinedBuyersName), true, DefaultFontSize, HorizontalAlignment.Left, true, 0.60);
 				lines = new StringBuilder();
 				lines.AppendLine(Quotation.CustomerName);
 				lines.AppendLine("OIB: " + Quotation.CustomerOIB);
@@ -153,7 +153,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 						cityString += Quotation.CustomerCity;
 					lines.AppendLine(cityString);
 				}
-				DrawText(lines.ToString().TrimEnd(new char[0]), false, 14, HorizontalAlignment.Left, true, 0.6);
+				DrawText(lines.ToString().TrimEnd(new char[0]), false, DefaultFontSize, HorizontalAlignment.Left, true, 0.6);
 			}
 			// MoveToEnd continues below the taller of the two columns.
 			MoveToEnd();
@@ -216,20 +216,20 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 					// The tax amount is the total minus the net amount, across all tax types.
 					stringBuilder.AppendLine ("Iznos poreza: " + (Quotation.TotalAmount - Quotation.NetAmount).ToCurrency (true, false, Quotation.InsertTime));
 				}
-				DrawText (stringBuilder.ToString ().Trim (), true, 14, HorizontalAlignment.Right);
+				DrawText (stringBuilder.ToString ().Trim (), true, DefaultFontSize, HorizontalAlignment.Right);
 			}
 			var totalDiscount = Quotation.Details.Sum(d => d.DiscountAmount);
 			if (totalDiscount != 0M)
-				DrawText("Popust: " + totalDiscount.ToCurrency(true, false, Quotation.InsertTime), true, 14, HorizontalAlignment.Right);
-			DrawText("Ukupan iznos: " + Quotation.TotalAmount.ToCurrency(true, false, Quotation.InsertTime), true, 21, HorizontalAlignment.Right);
+				DrawText("Popust: " + totalDiscount.ToCurrency(true, false, Quotation.InsertTime), true, DefaultFontSize, HorizontalAlignment.Right);
+			DrawText("Ukupan iznos: " + Quotation.TotalAmount.ToCurrency(true, false, Quotation.InsertTime), true, DefaultHeavyFontSize, HorizontalAlignment.Right);
 			// During the euro changeover the total is shown a second time in the secondary
 			// currency, together with the fixed conversion rate.
 			if (EuroHelpers.IsEuroTransitionPhase(Quotation.InsertTime))
 			{
 				// The negative offset pulls the secondary total up, closer to the main total.
 				AddOffset(-5);
-				DrawText("Ukupan iznos: " + Quotation.TotalAmount.ToSecondaryCurrency(true, true, Quotation.InsertTime), true, 14, HorizontalAlignment.Right);
-				DrawText(String.Format("Fiksni tečaj konverzije: 1 € = {0:N5} kn", 7.53450M), false, 14, HorizontalAlignment.Right);
+				DrawText("Ukupan iznos: " + Quotation.TotalAmount.ToSecondaryCurrency(true, true, Quotation.InsertTime), true, DefaultFontSize, HorizontalAlignment.Right);
+				DrawText(String.Format("Fiksni tečaj konverzije: 1 € = {0:N5} kn", EuroHelpers.EuroConversionRate), false, DefaultFontSize, HorizontalAlignment.Right);
 			}
 			// Drawing returns to the saved top, so the payment method and tax table fill the left
 			// side beside the totals.
@@ -295,10 +295,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 				AddOffset(15.0);
 				// Value is read without a null check, so a storno quotation must have a StornoTime
 				// that converts.
-				DrawText(string.Format("Ponuda je stornirana {0:dd.MM.yyyy. HH:mm}", Quotation.StornoTime.ToCroatianTime().Value), true, 14, HorizontalAlignment.Center);
+				DrawText(string.Format("Ponuda je stornirana {0:dd.MM.yyyy. HH:mm}", Quotation.StornoTime.ToCroatianTime().Value), true, DefaultFontSize, HorizontalAlignment.Center);
 			}
 			AddOffset(15.0);
-			DrawText("OVO NIJE FISKALIZIRANI RAČUN", true, 14, HorizontalAlignment.Center);
+			DrawText("OVO NIJE FISKALIZIRANI RAČUN", true, DefaultFontSize, HorizontalAlignment.Center);
 			AddOffset(15.0);
 		}
 
@@ -307,13 +307,13 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 			if (!Quotation.CompanyIsDemo)
 				return;
 			AddOffset(15.0);
-			DrawText("Demo tvrtka - isključivo za testiranje" + Environment.NewLine + "Ovaj račun nije prijavljen u Poreznu upravu, niti je zakonski valjan.", true, 21, HorizontalAlignment.Center);
+			DrawText("Demo tvrtka - isključivo za testiranje" + Environment.NewLine + "Ovaj račun nije prijavljen u Poreznu upravu, niti je zakonski valjan.", true, DefaultHeavyFontSize, HorizontalAlignment.Center);
 			AddOffset(15.0);
 		}
 
 		private void drawFooter()
 		{
-			DrawText((Quotation.QuotationFooter ?? "").Trim(), false, 14, HorizontalAlignment.Center, true, 0.0, _anchorFooterAtBottom);
+			DrawText((Quotation.QuotationFooter ?? "").Trim(), false, DefaultFontSize, HorizontalAlignment.Center, true, 0.0, _anchorFooterAtBottom);
 		}
 
 	}
