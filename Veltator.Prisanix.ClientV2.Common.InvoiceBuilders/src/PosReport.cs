@@ -190,8 +190,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 				int addWidth = lineWidth - removeStart(sbLine.ToString(), " ").Length;
 				sbLine.Insert(0, stringLeft(values[iColumnWithFloatingPart], (addWidth - startLinePosition)).PadRight(addWidth));
 			}
-			string stLine = sbLine.ToString();
-			report.Append(stLine);
+			report.Append(sbLine.ToString());
 			NewLine();
 		}
 		/// <summary>

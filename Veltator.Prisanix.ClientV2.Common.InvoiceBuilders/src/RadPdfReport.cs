@@ -120,8 +120,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 
 			var pdfFormatProvider = new PdfFormatProvider();
 			pdfFormatProvider.ExportSettings.ComplianceLevel = PdfComplianceLevel.None;
-			var output = pdfFormatProvider.Export(document);
-			return output;
+			return pdfFormatProvider.Export(document);
 		}
 
 		private IBlockElement generatePageNumberBlock(int i)

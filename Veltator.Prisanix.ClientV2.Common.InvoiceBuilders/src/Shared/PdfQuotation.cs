@@ -121,11 +121,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 
 		private void drawInfo()
 		{
-			string text3 = "Ponuda broj: ";
 			// The position is saved so the buyer block can be drawn level with the quotation info,
 			// in the column starting at 0.60.
 			SavePosition();
-			DrawText(text3 + Quotation.QuotationNumberFormatted, true);
+			DrawText("Ponuda broj: " + Quotation.QuotationNumberFormatted, true);
 			StringBuilder lines = new StringBuilder();
 			lines.AppendLine("Vrijeme ponude: " + Quotation.InsertTime.ToString("dd.MM.yyyy. HH:mm"));
 			lines.AppendLine("JIR: " + (string.IsNullOrWhiteSpace(Quotation.JIR) ? "-" : Quotation.JIR));
@@ -208,11 +207,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 					stringBuilder.AppendLine("Oslobođeno PDV-a: " + special.Sum(x => x.BaseAmount).ToCurrency(true, false, Quotation.InsertTime));
 				if (hasStandard)
 				{
-                    var text3 = "Osnovica: ";
 					// The standard-rate base is the net amount minus the margin and exempt bases,
 					// so it is not counted twice. For example, net 100 with margin base 30 and
 					// exempt base 20 gives a base of 50.
-					stringBuilder.AppendLine (text3 + (Quotation.NetAmount - marginal.Sum (x => x.BaseAmount) - special.Sum (x => x.BaseAmount)).ToCurrency (true, false, Quotation.InsertTime));
+					stringBuilder.AppendLine ("Osnovica: " + (Quotation.NetAmount - marginal.Sum (x => x.BaseAmount) - special.Sum (x => x.BaseAmount)).ToCurrency (true, false, Quotation.InsertTime));
 					// The tax amount is the total minus the net amount, across all tax types.
 					stringBuilder.AppendLine ("Iznos poreza: " + (Quotation.TotalAmount - Quotation.NetAmount).ToCurrency (true, false, Quotation.InsertTime));
 				}

@@ -71,8 +71,7 @@ namespace Veltator.Prisanix.ClientV2.Models.Database
                 // 123, Trg 1, 10000 Zagreb". Blank parts and their separators are skipped.
                 string one = string.IsNullOrWhiteSpace(OIB) ? null : "OIB " + OIB;
                 string two = string.Join(" ", (new string[] { ZipCode, City }).Where(x => !string.IsNullOrWhiteSpace(x)));
-                string result = string.Join(", ", (new string[] { one, Address, two }).Where(x => !string.IsNullOrWhiteSpace(x)));
-                return result;
+                return string.Join(", ", (new string[] { one, Address, two }).Where(x => !string.IsNullOrWhiteSpace(x)));
             }
         }
 

@@ -178,8 +178,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                 && (infoData.StartDate.Value - nowDt).TotalHours <= 24) changeTimes.Add(infoData.StartDate);
             if (infoData.EndDate != null && (infoData.EndDate.Value - nowDt).TotalHours > 0
                 && (infoData.EndDate.Value - nowDt).TotalHours <= 24) changeTimes.Add(infoData.EndDate);
-            var retval = changeTimes.Where(t => t > nowDt).OrderBy(t => t).FirstOrDefault();
-            return retval;
+            return changeTimes.Where(t => t > nowDt).OrderBy(t => t).FirstOrDefault();
         }
 
         private List<Notification> getAllUnread()

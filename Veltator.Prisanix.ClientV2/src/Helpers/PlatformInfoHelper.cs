@@ -21,8 +21,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
             var windowsSuffix = DeviceInfo.Platform == DevicePlatform.UWP ? " Windows" : "";
             // Combines manufacturer and model, idiom, platform, OS version and bitness into one
             // line; Trim removes the spaces left around empty parts.
-            var res = (manufacturerAndModel + " " + idiom + " " + platform + windowsSuffix + " " + version + " " + bits).Trim();
-            return res;
+            return (manufacturerAndModel + " " + idiom + " " + platform + windowsSuffix + " " + version + " " + bits).Trim();
         }
     }
 }

@@ -29,8 +29,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                 .Table<QuotationCounters>()
                 .FirstOrDefault(x => x.CounterYear == year);
             // Null when no counter exists for the year yet.
-            var res = existing?.NextNumber;
-            return res;
+            return existing?.NextNumber;
 
         }
 

@@ -44,16 +44,14 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                 // A wrapped error is logged, but the user sees only the plain message.
                 if (ex.InnerException != null)
                 {
-                    var logService = App.AppContainer.Resolve<ILogService>();
-                    logService.LogException(ex);
+                    App.AppContainer.Resolve<ILogService>().LogException(ex);
                 }
                 await UserDialogs.Instance.AlertAsync(ex.Message, "Greška", "U redu");
                 return;
             }
 
             // Any other exception is logged and shown in full, including its stack trace.
-            var logService__ = App.AppContainer.Resolve<ILogService>();
-            logService__.LogException(ex);
+            App.AppContainer.Resolve<ILogService>().LogException(ex);
             await UserDialogs.Instance.AlertAsync("Greška u aplikaciji:" + "\n\n" + ex.ToString(), "Greška", "U redu");
         }
 

@@ -210,8 +210,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
         PageUtilities.InvokeViewAndViewModelAction<IActiveAware>(currentPage, aa => aa.IsActive = true);
         dialogAware.OnDialogClosed();
 
-        var result = new PrismDialogResult { Parameters = parameters };
-        return result;
+        return new PrismDialogResult { Parameters = parameters };
       }
       catch (DialogException)
       {
@@ -227,8 +226,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
 
     private View CreateViewFor(string name)
     {
-      var view = (View)_containerExtension.Resolve<object>(name);
-      return view;
+      return (View)_containerExtension.Resolve<object>(name);
     }
 
     /// <summary>
