@@ -60,18 +60,18 @@ namespace Veltator.Prisanix.ClientV2.Models.Database
         {
             get
             {
-                List<string> l = new List<string>() { OIB, Email, ZipCode, Address, City };
+                List<string> fields = new List<string>() { OIB, Email, ZipCode, Address, City };
                 // The flag is true when at least one of the five fields has text. Null is returned
                 // only when all of them are blank.
-                bool allEmpty = l.Any(x => !string.IsNullOrWhiteSpace(x));
-                if (!allEmpty)
+                bool anyFilled = fields.Any(x => !string.IsNullOrWhiteSpace(x));
+                if (!anyFilled)
                     return null;
 
                 // Example: OIB "123", Address "Trg 1", ZipCode "10000", City "Zagreb" gives "OIB
                 // 123, Trg 1, 10000 Zagreb". Blank parts and their separators are skipped.
-                string one = string.IsNullOrWhiteSpace(OIB) ? null : "OIB " + OIB;
-                string two = string.Join(" ", (new string[] { ZipCode, City }).Where(x => !string.IsNullOrWhiteSpace(x)));
-                return string.Join(", ", (new string[] { one, Address, two }).Where(x => !string.IsNullOrWhiteSpace(x)));
+                string oibPart = string.IsNullOrWhiteSpace(OIB) ? null : "OIB " + OIB;
+                string placePart = string.Join(" ", (new string[] { ZipCode, City }).Where(x => !string.IsNullOrWhiteSpace(x)));
+                return string.Join(", ", (new string[] { oibPart, Address, placePart }).Where(x => !string.IsNullOrWhiteSpace(x)));
             }
         }
 

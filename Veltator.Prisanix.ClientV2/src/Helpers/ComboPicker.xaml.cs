@@ -19,11 +19,11 @@ namespace Veltator.Prisanix.ClientV2.Helpers
         /// Tracks who started the current selection change, so the key properties and the picker
         /// selection do not keep updating each other in a loop.
         /// </summary>
-        private enum eChangeTriggeredBy
+        private enum ChangeTriggeredBy
         {
             NotTriggeredYet,
             TriggeredByOutside,
-            TriggerdByPicker
+            TriggeredByPicker
         }
         public static readonly BindableProperty AllowManualTextEntryProperty =
             BindableProperty.Create(nameof(AllowManualTextEntry), typeof(bool), typeof(ComboPicker), false,
@@ -73,7 +73,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
 
         private List<CPKeyValue> _pickerChoices = new List<CPKeyValue>();
 
-        private eChangeTriggeredBy _changeTriggeredBy = eChangeTriggeredBy.NotTriggeredYet;
+        private ChangeTriggeredBy _changeTriggeredBy = ChangeTriggeredBy.NotTriggeredYet;
 
         public ComboPicker()
         {
@@ -251,8 +251,8 @@ namespace Veltator.Prisanix.ClientV2.Helpers
         /// </summary>
         private void _templatePicker_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (_changeTriggeredBy == eChangeTriggeredBy.NotTriggeredYet) _changeTriggeredBy = eChangeTriggeredBy.TriggerdByPicker;
-            else if (_changeTriggeredBy == eChangeTriggeredBy.TriggerdByPicker) return;
+            if (_changeTriggeredBy == ChangeTriggeredBy.NotTriggeredYet) _changeTriggeredBy = ChangeTriggeredBy.TriggeredByPicker;
+            else if (_changeTriggeredBy == ChangeTriggeredBy.TriggeredByPicker) return;
             
             // With no selection the text is emptied and the key becomes 0 or an empty string.
             var selectedValue = SelectedItem as CPKeyValue ?? new CPKeyValue
@@ -262,7 +262,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
                 ShowValue = ""
             };
 
-            if (_changeTriggeredBy == eChangeTriggeredBy.TriggerdByPicker)
+            if (_changeTriggeredBy == ChangeTriggeredBy.TriggeredByPicker)
             {
                 if (BindAsInteger) BindingIntKey = selectedValue.IntKey;
                 else BindingStringKey = selectedValue.StringKey;
@@ -275,8 +275,8 @@ namespace Veltator.Prisanix.ClientV2.Helpers
 
             // Only a change this handler claimed is released here. An outside change is released
             // by its own callback.
-            if (_changeTriggeredBy == eChangeTriggeredBy.TriggerdByPicker)
-                _changeTriggeredBy = eChangeTriggeredBy.NotTriggeredYet;
+            if (_changeTriggeredBy == ChangeTriggeredBy.TriggeredByPicker)
+                _changeTriggeredBy = ChangeTriggeredBy.NotTriggeredYet;
         }
         public string TextEntry
         {
@@ -293,7 +293,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
 
                 //we are not done updating the SelectedItem yet this fires
                 //   but then _templatePicker_SelectedIndexChanged sets _textEntry again
-                if (_changeTriggeredBy == eChangeTriggeredBy.TriggerdByPicker) return;
+                if (_changeTriggeredBy == ChangeTriggeredBy.TriggeredByPicker) return;
 
                 //update the SelectedItem with any values that otherwise might be updating through ShowValue
                 if (!(ItemsSource is List<CPKeyValue> selectedItems) || selectedItems.Count == 0) return;
@@ -337,10 +337,10 @@ namespace Veltator.Prisanix.ClientV2.Helpers
         private static void BindingIntChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (!(bindable is ComboPicker ctrl)) return;
-            if (ctrl._changeTriggeredBy == eChangeTriggeredBy.TriggerdByPicker) return;
-            ctrl._changeTriggeredBy = eChangeTriggeredBy.TriggeredByOutside;
+            if (ctrl._changeTriggeredBy == ChangeTriggeredBy.TriggeredByPicker) return;
+            ctrl._changeTriggeredBy = ChangeTriggeredBy.TriggeredByOutside;
             if (newValue is int newInt) IntChanged(ctrl, newInt);
-            ctrl._changeTriggeredBy = eChangeTriggeredBy.NotTriggeredYet;
+            ctrl._changeTriggeredBy = ChangeTriggeredBy.NotTriggeredYet;
         }
 
         private static void IntChanged(ComboPicker ctrl, int newValue)
@@ -352,7 +352,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
             if (newPick != null) ctrl.SelectedItem = newPick;
             else
                 ctrl.SelectedItem = null;
-            ctrl._changeTriggeredBy = eChangeTriggeredBy.NotTriggeredYet;
+            ctrl._changeTriggeredBy = ChangeTriggeredBy.NotTriggeredYet;
         }
 
         public string BindingStringKey
@@ -369,12 +369,12 @@ namespace Veltator.Prisanix.ClientV2.Helpers
         private static void BindingStringChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (!(bindable is ComboPicker ctrl)) return;
-            if (ctrl._changeTriggeredBy == eChangeTriggeredBy.TriggerdByPicker) return;
-            ctrl._changeTriggeredBy = eChangeTriggeredBy.TriggeredByOutside;
+            if (ctrl._changeTriggeredBy == ChangeTriggeredBy.TriggeredByPicker) return;
+            ctrl._changeTriggeredBy = ChangeTriggeredBy.TriggeredByOutside;
 
             var newValue2 = newValue as string;
             StringChanged(ctrl, newValue2);
-            ctrl._changeTriggeredBy = eChangeTriggeredBy.NotTriggeredYet;
+            ctrl._changeTriggeredBy = ChangeTriggeredBy.NotTriggeredYet;
         }
 
         private static void StringChanged(ComboPicker ctrl, string newValue)

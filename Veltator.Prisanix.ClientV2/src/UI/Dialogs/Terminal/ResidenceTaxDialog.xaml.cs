@@ -13,7 +13,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 		public ResidenceTaxDialog()
 		{
 			InitializeComponent();
-			var numericInputTemplate = new ControlTemplate(new abi { parentValues = new object[] { this } }.LoadDataTemplate);
+			var numericInputTemplate = new ControlTemplate(new NumericInputTemplateLoader { parentValues = new object[] { this } }.LoadDataTemplate);
 			adultsInput.ControlTemplate = numericInputTemplate;
 			childrenInput.ControlTemplate = numericInputTemplate;
 		}
@@ -36,7 +36,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
 			viewModel.DatePickerAcceptCancelCommand.Execute();
 		}
 
-		private sealed partial class abi: object
+		private sealed partial class NumericInputTemplateLoader: object
 		{
 			internal object[] parentValues;
 

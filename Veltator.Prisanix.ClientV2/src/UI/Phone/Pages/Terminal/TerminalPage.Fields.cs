@@ -24,7 +24,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
         /// Template of the upper side-menu list: the icon with its red notification badge, and
         /// the text.
         /// </summary>
-        private class fd
+        private class QuickMenuTemplateLoader
         {
             internal object[] parentValues;
             internal TerminalPage root;
@@ -55,7 +55,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
         /// <summary>
         /// Template of the lower side-menu list, whose rows look like the upper ones.
         /// </summary>
-        private sealed class fe : fd
+        private sealed class QuickMenuBottomTemplateLoader : QuickMenuTemplateLoader
         {
         }
     }

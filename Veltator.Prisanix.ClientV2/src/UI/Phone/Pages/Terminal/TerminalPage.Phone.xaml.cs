@@ -74,7 +74,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
             closeMenuButton.SetValue(TouchEffect.PressedOpacityProperty, 0.7);
             closeMenuButton.SetValue(TouchEffect.PressedScaleProperty, 0.9);
             closeMenuButton.BackgroundColor = Color.Transparent;
-            closeMenuButton.Clicked += SideMenuToogle;
+            closeMenuButton.Clicked += SideMenuToggle;
             closeMenuButton.HorizontalOptions = LayoutOptions.EndAndExpand;
             closeMenuButton.Source = "close.xml";
             menuHeader.Children.Add(closeMenuButton);
@@ -116,7 +116,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
             quickMenuCommand.SetValue(EventToCommandBehavior.EventArgsParameterPathProperty, "Item");
             quickMenuCommand.SetValue(EventToCommandBehavior.EventNameProperty, "ItemTapped");
             quickMenuList.Behaviors.Add(quickMenuCommand);
-            var quickMenuTemplateLoader = new fd { root = this };
+            var quickMenuTemplateLoader = new QuickMenuTemplateLoader { root = this };
             var quickMenuTemplate = new DataTemplate(quickMenuTemplateLoader.LoadDataTemplate);
             quickMenuTemplateLoader.parentValues = new object[] { quickMenuTemplate, quickMenuList, menuGrid, sideMenu, drawerContent, drawer, this };
             quickMenuList.ItemTemplate = quickMenuTemplate;
@@ -178,7 +178,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
             quickMenuBottomCommand.SetValue(EventToCommandBehavior.EventArgsParameterPathProperty, "Item");
             quickMenuBottomCommand.SetValue(EventToCommandBehavior.EventNameProperty, "ItemTapped");
             quickMenuBottomList.Behaviors.Add(quickMenuBottomCommand);
-            var quickMenuBottomTemplateLoader = new fe { root = this };
+            var quickMenuBottomTemplateLoader = new QuickMenuBottomTemplateLoader { root = this };
             var quickMenuBottomTemplate = new DataTemplate(quickMenuBottomTemplateLoader.LoadDataTemplate);
             quickMenuBottomTemplateLoader.parentValues = new object[] { quickMenuBottomTemplate, quickMenuBottomList, menuGrid, sideMenu, drawerContent, drawer, this };
             quickMenuBottomList.ItemTemplate = quickMenuBottomTemplate;
@@ -232,7 +232,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
             menuButton.SetValue(TouchEffect.PressedOpacityProperty, 0.9);
             menuButton.SetValue(TouchEffect.PressedScaleProperty, 0.9);
             menuButton.BackgroundColor = Color.Transparent;
-            menuButton.Clicked += SideMenuToogle;
+            menuButton.Clicked += SideMenuToggle;
             menuButton.HorizontalOptions = LayoutOptions.Start;
             menuButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsVisible", converter: notConverter, source: searchTitleBar));
             menuButton.Source = "hamburger.xml";

@@ -36,7 +36,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Phone.Pages.Terminal
         /// </summary>
         public Rectangle NotificationIconsPosition { get; } = new Rectangle(0.85, 0, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
 
-        private void SideMenuToogle(object sender, EventArgs e)
+        private void SideMenuToggle(object sender, EventArgs e)
         {
             drawer.IsOpen = !drawer.IsOpen;
         }
