@@ -25,7 +25,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal {
 				cachedimage.SetBinding(CachedImage.SourceProperty, new Binding("ImageSource"));
 				cachedimage.Style = (Style)FindResource(page, "TerminalPageSideMenuImage");
 
-				Label label = new Label {
+				Label countLabel = new Label {
 					Margin = new Thickness(0, -1, 0, 0),
 					FontAttributes = FontAttributes.Bold,
 					FontSize = 11,
@@ -34,10 +34,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal {
 					VerticalOptions = LayoutOptions.Center,
 					VerticalTextAlignment = TextAlignment.Center
 				};
-				label.SetBinding(Label.TextProperty, new Binding("NotificationCount", BindingMode.TwoWay));
-				label.TextColor = (Color)FindResource(page, "UWP_DefaultBackgroundColor");
+				countLabel.SetBinding(Label.TextProperty, new Binding("NotificationCount", BindingMode.TwoWay));
+				countLabel.TextColor = (Color)FindResource(page, "UWP_DefaultBackgroundColor");
 
-				Frame frame = new Frame {
+				Frame badge = new Frame {
 					Margin = new Thickness(0, 2, 5, 0),
 					Padding = new Thickness(0),
 					BackgroundColor = Color.Red,
@@ -46,18 +46,18 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal {
 					HorizontalOptions = LayoutOptions.End,
 					VerticalOptions = LayoutOptions.Start,
 					WidthRequest = 15,
-					Content = label
+					Content = countLabel
 				};
 				// Badge shares column 0 with the icon and is added after it, so it draws on top,
 				// pinned to the icon's upper-right corner.
-				Grid.SetColumn(frame, 0);
-				frame.SetBinding(VisualElement.IsVisibleProperty, new Binding("ShowNotificationCircle"));
+				Grid.SetColumn(badge, 0);
+				badge.SetBinding(VisualElement.IsVisibleProperty, new Binding("ShowNotificationCircle"));
 
-				Label label2 = new Label();
-				Grid.SetColumn(label2, 1);
-				label2.Style = (Style)FindResource(page, "TerminalPageSideMenuLabel");
-				label2.SetBinding(Label.TextProperty, new Binding("Text"));
-				label2.SetBinding(Label.TextColorProperty, new Binding("Helper_EmptyString"));
+				Label textLabel = new Label();
+				Grid.SetColumn(textLabel, 1);
+				textLabel.Style = (Style)FindResource(page, "TerminalPageSideMenuLabel");
+				textLabel.SetBinding(Label.TextProperty, new Binding("Text"));
+				textLabel.SetBinding(Label.TextColorProperty, new Binding("Helper_EmptyString"));
 
 				Grid grid = new Grid {
 					Padding = new Thickness(0, 5),
@@ -67,8 +67,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal {
 					}
 				};
 				grid.Children.Add(cachedimage);
-				grid.Children.Add(frame);
-				grid.Children.Add(label2);
+				grid.Children.Add(badge);
+				grid.Children.Add(textLabel);
 
 				ViewCell viewcell = new ViewCell();
 				viewcell.View = grid;
