@@ -5,7 +5,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 {
 	public partial class InventoryStatusReportPage : ContentPage
 	{
-		private sealed partial class mi
+		private sealed partial class ItemTemplateLoader
 		{
 			internal object LoadDataTemplate()
 			{

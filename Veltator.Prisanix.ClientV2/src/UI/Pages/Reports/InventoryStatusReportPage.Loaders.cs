@@ -21,10 +21,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 
         private object LoadItemTemplate()
         {
-            return new mi { parentValues = new object[] { this } }.LoadDataTemplate();
+            return new ItemTemplateLoader { parentValues = new object[] { this } }.LoadDataTemplate();
         }
 
-        private sealed partial class mi
+        private sealed partial class ItemTemplateLoader
         {
             internal object[] parentValues;
         }

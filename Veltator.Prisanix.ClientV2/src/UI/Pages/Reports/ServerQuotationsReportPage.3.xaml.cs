@@ -13,7 +13,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
         {
             InitializeComponent();
             listView.ItemTemplate = new DataTemplate(LoadDataTemplate);
-            listView.HeaderTemplate = new DataTemplate(new ov().LoadDataTemplate);
+            listView.HeaderTemplate = new DataTemplate(new HeaderTemplateLoader().LoadDataTemplate);
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
 
     public partial class ServerQuotationsReportPage : ContentPage
     {
-        private sealed partial class ov
+        private sealed partial class HeaderTemplateLoader
         {
             internal object LoadDataTemplate()
             {

@@ -2,7 +2,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
 {
     public partial class TerminalPage : global::Xamarin.Forms.ContentPage
     {
-        private sealed partial class fx
+        private sealed partial class TerminalListItemTemplate
         {
             /// <summary>
             /// Builds one row of the order list. Children are placed by Grid.Column/Grid.Row, so

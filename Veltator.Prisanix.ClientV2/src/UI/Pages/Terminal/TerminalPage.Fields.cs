@@ -8,7 +8,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
     /// </summary>
     public partial class TerminalPage : ContentPage
     {
-        private sealed partial class fx
+        private sealed partial class TerminalListItemTemplate
         {
             internal object[] parentValues;
         }
@@ -21,7 +21,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
         private void setTemplates()
         {
             cvItems.ItemTemplate = new DataTemplate(LoadItemTemplate);
-            terminalList.ItemTemplate = new DataTemplate(new fx { parentValues = new object[] { terminalList, this } }.LoadDataTemplate);
+            terminalList.ItemTemplate = new DataTemplate(new TerminalListItemTemplate { parentValues = new object[] { terminalList, this } }.LoadDataTemplate);
             lvQuickMenu.ItemTemplate = new DataTemplate(new QuickMenuItemTemplate { parentValues = new object[] { lvQuickMenu, this } }.LoadDataTemplate);
             lvQuickMenuBottom.ItemTemplate = new DataTemplate(new QuickMenuItemTemplate { parentValues = new object[] { lvQuickMenuBottom, this } }.LoadDataTemplate);
         }
