@@ -53,61 +53,61 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
                 // Zero spacing keeps adjacent list rows flush.
                 mainLayout.RowSpacing = 0;
 
-                var tv1 = new Label
+                var codeLabel = new Label
                 {
                     Style = (Style)Application.Current.Resources["ReportLabel"]
                 };
-                tv1.SetBinding(Label.TextProperty, nameof(ItemModel.Code));
-                Grid.SetColumn(tv1, GetColumn(0, 0, 0));
-                mainLayout.Children.Add(tv1);
+                codeLabel.SetBinding(Label.TextProperty, nameof(ItemModel.Code));
+                Grid.SetColumn(codeLabel, GetColumn(0, 0, 0));
+                mainLayout.Children.Add(codeLabel);
 
                 // Type and both tax labels are hidden on phones, which have no columns for them;
                 // they are still created and bound.
-                var tv2 = new Label
+                var typeLabel = new Label
                 {
                     Style = (Style)Application.Current.Resources["ReportLabel"],
                     IsVisible = Device.Idiom != TargetIdiom.Phone
                 };
-                tv2.SetBinding(Label.TextProperty, nameof(ItemModel.ItemTypeName));
-                Grid.SetColumn(tv2, GetColumn(0, 1, 1));
-                mainLayout.Children.Add(tv2);
+                typeLabel.SetBinding(Label.TextProperty, nameof(ItemModel.ItemTypeName));
+                Grid.SetColumn(typeLabel, GetColumn(0, 1, 1));
+                mainLayout.Children.Add(typeLabel);
 
-                var tv3 = new Label
+                var nameLabel = new Label
                 {
                     Style = (Style)Application.Current.Resources["ReportLabel"]
                 };
-                tv3.SetBinding(Label.TextProperty, nameof(ItemModel.Name));
-                Grid.SetColumn(tv3, GetColumn(1, 2, 2));
-                mainLayout.Children.Add(tv3);
+                nameLabel.SetBinding(Label.TextProperty, nameof(ItemModel.Name));
+                Grid.SetColumn(nameLabel, GetColumn(1, 2, 2));
+                mainLayout.Children.Add(nameLabel);
 
-                var tv4 = new Label
+                var tax1Label = new Label
                 {
                     Style = (Style)Application.Current.Resources["ReportLabel"],
                     IsVisible = Device.Idiom != TargetIdiom.Phone
                 };
-                tv4.SetBinding(Label.TextProperty, nameof(ItemModel.Tax1));
-                Grid.SetColumn(tv4, GetColumn(0, 3, 3));
-                mainLayout.Children.Add(tv4);
+                tax1Label.SetBinding(Label.TextProperty, nameof(ItemModel.Tax1));
+                Grid.SetColumn(tax1Label, GetColumn(0, 3, 3));
+                mainLayout.Children.Add(tax1Label);
 
-                var tv5 = new Label
+                var tax2Label = new Label
                 {
                     Style = (Style)Application.Current.Resources["ReportLabel"],
                     IsVisible = Device.Idiom != TargetIdiom.Phone
                 };
-                tv5.SetBinding(Label.TextProperty, nameof(ItemModel.Tax2));
-                Grid.SetColumn(tv5, GetColumn(0, 4, 4));
-                mainLayout.Children.Add(tv5);
+                tax2Label.SetBinding(Label.TextProperty, nameof(ItemModel.Tax2));
+                Grid.SetColumn(tax2Label, GetColumn(0, 4, 4));
+                mainLayout.Children.Add(tax2Label);
 
-                var tv6 = new Label
+                var priceLabel = new Label
                 {
                     Style = (Style)Application.Current.Resources["ReportLabel"],
                     HorizontalTextAlignment = TextAlignment.End
                 };
                 // The "C" format uses the current culture's currency symbol and decimals, so the
                 // shown price depends on device locale.
-                tv6.SetBinding(Label.TextProperty, new Binding(nameof(ItemModel.RetailPrice), stringFormat: "{0:C}"));
-                Grid.SetColumn(tv6, GetColumn(2, 5, 5));
-                mainLayout.Children.Add(tv6);
+                priceLabel.SetBinding(Label.TextProperty, new Binding(nameof(ItemModel.RetailPrice), stringFormat: "{0:C}"));
+                Grid.SetColumn(priceLabel, GetColumn(2, 5, 5));
+                mainLayout.Children.Add(priceLabel);
 
                 return new ListViewTemplateCell { View = mainLayout };
             });
