@@ -144,8 +144,8 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             writeColumnHeaders();
             writeSeparator();
 
-            bool hasDPPL = false;
-            bool hasMPOslRab = false;
+            bool hasPpomItems = false;
+            bool hasOslpdvItems = false;
             foreach (var item in Invoice.Details)
             {
                 // The line amount is before the item discount, which is printed separately below
@@ -162,12 +162,12 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                     if (item.Tax1Type != null && item.Tax1Type == "PPOM")
                     {
                         writeLine("posebni postupak oporez. marže");
-                        hasDPPL = true;
+                        hasPpomItems = true;
                     }
                     if (item.Tax1Type != null && item.Tax1Type == "OSLPDV")
                     {
                         writeLine("oslobođeno PDV-a");
-                        hasMPOslRab = true;
+                        hasOslpdvItems = true;
                     }
                 }
                 else
@@ -176,12 +176,12 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                     if (item.Tax1Type != null && item.Tax1Type == "PPOM")
                     {
                         writeLine("posebni postupak oporez. marže");
-                        hasDPPL = true;
+                        hasPpomItems = true;
                     }
                     if (item.Tax1Type != null && item.Tax1Type == "OSLPDV")
                     {
                         writeLine("oslobođeno PDV-a");
-                        hasMPOslRab = true;
+                        hasOslpdvItems = true;
                     }
                     writeColumns(
                         item.UnitOfMeasureName,
@@ -205,18 +205,18 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                 writeSeparator();
             }
 
-            if (hasDPPL)
+            if (hasPpomItems)
             {
-                var dppl = Invoice.Details.Where(x => x.Tax1Type == "PPOM");
+                var ppomItems = Invoice.Details.Where(x => x.Tax1Type == "PPOM");
                 // Uses the stored TotalAmount of the items, not the undiscounted price times
                 // quantity printed on each row.
-                writeLine("Pos.post.opor.marže ", dppl.Sum(x => x.TotalAmount).ToCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
+                writeLine("Pos.post.opor.marže ", ppomItems.Sum(x => x.TotalAmount).ToCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
             }
 
-            if (hasMPOslRab)
+            if (hasOslpdvItems)
             {
-                var dppl = Invoice.Details.Where(x => x.Tax1Type == "OSLPDV");
-                writeLine("Oslobođeno PDV-a ", dppl.Sum(x => x.TotalAmount).ToCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
+                var oslpdvItems = Invoice.Details.Where(x => x.Tax1Type == "OSLPDV");
+                writeLine("Oslobođeno PDV-a ", oslpdvItems.Sum(x => x.TotalAmount).ToCurrency(withSufix: true, withSymbol: euroTransition, refDateTime: Invoice.InsertTime), posAlignmentCorrection: euroTransition);
             }
 
             seqDoubleHigh();
@@ -238,7 +238,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             if (Invoice.PaymentMethodString != null)
                 writeLine("Način plaćanja: " + Invoice.PaymentMethodString);
 
-            if (hasDPPL)
+            if (hasPpomItems)
             {
                 writeEmptyLine();
                 writeLine("Račun je izdan prema posebnom postupku oporezivanja marže, sukladno čl. 95 Zakona o PDV-u");
@@ -341,36 +341,36 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 
         private const string JIRConst = "{JIR}";
 
-        private string injectJir(string retval)
+        private string injectJir(string receipt)
         {
-            int inject = retval.IndexOf(JIRConst);
-            if (inject == -1) return retval;
+            int jirIndex = receipt.IndexOf(JIRConst);
+            if (jirIndex == -1) return receipt;
 
-            StringBuilder _retval = new StringBuilder(retval);
+            StringBuilder builder = new StringBuilder(receipt);
 
-            string _jir = string.IsNullOrEmpty(JIR) ? "-" : this.jir;
+            string jirText = string.IsNullOrEmpty(JIR) ? "-" : this.jir;
             // The JIR line is found by scanning back from the line end for the previous newline;
             // the loop steps back until IndexOf returns something other than this line's own
             // terminator.
-            int end = retval.IndexOf(Environment.NewLine, inject);
+            int end = receipt.IndexOf(Environment.NewLine, jirIndex);
             int start = -1;
             int search = end - 1;
-            while ((start = retval.IndexOf(Environment.NewLine, search--)) == end)
+            while ((start = receipt.IndexOf(Environment.NewLine, search--)) == end)
             { }
             if (start == -1) start = 0;
             else start += Environment.NewLine.Length;
             // Length of the JIR line after substitution, e.g. a line "JIR: {JIR}" with a
             // 36-character code gives 10 - 5 + 36 = 41, which on a 32-column printer is wrapped
             // once at column 32.
-            int toWrap = (end - start - JIRConst.Length + _jir.Length);
-            _retval.Remove(inject, JIRConst.Length);
-            _retval.Insert(inject, _jir);
+            int jirLineLength = (end - start - JIRConst.Length + jirText.Length);
+            builder.Remove(jirIndex, JIRConst.Length);
+            builder.Insert(jirIndex, jirText);
             // Only one break is inserted, so a substituted line longer than two printer widths
             // still overflows the second line.
-            if (toWrap > lineWidth) _retval.Insert(start + lineWidth, Environment.NewLine);
-            retval = _retval.ToString();
+            if (jirLineLength > lineWidth) builder.Insert(start + lineWidth, Environment.NewLine);
+            receipt = builder.ToString();
 
-            return retval;
+            return receipt;
         }
 
         public byte[] GetRawData()
