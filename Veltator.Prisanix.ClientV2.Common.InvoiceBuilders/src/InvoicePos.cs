@@ -368,9 +368,7 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
             // Only one break is inserted, so a substituted line longer than two printer widths
             // still overflows the second line.
             if (jirLineLength > lineWidth) builder.Insert(start + lineWidth, Environment.NewLine);
-            receipt = builder.ToString();
-
-            return receipt;
+            return builder.ToString();
         }
 
         public byte[] GetRawData()

@@ -263,10 +263,9 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
                 }
                 if (hasNormalTaxEntries)
                 {
-                    string osnovicaText = "Osnovica: ";
                     // The base excludes PPOM and OSLPDV amounts, which are already shown on their
                     // own lines. For example, net 100.00 with 30.00 PPOM gives a base of 70.00.
-                    taxResult.AppendLine(osnovicaText + (Invoice.NetAmount - ppomTaxentries.Sum(x => x.BaseAmount) - oslpdvTaxentries.Sum(x => x.BaseAmount)).ToCurrency(withSufix: true));
+                    taxResult.AppendLine("Osnovica: " + (Invoice.NetAmount - ppomTaxentries.Sum(x => x.BaseAmount) - oslpdvTaxentries.Sum(x => x.BaseAmount)).ToCurrency(withSufix: true));
                     // Tax is derived from the totals, not summed from the tax details.
                     taxResult.AppendLine("Iznos poreza: " + (Invoice.TotalAmount - Invoice.NetAmount).ToCurrency(withSufix: true));
                 }

@@ -372,8 +372,7 @@ namespace Veltator.Prisanix.ClientV2.Helpers
             if (ctrl._changeTriggeredBy == ChangeTriggeredBy.TriggeredByPicker) return;
             ctrl._changeTriggeredBy = ChangeTriggeredBy.TriggeredByOutside;
 
-            var newValue2 = newValue as string;
-            StringChanged(ctrl, newValue2);
+            StringChanged(ctrl, newValue as string);
             ctrl._changeTriggeredBy = ChangeTriggeredBy.NotTriggeredYet;
         }
 

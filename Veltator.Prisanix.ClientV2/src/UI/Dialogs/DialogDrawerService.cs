@@ -341,9 +341,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
       // per open, and closing resets it.
       if (!_isOpen)
       {
-        var ea = App.AppContainer.Resolve<IEventAggregator>();
-        var menuOpenedEvent = ea.GetEvent<PopupDialogOpenedEvent>();
-        menuOpenedEvent.Publish();
+        App.AppContainer.Resolve<IEventAggregator>().GetEvent<PopupDialogOpenedEvent>().Publish();
 
         _isOpen = true;
       }
