@@ -66,10 +66,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
         /// text. The restored object has no Invoice, so only Compile and the raw data are usable,
         /// not generate.
         /// </summary>
-        public static InvoicePos FromRaw(byte[] rawRata)
+        public static InvoicePos FromRaw(byte[] rawData)
         {
             InvoicePos pos = new InvoicePos();
-            using (StringReader stream = new StringReader(Encoding.UTF8.GetString(rawRata, 0, rawRata.Length)))
+            using (StringReader stream = new StringReader(Encoding.UTF8.GetString(rawData, 0, rawData.Length)))
             {
                 pos.lineWidth = Convert.ToInt32(stream.ReadLine());
                 pos.jir = stream.ReadLine();

@@ -61,12 +61,12 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			}
 		}
 
-		protected void AddColumn(string caption, int width, PosAlignment alignnment)
+		protected void AddColumn(string caption, int width, PosAlignment alignment)
 		{
 			PosColumn column = new PosColumn();
 			column.Caption = caption;
 			column.Width = width;
-			column.Alignment = alignnment;
+			column.Alignment = alignment;
 			columns.Add(column);
 		}
 		protected void writeHeader(string companyName, string header)

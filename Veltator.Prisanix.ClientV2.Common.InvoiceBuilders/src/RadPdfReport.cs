@@ -240,23 +240,23 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			}
 		}
 
-		private void addTableCell(string text, TableRow tr, double prefferedSize, TableCellBorders borders, HorizontalAlignment align = HorizontalAlignment.Left, bool bold = false, bool smallFont = false)
+		private void addTableCell(string text, TableRow row, double preferredWidth, TableCellBorders borders, HorizontalAlignment align = HorizontalAlignment.Left, bool bold = false, bool smallFont = false)
 		{
-			TableCell header1 = tr.Cells.AddTableCell();
-			header1.Borders = borders;
+			TableCell cell = row.Cells.AddTableCell();
+			cell.Borders = borders;
 
-			Block headerBlock = header1.Blocks.AddBlock();
-			headerBlock.LineSpacing = 1.1;
-			headerBlock.TextProperties.FontSize = DefaultFontSize;
-			header1.PreferredWidth = prefferedSize;
+			Block block = cell.Blocks.AddBlock();
+			block.LineSpacing = 1.1;
+			block.TextProperties.FontSize = DefaultFontSize;
+			cell.PreferredWidth = preferredWidth;
 
-			headerBlock.HorizontalAlignment = align;
+			block.HorizontalAlignment = align;
 			if (smallFont)
 			{
-				headerBlock.TextProperties.FontSize = 9;
+				block.TextProperties.FontSize = 9;
 			}
-			headerBlock.TextProperties.Font = bold ? FiskalnaFontsRepository.InvoiceFontBold : FiskalnaFontsRepository.InvoiceFont;
-			headerBlock.InsertText(text ?? "");
+			block.TextProperties.Font = bold ? FiskalnaFontsRepository.InvoiceFontBold : FiskalnaFontsRepository.InvoiceFont;
+			block.InsertText(text ?? "");
 		}
 
 		/// <summary>

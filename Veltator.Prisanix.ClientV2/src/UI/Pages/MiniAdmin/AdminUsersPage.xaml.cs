@@ -35,12 +35,12 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 
         private void configureDrawerService()
         {
-            var _applicationProvider = App.AppContainer.Resolve<IApplicationProvider>();
-            var _containerProvider = App.AppContainer.Resolve<IContainerProvider>();
+            var applicationProvider = App.AppContainer.Resolve<IApplicationProvider>();
+            var containerProvider = App.AppContainer.Resolve<IContainerProvider>();
             // Android keeps the dialog service registered in the container. Every other platform
             // gets a drawer-style service built from the resolved providers.
             _viewModel._dialogCommonService = Device.RuntimePlatform != Device.Android
-                ? new DialogDrawerService(_applicationProvider, _containerProvider)
+                ? new DialogDrawerService(applicationProvider, containerProvider)
                 : (IDialogService)App.AppContainer.Resolve<IDialogService>();
         }
         
@@ -54,8 +54,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.MiniAdmin
 
         private void GoBackToRoot(object sender, EventArgs e)
         {
-            var _navService = App.AppContainer.Resolve<INavigationService>();
-            _navService.GoBackToRootAsync();
+            var navigationService = App.AppContainer.Resolve<INavigationService>();
+            navigationService.GoBackToRootAsync();
         }
     }
 }
