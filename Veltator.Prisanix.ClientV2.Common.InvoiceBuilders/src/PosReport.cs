@@ -61,12 +61,12 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			}
 		}
 
-		protected void AddColumn(string caption, int width, PosAlignment alignnment)
+		protected void AddColumn(string caption, int width, PosAlignment alignment)
 		{
 			PosColumn column = new PosColumn();
 			column.Caption = caption;
 			column.Width = width;
-			column.Alignment = alignnment;
+			column.Alignment = alignment;
 			columns.Add(column);
 		}
 		protected void writeHeader(string companyName, string header)
@@ -183,15 +183,14 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders
 			// never touches the next column.
 			if (iColumnWithFloatingPart != -1)
 			{
-				int qtyLLineZnakIsLeft = 0;
-				while (sbLine[qtyLLineZnakIsLeft] == ' ') qtyLLineZnakIsLeft++;
-				stringBuilderDelete(sbLine, 0, qtyLLineZnakIsLeft);
+				int leadingSpaces = 0;
+				while (sbLine[leadingSpaces] == ' ') leadingSpaces++;
+				stringBuilderDelete(sbLine, 0, leadingSpaces);
 				int startLinePosition = 1;
 				int addWidth = lineWidth - removeStart(sbLine.ToString(), " ").Length;
 				sbLine.Insert(0, stringLeft(values[iColumnWithFloatingPart], (addWidth - startLinePosition)).PadRight(addWidth));
 			}
-			string stLine = sbLine.ToString();
-			report.Append(stLine);
+			report.Append(sbLine.ToString());
 			NewLine();
 		}
 		/// <summary>

@@ -105,8 +105,8 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 			// sit beside the image.
 			if (drawCompanyLogo())
 				logoPos = 0.26;
-			DrawText(Quotation.CompanyName, true, 21, HorizontalAlignment.Left, true, logoPos, false, false);
-			DrawText(Quotation.QuotationHeader, false, 14, HorizontalAlignment.Left, true, logoPos, false, false);
+			DrawText(Quotation.CompanyName, true, DefaultHeavyFontSize, HorizontalAlignment.Left, true, logoPos, false, false);
+			DrawText(Quotation.QuotationHeader, false, DefaultFontSize, HorizontalAlignment.Left, true, logoPos, false, false);
 			AddOffset(20);
 		}
 
@@ -121,27 +121,26 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 
 		private void drawInfo()
 		{
-			string text3 = "Ponuda broj: ";
 			// The position is saved so the buyer block can be drawn level with the quotation info,
 			// in the column starting at 0.60.
 			SavePosition();
-			DrawText(text3 + Quotation.QuotationNumberFormatted, true);
-			StringBuilder stringBuilder0 = new StringBuilder();
-			stringBuilder0.AppendLine("Vrijeme ponude: " + Quotation.InsertTime.ToString("dd.MM.yyyy. HH:mm"));
-			stringBuilder0.AppendLine("JIR: " + (string.IsNullOrWhiteSpace(Quotation.JIR) ? "-" : Quotation.JIR));
-			stringBuilder0.AppendLine("ZKI: " + (string.IsNullOrWhiteSpace(Quotation.ProtectionCode) ? "-" : Quotation.ProtectionCode));
-			stringBuilder0.AppendLine("Oznaka blagajnika: " + Quotation.UserCode);
-			DrawText(stringBuilder0.ToString());
+			DrawText("Ponuda broj: " + Quotation.QuotationNumberFormatted, true);
+			StringBuilder lines = new StringBuilder();
+			lines.AppendLine("Vrijeme ponude: " + Quotation.InsertTime.ToString("dd.MM.yyyy. HH:mm"));
+			lines.AppendLine("JIR: " + (string.IsNullOrWhiteSpace(Quotation.JIR) ? "-" : Quotation.JIR));
+			lines.AppendLine("ZKI: " + (string.IsNullOrWhiteSpace(Quotation.ProtectionCode) ? "-" : Quotation.ProtectionCode));
+			lines.AppendLine("Oznaka blagajnika: " + Quotation.UserCode);
+			DrawText(lines.ToString());
 			// The buyer block is drawn only when a customer name is present; without it the right
 			// column stays empty.
 			if (!string.IsNullOrEmpty(Quotation.CustomerName))
 			{
 				RestorePosition();
-				DrawText(string.Format("{0}: ", Quotation.UserDefinedBuyersName), true, 14, HorizontalAlignment.Left, true, 0.60);
-				stringBuilder0 = new StringBuilder();
-				stringBuilder0.AppendLine(Quotation.CustomerName);
-				stringBuilder0.AppendLine("OIB: " + Quotation.CustomerOIB);
-				stringBuilder0.AppendLine("Adresa: " + Quotation.CustomerAddress);
+				DrawText(string.Format("{0}: ", Quotation.UserDefinedBuyersName), true, DefaultFontSize, HorizontalAlignment.Left, true, 0.60);
+				lines = new StringBuilder();
+				lines.AppendLine(Quotation.CustomerName);
+				lines.AppendLine("OIB: " + Quotation.CustomerOIB);
+				lines.AppendLine("Adresa: " + Quotation.CustomerAddress);
 				// The place line is added only if the zip code or the city is present, and a
 				// missing part is left out along with its space.
 				if (!String.IsNullOrEmpty(Quotation.CustomerZipCode) || !String.IsNullOrEmpty(Quotation.CustomerCity))
@@ -151,9 +150,9 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 						cityString += Quotation.CustomerZipCode + " ";
 					if (!String.IsNullOrEmpty(Quotation.CustomerCity))
 						cityString += Quotation.CustomerCity;
-					stringBuilder0.AppendLine(cityString);
+					lines.AppendLine(cityString);
 				}
-				DrawText(stringBuilder0.ToString().TrimEnd(new char[0]), false, 14, HorizontalAlignment.Left, true, 0.6);
+				DrawText(lines.ToString().TrimEnd(new char[0]), false, DefaultFontSize, HorizontalAlignment.Left, true, 0.6);
 			}
 			// MoveToEnd continues below the taller of the two columns.
 			MoveToEnd();
@@ -193,10 +192,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 			// The tax summary is skipped only when there are no tax lines and the company is not a
 			// VAT payer.
 			var noTaxes = Quotation.Taxes.Count() == 0 && !Quotation.CompanyIsTaxPayer;
-			var stList = Quotation.Taxes.Where(x => x.TaxType != "PPOM" && x.TaxType != "OSLPDV");
+			var standard = Quotation.Taxes.Where(x => x.TaxType != "PPOM" && x.TaxType != "OSLPDV");
 			var marginal = Quotation.Taxes.Where(x => x.TaxType == "PPOM");
 			var special = Quotation.Taxes.Where(x => x.TaxType == "OSLPDV");
-			var hasStandard = stList.Count() > 0;
+			var hasStandard = standard.Count() > 0;
 			var hasMarginal = marginal.Count() > 0;
 			var hasSpecial = special.Count() > 0;
 			if (!noTaxes)
@@ -208,28 +207,27 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 					stringBuilder.AppendLine("Oslobođeno PDV-a: " + special.Sum(x => x.BaseAmount).ToCurrency(true, false, Quotation.InsertTime));
 				if (hasStandard)
 				{
-                    var text3 = "Osnovica: ";
 					// The standard-rate base is the net amount minus the margin and exempt bases,
 					// so it is not counted twice. For example, net 100 with margin base 30 and
 					// exempt base 20 gives a base of 50.
-					stringBuilder.AppendLine (text3 + (Quotation.NetAmount - marginal.Sum (x => x.BaseAmount) - special.Sum (x => x.BaseAmount)).ToCurrency (true, false, Quotation.InsertTime));
+					stringBuilder.AppendLine ("Osnovica: " + (Quotation.NetAmount - marginal.Sum (x => x.BaseAmount) - special.Sum (x => x.BaseAmount)).ToCurrency (true, false, Quotation.InsertTime));
 					// The tax amount is the total minus the net amount, across all tax types.
 					stringBuilder.AppendLine ("Iznos poreza: " + (Quotation.TotalAmount - Quotation.NetAmount).ToCurrency (true, false, Quotation.InsertTime));
 				}
-				DrawText (stringBuilder.ToString ().Trim (), true, 14, HorizontalAlignment.Right);
+				DrawText (stringBuilder.ToString ().Trim (), true, DefaultFontSize, HorizontalAlignment.Right);
 			}
 			var totalDiscount = Quotation.Details.Sum(d => d.DiscountAmount);
 			if (totalDiscount != 0M)
-				DrawText("Popust: " + totalDiscount.ToCurrency(true, false, Quotation.InsertTime), true, 14, HorizontalAlignment.Right);
-			DrawText("Ukupan iznos: " + Quotation.TotalAmount.ToCurrency(true, false, Quotation.InsertTime), true, 21, HorizontalAlignment.Right);
+				DrawText("Popust: " + totalDiscount.ToCurrency(true, false, Quotation.InsertTime), true, DefaultFontSize, HorizontalAlignment.Right);
+			DrawText("Ukupan iznos: " + Quotation.TotalAmount.ToCurrency(true, false, Quotation.InsertTime), true, DefaultHeavyFontSize, HorizontalAlignment.Right);
 			// During the euro changeover the total is shown a second time in the secondary
 			// currency, together with the fixed conversion rate.
 			if (EuroHelpers.IsEuroTransitionPhase(Quotation.InsertTime))
 			{
 				// The negative offset pulls the secondary total up, closer to the main total.
 				AddOffset(-5);
-				DrawText("Ukupan iznos: " + Quotation.TotalAmount.ToSecondaryCurrency(true, true, Quotation.InsertTime), true, 14, HorizontalAlignment.Right);
-				DrawText(String.Format("Fiksni tečaj konverzije: 1 € = {0:N5} kn", 7.53450M), false, 14, HorizontalAlignment.Right);
+				DrawText("Ukupan iznos: " + Quotation.TotalAmount.ToSecondaryCurrency(true, true, Quotation.InsertTime), true, DefaultFontSize, HorizontalAlignment.Right);
+				DrawText(String.Format("Fiksni tečaj konverzije: 1 € = {0:N5} kn", EuroHelpers.EuroConversionRate), false, DefaultFontSize, HorizontalAlignment.Right);
 			}
 			// Drawing returns to the saved top, so the payment method and tax table fill the left
 			// side beside the totals.
@@ -258,8 +256,8 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 									} into o
 									orderby o.TaxPercent
 									select o;
-				foreach (var current2 in standardTaxes)
-					AddTableRow(current2.TaxType, current2.TaxPercent.ToPercent(), current2.BaseAmount.ToCurrency(), current2.TaxAmount.ToCurrency());
+				foreach (var tax in standardTaxes)
+					AddTableRow(tax.TaxType, tax.TaxPercent.ToPercent(), tax.BaseAmount.ToCurrency(), tax.TaxAmount.ToCurrency());
 				EndTableAndWrite();
 			}
 			MoveToEnd();
@@ -295,10 +293,10 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 				AddOffset(15.0);
 				// Value is read without a null check, so a storno quotation must have a StornoTime
 				// that converts.
-				DrawText(string.Format("Ponuda je stornirana {0:dd.MM.yyyy. HH:mm}", Quotation.StornoTime.ToCroatianTime().Value), true, 14, HorizontalAlignment.Center);
+				DrawText(string.Format("Ponuda je stornirana {0:dd.MM.yyyy. HH:mm}", Quotation.StornoTime.ToCroatianTime().Value), true, DefaultFontSize, HorizontalAlignment.Center);
 			}
 			AddOffset(15.0);
-			DrawText("OVO NIJE FISKALIZIRANI RAČUN", true, 14, HorizontalAlignment.Center);
+			DrawText("OVO NIJE FISKALIZIRANI RAČUN", true, DefaultFontSize, HorizontalAlignment.Center);
 			AddOffset(15.0);
 		}
 
@@ -307,13 +305,13 @@ namespace Veltator.Prisanix.ClientV2.Common.InvoiceBuilders.Shared
 			if (!Quotation.CompanyIsDemo)
 				return;
 			AddOffset(15.0);
-			DrawText("Demo tvrtka - isključivo za testiranje" + Environment.NewLine + "Ovaj račun nije prijavljen u Poreznu upravu, niti je zakonski valjan.", true, 21, HorizontalAlignment.Center);
+			DrawText("Demo tvrtka - isključivo za testiranje" + Environment.NewLine + "Ovaj račun nije prijavljen u Poreznu upravu, niti je zakonski valjan.", true, DefaultHeavyFontSize, HorizontalAlignment.Center);
 			AddOffset(15.0);
 		}
 
 		private void drawFooter()
 		{
-			DrawText((Quotation.QuotationFooter ?? "").Trim(), false, 14, HorizontalAlignment.Center, true, 0.0, _anchorFooterAtBottom);
+			DrawText((Quotation.QuotationFooter ?? "").Trim(), false, DefaultFontSize, HorizontalAlignment.Center, true, 0.0, _anchorFooterAtBottom);
 		}
 
 	}
