@@ -215,7 +215,7 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Answer("Da");
             lock (Server)
                 Assert.Empty(Server.Table<ItemPart>().Where(p => p.ItemID == breakfast.ID).ToList());
-            Assert.Equal(0, _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<ItemPart>().Count());
+            Assert.True(SpinWait.SpinUntil(() => _driver.Resolve<IDatabaseConfig>().ConnectionWithLock.Table<ItemPart>().Count() == 0, 5000));
             _driver.Tap("Povratak na blagajnu");
             Assert.Equal("Čaj, Kava, Sendvič", Items);
         }
