@@ -31,7 +31,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Reports
                 Label amountHeader = new Label();
                 amountHeader.SetValue(Grid.ColumnProperty, 2);
                 amountHeader.SetValue(View.MarginProperty, new Thickness(0.00));
-                // End alignment applies to both the dateHeader's placement and its text, so the amount
+                // End alignment applies to both the label's placement and its text, so the amount
                 // header lines up over right-aligned values.
                 amountHeader.SetValue(View.HorizontalOptionsProperty, LayoutOptions.EndAndExpand);
                 amountHeader.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
