@@ -7,6 +7,7 @@ using Veltator.Prisanix.ClientV2.Common;
 using Veltator.Prisanix.ClientV2.Events;
 using Veltator.Prisanix.ClientV2.Models;
 using Veltator.Prisanix.ClientV2.UI.Dialogs.Reports;
+using Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal;
 using Xunit;
 
 namespace Veltator.Prisanix.ClientV2.Tests
@@ -79,6 +80,19 @@ namespace Veltator.Prisanix.ClientV2.Tests
             // Focusing the field clears its error.
             differentYears.ClearValidationErrorsCommand.Execute("Parameter_StartDate");
             Assert.False(differentYears.HasStartDateError);
+        }
+
+        [Fact]
+        public void ANumberTheValidatorRefusesKeepsTheNumberDialogOpenWhenItIsNotCleared()
+        {
+            var viewModel = new NumberInputAndroidDialogViewModel();
+            viewModel.RequestClose += parameters => _closeCount++;
+            viewModel.OnDialogOpened(new DialogParameters { { "Parameter", new NumberInput { StringValue = "0", ValidateInputCommand = _ => false } } });
+
+            viewModel.CheckInputCommand.Execute();
+
+            Assert.Equal(0, _closeCount);
+            Assert.Equal("0", viewModel.Parameter.StringValue);
         }
 
         [Fact]

@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using FFImageLoading.Forms;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using UwpHost;
 using Veltator.Prisanix.ClientV2.Api;
 using Veltator.Prisanix.ClientV2.DataAccess;
+using Veltator.Prisanix.ClientV2.Pages.Terminal;
 using Veltator.Prisanix.ClientV2.Models.Database;
 using Veltator.Prisanix.ClientV2.Sync;
 using Xamarin.Forms;
@@ -82,5 +85,46 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Odabrano: 0", driver.Show());
             Assert.Empty(driver.Errors);
         }
+
+        /// <summary>
+        /// Each list of items or lines on the terminal shows an item's own image, and the
+        /// placeholder for an item without one.
+        /// </summary>
+        [Theory]
+        [InlineData("Desktop", 1)]
+        [InlineData("Tablet", 1)]
+        [InlineData("Phone", 3)]
+        public void An_item_shows_its_image_and_one_without_an_image_the_placeholder(string idiom, int lists)
+        {
+            Environment.SetEnvironmentVariable(Host.IdiomVariable, idiom);
+            using var driver = Host.Start(Path.Combine(_folder, "client"));
+            driver.WaitIdle();
+            var pictures = Pictures(driver);
+            if (idiom == "Phone")
+            {
+                driver.Tap("Račun");
+                pictures = pictures.Union(Pictures(driver)).ToList();
+            }
+            Assert.Equal(lists, pictures.Count);
+            Assert.All(pictures, picture => Assert.Equal(("kava.png", "noImage.png"), (picture.Item2, picture.Item3)));
+        }
+
+        private static List<(ItemsView, string, string)> Pictures(Driver driver) =>
+            driver.OnUi(() => Tree(((NavigationPage)Application.Current.MainPage).CurrentPage).OfType<ItemsView>()
+                .Select(list => (list, Picture(list, "kava.png"), Picture(list, null))).Where(picture => picture.Item2 != null).ToList());
+
+        private static string Picture(ItemsView list, string imageUri)
+        {
+            var content = list.ItemTemplate?.CreateContent();
+            var row = (content as ViewCell)?.View ?? content as View;
+            if (row == null)
+                return null;
+            row.BindingContext = new TerminalItem { Name = "Kava", ImageUri = imageUri };
+            var image = Tree(row).OfType<CachedImage>().SingleOrDefault(x => x.Triggers.OfType<DataTrigger>().Any(trigger => ((Binding)trigger.Binding).Path == "HasImage"));
+            return image == null ? null : (image.Source as FileImageSource)?.File ?? "";
+        }
+
+        private static IEnumerable<Element> Tree(Element element) =>
+            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Tree));
     }
 }

@@ -140,6 +140,21 @@ namespace Veltator.Prisanix.ClientV2.Tests
             _driver.Key("Enter");
             Assert.Equal("Kava 2 x 1,50 = 2,40", Cart);
             Assert.Contains("SearchBar \"\"", _driver.Show());
+
+            // Enter on a search that had already run, with no barcode hit, leaves the next search
+            // to run as typed.
+            _driver.Type("sbSearchUWP", "xyz");
+            Thread.Sleep(1500);
+            _driver.Key("Enter");
+            _driver.Type("sbSearchUWP", "caj");
+            Thread.Sleep(1500);
+            Assert.Contains("Čaj | Šifra: 2 | 1,20 €", _driver.Show());
+            // A stray digit is forgotten after the scanner's quiet interval, so Enter adds the item
+            // picked in the list.
+            _driver.Key("Digit9");
+            Thread.Sleep(5000);
+            _driver.Key("Enter");
+            Assert.Equal("Kava 2 x 1,50 = 2,40; Čaj 1 x 1,20 = 1,20", Cart);
         }
 
         [Fact]

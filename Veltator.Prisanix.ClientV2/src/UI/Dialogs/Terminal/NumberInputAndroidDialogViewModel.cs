@@ -60,8 +60,8 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs.Terminal
                     {
                         Parameter.StringValue = null;
                         Parameter.Value = null;
-                        return;
                     }
+                    return;
                 }
 
                 CloseDialog(Parameter);

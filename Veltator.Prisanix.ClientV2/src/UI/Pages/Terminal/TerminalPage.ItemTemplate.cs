@@ -97,9 +97,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
             Grid.SetColumn(image, 0);
             image.SetBinding(VisualElement.IsVisibleProperty, CreateShowItemImagesBinding());
             image.SetBinding(CachedImage.SourceProperty, new Binding("ImageUri"));
-            image.Triggers.Add(CreateDataTrigger(typeof(CachedImage), new Binding("HasImage"), "False",
-                new Setter { Property = CachedImage.SourceProperty, Value = new Binding("ImageUri") }));
             image.Triggers.Add(CreateDataTrigger(typeof(CachedImage), new Binding("HasImage"), "True",
+                new Setter { Property = CachedImage.SourceProperty, Value = new Binding("ImageUri") }));
+            image.Triggers.Add(CreateDataTrigger(typeof(CachedImage), new Binding("HasImage"), "False",
                 new Setter { Property = CachedImage.SourceProperty, Value = new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("noImage.png") }));
             layout.Children.Add(image);
 

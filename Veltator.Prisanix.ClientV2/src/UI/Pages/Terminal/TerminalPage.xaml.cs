@@ -89,9 +89,9 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     // In barcode mode, a search button press sets the flag that skips this delayed
-                    // run, so the same text is not searched twice. The flag is cleared once this
-                    // run ends.
-                    if (!_applicationManager.LocalAppSettings.UseBarcode || !_breakDelayedSearch)
+                    // run of the text it searched, so the same text is not searched twice. The flag
+                    // is cleared once this run ends.
+                    if (!_applicationManager.LocalAppSettings.UseBarcode || !_breakDelayedSearch || searchTerm != entrySearch.Text)
                     {
                         if (string.IsNullOrWhiteSpace(searchTerm) && string.IsNullOrWhiteSpace(entrySearch.Text))
                             return;
@@ -358,14 +358,16 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal
 
         /// <summary>
         /// Clears the buffer only if no digit or Enter set the flag since the last tick, and then
-        /// resets the flag. Returning false makes the timer fire just once.
+        /// resets the flag. While the flag was set the timer fires again, so the buffer is cleared
+        /// one quiet interval after the last digit; returning false then stops it.
         /// </summary>
         bool clearBarcodeBuffer()
         {
             if (!_breakBarcodeClear)
                 _barcodeBuffer = string.Empty;
+            var tickAgain = _breakBarcodeClear;
             _breakBarcodeClear = false;
-            return false;
+            return tickAgain;
         }
 
         private void imgBtnSortClicked(object sender, EventArgs e)

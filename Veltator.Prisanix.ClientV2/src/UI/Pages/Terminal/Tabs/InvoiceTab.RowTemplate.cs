@@ -125,7 +125,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal.Tabs
             itemImage.Triggers.Add(new DataTrigger(typeof(CachedImage))
             {
                 Binding = new Binding("HasImage"),
-                Value = "False",
+                Value = "True",
                 Setters =
                 {
                     new Setter { Property = CachedImage.SourceProperty, Value = new Binding("ImageUri") }
@@ -134,7 +134,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal.Tabs
             itemImage.Triggers.Add(new DataTrigger(typeof(CachedImage))
             {
                 Binding = new Binding("HasImage"),
-                Value = "True",
+                Value = "False",
                 Setters =
                 {
                     new Setter { Property = CachedImage.SourceProperty, Value = ImageSource.FromFile("noImage.png") }

@@ -73,13 +73,13 @@ namespace Veltator.Prisanix.ClientV2.UI.Pages.Terminal.Tabs
                 itemImage.Triggers.Add(new DataTrigger(typeof(CachedImage))
                 {
                     Binding = new Binding("HasImage"),
-                    Value = "False",
+                    Value = "True",
                     Setters = { new Setter { Property = CachedImage.SourceProperty, Value = new Binding("ImageUri") } }
                 });
                 itemImage.Triggers.Add(new DataTrigger(typeof(CachedImage))
                 {
                     Binding = new Binding("HasImage"),
-                    Value = "True",
+                    Value = "False",
                     Setters = { new Setter { Property = CachedImage.SourceProperty, Value = new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("noImage.png") } }
                 });
                 // Crops the picture to a circle. Because HeightRequest and WidthRequest are equal,

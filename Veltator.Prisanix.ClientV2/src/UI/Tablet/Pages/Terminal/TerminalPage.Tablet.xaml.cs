@@ -33,7 +33,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
                         new DataTrigger(typeof(CachedImage))
                         {
                             Binding = new Binding("HasImage"),
-                            Value = "False",
+                            Value = "True",
                             Setters =
                             {
                                 new Setter
@@ -46,7 +46,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Tablet.Pages.Terminal
                         new DataTrigger(typeof(CachedImage))
                         {
                             Binding = new Binding("HasImage"),
-                            Value = "True",
+                            Value = "False",
                             Setters =
                             {
                                 new Setter
