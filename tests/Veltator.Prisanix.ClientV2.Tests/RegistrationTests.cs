@@ -163,6 +163,10 @@ namespace Veltator.Prisanix.ClientV2.Tests
             Assert.Contains("Prisanix neaktivna", driver.Show());
             Thread.Sleep(4000);
             Assert.Contains("Prisanix neaktivna", driver.Show());
+            // The advanced options open over it and close again.
+            driver.Key("Ctrl+F12");
+            driver.Tap("Spremi");
+            Assert.Contains("Prisanix neaktivna", driver.Show());
             using (var http = new HttpClient())
                 http.GetStringAsync(Regex.Match(_serverConsole.ToString(), @"http://\S+/confirm/\w+").Value).Wait();
             Thread.Sleep(4000);

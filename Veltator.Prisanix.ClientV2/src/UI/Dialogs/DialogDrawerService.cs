@@ -19,7 +19,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
 {
   public sealed class DialogDrawerService : IDialogService
   {
-    private bool _isExecuting = false;
+    private RadSideDrawer _closingDrawer = null;
     private bool _isOpen = false;
     private readonly IContainerProvider _containerExtension;
     private readonly IApplicationProvider _applicationProvider;
@@ -66,7 +66,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
 
         _radSideDrawer = drawer;
 
-        _isExecuting = false;
+        _closingDrawer = null;
         // Query-style parameters in the name are merged into the parameters. Only the segment name
         // selects the view.
         parameters = UriParsingHelper.GetSegmentParameters(name, parameters);
@@ -74,10 +74,10 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
         var dialogAware = InitializeDialog(view, parameters);
         var currentPage = GetCurrentContentPage();
         var dialogModal = new DialogPage();
-        dialogAware.RequestClose += (outParameters) => DialogAware_RequestClose(outParameters, parameters, callback, dialogAware, currentPage);
+        dialogAware.RequestClose += (outParameters) => DialogAware_RequestClose(outParameters, parameters, callback, dialogAware, currentPage, drawer);
         // Closing the drawer itself, for example by swipe on Android tablets, goes through the
         // same close path with no output parameters.
-        _drawerClosedEventHandler = (s, a) => DialogAware_RequestClose(null, parameters, callback, dialogAware, currentPage);
+        _drawerClosedEventHandler = (s, a) => DialogAware_RequestClose(null, parameters, callback, dialogAware, currentPage, drawer);
         _radSideDrawer.DrawerClosed += _drawerClosedEventHandler;
         _radSideDrawer.DrawerOpened += _radSideDrawer_DrawerOpened;
 
@@ -119,7 +119,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
         // The drawer is opened only after the modal page is pushed, so its slide-in plays on a
         // page that is already visible.
         await currentPage.Navigation.PushModalAsync(dialogModal, true);
-        _radSideDrawer.IsOpen = true;
+        drawer.IsOpen = true;
         // The underlying page stops being active while the dialog is shown. CloseDialog
         // reactivates it.
         PageUtilities.InvokeViewAndViewModelAction<IActiveAware>(currentPage, aa => aa.IsActive = false);
@@ -135,22 +135,22 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
     }
 
 
-    private async void DialogAware_RequestClose(IDialogParameters outParameters, IDialogParameters parameters, Action<IDialogResult> callback, IDialogAware dialogAware, ContentPage currentPage)
+    private async void DialogAware_RequestClose(IDialogParameters outParameters, IDialogParameters parameters, Action<IDialogResult> callback, IDialogAware dialogAware, ContentPage currentPage, RadSideDrawer drawer)
     {
       // Closing can be triggered twice for one dialog: by RequestClose, and again by the
-      // DrawerClosed event that CloseDialog raises when it sets IsOpen to false. This flag lets
-      // only the first run through, so the callback fires once. ShowDialog resets it for each new
-      // dialog.
-      if (_isExecuting)
+      // DrawerClosed event that CloseDialog raises when it sets IsOpen to false. The drawer being
+      // closed lets only the first run through, so the callback fires once; a dialog stacked over
+      // another closes on its own drawer, and the one beneath can close after it.
+      if (_closingDrawer == drawer)
         return;
 
-      _isExecuting = true;
+      _closingDrawer = drawer;
 
       try
       {
         // Null output parameters become an empty set, so the callback always receives a parameters
         // object.
-        var result = await CloseDialog(outParameters ?? new DialogParameters(), currentPage);
+        var result = await CloseDialog(outParameters ?? new DialogParameters(), currentPage, drawer);
         if (result.Exception is DialogException de && de.Message == "CanClose returned false")
           return;
 
@@ -159,19 +159,19 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
         // Listeners hear about the close before the drawer slides shut.
         dialogClosingEvent.Publish();
 
-        _radSideDrawer.DrawerClosed -= _drawerClosedEventHandler;
-        _radSideDrawer.DrawerOpened -= _radSideDrawer_DrawerOpened;
-        dialogAware.RequestClose -= (closeParameters) => DialogAware_RequestClose(closeParameters, parameters, callback, dialogAware, currentPage);
-        _radSideDrawer.IsOpen = false;
+        drawer.DrawerClosed -= _drawerClosedEventHandler;
+        drawer.DrawerOpened -= _radSideDrawer_DrawerOpened;
+        dialogAware.RequestClose -= (closeParameters) => DialogAware_RequestClose(closeParameters, parameters, callback, dialogAware, currentPage, drawer);
+        drawer.IsOpen = false;
         _isOpen = false;
         // Waits for the slide-out animation before handing back the result and popping the page.
         // With the default 0.3 s duration this is 300 ms.
-        await Task.Delay(Convert.ToInt32(_radSideDrawer.DrawerTransitionDuration * 1000));
+        await Task.Delay(Convert.ToInt32(drawer.DrawerTransitionDuration * 1000));
         callback?.Invoke(result);
 
         var modalPage = await currentPage.Navigation.PopModalAsync() as DialogPage;
         var modalContent = modalPage.Content as AbsoluteLayout;
-        _radSideDrawer.DrawerContent = null;
+        drawer.DrawerContent = null;
         _radSideDrawer = null;
 
         var eventAggregator = App.AppContainer.Resolve<IEventAggregator>();
@@ -185,7 +185,7 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
         if (dex.Message != "CanClose returned false")
           callback?.Invoke(new PrismDialogResult { Exception = dex, Parameters = parameters });
         else
-          _isExecuting = false;
+          _closingDrawer = null;
       }
       catch (Exception e)
       {
@@ -193,21 +193,21 @@ namespace Veltator.Prisanix.ClientV2.UI.Dialogs
       }
     }
 
-    private async Task<IDialogResult> CloseDialog(IDialogParameters parameters, ContentPage currentPage)
+    private async Task<IDialogResult> CloseDialog(IDialogParameters parameters, ContentPage currentPage, RadSideDrawer drawer)
     {
       try
       {
         if (parameters == null)
           parameters = new DialogParameters();
 
-        var view = _radSideDrawer.DrawerContent;
+        var view = drawer.DrawerContent;
         var dialogAware = GetDialogController(view);
 
         // The dialog can refuse to close. The exception is handled in DialogAware_RequestClose.
         if (!dialogAware.CanCloseDialog())
           throw new DialogException("CanClose returned false");
 
-        _radSideDrawer.IsOpen = false;
+        drawer.IsOpen = false;
 
         PageUtilities.InvokeViewAndViewModelAction<IActiveAware>(currentPage, aa => aa.IsActive = true);
         dialogAware.OnDialogClosed();
